@@ -1,0 +1,1949 @@
+using System;
+using System.Diagnostics;
+using System.Runtime.CompilerServices;
+using System.Runtime.ConstrainedExecution;
+using System.Runtime.InteropServices;
+using System.Security;
+using System.Threading;
+
+internal partial class Module1
+{
+	[FixedAddressValueType]
+	internal static unsafe delegate*<void>* __onexitend_app_domain;
+
+	[FixedAddressValueType]
+	internal static unsafe void* exitLockHandle;
+
+	[FixedAddressValueType]
+	internal static int exitLockRefCount;
+
+	[FixedAddressValueType]
+	internal static ulong __exit_list_size_app_domain;
+
+	[FixedAddressValueType]
+	internal static unsafe delegate*<void>* __onexitbegin_app_domain;
+
+	[FixedAddressValueType]
+	internal static int uninitialized;
+
+	[FixedAddressValueType]
+	internal static b.Progress nativeProgress;
+
+	[FixedAddressValueType]
+	internal static b.Progress perAppDomainProgress;
+
+	[FixedAddressValueType]
+	internal static int initialized;
+
+	[FixedAddressValueType]
+	internal static bool isDefaultDomain;
+
+	[FixedAddressValueType]
+	internal static b.Progress vtablesProgress;
+
+	[FixedAddressValueType]
+	internal static b.Progress perProcessProgress;
+
+	[DllImport("KERNEL32.dll", EntryPoint = "DecodePointer")]
+	[SuppressUnmanagedCodeSecurity]
+	[SecurityCritical]
+	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+	public static extern unsafe void* DecodePointer(void* _Ptr);
+
+	[DllImport("KERNEL32.dll", EntryPoint = "EncodePointer")]
+	[SuppressUnmanagedCodeSecurity]
+	[SecurityCritical]
+	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+	public static extern unsafe void* EncodePointer(void* _Ptr);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int InitializeCriticalSectionEx(_RTL_CRITICAL_SECTION* criticalSection, uint spinCount, uint flags);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe ATL.CAtlComModule* ConstructAtlComModule(ATL.CAtlComModule* module);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void DestructAtlComModule(ATL.CAtlComModule* module);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void TermAtlComModule(ATL.CAtlComModule* module);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern unsafe bool IosGood(std.ios_base* stream);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int IosFlags(std.ios_base* stream);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int IosSetf(std.ios_base* stream, int flags, int mask);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe long IosPrecision(std.ios_base* stream);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe long IosPrecision(std.ios_base* stream, long precision);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void DestroyIostream(std.cb* stream);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe std.cc* OstreamWrite(std.cc* stream, uint value);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void DestroyStreambuf(std.ce* buffer);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void DestroyBasicIos(std.cf* ios);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe std.cb* ConstructIostream(std.cb* stream, std.ce* buffer, int isStd);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe sbyte* StreambufEback(std.ce* buffer);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void StreambufSetp(std.ce* buffer, sbyte* first, sbyte* next, sbyte* last);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe sbyte* StreambufGptr(std.ce* buffer);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void StreambufSetg(std.ce* buffer, sbyte* first, sbyte* next, sbyte* last);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void StreambufPbump(std.ce* buffer, int offset);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe sbyte* StreambufEgptr(std.ce* buffer);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe sbyte* StreambufPbase(std.ce* buffer);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe sbyte* StreambufPptr(std.ce* buffer);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe sbyte* StreambufEpptr(std.ce* buffer);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe std.cf* ConstructBasicIos(std.cf* ios);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe sbyte BasicIosFill(std.cf* ios);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe std.ce* BasicIosRdbuf(std.cf* ios);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void BasicIosSetstate(std.cf* ios, int state, [MarshalAs(UnmanagedType.U1)] bool reraise);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe std.cc* OstreamFlush(std.cc* stream);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void OstreamOsfx(std.cc* stream);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void StreambufSetp(std.ce* buffer, sbyte* first, sbyte* last);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe sbyte* StreambufGndec(std.ce* buffer);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe std.ce* ConstructStreambuf(std.ce* buffer);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe std.cc* BasicIosTie(std.cf* ios);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int StreambufSputc(std.ce* buffer, sbyte ch);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe long StreambufSputn(std.ce* buffer, sbyte* data, long count);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void* malloc(ulong size);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void GetModulePath(HINSTANCE__* module, bool* found, std.bs* path);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void _invalid_parameter_noinfo_noreturn();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int QueryPerformanceCounter(_LARGE_INTEGER* count);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int isdigit(int ch);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void GlobalMemoryStatus(_MEMORYSTATUS* status);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe HDC__* GetDC(HWND__* window);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int WideCharToMultiByte(uint codePage, uint flags, char* wideText, int wideLength, sbyte* text, int length, sbyte* defaultChar, int* usedDefaultChar);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe double atof(sbyte* text);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int FreeLibrary(HINSTANCE__* module);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe HINSTANCE__* GetModuleHandleW(char* moduleName);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void free(void* block);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int __CxxQueryExceptionSize();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int GetSystemMetrics(int index);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void _CxxThrowException(void* exceptionObject, _s__ThrowInfo* throwInfo);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void* AllocateBytes(ulong size);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe HINSTANCE__* LoadLibraryW(char* fileName);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void GetSystemInfo(_SYSTEM_INFO* info);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int __CxxDetectRethrow(void* exceptionPointers);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void __CxxUnregisterExceptionObject(void* storage, int rethrow);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int __CxxExceptionFilter(void* exceptionPointers, void* type, int adjectives, void* buildObject);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int QueryPerformanceFrequency(_LARGE_INTEGER* frequency);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int GetLogicalProcessorInformation(_SYSTEM_LOGICAL_PROCESSOR_INFORMATION* buffer, uint* length);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ReportFailure(uint code, void* expression, void* function, void* file, void* reserved);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern ulong GetTickCount64();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern uint GetLastError();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void Sleep(uint milliseconds);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int MultiByteToWideChar(uint codePage, uint flags, sbyte* text, int length, char* wideText, int wideLength);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void delete(void* block, ulong size);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int GetDeviceCaps(HDC__* deviceContext, int index);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int GetLocaleInfoA(uint locale, uint type, sbyte* data, int length);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void __std_exception_copy(__std_exception_data* source, __std_exception_data* destination);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int GetVersionExW(_OSVERSIONINFOW* versionInfo);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ThrowLengthError(sbyte* message);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void ThrowOutOfRange(sbyte* message);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern bool UncaughtException();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void* @new(ulong size);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int __CxxRegisterExceptionObject(void* exceptionPointers, void* storage);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int EnumDisplaySettingsW(char* deviceName, uint modeNumber, _devicemodeW* mode);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void* GetCurrentProcess();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void* memmove(void* destination, void* source, ulong count);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int ReleaseDC(HWND__* window, HDC__* deviceContext);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void FreeBytes(void* block, ulong size);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void FreeBytes(void* block);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void __std_exception_destroy(__std_exception_data* data);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int _vsnwprintf(char* buffer, ulong count, char* format, sbyte* args);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int wcstombs_s(ulong* converted, sbyte* destination, ulong destinationSize, char* source, ulong count);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void VariantInit(tagVARIANT* variant);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int CoCreateInstance(_GUID* classId, IUnknown* outer, uint context, _GUID* interfaceId, void** instance);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void CoUninitialize();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int CoInitialize(void* reserved);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int VariantChangeType(tagVARIANT* destination, tagVARIANT* source, ushort flags, ushort type);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int VariantClear(tagVARIANT* variant);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void DestroyOstream(std.cc* stream);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe std.cc* ConstructOstream(std.cc* stream, std.ce* buffer, [MarshalAs(UnmanagedType.U1)] bool isStd, int virtualBase);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe ulong fread(void* buffer, ulong elementSize, ulong count, _iobuf* file);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe ulong fwrite(void* buffer, ulong elementSize, ulong count, _iobuf* file);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int SHGetFolderPathW(HWND__* owner, int folder, void* token, uint flags, char* path);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe uint GetFileAttributesW(char* fileName);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int wcsncat_s(char* destination, ulong destinationSize, char* source, ulong count);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void ThrowBadAlloc();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int fclose(_iobuf* file);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int _wfopen_s(_iobuf** file, char* fileName, char* mode);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void OutputDebugStringA(sbyte* text);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int CreateDirectoryW(char* path, _SECURITY_ATTRIBUTES* securityAttributes);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int OpenMutex(KS.CMutex* mutex, sbyte* name);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int CloseMutex(KS.CMutex* mutex);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int GetSoundWorkSize(_ks_init_info* initInfo, uint* workSize);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int InitializeSound(_ks_init_info* initInfo, void* work, uint workSize);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void FinalizeSound(int mode);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int UpdateSound();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int PlaySound(_ks_play_info* playInfo, ulong* playbackId);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int SetSoundVolume(ulong playbackId, float volume, int fadeTime);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int SetSoundParameter(ulong playbackId, int parameter, int fadeTime, float value);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int LoadSoundData(void* data, uint size, void* work, sbyte* name, short* cueIndex);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void criAtomDspSpectra_Destroy(CriAtomDspSpectraObj* spectra);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe CriAtomDspSpectraObj* criAtomDspSpectra_Create(CriAtomDspSpectraConfigTag* config, void* work, int workSize);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int criAtomDspSpectra_CalculateWorkSize(CriAtomDspSpectraConfigTag* config);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe ulong* __local_stdio_printf_options();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static extern unsafe bool IosFail(std.ios_base* stream);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void IosClear(std.ios_base* stream, int state);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void DestroyIstream(std.cd* stream);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe std.cc* OstreamWrite(std.cc* stream, int value);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe std.cd* IstreamSeekg(std.cd* stream, long offset, int direction);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe std.cd* IstreamRead(std.cd* stream, sbyte* buffer, long count);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe std.cd* ConstructIstream(std.cd* stream, std.ce* buffer, [MarshalAs(UnmanagedType.U1)] bool isStd, int virtualBase);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void* GetProcessHeap();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int GetComputerNameW(char* buffer, uint* size);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int HeapDestroy(void* heap);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void* HeapAlloc(void* heap, uint flags, ulong size);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe char* wcsstr(char* text, char* search);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void* HeapReAlloc(void* heap, uint flags, void* block, ulong size);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int* _errno();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int __stdio_common_vswprintf(ulong options, char* buffer, ulong count, char* format, __crt_locale_pointers* locale, sbyte* arglist);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int strncmp(sbyte* first, sbyte* second, ulong count);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void _invalid_parameter_noinfo();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe ulong HeapSize(void* heap, uint flags, void* block);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int tolower(int ch);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern int toupper(int ch);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int HeapFree(void* heap, uint flags, void* block);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int __stdio_common_vswprintf_s(ulong options, char* buffer, ulong count, char* format, __crt_locale_pointers* locale, sbyte* arglist);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe IDirect3D9* Direct3DCreate9(uint sdkVersion);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int DirectInput8Create(HINSTANCE__* instance, uint version, _GUID* interfaceId, void** directInput, IUnknown* outer);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe long SetWindowLongPtrW(HWND__* window, int index, long value);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void* RegisterDeviceNotificationW(void* recipient, void* filter, uint flags);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void SetLastError(uint errorCode);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int UnregisterDeviceNotification(void* notification);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe int __FrameUnwindFilter(_EXCEPTION_POINTERS* exceptionPointers);
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void terminate();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe void* _getFiberPtrId();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void _cexit();
+
+	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void abort();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void __security_init_cookie();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void _Init_thread_wait(uint timeout);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void _Init_thread_notify();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void _Init_thread_unlock();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void _Init_thread_lock();
+
+	internal static unsafe ATL.CAtlException* InitAtlException(ATL.CAtlException* exception, int hr)
+	{
+		*(int*)exception = hr;
+		return exception;
+	}
+
+	internal static unsafe std.ios_base* SetHex(std.ios_base* _Iosbase)
+	{
+		IosSetf(_Iosbase, 2048, 3584);
+		return _Iosbase;
+	}
+
+	internal static uint GetSystemMemoryTier()
+	{
+		int megabytes = (int)(na >> 20);
+		int rounded = megabytes % 128 == 0 ? megabytes : (megabytes / 128 + 1) * 128;
+		float roundedMegabytes = rounded;
+		if (roundedMegabytes > 14745.6f)
+		{
+			return 0u;
+		}
+		if (roundedMegabytes > 7372.8f)
+		{
+			return 1u;
+		}
+		return 3u;
+	}
+
+	internal static uint GetRecommendedGraphicsTier()
+	{
+		if (!(nv < 5f) && !(mz < 5f))
+		{
+			uint tier = GetVideoMemoryTier();
+			if (ng != 4098u && ng != 4318u)
+			{
+				if (ng != 32902u)
+				{
+					tier = 3u;
+				}
+				else
+				{
+					tier = tier >= 2u ? tier : 2u;
+				}
+			}
+			return tier;
+		}
+		return 3u;
+	}
+
+	internal static uint GetVideoMemoryTier()
+	{
+		int dedicated = (int)(ns >> 20);
+		int dedicatedRounded = dedicated % 16 == 0 ? dedicated : (dedicated / 16 + 1) * 16;
+		int shared = (int)(nl >> 20);
+		int sharedRounded = shared % 16 == 0 ? shared : (shared / 16 + 1) * 16;
+		if (ne)
+		{
+			int total = sharedRounded + dedicatedRounded;
+			if (total >= 8192)
+			{
+				return 1u;
+			}
+			return total < 2048 ? 3u : 2u;
+		}
+		if (dedicatedRounded >= 8192)
+		{
+			return 0u;
+		}
+		if (dedicatedRounded >= 2048)
+		{
+			return 1u;
+		}
+		return sharedRounded + dedicatedRounded < 2048 ? 3u : 2u;
+	}
+
+	internal static bool IsLowVideoMemory()
+	{
+		if (ne)
+		{
+			return true;
+		}
+		int dedicated = (int)(ns >> 20);
+		int dedicatedRounded = dedicated % 16 == 0 ? dedicated : (dedicated / 16 + 1) * 16;
+		return dedicatedRounded < 2048;
+	}
+
+	internal static int GetDedicatedVideoMemoryMB(int round)
+	{
+		int megabytes = (int)(ns >> 20);
+		if (megabytes % round == 0)
+		{
+			return megabytes;
+		}
+		return (megabytes / round + 1) * round;
+	}
+
+	internal static int GetSharedVideoMemoryMB(int round)
+	{
+		int megabytes = (int)(nl >> 20);
+		if (megabytes % round == 0)
+		{
+			return megabytes;
+		}
+		return (megabytes / round + 1) * round;
+	}
+
+	internal static bool IsUnifiedMemory()
+	{
+		return ne;
+	}
+
+	internal static bool GetDeviceFlag()
+	{
+		return ni;
+	}
+
+	internal static unsafe int SoundDeviceEnumCallback(_GUID* guid, char* desc, char* mod, void* list)
+	{
+		nc = guid;
+		nu = desc;
+		nh = mod;
+		return 1;
+	}
+
+	internal static int GetSystemMemoryMB(int round)
+	{
+		round = round >= 1 ? round : 1;
+		int megabytes = (int)(na >> 20);
+		if (megabytes % round == 0)
+		{
+			return megabytes;
+		}
+		return (megabytes / round + 1) * round;
+	}
+
+	internal static float GetVertexShaderVersion()
+	{
+		return mz;
+	}
+
+	internal static float GetPixelShaderVersion()
+	{
+		return nv;
+	}
+
+	internal static uint CountSetBits(ulong bitMask)
+	{
+		uint count = 0u;
+		ulong bit = 1ul << 63;
+		for (uint remaining = 64u; remaining > 0u; remaining--)
+		{
+			if ((bit & bitMask) != 0ul)
+			{
+				count++;
+			}
+			bit >>= 1;
+		}
+		return count;
+	}
+
+	internal static int GetLogicalProcessorCount()
+	{
+		amr();
+		return (int)nn;
+	}
+
+	internal static unsafe void Destroy(std.cg* h)
+	{
+	}
+
+	internal static unsafe void Destroy(std.ci* h)
+	{
+	}
+
+	internal static unsafe void Destroy(std.cj._Bxty* h)
+	{
+	}
+
+	internal static unsafe void Destroy(std.ck._Bxty* h)
+	{
+	}
+
+	internal static unsafe ulong MaxSize(std.bs* h)
+	{
+		return 9223372036854775807ul;
+	}
+
+	internal static unsafe void DestroyRange(std.bx* h, tagSIZE* _First, tagSIZE* _Last)
+	{
+	}
+
+	internal static int ToNativeMode(int _Mode)
+	{
+		int flags = (_Mode & 1) != 0 ? 0 : 4;
+		if ((_Mode & 2) == 0)
+		{
+			flags |= 2;
+		}
+		if ((_Mode & 8) != 0)
+		{
+			flags |= 8;
+		}
+		if ((_Mode & 4) != 0)
+		{
+			flags |= 16;
+		}
+		return flags;
+	}
+
+	internal static unsafe void MoveRange(std.bx* h, tagSIZE* _First, tagSIZE* _Last, tagSIZE* _Dest)
+	{
+		apm(_First, _Last, _Dest, (std.cl*)h);
+	}
+
+	internal static unsafe tagSIZE* Allocate(std.cl* h, ulong _Count)
+	{
+		ulong size = _Count * 8ul;
+		if (2305843009213693951ul < _Count)
+		{
+			size = ulong.MaxValue;
+		}
+		void* block;
+		if (size >= 4096ul)
+		{
+			block = apl(size);
+		}
+		else if (size != 0ul)
+		{
+			block = @new(size);
+		}
+		else
+		{
+			block = null;
+		}
+		return (tagSIZE*)block;
+	}
+
+	internal static unsafe ulong MaxSize(std.bu* h)
+	{
+		return 9223372036854775806ul;
+	}
+
+	internal static unsafe char* Allocate(std.cm* h, ulong _Count)
+	{
+		ulong size = _Count * 2ul;
+		if (9223372036854775807ul < _Count)
+		{
+			size = ulong.MaxValue;
+		}
+		void* block;
+		if (size >= 4096ul)
+		{
+			block = apl(size);
+		}
+		else if (size != 0ul)
+		{
+			block = @new(size);
+		}
+		else
+		{
+			block = null;
+		}
+		return (char*)block;
+	}
+
+	internal static unsafe int StringCchCopyW(char* pszDest, ulong cchDest, char* pszSrc)
+	{
+		int hr = 0;
+		if (cchDest == 0ul || cchDest > 2147483647ul)
+		{
+			hr = -2147024809;
+		}
+		int result = hr;
+		if (hr >= 0)
+		{
+			result = apq(pszDest, cchDest, 0ul, pszSrc, 2147483646ul);
+		}
+		else if (cchDest > 0ul)
+		{
+			*pszDest = '\0';
+		}
+		return result;
+	}
+
+	internal static unsafe int ValidateDestination(char* pszDest, ulong cchDest, ulong cchMax)
+	{
+		int hr = 0;
+		if (cchDest == 0ul || cchDest > cchMax)
+		{
+			hr = -2147024809;
+		}
+		return hr;
+	}
+
+	internal static void EmptyInitializer()
+	{
+	}
+
+	internal static unsafe void DestroyRange(std.ge* h, sbyte* _First, sbyte* _Last)
+	{
+	}
+
+	internal static unsafe std.cn* AsBase(std.gg* h)
+	{
+		return (std.cn*)h;
+	}
+
+	internal static unsafe int DestroySpectra(KS.CAdx2DspSpectra* h)
+	{
+		CriAtomDspSpectraObj** spectra = (CriAtomDspSpectraObj**)h;
+		criAtomDspSpectra_Destroy(*spectra);
+		*spectra = null;
+		return 0;
+	}
+
+	internal static unsafe int GetFormattedLength(char* pszFormat, sbyte* args)
+	{
+		int length = __stdio_common_vswprintf(*__local_stdio_printf_options() | 6ul, null, 0ul, pszFormat, null, args);
+		return length >= 0 ? length : -1;
+	}
+
+	internal static unsafe ATL.IAtlStringMgr* AsBase(ATL.CAtlStringMgr* h)
+	{
+		return (ATL.IAtlStringMgr*)h;
+	}
+
+	internal static void EmptyTerminator()
+	{
+	}
+
+	internal static unsafe void Destroy(ATL.CAtlStringMgr* h)
+	{
+	}
+
+	internal static unsafe void Destroy(lannedex.atomic_t* h)
+	{
+	}
+
+	internal static unsafe void Destroy(lannedex.refrence_counter* h)
+	{
+	}
+
+	internal static unsafe int Overflow(lannedex.storage.memory_streambuf* h, int ch)
+	{
+		return -1;
+	}
+
+	internal static unsafe void Destroy(ATL.hf* h)
+	{
+		auo((ATL.hg*)h);
+	}
+
+	internal static unsafe void Destroy(std.hh* h)
+	{
+	}
+
+	internal static unsafe void FreeHead(std.hp* h)
+	{
+		Deallocate((std.hz*)h, *(std.hn**)h);
+	}
+
+	internal static unsafe void FreeHead(std.hu* h)
+	{
+		Deallocate((std.hx*)h, *(std.hs**)h);
+	}
+
+	internal static unsafe void Destroy(std.hi._Bxty* h)
+	{
+	}
+
+	internal static unsafe std.hw* SetIterator(std.hw* h, std.hj* _Pnode, std.hk* _Plist)
+	{
+		*(std.hj**)h = _Pnode;
+		return h;
+	}
+
+	internal static unsafe ulong MaxSize(std.hd* h)
+	{
+		return 9223372036854775806ul;
+	}
+
+	internal static unsafe ushort* Allocate(std.hv* h, ulong _Count)
+	{
+		ulong size = _Count * 2ul;
+		if (9223372036854775807ul < _Count)
+		{
+			size = ulong.MaxValue;
+		}
+		void* block;
+		if (size >= 4096ul)
+		{
+			block = apl(size);
+		}
+		else if (size != 0ul)
+		{
+			block = @new(size);
+		}
+		else
+		{
+			block = null;
+		}
+		return (ushort*)block;
+	}
+
+	internal static unsafe void DestroyRange(std.he* h, std.bu* _First, std.bu* _Last)
+	{
+		avv(_First, _Last, (std.hy*)h);
+	}
+
+	internal static unsafe std.hq* SetIterator(std.hq* h, std.hs* _Pnode, std.ht* _Plist)
+	{
+		*(std.hs**)h = _Pnode;
+		return h;
+	}
+
+	internal static unsafe std.hn* Allocate(std.hz* h, ulong _Count)
+	{
+		ulong size = _Count * 48ul;
+		if (384307168202282325ul < _Count)
+		{
+			size = ulong.MaxValue;
+		}
+		void* block;
+		if (size >= 4096ul)
+		{
+			block = apl(size);
+		}
+		else if (size != 0ul)
+		{
+			block = @new(size);
+		}
+		else
+		{
+			block = null;
+		}
+		return (std.hn*)block;
+	}
+
+	internal static unsafe std.hs* Allocate(std.hx* h, ulong _Count)
+	{
+		ulong size = _Count * 48ul;
+		if (384307168202282325ul < _Count)
+		{
+			size = ulong.MaxValue;
+		}
+		void* block;
+		if (size >= 4096ul)
+		{
+			block = apl(size);
+		}
+		else if (size != 0ul)
+		{
+			block = @new(size);
+		}
+		else
+		{
+			block = null;
+		}
+		return (std.hs*)block;
+	}
+
+	internal static unsafe void Deallocate(std.hx* _Al, std.hs* _Ptr)
+	{
+		delete(_Ptr, 48ul);
+	}
+
+	internal static unsafe void Deallocate(std.hz* _Al, std.hn* _Ptr)
+	{
+		delete(_Ptr, 48ul);
+	}
+
+	internal static void ThrowOutOfMemory()
+	{
+		aje(-2147024882);
+	}
+
+	internal static unsafe void FreeNode(std.hp* h, std.hn* _Pnode)
+	{
+		Deallocate((std.hz*)h, _Pnode);
+	}
+
+	internal static unsafe void FreeNode(std.gz* h, std.hn* _Newnode)
+	{
+		Deallocate((std.hz*)h, _Newnode);
+	}
+
+	internal static unsafe void FreeNode(std.hu* h, std.hs* _Pnode)
+	{
+		Deallocate((std.hx*)h, _Pnode);
+	}
+
+	internal static unsafe void FreeNode(std.hb* h, std.hs* _Newnode)
+	{
+		Deallocate((std.hx*)h, _Newnode);
+	}
+
+	internal static unsafe void FreeHead(std.hl* h)
+	{
+		Deallocate((std.iv*)h, *(std.hj**)h);
+	}
+
+	internal static unsafe std.hj* Allocate(std.iv* h, ulong _Count)
+	{
+		ulong size = _Count * 40ul;
+		if (461168601842738790ul < _Count)
+		{
+			size = ulong.MaxValue;
+		}
+		void* block;
+		if (size >= 4096ul)
+		{
+			block = apl(size);
+		}
+		else if (size != 0ul)
+		{
+			block = @new(size);
+		}
+		else
+		{
+			block = null;
+		}
+		return (std.hj*)block;
+	}
+
+	internal static unsafe void Deallocate(std.iv* _Al, std.hj* _Ptr)
+	{
+		delete(_Ptr, 40ul);
+	}
+
+	internal static unsafe std.bu* Allocate(std.hy* h, ulong _Count)
+	{
+		ulong size = _Count * 32ul;
+		if (576460752303423487ul < _Count)
+		{
+			size = ulong.MaxValue;
+		}
+		void* block;
+		if (size >= 4096ul)
+		{
+			block = apl(size);
+		}
+		else if (size != 0ul)
+		{
+			block = @new(size);
+		}
+		else
+		{
+			block = null;
+		}
+		return (std.bu*)block;
+	}
+
+	internal static unsafe void ReleaseHead(std.gw* h, std._Not_a_node_tag tag)
+	{
+	}
+
+	internal static unsafe void FreeNode(std.hl* h, std.hj* _Pnode)
+	{
+		Deallocate((std.iv*)h, _Pnode);
+	}
+
+	internal static unsafe bool IsConnected(lannedex.peripheral.input_physical_device* h)
+	{
+		return false;
+	}
+
+	internal static unsafe bool GetName(lannedex.peripheral.input_physical_device* h, std.bu* name)
+	{
+		return false;
+	}
+
+	internal static unsafe lannedex.peripheral.input_physical_device.device_type GetDeviceType(lannedex.peripheral.input_physical_device* h)
+	{
+		return lannedex.peripheral.input_physical_device.device_type.unknown;
+	}
+
+	internal static unsafe bool GetObjectName(lannedex.peripheral.input_physical_device* h, byte id, std.bu* name)
+	{
+		return false;
+	}
+
+	internal static unsafe byte GetObjectCount(lannedex.peripheral.input_physical_device* h)
+	{
+		return 0;
+	}
+
+	internal static unsafe bool IsPressed(lannedex.peripheral.input_physical_device* h, byte id)
+	{
+		return false;
+	}
+
+	internal static unsafe float GetValue(lannedex.peripheral.input_physical_device* h, byte id)
+	{
+		return 0f;
+	}
+
+	internal static unsafe bool GetObjectInfo(lannedex.peripheral.input_physical_device* h, byte id, lannedex.peripheral.input_physical_device.object_type* otype, int* on)
+	{
+		return false;
+	}
+
+	internal static unsafe int FindObject(lannedex.peripheral.input_physical_device* h, lannedex.peripheral.input_physical_device.object_type type, int n)
+	{
+		return -1;
+	}
+
+	internal static unsafe void SetValue(lannedex.peripheral.input_physical_device* h, byte id, float val)
+	{
+	}
+
+	internal static unsafe bool Initialize(lannedex.peripheral.input* h)
+	{
+		return false;
+	}
+
+	internal static unsafe bool Update(lannedex.peripheral.input* h, float elapsed)
+	{
+		return false;
+	}
+
+	internal static unsafe int GetDeviceCount(lannedex.peripheral.input* h, lannedex.peripheral.input_physical_device.device_type tp)
+	{
+		return 0;
+	}
+
+	internal static unsafe bool IsDeviceConnected(lannedex.peripheral.input* h, lannedex.peripheral.input_physical_device.device_type tp, int no)
+	{
+		return false;
+	}
+
+	internal static unsafe lannedex.peripheral.input_physical_device* GetDevice(lannedex.peripheral.input* h, lannedex.peripheral.input_physical_device.device_type tp, int no)
+	{
+		return null;
+	}
+
+	internal static unsafe lannedex.peripheral.input_physical_device.device_type GetDeviceType(lannedex.peripheral.input_joystick_dx8* h)
+	{
+		return lannedex.peripheral.input_physical_device.device_type.joystick;
+	}
+
+	internal static unsafe int EnumKeyboardObjectsCallback(DIDEVICEOBJECTINSTANCEW* lpddoi, void* pvRef)
+	{
+		return bac((lannedex.peripheral.input_keyboard_dx8*)pvRef, lpddoi) ? 1 : 0;
+	}
+
+	internal static unsafe lannedex.peripheral.input_physical_device.device_type GetDeviceType(lannedex.peripheral.input_keyboard_dx8* h)
+	{
+		return lannedex.peripheral.input_physical_device.device_type.keyboard;
+	}
+
+	internal static unsafe lannedex.peripheral.input_joystick_dx8.obj_info* InitObjInfo(lannedex.peripheral.input_joystick_dx8.obj_info* h)
+	{
+		amv((std.bu*)h);
+		return h;
+	}
+
+	internal static unsafe int EnumJoystickObjectsCallback(DIDEVICEOBJECTINSTANCEW* lpddoi, void* pvRef)
+	{
+		return bar((lannedex.peripheral.input_joystick_dx8*)pvRef, lpddoi) ? 1 : 0;
+	}
+
+	internal static unsafe long inputProc(HWND__* hwnd, uint message, ulong wparam, long lparam)
+	{
+		return CallWindowProcW(aev, hwnd, message, wparam, lparam);
+	}
+
+	internal static unsafe int DIEnumDevicesCallback(DIDEVICEINSTANCEW* lpddi, void* pvRef)
+	{
+		return bbh((lannedex.peripheral.input_dx8*)pvRef, lpddi) ? 1 : 0;
+	}
+
+	internal static unsafe lannedex.peripheral.input_physical_device* GetDevice(lannedex.peripheral.input_dx8* h, lannedex.peripheral.input_physical_device.device_type tp, int no)
+	{
+		return bbk(h, tp, no);
+	}
+
+	internal static unsafe void Clear(std.je* h)
+	{
+		bby(h);
+	}
+
+	internal static unsafe void FreeHead(std.ji* h)
+	{
+		Deallocate((std.jk*)h, *(std.jg**)h);
+	}
+
+	internal static unsafe void DestroyRange(std.je* h, lannedex.peripheral.input_device_dx8** _First, lannedex.peripheral.input_device_dx8** _Last)
+	{
+	}
+
+	internal static unsafe std.jf* SetIterator(std.jf* h, std.jg* _Pnode, std.jh* _Plist)
+	{
+		*(std.jg**)h = _Pnode;
+		return h;
+	}
+
+	internal static unsafe std.iz* SetIterator(std.iz* h, lannedex.peripheral.input_device_dx8** _Parg, std._Container_base0* _Pvector)
+	{
+		*(lannedex.peripheral.input_device_dx8***)h = _Parg;
+		return h;
+	}
+
+	internal static unsafe std.jg* Allocate(std.jk* h, ulong _Count)
+	{
+		ulong size = _Count * 48ul;
+		if (384307168202282325ul < _Count)
+		{
+			size = ulong.MaxValue;
+		}
+		void* block;
+		if (size >= 4096ul)
+		{
+			block = apl(size);
+		}
+		else if (size != 0ul)
+		{
+			block = @new(size);
+		}
+		else
+		{
+			block = null;
+		}
+		return (std.jg*)block;
+	}
+
+	internal static unsafe void Deallocate(std.jk* _Al, std.jg* _Ptr)
+	{
+		delete(_Ptr, 48ul);
+	}
+
+	internal static unsafe void MoveRange(std.je* h, lannedex.peripheral.input_device_dx8** _First, lannedex.peripheral.input_device_dx8** _Last, lannedex.peripheral.input_device_dx8** _Dest)
+	{
+		bcu(_First, _Last, _Dest, (std.jj*)h);
+	}
+
+	internal static unsafe lannedex.peripheral.input_device_dx8** Allocate(std.jj* h, ulong _Count)
+	{
+		ulong size = _Count * 8ul;
+		if (2305843009213693951ul < _Count)
+		{
+			size = ulong.MaxValue;
+		}
+		void* block;
+		if (size >= 4096ul)
+		{
+			block = apl(size);
+		}
+		else if (size != 0ul)
+		{
+			block = @new(size);
+		}
+		else
+		{
+			block = null;
+		}
+		return (lannedex.peripheral.input_device_dx8**)block;
+	}
+
+	internal static unsafe void ReleaseHead(std.jd* h, std._Not_a_node_tag tag)
+	{
+	}
+
+	internal static unsafe void FreeNode(std.ji* h, std.jg* _Pnode)
+	{
+		Deallocate((std.jk*)h, _Pnode);
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal static unsafe ValueType GetExitLock()
+	{
+		if (exitLockHandle != null)
+		{
+			IntPtr handle = new IntPtr(exitLockHandle);
+			return (ValueType)GCHandle.FromIntPtr(handle);
+		}
+		return null;
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal static unsafe void SetExitLock(object value)
+	{
+		exitLockHandle = null;
+		bdf(value);
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal static bool IsExitLockInitialized()
+	{
+		return bdg() != null;
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal static void AddExitLockReference()
+	{
+		if (!IsExitLockInitialized())
+		{
+			SetExitLock(new object());
+			exitLockRefCount = 0;
+		}
+		exitLockRefCount = exitLockRefCount + 1;
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal static void RemoveExitLockReference()
+	{
+		exitLockRefCount = exitLockRefCount - 1;
+		if (exitLockRefCount == 0)
+		{
+			bdh();
+		}
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal static void EnterExitLock()
+	{
+		Monitor.Enter(bdg());
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal static void ExitExitLock()
+	{
+		Monitor.Exit(bdg());
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal static bool TryEnterExitLock()
+	{
+		bool entered = false;
+		if (IsExitLockInitialized())
+		{
+			EnterExitLock();
+			entered = true;
+		}
+		return entered;
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal static bool TryExitExitLock()
+	{
+		bool exited = false;
+		if (IsExitLockInitialized())
+		{
+			ExitExitLock();
+			exited = true;
+		}
+		return exited;
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal static bool InitializeExitLock()
+	{
+		AddExitLockReference();
+		return IsExitLockInitialized();
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal static void ReleaseExitLock()
+	{
+		RemoveExitLockReference();
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal static unsafe int _initatexit_m()
+	{
+		int result = 0;
+		if (InitializeExitLock())
+		{
+			IntPtr block = Marshal.AllocHGlobal(256);
+			ahx = (delegate*<void>*)EncodePointer(block.ToPointer());
+			aib = ahx;
+			ahy = 32ul;
+			result = 1;
+		}
+		return result;
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal static unsafe int _initatexit_app_domain()
+	{
+		if (InitializeExitLock())
+		{
+			IntPtr block = Marshal.AllocHGlobal(256);
+			__onexitbegin_app_domain = (delegate*<void>*)EncodePointer(block.ToPointer());
+			__onexitend_app_domain = __onexitbegin_app_domain;
+			__exit_list_size_app_domain = 32ul;
+		}
+		return 1;
+	}
+
+	internal static void ThrowNestedModuleLoadException(Exception innerException, Exception nestedException)
+	{
+		throw new b.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
+	}
+
+	internal static void ThrowModuleLoadException(string errorMessage)
+	{
+		throw new b.ModuleLoadException(errorMessage);
+	}
+
+	internal static void ThrowModuleLoadException(string errorMessage, Exception innerException)
+	{
+		throw new b.ModuleLoadException(errorMessage, innerException);
+	}
+
+	internal static void RegisterModuleUninitializer(EventHandler handler)
+	{
+		b.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
+	}
+
+	internal static bool __scrt_is_safe_for_managed_code()
+	{
+		return __scrt_native_dllmain_reason > 1u;
+	}
+
+	[SecuritySafeCritical]
+	internal static unsafe int NoOpCallback(void* cookie)
+	{
+		GC.KeepAlive(int.MaxValue);
+		return 0;
+	}
+
+	[SecuritySafeCritical]
+	internal static bool NeedsNativeInitialization()
+	{
+		return bdy() && !aij || bdz() && !aip && __scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized;
+	}
+
+	internal static bool IsNativeInitialized()
+	{
+		return aih;
+	}
+
+	internal static void ResetInitialized()
+	{
+		initialized = 0;
+	}
+
+	internal static void ResetUninitialized()
+	{
+		uninitialized = 0;
+	}
+
+	internal static void ResetIsDefaultDomain()
+	{
+		isDefaultDomain = false;
+	}
+
+	internal static void ResetVtablesProgress()
+	{
+		vtablesProgress = b.Progress.NotStarted;
+	}
+
+	internal static void ResetNativeProgress()
+	{
+		nativeProgress = b.Progress.NotStarted;
+	}
+
+	internal static void ResetPerProcessProgress()
+	{
+		perProcessProgress = b.Progress.NotStarted;
+	}
+
+	internal static void ResetPerAppDomainProgress()
+	{
+		perAppDomainProgress = b.Progress.NotStarted;
+	}
+
+	[SecuritySafeCritical]
+	internal static unsafe void InitializeDefaultAppDomain(b.LanguageSupport* h)
+	{
+		SetHandleTarget((jm*)h, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+		bec();
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal static unsafe void InitializeUninitializer(b.LanguageSupport* h)
+	{
+		SetHandleTarget((jm*)h, "The C++ module failed to load during registration for the unload events.\n");
+		RegisterModuleUninitializer(new EventHandler(DomainUnload));
+	}
+
+	[SecurityCritical]
+	internal static void RunAppExitCallback()
+	{
+		_app_exit_callback();
+	}
+
+	[SecurityCritical]
+	internal static unsafe int ExitCallback(void* cookie)
+	{
+		_exit_callback();
+		aij = false;
+		if (aim)
+		{
+			_cexit();
+			__scrt_current_native_startup_state = __scrt_native_startup_state.uninitialized;
+			aim = false;
+		}
+		aip = false;
+		return 0;
+	}
+
+	[PrePrepareMethod]
+	[SecurityCritical]
+	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+	internal static void DomainUnload(object sender, EventArgs e)
+	{
+		if (initialized != 0 && Interlocked.Exchange(ref uninitialized, 1) == 0)
+		{
+			bool lastReference = Interlocked.Decrement(ref aik) == 0;
+			RunAppExitCallback();
+			if (lastReference)
+			{
+				bet();
+			}
+		}
+	}
+
+	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal static unsafe void Cleanup(b.LanguageSupport* h, Exception innerException)
+	{
+		try
+		{
+			bool lastReference = Interlocked.Decrement(ref aik) == 0;
+			RunAppExitCallback();
+			if (lastReference)
+			{
+				bet();
+			}
+		}
+		catch (Exception nestedException)
+		{
+			ThrowNestedModuleLoadException(innerException, nestedException);
+		}
+		catch
+		{
+			ThrowNestedModuleLoadException(innerException, null);
+		}
+	}
+
+	[SecurityCritical]
+	internal static unsafe b.LanguageSupport* ConstructLanguageSupport(b.LanguageSupport* h)
+	{
+		AllocHandle((jm*)h);
+		return h;
+	}
+
+	[SecurityCritical]
+	internal static unsafe void DestructLanguageSupport(b.LanguageSupport* h)
+	{
+		FreeHandle((jm*)h);
+	}
+
+	[SecurityCritical]
+	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+	[DebuggerStepThrough]
+	internal static unsafe void Initialize(b.LanguageSupport* h)
+	{
+		bool referenceAdded = false;
+		RuntimeHelpers.PrepareConstrainedRegions();
+		try
+		{
+			SetHandleTarget((jm*)h, "The C++ module failed to load.\n");
+			RuntimeHelpers.PrepareConstrainedRegions();
+			try
+			{
+			}
+			finally
+			{
+				Interlocked.Increment(ref aik);
+				referenceAdded = true;
+			}
+			beq(h);
+		}
+		catch (Exception exception)
+		{
+			if (referenceAdded)
+			{
+				Cleanup(h, exception);
+			}
+			ThrowModuleLoadException(GetHandleTarget((jm*)h), exception);
+		}
+		catch
+		{
+			if (referenceAdded)
+			{
+				Cleanup(h, null);
+			}
+			ThrowModuleLoadException(GetHandleTarget((jm*)h), (Exception)null);
+		}
+	}
+
+	[SecuritySafeCritical]
+	internal static unsafe string GetHandleTarget(jm* h)
+	{
+		IntPtr pointer = new IntPtr(*(long*)h);
+		GCHandle handle = (GCHandle)pointer;
+		return (string)handle.Target;
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal static unsafe jm* SetHandleTarget(jm* h, string t)
+	{
+		IntPtr pointer = new IntPtr(*(long*)h);
+		GCHandle handle = (GCHandle)pointer;
+		handle.Target = t;
+		return h;
+	}
+
+	[SecurityCritical]
+	[DebuggerStepThrough]
+	internal static unsafe void FreeHandle(jm* h)
+	{
+		IntPtr pointer = new IntPtr(*(long*)h);
+		GCHandle handle = (GCHandle)pointer;
+		handle.Free();
+		*(long*)h = 0L;
+	}
+
+	[DebuggerStepThrough]
+	[SecuritySafeCritical]
+	internal static unsafe jm* AllocHandle(jm* h)
+	{
+		IntPtr pointer = (IntPtr)GCHandle.Alloc(null);
+		*(long*)h = (long)pointer;
+		return h;
+	}
+
+	[DebuggerStepThrough]
+	internal static ModuleHandle GetThisModuleHandle()
+	{
+		return typeof(b.ThisModule).Module.ModuleHandle;
+	}
+
+	[DebuggerStepThrough]
+	[SecurityCritical]
+	internal static unsafe delegate*<void*> ResolveFunctionPointer(delegate*<void*> methodToken)
+	{
+		ModuleHandle module = GetThisModuleHandle();
+		RuntimeMethodHandle method = module.ResolveMethodHandle((int)(long)(void*)methodToken);
+		IntPtr functionPointer = method.GetFunctionPointer();
+		return (delegate*<void*>)functionPointer.ToPointer();
+	}
+}

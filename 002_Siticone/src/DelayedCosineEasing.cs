@@ -1,0 +1,11 @@
+using System;
+
+internal static class DelayedCosineEasing
+{
+    public static double Ease(
+      double progress)
+    {
+        double delay = 0.6;
+        return 1.0 - Math.Cos(((((progress <= delay) ? delay : progress) - delay) * 3.1415926535897931) / (2.0 - 2.0 * delay));
+    }
+}

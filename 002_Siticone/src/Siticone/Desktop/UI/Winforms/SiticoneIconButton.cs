@@ -1,0 +1,163 @@
+using Siticone.Desktop.UI.WinForms.Suite;
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+
+namespace Siticone.Desktop.UI.WinForms
+{
+    internal class SiticoneIconButton : SiticoneControlBase
+    {
+        private CustomizableEdges borderEdges;
+        private Color fillColor;
+        private Point mousePoint;
+        public SiticoneIconButton()
+          : base()
+        {
+            this.SetStyle(ControlStyles.UserPaint | ControlStyles.ResizeRedraw | ControlStyles.Selectable | ControlStyles.UserMouse | ControlStyles.SupportsTransparentBackColor | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
+            this.DoubleBuffered = Siticone.Desktop.UI.WinForms.Helpers.GraphicsHelper.OptimizedDoubleBuffered;
+            borderEdges = new CustomizableEdges();
+        }
+        [Description("Style the control's border sides.")]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        [TypeConverter(typeof(Siticone.Desktop.UI.WinForms.CustomizableEdgesConverter))]
+        [Browsable(true)]
+        public virtual CustomizableEdges CustomizableEdges
+        {
+            get => borderEdges;
+            set
+            {
+                if (borderEdges != value)
+                {
+                    borderEdges = value; 
+                    if (borderEdges != null)
+                        borderEdges.Owner = this;
+                    Invalidate();
+                }
+            }
+        }
+        [DefaultValue(typeof(Color), "")]
+        [Browsable(true)]
+        public Color FillColor
+        {
+            get => fillColor;
+            set
+            {
+                fillColor = value;
+                Invalidate();
+            }
+        }
+        private bool isLeft(Point point)
+        {
+            if (point.Y < Height / 2)
+                    return true;
+            return false;
+        }
+        private bool isRight(Point point)
+        {
+            if (point.Y > Height / 2)
+                return true;
+            return false;
+        }
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            mousePoint = e.Location;
+            base.OnMouseMove(e);
+        }
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            if (isLeft(this.mousePoint))
+                OnLeftClick(EventArgs.Empty);
+            else
+                OnRightClick(EventArgs.Empty);
+        }
+        /// <summary>
+        /// Fires when the upper half of the control is clicked
+        /// </summary>
+        public event EventHandler LeftClick;
+        [EditorBrowsable(EditorBrowsableState.Advanced)]
+        protected virtual void OnLeftClick(EventArgs e)
+        {
+            if (this.LeftClick == null)
+                return;
+            this.LeftClick((object)this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Fires when the lower half of the control is clicked
+        /// </summary>
+        public event EventHandler RightClick;
+        [EditorBrowsable(EditorBrowsableState.Advanced)]
+        protected virtual void OnRightClick(EventArgs e)
+        {
+            if (this.RightClick == null)
+                return;
+            this.RightClick((object)this, EventArgs.Empty);
+        }
+        private Image GenerateButton()
+        {
+            int width = Height + Width;
+            int height = Height;
+            Bitmap bitmap = new Bitmap(width, height);
+            Graphics graphics = Graphics.FromImage((Image)bitmap);
+            Rectangle rect = new Rectangle(0, 0, bitmap.Width, bitmap.Height);
+            if (BorderRadius <= 0)
+            {
+                graphics.FillRectangle((Brush)new SolidBrush(FillColor), rect);
+                Siticone.Desktop.UI.WinForms.Helpers.GraphicsHelper.DrawBorder(graphics, new SolidBrush(BorderColor), rect, BorderThickness, BorderStyle);
+            }
+            else
+            {
+                graphics.SmoothingMode = SmoothingMode.AntiAlias;
+                GraphicsPath graphicsPath = Siticone.Desktop.UI.WinForms.Helpers.GraphicsHelper.RoundRect(Siticone.Desktop.UI.WinForms.Helpers.GraphicsHelper.AdjustBounds((RectangleF)rect), BorderRadius * 2, borderEdges);
+                graphics.FillPath((Brush)new SolidBrush(FillColor), graphicsPath);
+                graphics.SmoothingMode = SmoothingMode.HighQuality;
+                if (BackgroundImage == null & BorderThickness == 0)
+                    Siticone.Desktop.UI.WinForms.Helpers.GraphicsHelper.DrawRoundBorder(graphics, new SolidBrush(BorderColor), rect, BorderRadius, BorderThickness, DashStyle.Solid, CustomizableEdges);
+                else
+                    Siticone.Desktop.UI.WinForms.Helpers.GraphicsHelper.DrawRoundBorder(graphics, new SolidBrush(BorderColor), rect, BorderRadius, BorderThickness, BorderStyle, CustomizableEdges);
+            }
+            return (Image)bitmap;
+        }
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            Graphics graphics = e.Graphics;
+            graphics.DrawImage(GenerateButton(), new Rectangle(-Height, 0, Width + Height, Height));
+            graphics.PixelOffsetMode = PixelOffsetMode.HighQuality;
+            #region Arrow Icon
+            Image image1 = (Image)GenerateArrow(ForeColor);
+            image1.RotateFlip(RotateFlipType.Rotate180FlipX);
+            graphics.DrawImage(image1, new Rectangle(this.Width / 2 - (4 + BorderRadius / 10), this.Height / 2 - 13, 15, 15));
+            graphics.DrawImage((Image)GenerateArrow(ForeColor), new Rectangle(this.Width / 2 - (4 + BorderRadius / 10), this.Height / 2 - 1, 15, 15));
+            #endregion
+            base.OnPaint(e);
+        }
+        private Bitmap GenerateArrow(Color ArrowColor)
+        {
+            Point[] points = { new Point(20 - 20, 20 / 2 - 2), new Point(20 - 9, 20 / 2 - 2), new Point(20 - 15, 20 / 2 + 4) };
+            Bitmap b = new Bitmap(20, 20);
+            Graphics g = Graphics.FromImage(b);
+            g.FillPolygon(new SolidBrush(ArrowColor), points);
+            return b;
+        }
+
+        /// <summary>
+        /// Fires when the control receives focus
+        /// </summary>
+        public event EventHandler FocusReceived;
+        [EditorBrowsable(EditorBrowsableState.Advanced)]
+        protected virtual void OnFocusReceived(EventArgs e)
+        {
+            if (this.FocusReceived == null)
+                return;
+            this.FocusReceived((object)this, EventArgs.Empty);
+        }
+        protected override void OnGotFocus(EventArgs e)
+        {
+            OnFocusReceived(e);
+            base.OnGotFocus(e);
+        }
+    }
+}
