@@ -1,0 +1,47 @@
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using TestApp;
+using Xunit;
+
+namespace Siticone.Tests
+{
+    public class TestAppTests
+    {
+        [Fact]
+        public void StylerDialogListsTheGridsAndStylesOnlyTheCheckedOnes()
+        {
+            using (var form = Program.CreateMainForm())
+            {
+                form.Show();
+                var grids = form.Controls.Find("grids", false)[0].Controls.OfType<DataGridView>().ToArray();
+                using (var dialog = new DataGridViewStylerDialog { myControl = form })
+                {
+                    dialog.Show(form);
+                    Poll(() => dialog.Appearance != null);
+                    var list = dialog.Controls.OfType<CheckedListBox>().Single();
+                    Assert.Equal(new[] { "grids.orders", "grids.customers" }, list.Items.Cast<string>());
+
+                    list.SetItemChecked(1, false);
+                    dialog.Controls.Find("panel1", false)[0].Controls.Find("vHeader", false)[0].BackColor = Color.Red;
+                    ((Button)dialog.Controls.Find("btOK", false)[0]).PerformClick();
+
+                    Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                    Assert.Equal(Color.Red, grids[0].ColumnHeadersDefaultCellStyle.BackColor);
+                    Assert.NotEqual(Color.Red, grids[1].ColumnHeadersDefaultCellStyle.BackColor);
+                }
+            }
+        }
+
+        internal static void Poll(System.Func<bool> done)
+        {
+            var until = System.DateTime.Now.AddSeconds(5);
+            while (!done() && System.DateTime.Now < until)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+            Assert.True(done());
+        }
+    }
+}
