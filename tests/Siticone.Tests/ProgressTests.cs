@@ -1,0 +1,151 @@
+using System;
+using System.ComponentModel.Design;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Windows.Forms.Design;
+using Siticone.Desktop.UI.WinForms;
+using Siticone.Desktop.UI.WinForms.Enums;
+using Xunit;
+
+namespace Siticone.Tests
+{
+    public class ProgressTests
+    {
+        static void Call(Control control, string method, EventArgs e) =>
+            typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e });
+
+        static Bitmap Paint(Control control)
+        {
+            var bmp = new Bitmap(control.Width, control.Height);
+            using (var g = Graphics.FromImage(bmp))
+                Call(control, "OnPaint", new PaintEventArgs(g, control.ClientRectangle));
+            return bmp;
+        }
+
+        [Fact]
+        public void CircleProgressBarDrawsItsArcForItsValue()
+        {
+            using (var form = new Form())
+            {
+                var bar = new SiticoneCircleProgressBar { ProgressColor = Color.Red, ProgressColor2 = Color.Red, FillColor = Color.Blue, Value = 50 };
+                form.Controls.Add(bar);
+                form.Show();
+                int mid = bar.Height / 2, edge = bar.Width / 20 + 1;
+
+                using (var bmp = Paint(bar))
+                {
+                    Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(bar.Width - edge, mid).ToArgb());
+                    Assert.Equal(Color.Blue.ToArgb(), bmp.GetPixel(edge, mid).ToArgb());
+                }
+                bar.Backwards = true;
+                using (var bmp = Paint(bar))
+                    Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(edge, mid).ToArgb());
+                bar.Value = 500;
+                Assert.Equal(100, bar.Value);
+            }
+        }
+
+        [Fact]
+        public void ProgressIndicatorsAnimateWhileStartedOnly()
+        {
+            using (var form = new Form())
+            {
+                var indicators = new SiticoneProgressIndicator[] { new SiticoneProgressIndicator(), new SiticoneWinProgressIndicator { AutoStart = true } };
+                form.Controls.AddRange(indicators);
+                indicators[0].Start();
+                form.Show();
+                foreach (var indicator in indicators)
+                {
+                    int step = indicator.Step;
+                    TestAppTests.Poll(() => indicator.Step > step + 1);
+                    indicator.Stop();
+                    step = indicator.Step;
+                    for (int i = 0; i < 10; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(20); }
+                    Assert.Equal(step, indicator.Step);
+                }
+                Assert.Equal(ProgressIndicatorStyle.Windows, indicators[1].Style);
+            }
+        }
+
+        [Fact]
+        public void TaskBarProgressKeepsValueInBoundsAndHandsItToTheTaskBar()
+        {
+            using (var progress = new SiticoneTaskBarProgress { Minimum = 10, Maximum = 20 })
+            {
+                int changes = 0;
+                progress.ValueChanged += (s, e) => changes++;
+                progress.Increment(50);
+                Assert.Equal(20, progress.Value);
+                progress.Decrement(50);
+                Assert.Equal(10, progress.Value);
+                Assert.Equal(2, changes);
+
+                using (var form = new Form())
+                {
+                    progress.TargetForm = form;
+                    // Under Mono the task bar's COM object cannot be created: the call stops in TaskBarNative.
+                    var error = Record.Exception(() => progress.Value = 15);
+                    Assert.True(error == null || error.StackTrace.Contains("TaskBarNative.SetProgressValue"), error?.ToString());
+                    Assert.Equal(15, progress.Value);
+                }
+            }
+        }
+
+        [Fact]
+        public void TrackBarsMoveTheirThumbByMouseAndKeysWithinBounds()
+        {
+            foreach (var bar in new SiticoneTrackBar[] { new SiticoneTrackBar(), new SiticoneVTrackBar() })
+                using (var form = new Form { ClientSize = new Size(400, 400) })
+                {
+                    form.Controls.Add(bar);
+                    form.Show();
+                    int changed = 0;
+                    var scrolls = new System.Collections.Generic.List<ScrollEventType>();
+                    bar.ValueChanged += (s, e) => changed++;
+                    bar.Scroll += (s, e) => scrolls.Add(e.Type);
+                    bool vertical = bar is SiticoneVTrackBar;
+
+                    Call(bar, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, vertical ? 10 : 1000, vertical ? -50 : 10, 0));
+                    Call(bar, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+                    Assert.Equal(100, bar.Value);
+                    Call(bar, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, vertical ? 10 : bar.Width / 2, vertical ? bar.Height / 2 : 10, 0));
+                    Assert.Equal(50, bar.Value);
+                    Call(bar, "OnKeyDown", new KeyEventArgs(Keys.Home));
+                    Call(bar, "OnKeyDown", new KeyEventArgs(Keys.Left));
+                    Assert.Equal(0, bar.Value);
+                    Call(bar, "OnKeyDown", new KeyEventArgs(Keys.PageUp));
+                    Assert.Equal(5, bar.Value);
+
+                    Assert.Equal(4, changed);
+                    Assert.Equal(new[] { ScrollEventType.ThumbTrack, ScrollEventType.EndScroll, ScrollEventType.ThumbTrack,
+                        ScrollEventType.First, ScrollEventType.SmallDecrement, ScrollEventType.LargeIncrement }, scrolls.ToArray());
+                }
+        }
+
+        [Fact]
+        public void DesignersActionListsChangeTheirControls()
+        {
+            using (var surface = new DesignSurface(typeof(Form)))
+            {
+                var host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+                var cases = new (Type type, string property, object value)[]
+                {
+                    (typeof(SiticoneCircleProgressBar), "Value", 40),
+                    (typeof(SiticoneProgressIndicator), "ProgressColor", Color.Red),
+                    (typeof(SiticoneTrackBar), "Style", TrackBarStyle.Metro),
+                };
+                foreach (var (type, property, value) in cases)
+                {
+                    var control = host.CreateComponent(type);
+                    var list = ((ControlDesigner)host.GetDesigner(control)).ActionLists[0];
+                    foreach (var item in list.GetSortedActionItems().OfType<DesignerActionPropertyItem>())
+                        list.GetType().GetProperty(item.MemberName).GetValue(list);
+                    list.GetType().GetProperty(property).SetValue(list, value);
+                    Assert.Equal(value, type.GetProperty(property).GetValue(control));
+                }
+            }
+        }
+    }
+}
