@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 namespace Siticone.Desktop.UI.WinForms
 {
-    internal class AuxiliaryClass
+    public class AuxiliaryClass
     {
         private static readonly ContentAlignment AnyRight, AnyBottom, AnyCenter, AnyMiddle;
 

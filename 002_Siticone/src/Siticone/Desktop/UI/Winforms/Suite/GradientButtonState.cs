@@ -18,7 +18,7 @@ namespace Siticone.Desktop.UI.WinForms.Suite {
         public virtual Color FillColor2 {
             get { return state_fillColor2; }
             set {
-                if (state_fillColor2 != value) { state_fillColor2 = value; UpdateParent(); }
+                if (state_fillColor2 != value) { state_fillColor2 = value; InvalidateParent(); }
             }
         }
 

@@ -167,6 +167,25 @@ public class ShadowDecoration
         }
     }
 
+    /// <summary>
+    /// Another name for <see cref="BorderRadius"/>.
+    /// </summary>
+    [Browsable(false), EditorBrowsable(EditorBrowsableState.Never), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+    public int Radius
+    {
+        get => BorderRadius;
+        set => BorderRadius = value;
+    }
+
+    // The controls hand their own border radius to the shadow under these names.
+    internal void UpdateBorderRadius(int radius) => BorderRadius = radius;
+    internal void SetBorderRadius(int radius) => BorderRadius = radius;
+    internal void SetControlBorderRadius(int radius) => BorderRadius = radius;
+    internal void SetDecoration(int radius) => BorderRadius = radius;
+    internal void ApplyShadows(int radius) => BorderRadius = radius;
+    internal void AdjustShadingToBorderRadius(int radius) => BorderRadius = radius;
+    internal void RecieveShape(int radius) => BorderRadius = radius;
+
     private void UpdateShadowHost(bool shadowHostVisible)
     {
         if (ShadowHostIsValid())

@@ -1,0 +1,9 @@
+namespace Siticone.Desktop.UI.WinForms
+{
+    /// <summary>
+    /// Another name for <see cref="CustomizableEdgesConverter"/>.
+    /// </summary>
+    public class CustomizableEdgesTypeConverter : CustomizableEdgesConverter
+    {
+    }
+}
