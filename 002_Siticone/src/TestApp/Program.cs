@@ -28,7 +28,7 @@ namespace TestApp
                     grid.Rows.Add(i, name + " " + i);
                 grids.Controls.Add(grid);
             }
-            var style = new Button { Name = "style", Text = "Style grids...", Dock = DockStyle.Bottom, Height = 32 };
+            var style = new Siticone.Desktop.UI.WinForms.SiticoneGradientButton { Name = "style", Text = "Style grids...", Dock = DockStyle.Bottom, Height = 32 };
             style.Click += (s, e) =>
             {
                 using (var dialog = new DataGridViewStylerDialog { myControl = form })

@@ -532,7 +532,7 @@ namespace Siticone.Desktop.UI.WinForms
 
         /// <summary>
         /// Unchecks every other ICustomButtonControl with the same Parent, whatever its mode. An
-        /// unchecked sibling's own OnCheckedChanged does nothing further, so this does not recurse.
+        /// unchecked sibling's own OnCheckedChanged only repaints it, so this does not recurse.
         /// Nothing happens before the handle exists.
         /// </summary>
         private void UncheckOtherButtons()
@@ -561,15 +561,13 @@ namespace Siticone.Desktop.UI.WinForms
         [EditorBrowsable(EditorBrowsableState.Advanced)]
         protected virtual void OnCheckedChanged(EventArgs e)
         {
-            // In radio mode this returns before the Invalidate and the CheckedChanged event below.
-            // Checking a radio button only unchecks its siblings.
+            // Checking a radio button also unchecks its siblings.
             if (_buttonMode == ButtonMode.RadioButton)
             {
                 if (_checked && !DesignMode)
                 {
                     UncheckOtherButtons();
                 }
-                return;
             }
 
             // When animated, repaints come from the checked animation's progress ticks instead.
@@ -1178,17 +1176,17 @@ namespace Siticone.Desktop.UI.WinForms
                         g.SmoothingMode = SmoothingMode.AntiAlias;
                         g.PixelOffsetMode = PixelOffsetMode.HighQuality;
                         g.CompositingQuality = CompositingQuality.GammaCorrected;
-                        BackColor = Color.Transparent;
-
                         if (BackColor != Color.Transparent)
                         {
-                            using (var bmp = new Bitmap(control.Width, control.Height, g))
-                            {
-                                control.DrawToBitmap(bmp, control.ClientRectangle);
-                                g.TranslateTransform(control.Left - Left, control.Top - Top);
-                                g.DrawImageUnscaled(bmp, Point.Empty);
-                                g.TranslateTransform(Left - control.Left, Top - control.Top);
-                            }
+                            BackColor = Color.Transparent;
+                        }
+
+                        using (var bmp = new Bitmap(control.Width, control.Height, g))
+                        {
+                            control.DrawToBitmap(bmp, control.ClientRectangle);
+                            g.TranslateTransform(control.Left - Left, control.Top - Top);
+                            g.DrawImageUnscaled(bmp, Point.Empty);
+                            g.TranslateTransform(Left - control.Left, Top - control.Top);
                         }
                     }
                 }
@@ -1330,10 +1328,17 @@ namespace Siticone.Desktop.UI.WinForms
 
         /// <summary>
         /// The mode logic runs before base.OnClick, so Click handlers already see the new Checked
-        /// value. Clicking a checked radio button leaves it checked.
+        /// value. Clicking a checked radio button leaves it checked. A DialogResult other than None
+        /// is handed to the form, which closes a modal dialog.
         /// </summary>
         protected override void OnClick(EventArgs e)
         {
+            Form form = FindForm();
+            if (form != null && _dialogResult != DialogResult.None)
+            {
+                form.DialogResult = _dialogResult;
+            }
+
             switch(_buttonMode)
             {
                 case ButtonMode.RadioButton:

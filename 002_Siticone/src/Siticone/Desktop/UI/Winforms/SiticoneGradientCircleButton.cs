@@ -719,6 +719,9 @@ namespace Siticone.Desktop.UI.WinForms
 
         protected override void OnClick(EventArgs e)
         {
+            Form form = FindForm();
+            if (form != null && dialogResult != System.Windows.Forms.DialogResult.None)
+                form.DialogResult = dialogResult;
             switch (buttonType)
             {
                 case ButtonMode.ToogleButton:

@@ -1,0 +1,226 @@
+using System;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Siticone.Desktop.UI.Designer;
+using Siticone.Desktop.UI.Material.Animation;
+using Siticone.Desktop.UI.WinForms;
+using Siticone.Desktop.UI.WinForms.Enums;
+using Siticone.Desktop.UI.WinForms.Suite;
+using Xunit;
+
+namespace Siticone.Tests
+{
+    public class GradientButtonTests
+    {
+        private static object Call(object target, string method, params object[] args)
+        {
+            return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public,
+                null, args.Select(a => a.GetType()).ToArray(), null).Invoke(target, args);
+        }
+
+        private static T Field<T>(object target, string name)
+        {
+            for (var type = target.GetType(); type != null; type = type.BaseType)
+            {
+                var field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
+                if (field != null)
+                    return (T)field.GetValue(target);
+            }
+            throw new MissingFieldException(name);
+        }
+
+        private static object Get(object target, string path)
+        {
+            foreach (var name in path.Split('.'))
+                target = target.GetType().GetProperty(name).GetValue(target);
+            return target;
+        }
+
+        private static void Set(object target, string path, object value)
+        {
+            int dot = path.LastIndexOf('.');
+            if (dot >= 0)
+                target = Get(target, path.Substring(0, dot));
+            target.GetType().GetProperty(path.Substring(dot + 1)).SetValue(target, value);
+        }
+
+        /// <summary>
+        /// Paints the control through its own OnPaint and reads the pixel in its middle.
+        /// </summary>
+        private static Color Middle(Control control)
+        {
+            using (var bitmap = new Bitmap(control.Width, control.Height))
+            {
+                using (var g = Graphics.FromImage(bitmap))
+                    Call(control, "OnPaint", new PaintEventArgs(g, control.ClientRectangle));
+                return bitmap.GetPixel(control.Width / 2, control.Height / 2);
+            }
+        }
+
+        private static void Style(Control button)
+        {
+            button.Text = "";
+            foreach (var state in new[] { "", "HoverState.", "CheckedState." })
+            {
+                var color = state == "" ? Color.Blue : state == "HoverState." ? Color.Red : Color.Green;
+                Set(button, state + "FillColor", color);
+                Set(button, state + "FillColor2", color);
+            }
+            Set(button, "ButtonMode", ButtonMode.ToogleButton);
+        }
+
+        /// <summary>
+        /// Paints the default, hover, pressed and checked looks, clicks, and runs the hover animation.
+        /// </summary>
+        private static void PaintsStatesClicksAndAnimates(Control button)
+        {
+            Style(button);
+            using (var form = new Form())
+            {
+                form.Controls.Add(button);
+                form.Show();
+                int clicks = 0;
+                button.Click += (s, e) => clicks++;
+
+                Assert.Equal(Color.Blue.ToArgb(), Middle(button).ToArgb());
+                Call(button, "OnMouseEnter", EventArgs.Empty);
+                Assert.Equal(Color.Red.ToArgb(), Middle(button).ToArgb());
+                Call(button, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+                // Pressing darkens FillColor only: the middle lies between the pressed end (178) and the hover end (255).
+                Assert.InRange(Middle(button).R, 210, 222);
+                Call(button, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+                ((IButtonControl)button).PerformClick();
+                Assert.Equal(1, clicks);
+                Assert.Equal(Color.Green.ToArgb(), Middle(button).ToArgb());
+
+                var hover = Field<AnimationManager>(button, "HoveredAnimationManager");
+                var check = Field<AnimationManager>(button, "CheckedAnimationManager");
+                Set(button, "Checked", false);
+                Set(button, "Animated", true);
+                Call(button, "OnMouseLeave", EventArgs.Empty);
+                var ripple = Field<AnimationManager>(button, "AnimationManager");
+                TestAppTests.Poll(() => !hover.IsAnimating() && !check.IsAnimating() && !ripple.IsAnimating());
+                Call(button, "OnMouseEnter", EventArgs.Empty);
+                Assert.True(hover.IsAnimating());
+                TestAppTests.Poll(() => hover.GetProgress() == 1);
+                Assert.Equal(Color.Red.ToArgb(), Middle(button).ToArgb());
+            }
+        }
+
+        private static DialogResult ShowDialogAndClick(Control button)
+        {
+            ((IButtonControl)button).DialogResult = DialogResult.OK;
+            using (var dialog = new Form())
+            {
+                dialog.Controls.Add(button);
+                dialog.Shown += (s, e) =>
+                {
+                    ((IButtonControl)button).PerformClick();
+                    if (dialog.DialogResult == DialogResult.None)
+                        dialog.Close();
+                };
+                return dialog.ShowDialog();
+            }
+        }
+
+        [Fact]
+        public void GradientAndTileButtonsPaintStatesClickAnimateAndCloseADialog()
+        {
+            PaintsStatesClicksAndAnimates(new SiticoneGradientButton());
+            PaintsStatesClicksAndAnimates(new SiticoneGradientTileButton());
+            Assert.Equal(DialogResult.OK, ShowDialogAndClick(new SiticoneGradientButton()));
+
+            // TestApp's gradient button opens the styler dialog.
+            using (var form = TestApp.Program.CreateMainForm())
+            {
+                form.Show();
+                Form opened = null;
+                EventHandler close = (s, e) =>
+                {
+                    opened = Application.OpenForms.OfType<TestApp.DataGridViewStylerDialog>().FirstOrDefault();
+                    opened?.Close();
+                };
+                Application.Idle += close;
+                ((SiticoneGradientButton)form.Controls["style"]).PerformClick();
+                Application.Idle -= close;
+                Assert.NotNull(opened);
+            }
+        }
+
+        [Fact]
+        public void GradientCircleButtonPaintsStatesClicksAnimatesAndClosesADialog()
+        {
+            PaintsStatesClicksAndAnimates(new SiticoneGradientCircleButton());
+            Assert.Equal(DialogResult.OK, ShowDialogAndClick(new SiticoneGradientCircleButton()));
+        }
+
+        [Fact]
+        public void DesignersSmartTagsChangeTheButtons()
+        {
+            using (var surface = new DesignSurface(typeof(Form)))
+            {
+                var host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+                foreach (var type in new[] { typeof(SiticoneGradientButton), typeof(SiticoneGradientCircleButton) })
+                {
+                    var button = (Control)host.CreateComponent(type);
+                    var list = ((ComponentDesigner)host.GetDesigner(button)).ActionLists[0];
+                    foreach (DesignerActionPropertyItem item in list.GetSortedActionItems())
+                        Assert.NotNull(list.GetType().GetProperty(item.MemberName));
+
+                    Set(list, "ButtonMode", ButtonMode.RadioButton);
+                    Set(list, "FillColor2", Color.Orange);
+                    Set(list, "BorderThickness", 3);
+                    Assert.Equal(ButtonMode.RadioButton, Get(button, "ButtonMode"));
+                    Assert.Equal(Color.Orange, Get(button, "FillColor2"));
+                    Assert.Equal(3, Get(button, "BorderThickness"));
+                }
+            }
+        }
+
+        [Fact]
+        public void RadioButtonUnchecksItsSiblingsAndToggleButtonFlips()
+        {
+            using (var form = new Form())
+            {
+                var first = new SiticoneGradientButton { ButtonMode = ButtonMode.RadioButton };
+                var second = new SiticoneGradientButton { ButtonMode = ButtonMode.RadioButton };
+                var circle = new SiticoneGradientCircleButton { ButtonMode = ButtonMode.RadioButton };
+                var toggle = new SiticoneGradientButton { ButtonMode = ButtonMode.ToogleButton };
+                form.Controls.AddRange(new Control[] { first, second, circle, toggle });
+                form.Show();
+                int firstChanges = 0;
+                first.CheckedChanged += (s, e) => firstChanges++;
+
+                first.PerformClick();
+                first.PerformClick();
+                Assert.True(first.Checked);
+                circle.PerformClick();
+                Assert.True(circle.Checked);
+                Assert.False(first.Checked);
+                Assert.Equal(2, firstChanges);
+                second.PerformClick();
+                Assert.Equal(new[] { false, true, false }, new[] { first.Checked, second.Checked, circle.Checked });
+
+                toggle.PerformClick();
+                Assert.True(toggle.Checked);
+                toggle.PerformClick();
+                Assert.False(toggle.Checked);
+            }
+        }
+
+        [Fact]
+        public void CustomizableEdgesConvertToAndFromText()
+        {
+            var converter = TypeDescriptor.GetProperties(typeof(SiticoneGradientButton))["CustomizableEdges"].Converter;
+            Assert.Equal("True, False, True, True", converter.ConvertToInvariantString(new CustomizableEdges { TopRight = false }));
+            var edges = (CustomizableEdges)converter.ConvertFromInvariantString("False, True, True, False");
+            Assert.Equal(new[] { false, true, true, false }, new[] { edges.TopLeft, edges.TopRight, edges.BottomLeft, edges.BottomRight });
+            Assert.Throws<ArgumentException>(() => converter.ConvertFromInvariantString("True, False"));
+            Assert.True(converter.GetPropertiesSupported());
+        }
+    }
+}
