@@ -25,6 +25,89 @@ namespace Siticone.Tests
         }
 
         [Fact]
+        public void ProgressBarsFillToValueWithEachBrushMode()
+        {
+            foreach (var bar in new SiticoneProgressBar[] { new SiticoneProgressBar(), new SiticoneVProgressBar() })
+                using (var form = new Form { ClientSize = new Size(400, 400) })
+                {
+                    bar.Minimum = 50; bar.Maximum = 150; bar.Value = 100;
+                    bar.FillColor = Color.White; bar.ProgressColor = Color.Red; bar.ProgressColor2 = Color.Blue;
+                    form.Controls.Add(bar);
+                    form.Show();
+                    bool vertical = bar is SiticoneVProgressBar;
+                    int w = bar.Width, h = bar.Height;
+                    var filled = vertical ? new Point(w / 2, h * 3 / 4) : new Point(w / 4, h / 2);
+                    var empty = vertical ? new Point(w / 2, h / 4) : new Point(w * 3 / 4, h / 2);
+                    foreach (BrushMode mode in Enum.GetValues(typeof(BrushMode)))
+                    {
+                        bar.ProgressBrushMode = mode;
+                        using (var bmp = Paint(bar))
+                        {
+                            var color = bmp.GetPixel(filled.X, filled.Y);
+                            Assert.Equal(Color.White.ToArgb(), bmp.GetPixel(empty.X, empty.Y).ToArgb());
+                            Assert.NotEqual(Color.White.ToArgb(), color.ToArgb());
+                            if (mode != BrushMode.Gradient)
+                                Assert.Equal(mode == BrushMode.Solid, color.B == 0);
+                        }
+                    }
+                }
+        }
+
+        [Fact]
+        public void ProgressBarKeepsValueWithinItsBounds()
+        {
+            using (var bar = new SiticoneProgressBar { Maximum = 10, Value = 50 })
+            {
+                Assert.Equal(10, bar.Value);
+                bar.Value = -5;
+                Assert.Equal(0, bar.Value);
+                bar.Minimum = 20;
+                Assert.Equal((20, 20), (bar.Maximum, bar.Value));
+                bar.Maximum = 5;
+                Assert.Equal((5, 5), (bar.Minimum, bar.Value));
+                bar.Maximum = -1;
+                Assert.Equal((0, 0, 0), (bar.Minimum, bar.Maximum, bar.Value));
+            }
+        }
+
+        [Fact]
+        public void ProgressBarShowsTheTextOfItsTextMode()
+        {
+            using (var form = new Form())
+            {
+                var bar = new SiticoneProgressBar { Value = 40 };
+                var custom = new SiticoneProgressBar { Value = 40, ShowText = true, TextMode = ProgressBarTextMode.Custom };
+                form.Controls.AddRange(new Control[] { bar, custom });
+                form.Show();
+                foreach (var (mode, text) in new[] { (ProgressBarTextMode.Percentage, "40%"), (ProgressBarTextMode.Value, "40"), (ProgressBarTextMode.Custom, "abc") })
+                {
+                    bar.TextMode = mode;
+                    bar.Text = custom.Text = text;
+                    using (var hidden = Paint(bar))
+                    {
+                        bar.ShowText = true;
+                        using (var shown = Paint(bar))
+                        using (var expected = Paint(custom))
+                        {
+                            Assert.True(Same(shown, expected));
+                            Assert.False(Same(shown, hidden));
+                        }
+                        bar.ShowText = false;
+                    }
+                }
+            }
+        }
+
+        static bool Same(Bitmap a, Bitmap b)
+        {
+            for (int x = 0; x < a.Width; x++)
+                for (int y = 0; y < a.Height; y++)
+                    if (a.GetPixel(x, y) != b.GetPixel(x, y))
+                        return false;
+            return true;
+        }
+
+        [Fact]
         public void CircleProgressBarDrawsItsArcForItsValue()
         {
             using (var form = new Form())
