@@ -141,8 +141,12 @@ namespace Siticone.Tests
                 Form opened = null;
                 EventHandler close = (s, e) =>
                 {
-                    opened = Application.OpenForms.OfType<TestApp.DataGridViewStylerDialog>().FirstOrDefault();
-                    opened?.Close();
+                    var dialog = Application.OpenForms.OfType<TestApp.DataGridViewStylerDialog>().FirstOrDefault();
+                    if (dialog != null)
+                    {
+                        opened = dialog;
+                        dialog.Close();
+                    }
                 };
                 Application.Idle += close;
                 ((SiticoneGradientButton)form.Controls["style"]).PerformClick();
