@@ -1,0 +1,87 @@
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Security;
+
+internal partial class Module1
+{
+	/// <summary>The system's physical memory, in bytes.</summary>
+	internal static ulong na;
+
+	/// <summary>The display adapter's dedicated video memory, in bytes.</summary>
+	internal static ulong ns;
+
+	/// <summary>The system memory that the display adapter shares, in bytes.</summary>
+	internal static ulong nl;
+
+	/// <summary>The display adapter works in the system's memory (unified memory).</summary>
+	internal static bool ne;
+
+	/// <summary>The display adapter's vendor id (0x1002, 0x10DE, 0x8086, ...).</summary>
+	internal static uint ng;
+
+	/// <summary>The pixel shader version.</summary>
+	internal static float nv;
+
+	/// <summary>The vertex shader version.</summary>
+	internal static float mz;
+
+	/// <summary>The logical processors, as amr counts them.</summary>
+	internal static uint nn;
+
+	/// <summary>The device flag.</summary>
+	internal static bool ni;
+
+	/// <summary>The sound device last enumerated: its id, description and module.</summary>
+	internal static unsafe _GUID* nc;
+
+	internal static unsafe char* nu;
+
+	internal static unsafe char* nh;
+
+	/// <summary>The input window's procedure from before the input took it over.</summary>
+	internal static unsafe void* aev;
+
+	/// <summary>Counts the logical processors into nn: the bits set in the masks of the processor cores.</summary>
+	internal static unsafe void amr()
+	{
+		uint length = 0u;
+		GetLogicalProcessorInformation(null, &length);
+		_SYSTEM_LOGICAL_PROCESSOR_INFORMATION* info = (_SYSTEM_LOGICAL_PROCESSOR_INFORMATION*)Marshal.AllocHGlobal((int)length);
+		try
+		{
+			if (GetLogicalProcessorInformation(info, &length) != 0)
+			{
+				uint count = 0u;
+				uint entries = length / (uint)sizeof(_SYSTEM_LOGICAL_PROCESSOR_INFORMATION);
+				for (uint i = 0u; i < entries; i++)
+				{
+					if (info[i].Relationship == 0)
+					{
+						count += CountSetBits(info[i].ProcessorMask);
+					}
+				}
+				nn = count;
+			}
+		}
+		finally
+		{
+			Marshal.FreeHGlobal((System.IntPtr)info);
+		}
+	}
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe bool bac(lannedex.peripheral.input_keyboard_dx8* keyboard, DIDEVICEOBJECTINSTANCEW* deviceObject);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe bool bar(lannedex.peripheral.input_joystick_dx8* joystick, DIDEVICEOBJECTINSTANCEW* deviceObject);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe bool bbh(lannedex.peripheral.input_dx8* input, DIDEVICEINSTANCEW* device);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern unsafe lannedex.peripheral.input_physical_device* bbk(lannedex.peripheral.input_dx8* input, lannedex.peripheral.input_physical_device.device_type tp, int no);
+}

@@ -1,0 +1,217 @@
+// Stand-in: plain declarations of the C++ standard library types (containers, allocators, iostreams) that
+// Module1 names by pointer; they are native, opaque here, and hold only the nested types that Module1 touches.
+namespace std
+{
+	internal struct _Container_base0
+	{
+	}
+
+	internal struct _Not_a_node_tag
+	{
+	}
+
+	internal struct bs
+	{
+	}
+
+	internal struct bu
+	{
+	}
+
+	internal struct bx
+	{
+	}
+
+	internal struct cb
+	{
+	}
+
+	internal struct cc
+	{
+	}
+
+	internal struct cd
+	{
+	}
+
+	internal struct ce
+	{
+	}
+
+	internal struct cf
+	{
+	}
+
+	internal struct cg
+	{
+	}
+
+	internal struct ci
+	{
+	}
+
+	internal struct cj
+	{
+		internal struct _Bxty
+		{
+		}
+	}
+
+	internal struct ck
+	{
+		internal struct _Bxty
+		{
+		}
+	}
+
+	internal struct cl
+	{
+	}
+
+	internal struct cm
+	{
+	}
+
+	internal struct cn
+	{
+	}
+
+	internal struct ge
+	{
+	}
+
+	internal struct gg
+	{
+	}
+
+	internal struct gw
+	{
+	}
+
+	internal struct gz
+	{
+	}
+
+	internal struct hb
+	{
+	}
+
+	internal struct hd
+	{
+	}
+
+	internal struct he
+	{
+	}
+
+	internal struct hh
+	{
+	}
+
+	internal struct hi
+	{
+		internal struct _Bxty
+		{
+		}
+	}
+
+	internal struct hj
+	{
+	}
+
+	internal struct hk
+	{
+	}
+
+	internal struct hl
+	{
+	}
+
+	internal struct hn
+	{
+	}
+
+	internal struct hp
+	{
+	}
+
+	internal struct hq
+	{
+	}
+
+	internal struct hs
+	{
+	}
+
+	internal struct ht
+	{
+	}
+
+	internal struct hu
+	{
+	}
+
+	internal struct hv
+	{
+	}
+
+	internal struct hw
+	{
+	}
+
+	internal struct hx
+	{
+	}
+
+	internal struct hy
+	{
+	}
+
+	internal struct hz
+	{
+	}
+
+	internal struct ios_base
+	{
+	}
+
+	internal struct iv
+	{
+	}
+
+	internal struct iz
+	{
+	}
+
+	internal struct jd
+	{
+	}
+
+	internal struct je
+	{
+	}
+
+	internal struct jf
+	{
+	}
+
+	internal struct jg
+	{
+	}
+
+	internal struct jh
+	{
+	}
+
+	internal struct ji
+	{
+	}
+
+	internal struct jj
+	{
+	}
+
+	internal struct jk
+	{
+	}
+}
