@@ -1,0 +1,194 @@
+using System;
+using Xunit;
+using Device = lannedex.peripheral.input_physical_device;
+
+namespace Part001.Tests
+{
+    public unsafe class Module1Tests
+    {
+        private static void Machine(ulong memoryMB, ulong dedicatedMB, ulong sharedMB, bool unified, uint vendor = 0x10DE, float shaders = 5f)
+        {
+            Module1.na = memoryMB << 20;
+            Module1.ns = dedicatedMB << 20;
+            Module1.nl = sharedMB << 20;
+            Module1.ne = unified;
+            Module1.ng = vendor;
+            Module1.nv = Module1.mz = shaders;
+        }
+
+        private static void NoExitLock()
+        {
+            Module1.exitLockRefCount = 1;
+            Module1.ReleaseExitLock();
+        }
+
+        [Fact]
+        public void ModuleJobAnswersForAMachine()
+        {
+            Machine(16000, 4000, 8000, false);
+            Assert.Equal(0u, Module1.GetSystemMemoryTier());
+            Assert.Equal(16000, Module1.GetSystemMemoryMB(1000));
+            Assert.Equal(4096, Module1.GetDedicatedVideoMemoryMB(1024));
+            Assert.Equal(8000, Module1.GetSharedVideoMemoryMB(16));
+            Assert.Equal(1u, Module1.GetVideoMemoryTier());
+            Assert.Equal(1u, Module1.GetRecommendedGraphicsTier());
+            Assert.False(Module1.IsLowVideoMemory());
+            Assert.Equal(8u, Module1.CountSetBits(0xF00000000000000Ful));
+            Assert.Equal(6, Module1.ToNativeMode(0));
+
+            char* text = stackalloc char[8];
+            fixed (char* source = "tiers")
+            {
+                Assert.Equal(0, Module1.StringCchCopyW(text, 8ul, source));
+            }
+            Assert.Equal("tiers", new string(text));
+            Assert.True(Module1.Allocate((std.cm*)null, 0ul) == null);
+
+            NoExitLock();
+            Assert.True(Module1.InitializeExitLock());
+            Assert.True(Module1.TryEnterExitLock() && Module1.TryExitExitLock());
+            Module1.ReleaseExitLock();
+
+            var support = default(b.LanguageSupport);
+            Module1.ConstructLanguageSupport(&support);
+            Module1.SetHandleTarget((jm*)&support, "message");
+            Assert.Equal("message", Module1.GetHandleTarget((jm*)&support));
+            Module1.DestructLanguageSupport(&support);
+            Assert.Equal(0L, *(long*)&support);
+
+            Assert.False(Module1.IsConnected(null));
+            Assert.Equal(Device.device_type.unknown, Module1.GetDeviceType((Device*)null));
+            Assert.Equal(-1, Module1.FindObject(null, default(Device.object_type), 0));
+            var id = default(_GUID);
+            fixed (char* name = "speakers")
+            {
+                Assert.Equal(1, Module1.SoundDeviceEnumCallback(&id, name, null, null));
+                Assert.True(Module1.nc == &id && Module1.nu == name);
+            }
+        }
+
+        [Fact]
+        public void TiersRoundUpThenCompareWithTheirThresholds()
+        {
+            Machine(7296, 2032, 0, false);
+            Assert.Equal(3u, Module1.GetSystemMemoryTier());
+            Assert.Equal(3u, Module1.GetVideoMemoryTier());
+            Assert.True(Module1.IsLowVideoMemory());
+            Machine(7297, 2033, 0, false);
+            Assert.Equal(1u, Module1.GetSystemMemoryTier());
+            Assert.Equal(1u, Module1.GetVideoMemoryTier());
+            Machine(14720, 8177, 0, false);
+            Assert.Equal(1u, Module1.GetSystemMemoryTier());
+            Assert.Equal(0u, Module1.GetVideoMemoryTier());
+            Machine(14721, 1024, 1024, false);
+            Assert.Equal(0u, Module1.GetSystemMemoryTier());
+            Assert.Equal(2u, Module1.GetVideoMemoryTier());
+            Assert.Equal(14721, Module1.GetSystemMemoryMB(0));
+
+            Machine(8192, 4096, 4096, true);
+            Assert.Equal(1u, Module1.GetVideoMemoryTier());
+            Assert.True(Module1.IsLowVideoMemory());
+            Machine(8192, 512, 1024, true);
+            Assert.Equal(3u, Module1.GetVideoMemoryTier());
+        }
+
+        [Fact]
+        public void RecommendedTierFollowsShadersAndVendor()
+        {
+            Machine(8192, 8192, 0, false, 0x1002);
+            Assert.Equal(0u, Module1.GetRecommendedGraphicsTier());
+            Machine(8192, 8192, 0, false, 0x8086);
+            Assert.Equal(2u, Module1.GetRecommendedGraphicsTier());
+            Machine(8192, 512, 0, false, 0x8086);
+            Assert.Equal(3u, Module1.GetRecommendedGraphicsTier());
+            Machine(8192, 8192, 0, false, 0x1234);
+            Assert.Equal(3u, Module1.GetRecommendedGraphicsTier());
+            Machine(8192, 8192, 0, false, 0x10DE, 4.9f);
+            Assert.Equal(3u, Module1.GetRecommendedGraphicsTier());
+        }
+
+        [Fact]
+        public void ModeFlagsAndBitCount()
+        {
+            Assert.Equal(0, Module1.ToNativeMode(3));
+            Assert.Equal(2, Module1.ToNativeMode(1));
+            Assert.Equal(4, Module1.ToNativeMode(2));
+            Assert.Equal(6 | 8 | 16, Module1.ToNativeMode(8 | 4));
+            Assert.Equal(64u, Module1.CountSetBits(ulong.MaxValue));
+            Assert.Equal(1u, Module1.CountSetBits(1ul << 63));
+            Assert.Equal(0u, Module1.CountSetBits(0ul));
+        }
+
+        [Fact]
+        public void CopyKeepsWithinTheDestination()
+        {
+            char* text = stackalloc char[4];
+            text[0] = 'x';
+            fixed (char* source = "hello")
+            {
+                Assert.Equal(-2147024809, Module1.StringCchCopyW(text, 0ul, source));
+                Assert.Equal('x', text[0]);
+                Assert.Equal(-2147024809, Module1.StringCchCopyW(text, 2147483648ul, source));
+                Assert.Equal('\0', text[0]);
+                Assert.Equal(-2147024774, Module1.StringCchCopyW(text, 4ul, source));
+                Assert.Equal("hel", new string(text));
+            }
+            Assert.Equal(0, Module1.ValidateDestination(null, 10ul, 10ul));
+            Assert.Equal(-2147024809, Module1.ValidateDestination(null, 11ul, 10ul));
+            Assert.Equal(-2147024809, Module1.ValidateDestination(null, 0ul, 10ul));
+        }
+
+        [Fact]
+        public void ExitLockLivesWhileItHasReferences()
+        {
+            NoExitLock();
+            Assert.False(Module1.TryEnterExitLock());
+            Module1.InitializeExitLock();
+            object lockObject = Module1.bdg();
+            Module1.InitializeExitLock();
+            Assert.Same(lockObject, Module1.bdg());
+            Assert.Equal(2, Module1.exitLockRefCount);
+            Module1.ReleaseExitLock();
+            Assert.True(Module1.IsExitLockInitialized());
+            Module1.ReleaseExitLock();
+            Assert.False(Module1.IsExitLockInitialized());
+            Assert.True(Module1.GetExitLock() == null);
+        }
+
+        [Fact]
+        public void FailedStartCleansUpAndReportsTheStep()
+        {
+            Module1.aik = 0;
+            Module1.initialized = 0;
+            Module1.aij = true;
+            var support = default(b.LanguageSupport);
+            Module1.ConstructLanguageSupport(&support);
+            b.LanguageSupport* h = &support;
+            var error = Assert.Throws<b.ModuleLoadException>(() => Module1.Initialize(h));
+            Assert.StartsWith("The C++ module failed to load", error.Message);
+            Assert.NotNull(error.InnerException);
+            Assert.Equal(0, Module1.aik);
+            Assert.Equal(0, Module1.initialized);
+            Assert.False(Module1.aij);
+            Module1.DestructLanguageSupport(&support);
+        }
+
+        [Fact]
+        public void DomainUnloadRunsOnceAndTheLastReferenceEndsTheModule()
+        {
+            Module1.initialized = 1;
+            Module1.uninitialized = 0;
+            Module1.aik = 2;
+            Module1.aij = true;
+            Module1.DomainUnload(null, EventArgs.Empty);
+            Module1.DomainUnload(null, EventArgs.Empty);
+            Assert.Equal(1, Module1.aik);
+            Assert.True(Module1.aij);
+            Module1.ResetUninitialized();
+            Module1.DomainUnload(null, EventArgs.Empty);
+            Assert.Equal(0, Module1.aik);
+            Assert.False(Module1.aij);
+            Module1.ResetInitialized();
+        }
+    }
+}
