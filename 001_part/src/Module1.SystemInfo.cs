@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Security;
@@ -65,7 +66,7 @@ internal partial class Module1
 		}
 		finally
 		{
-			Marshal.FreeHGlobal((System.IntPtr)info);
+			Marshal.FreeHGlobal(new IntPtr(info));
 		}
 	}
 

@@ -19,7 +19,7 @@ internal partial class Module1
 	/// <summary>The domains that have started the module and not yet unloaded it.</summary>
 	internal static int aik;
 
-	/// <summary>The native start has run (aih), its exit is owed (aij, aip), the CRT must be shut (aim).</summary>
+	/// <summary>The native start has run (aih), its exits are owed (aij, aip), the CRT must be shut (aim).</summary>
 	internal static bool aih;
 
 	internal static bool aij;
@@ -71,7 +71,9 @@ internal partial class Module1
 			__security_init_cookie();
 			__scrt_current_native_startup_state = __scrt_native_startup_state.initialized;
 			aih = true;
+			aij = true;
 			aim = true;
+			aip = true;
 		}
 		nativeProgress = b.Progress.Finished;
 		isDefaultDomain = AppDomain.CurrentDomain.IsDefaultAppDomain();

@@ -165,8 +165,10 @@ namespace Part001.Tests
             Module1.ConstructLanguageSupport(&support);
             b.LanguageSupport* h = &support;
             var error = Assert.Throws<b.ModuleLoadException>(() => Module1.Initialize(h));
-            Assert.StartsWith("The C++ module failed to load", error.Message);
+            // Under Mono the native step stops the start: bdy, a native of the image, has no code here.
+            Assert.Equal("The C++ module failed to load during native initialization.\n", error.Message);
             Assert.NotNull(error.InnerException);
+            Assert.Equal(b.Progress.Started, Module1.nativeProgress);
             Assert.Equal(0, Module1.aik);
             Assert.Equal(0, Module1.initialized);
             Assert.False(Module1.aij);
