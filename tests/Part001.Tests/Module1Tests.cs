@@ -120,7 +120,7 @@ namespace Part001.Tests
         }
 
         [Fact]
-        public void CopyKeepsWithinTheDestination()
+        public void CopyAndAllocationsKeepTheirBounds()
         {
             char* text = stackalloc char[4];
             text[0] = 'x';
@@ -136,6 +136,10 @@ namespace Part001.Tests
             Assert.Equal(0, Module1.ValidateDestination(null, 10ul, 10ul));
             Assert.Equal(-2147024809, Module1.ValidateDestination(null, 11ul, 10ul));
             Assert.Equal(-2147024809, Module1.ValidateDestination(null, 0ul, 10ul));
+
+            // A count whose size would wrap round to 0 asks for the largest block instead of returning none.
+            Assert.True(Module1.Allocate((std.hz*)null, 0ul) == null);
+            Assert.ThrowsAny<Exception>(() => { Module1.Allocate((std.cl*)null, 1ul << 61); });
         }
 
         [Fact]
