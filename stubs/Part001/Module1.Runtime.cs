@@ -9,7 +9,7 @@ using System.Security;
 
 internal partial class Module1
 {
-	/// <summary>The process's at-exit list: its start and end (encoded pointers) and its room.</summary>
+	/// <summary>The process's at-exit list: its start and end (encoded, so plain pointers: Mono's JIT stops on a pointer to function pointers) and its room.</summary>
 	internal static unsafe void* ahx;
 
 	internal static unsafe void* aib;
