@@ -78,10 +78,7 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        public virtual bool get_IsDesignMode()
-        {
-            return LicenseManager.UsageMode.Equals(LicenseUsageMode.Designtime);
-        }
+        public virtual bool IsDesignMode => LicenseManager.UsageMode.Equals(LicenseUsageMode.Designtime);
 
         [Description("Style the control's border sides.")]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]

@@ -97,10 +97,7 @@ namespace Siticone.Desktop.UI.WinForms
 	        // Uses half the shorter side minus one. A 300x200 control gets 200/2-1 = 99.
 	        BorderRadius = Width > Height ? Height/2-1 : Width/2-1;
 	    }
-	    public virtual bool get_IsDesignMode()
-		{
-			return (LicenseManager.UsageMode == LicenseUsageMode.Designtime ? true : false);
-		}
+	    public virtual bool IsDesignMode => (LicenseManager.UsageMode == LicenseUsageMode.Designtime ? true : false);
 	    /// <summary>
 		///     Style the control's border sides.
 		/// </summary>
@@ -266,7 +263,7 @@ namespace Siticone.Desktop.UI.WinForms
 			base.OnPaintBackground(e);
 			UpdateColorTrans(e);
 		}
-        private Bitmap getImage() {
+        private protected Bitmap getImage() {
             var imageOrientation = __imageFlip;
             var imageRotate = __imageRotate;
             var bitmap = new Bitmap(Width, Height);

@@ -70,7 +70,7 @@ namespace Siticone.Desktop.UI.WinForms
         {
             Bitmap bmp = new Bitmap(Width, Height);
             Graphics graph = Graphics.FromImage(bmp);
-            PixelGraph.DrawPolygon(graph, _FillColor, _BorderColor, _BorderThickness, _BorderStyle, _PolygonSides, _PolygonSkip, ZoomRange);
+            ShapeDrawingHelper.DrawBorder(graph, _FillColor, _BorderColor, _BorderThickness, _BorderStyle, _PolygonSides, _PolygonSkip, ZoomRange);
             graph.Dispose();
             return bmp;
         }
@@ -79,7 +79,7 @@ namespace Siticone.Desktop.UI.WinForms
         {
             Bitmap bmp = new Bitmap(Width, Height);
             Graphics graph = Graphics.FromImage(bmp);
-            PixelGraph.DrawEllipse(graph, _FillColor, _BorderColor, _BorderThickness, _BorderStyle, ZoomRange);
+            ShapeDrawingHelper.DrawPill(graph, _FillColor, _BorderColor, _BorderThickness, _BorderStyle, ZoomRange);
             graph.Dispose();
             return bmp;
         }
@@ -88,7 +88,7 @@ namespace Siticone.Desktop.UI.WinForms
         {
             Bitmap bmp = new Bitmap(Width, Height);
             Graphics graph = Graphics.FromImage(bmp);
-            PixelGraph.DrawTriangle(graph, _FillColor, _BorderColor, _BorderThickness, _BorderStyle, ZoomRange);
+            ShapeDrawingHelper.DrawBorder(graph, _FillColor, _BorderColor, _BorderThickness, _BorderStyle, 3, 1, ZoomRange);
             graph.Dispose();
             return bmp;
         }
@@ -97,7 +97,7 @@ namespace Siticone.Desktop.UI.WinForms
         {
             Bitmap bmp = new Bitmap(Width, Height);
             Graphics graph = Graphics.FromImage(bmp);
-            PixelGraph.DrawRoundedRect(graph, _FillColor, _BorderColor, _BorderThickness, _BorderStyle, _RoundedRadius, _RoundedEdges, ZoomRange);
+            ShapeDrawingHelper.DrawRoundBorder(graph, _FillColor, _BorderColor, _BorderThickness, _BorderStyle, _RoundedRadius, _RoundedEdges, ZoomRange);
             graph.Dispose();
             return bmp;
         }
@@ -107,7 +107,7 @@ namespace Siticone.Desktop.UI.WinForms
             Bitmap bmp = new Bitmap(Width, Height);
             Graphics graph = Graphics.FromImage(bmp);
             // The line takes FillColor as its colour and ignores all border settings.
-            PixelGraph.DrawLine(graph, _FillColor, _LineThickness, _LineStyle, _LineOrientation, _LineStartCap, _LineEndCap, ZoomRange);
+            ShapeDrawingHelper.DrawHorizontalLineAlignedCenter(graph, _FillColor, _LineThickness, _LineStyle, _LineOrientation, _LineStartCap, _LineEndCap, ZoomRange);
             graph.Dispose();
             return bmp;
         }

@@ -511,7 +511,7 @@ namespace Siticone.Desktop.UI.WinForms
 
             Graphics graphics = Graphics.FromImage(bitmap);
 
-            ShapeRenderer.DrawRectangle(graphics, _fillColor, _borderColor, _borderThickness, _borderStyle, DrawingBounds);
+            ShapeDrawingHelper.DrawSquareBorder(graphics, _fillColor, _borderColor, _borderThickness, _borderStyle, DrawingBounds);
 
             // The Graphics is released before the bitmap is returned, so the caller can draw the
             // bitmap freely.
@@ -528,7 +528,7 @@ namespace Siticone.Desktop.UI.WinForms
 
             // A line is painted in FillColor with LineThickness and LineStyle. BorderColor,
             // BorderThickness and BorderStyle do not apply to it.
-            ShapeRenderer.DrawLine(graphics, _fillColor, _lineThickness, _lineStyle, _lineOrientation, _lineStartCap, _lineEndCap, DrawingBounds);
+            ShapeDrawingHelper.DrawHorizontalLineAlignedCenter(graphics, _fillColor, _lineThickness, _lineStyle, _lineOrientation, _lineStartCap, _lineEndCap, DrawingBounds);
 
             graphics.Dispose();
 
@@ -541,7 +541,7 @@ namespace Siticone.Desktop.UI.WinForms
 
             Graphics graphics = Graphics.FromImage(bitmap);
 
-            ShapeRenderer.DrawEllipse(graphics, _fillColor, _borderColor, _borderThickness, _borderStyle, DrawingBounds);
+            ShapeDrawingHelper.DrawPill(graphics, _fillColor, _borderColor, _borderThickness, _borderStyle, DrawingBounds);
 
             graphics.Dispose();
 
@@ -554,7 +554,7 @@ namespace Siticone.Desktop.UI.WinForms
 
             Graphics graphics = Graphics.FromImage(bitmap);
 
-            ShapeRenderer.DrawRoundedRectangle(graphics, _fillColor, _borderColor, _borderThickness, _borderStyle, _roundedRadius, _roundedEdges, DrawingBounds);
+            ShapeDrawingHelper.DrawRoundBorder(graphics, _fillColor, _borderColor, _borderThickness, _borderStyle, _roundedRadius, _roundedEdges, DrawingBounds);
 
             graphics.Dispose();
 
@@ -567,7 +567,7 @@ namespace Siticone.Desktop.UI.WinForms
 
             Graphics graphics = Graphics.FromImage(bitmap);
 
-            ShapeRenderer.DrawPolygon(graphics, _fillColor, _borderColor, _borderThickness, _borderStyle, _polygonSides, _polygonSkip, DrawingBounds);
+            ShapeDrawingHelper.DrawBorder(graphics, _fillColor, _borderColor, _borderThickness, _borderStyle, _polygonSides, _polygonSkip, DrawingBounds);
 
             graphics.Dispose();
 
