@@ -56,9 +56,9 @@ namespace Siticone.Desktop.UI.WinForms
                 else
                 {
                     if (this.Width > this.Height)
-                        BorderRadius = (this.Width / 2) - 1;
-                    else
                         BorderRadius = (this.Height / 2) - 1;
+                    else
+                        BorderRadius = (this.Width / 2) - 1;
                 }
             }
         }
@@ -325,9 +325,9 @@ namespace Siticone.Desktop.UI.WinForms
             if (this.autorounded)
             {
                 if (this.Width > this.Height)
-                    BorderRadius = (this.Width / 2) - 1;
-                else
                     BorderRadius = (this.Height / 2) - 1;
+                else
+                    BorderRadius = (this.Width / 2) - 1;
             }
         }
 

@@ -58,7 +58,7 @@ namespace Siticone.Desktop.UI.WinForms
             get => _autoRoundedCorners;
             set
             {
-                if (!_autoRoundedCorners && !value)
+                if (!_autoRoundedCorners && value)
                     _previousBorderRadius = BorderRadius;
                 _autoRoundedCorners = value;
                 if (_autoRoundedCorners)
