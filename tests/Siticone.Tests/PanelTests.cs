@@ -282,6 +282,18 @@ namespace Siticone.Tests
         }
 
         [Fact]
+        public void TransparentBackgroundsShowTheSiblingsBehindInTheirPlace()
+        {
+            foreach (var control in new Control[] { new SiticoneShapes { Shape = ShapeType.Line }, new SiticonePanel { Size = new Size(200, 200) } })
+            {
+                Set(control, "UseTransparentBackground", true);
+                using (var form = Show(control, new Panel { Bounds = new Rectangle(100, 100, 40, 40), BackColor = Color.Red }))
+                using (var bmp = Render(control))
+                    Assert.Equal(new[] { Color.White.ToArgb(), Color.Red.ToArgb() }, new[] { Argb(bmp, 10, 10), Argb(bmp, 110, 110) });
+            }
+        }
+
+        [Fact]
         public void PictureBoxLoadsItsImageLocationOrShowsTheErrorImage()
         {
             string file = Path.GetRandomFileName() + ".png";

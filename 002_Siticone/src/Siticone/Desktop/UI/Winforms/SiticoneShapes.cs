@@ -144,7 +144,7 @@ namespace Siticone.Desktop.UI.WinForms
                     if(!bounds.IntersectsWith(Bounds) || !c.Visible)
                         continue;
 
-                    graph.TranslateTransform(Left - c.Left, Top - c.Top);
+                    graph.TranslateTransform(c.Left - Left, c.Top - Top);
 
                     // The snapshot bitmap takes its resolution from the target Graphics and is
                     // sized to the whole sibling, not just the overlapping part.
@@ -152,9 +152,9 @@ namespace Siticone.Desktop.UI.WinForms
 
                     c.DrawToBitmap(bmp, c.ClientRectangle);
 
-                    graph.TranslateTransform(c.Left - Left, c.Top - Top);
-
                     graph.DrawImageUnscaled(bmp, Point.Empty);
+
+                    graph.TranslateTransform(Left - c.Left, Top - c.Top);
 
                     bmp.Dispose();
                 }
