@@ -1,4 +1,5 @@
 using Siticone.Desktop.UI.Low_Level;
+using Siticone.Desktop.UI.WinForms.Enums;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -8,7 +9,7 @@ using System.Windows.Forms;
 namespace Siticone.Desktop.UI.WinForms
 {
     [ToolboxItem(true)]
-    internal class SiticoneControlBox : SiticoneButtonBase
+    public class SiticoneControlBox : SiticoneButtonBase
     {
         private Color iconColor;
         private Color hoverIconColor;

@@ -17,7 +17,7 @@ namespace Siticone.Desktop.UI.WinForms.Suite
             get => _parent;
             set
             {
-                if (_parent != null)
+                if (_parent != value)
                     _parent = value;
             }
         }
