@@ -32,6 +32,18 @@ namespace Siticone.Tests
             }
         }
 
+        /// <summary>
+        /// Lets the circle button's threads, which wait 10 ms and then invoke on the UI thread, finish.
+        /// </summary>
+        private static void Pump()
+        {
+            for (int i = 0; i < 5; i++)
+            {
+                System.Threading.Thread.Sleep(20);
+                Application.DoEvents();
+            }
+        }
+
         private static MouseEventArgs Mouse(int x, int y) => new MouseEventArgs(MouseButtons.Left, 1, x, y, 0);
 
         [Fact]
@@ -170,6 +182,7 @@ namespace Siticone.Tests
                 circle.AddHandlingControl(second);
                 circle.AddHandlingControl(second);
                 Assert.Equal(2, circle.HandlingControlCount);
+                Pump();
 
                 Call(first, "OnMouseEnter", EventArgs.Empty);
                 Call(first, "OnMouseDown", Mouse(1, 1));
@@ -177,11 +190,7 @@ namespace Siticone.Tests
                 // Moving onto another handled control keeps the hover.
                 Call(first, "OnMouseLeave", EventArgs.Empty);
                 Call(second, "OnMouseEnter", EventArgs.Empty);
-                for (int i = 0; i < 5; i++)
-                {
-                    System.Threading.Thread.Sleep(20);
-                    Application.DoEvents();
-                }
+                Pump();
                 Assert.Equal("hover down hover ", events);
                 Call(second, "OnMouseLeave", EventArgs.Empty);
                 TestAppTests.Poll(() => events.EndsWith("out "));
