@@ -5,6 +5,7 @@ using System.Drawing.Drawing2D;
 using System.Linq;
 using System.Security.Permissions;
 using System.Windows.Forms;
+using Siticone.Desktop.UI.WinForms.Enums;
 
 [ToolboxItem(true)]
 internal class ElementalButton : Control
@@ -31,6 +32,7 @@ internal class ElementalButton : Control
     public ElementalButton() {
         this.SetStyle(ControlStyles.UserPaint | ControlStyles.ResizeRedraw | ControlStyles.Selectable | ControlStyles.UserMouse | ControlStyles.SupportsTransparentBackColor | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
         this.DoubleBuffered = true;
+        this.InitializeComponent();
     }
     
     [UIPermission(SecurityAction.LinkDemand, Window = UIPermissionWindow.AllWindows)]
