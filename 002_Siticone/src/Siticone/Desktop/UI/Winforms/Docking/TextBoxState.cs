@@ -9,7 +9,7 @@ namespace Siticone.Desktop.UI.WinForms.Docking
   [TypeConverter(typeof(ExpandableObjectConverter))]
   [DebuggerStepThrough]
   [Description("")]
-  internal class TextBoxState
+  public class TextBoxState
   {
     private SiticoneTextBox parent;
     private Color foreColor;

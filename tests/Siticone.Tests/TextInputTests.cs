@@ -1,0 +1,66 @@
+using System;
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+using Siticone.Desktop.UI.WinForms;
+using Siticone.Desktop.UI.WinForms.Internal;
+using Xunit;
+
+namespace Siticone.Tests
+{
+    public class TextInputTests
+    {
+        static void Call(Control c, string method, EventArgs e) =>
+            c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(c, new object[] { e });
+
+        /// <summary>Types the text as WM_CHAR messages, as the keyboard does.</summary>
+        internal static void Type(Control c, string text)
+        {
+            var wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
+            foreach (char ch in text)
+                wndProc.Invoke(c, new object[] { Message.Create(c.Handle, 0x0102, (IntPtr)ch, IntPtr.Zero) });
+        }
+
+        static Color BorderPixel(Control c)
+        {
+            using (var bmp = new Bitmap(c.Width, c.Height))
+            {
+                c.DrawToBitmap(bmp, new Rectangle(Point.Empty, c.Size));
+                return bmp.GetPixel(c.Width / 2, 1);
+            }
+        }
+
+        [Fact]
+        public void TextBoxTakesTypedTextShowsPlaceholderAndPaintsBorderPerState()
+        {
+            using (var form = new Form())
+            {
+                var box = new SiticoneTextBox { PlaceholderText = "Name", BorderColor = Color.Red, BorderThickness = 3, TabIndex = 1 };
+                box.HoverState.BorderColor = Color.Lime;
+                box.FocusedState.BorderColor = Color.Blue;
+                box.DisabledState.BorderColor = Color.Black;
+                form.Controls.Add(new Button());
+                form.Controls.Add(box);
+                form.Show();
+                var inner = (PlaceholderTextBox)box.Controls[0];
+                Assert.True(inner.CanShowPlaceholder);
+                Assert.Equal(Color.Red.ToArgb(), BorderPixel(box).ToArgb());
+
+                Call(box, "OnMouseEnter", EventArgs.Empty);
+                Assert.Equal(Color.Lime.ToArgb(), BorderPixel(box).ToArgb());
+                box.Focus();
+                TestAppTests.Poll(() => inner.Focused);
+                Assert.Equal(Color.Blue.ToArgb(), BorderPixel(box).ToArgb());
+
+                string changed = null;
+                box.TextChanged += (s, e) => changed = box.Text;
+                Type(inner, "ab");
+                Assert.Equal("ab", changed);
+                Assert.False(inner.CanShowPlaceholder);
+
+                box.Enabled = false;
+                Assert.Equal(Color.Black.ToArgb(), BorderPixel(box).ToArgb());
+            }
+        }
+    }
+}
