@@ -1,8 +1,10 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Siticone.Desktop.UI.WinForms;
+using Siticone.Desktop.UI.WinForms.Enums;
 using Siticone.Desktop.UI.WinForms.Internal;
 using Xunit;
 
@@ -21,14 +23,20 @@ namespace Siticone.Tests
                 wndProc.Invoke(c, new object[] { Message.Create(c.Handle, 0x0102, (IntPtr)ch, IntPtr.Zero) });
         }
 
-        static Color BorderPixel(Control c)
+        static Color Pixel(Control c, int x, int y)
         {
             using (var bmp = new Bitmap(c.Width, c.Height))
             {
                 c.DrawToBitmap(bmp, new Rectangle(Point.Empty, c.Size));
-                return bmp.GetPixel(c.Width / 2, 1);
+                return bmp.GetPixel(x, y);
             }
         }
+
+        static Color BorderPixel(Control c) => Pixel(c, c.Width / 2, 1);
+
+        static void Key(Control c, Keys key) =>
+            typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(c, new object[] { Message.Create(c.Handle, 0x0100, (IntPtr)key, IntPtr.Zero) });
 
         [Fact]
         public void TextBoxTakesTypedTextShowsPlaceholderAndPaintsBorderPerState()
@@ -60,6 +68,36 @@ namespace Siticone.Tests
 
                 box.Enabled = false;
                 Assert.Equal(Color.Black.ToArgb(), BorderPixel(box).ToArgb());
+            }
+        }
+    
+        [Fact]
+        public void NumericUpDownStepsWithinItsBoundsByButtonsAndKeysAndPaintsButtonStates()
+        {
+            using (var form = new Form())
+            {
+                var box = new SiticoneNumericUpDown { Maximum = 3, Value = 2, UpDownButtonFillColor = Color.Blue };
+                form.Controls.Add(box);
+                form.Show();
+                Rectangle up = box.UpButtonBounds;
+                var press = new MouseEventArgs(MouseButtons.Left, 1, up.X + 2, up.Y + 2, 0);
+                Assert.Equal(Color.Blue.ToArgb(), Pixel(box, up.X + 2, up.Y + 2).ToArgb());
+
+                Call(box, "OnMouseDown", press);
+                Assert.Equal(MouseState.DOWN, box.UpButtonState);
+                Assert.NotEqual(Color.Blue.ToArgb(), Pixel(box, up.X + 2, up.Y + 2).ToArgb());
+                Call(box, "OnMouseDown", press);
+                Assert.Equal(3m, box.Value);
+                Call(box, "OnMouseUp", press);
+                Assert.Equal(MouseState.HOVER, box.UpButtonState);
+
+                decimal changed = -1;
+                box.ValueChanged += (s, e) => changed = box.Value;
+                var edit = box.Controls[0].Controls.OfType<TextBox>().Single();
+                for (int i = 0; i < 5; i++)
+                    Key(edit, Keys.Down);
+                Assert.Equal(0m, box.Value);
+                Assert.Equal(0m, changed);
             }
         }
     }
