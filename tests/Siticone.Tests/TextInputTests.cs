@@ -100,5 +100,62 @@ namespace Siticone.Tests
                 Assert.Equal(0m, changed);
             }
         }
+    
+        [Fact]
+        public void DateTimePickerShowsAndChangesItsDateWithinMinAndMaxDate()
+        {
+            using (var form = new Form())
+            {
+                var picker = new SiticoneDateTimePicker { Format = DateTimePickerFormat.Custom, CustomFormat = "yyyy-MM-dd HH:mm" };
+                picker.MaxDate = new DateTime(2024, 1, 31);
+                picker.MinDate = new DateTime(2024, 1, 1);
+                picker.Value = new DateTime(2024, 1, 30, 10, 0, 0);
+                form.Controls.Add(picker);
+                form.Show();
+                Assert.Equal("2024-01-30 10:00", picker.Text);
+
+                Key(picker, Keys.Up);
+                Key(picker, Keys.Up);
+                Assert.Equal(new DateTime(2024, 1, 31), picker.Value);
+                Key(picker, Keys.Down);
+                Assert.Equal("2024-01-30 00:00", picker.Text);
+
+                var calendar = picker.ShowCalendar();
+                Assert.Equal(picker.MinDate, calendar.MinDate);
+                Call(calendar, "OnDateSelected", new DateRangeEventArgs(new DateTime(2024, 1, 15), new DateTime(2024, 1, 15)));
+                Assert.Equal(new DateTime(2024, 1, 15), picker.Value);
+                picker.Format = DateTimePickerFormat.Long;
+                Assert.Equal(picker.Value.ToLongDateString(), picker.Text);
+            }
+        }
+
+        [Fact]
+        public void PlaceholderIsDrawnOnlyWhileTheBoxIsEmpty()
+        {
+            using (var form = new Form())
+            {
+                var box = new SiticoneTextBox { PlaceholderText = "WWWWWWWW", PlaceholderForeColor = Color.Red, Font = new Font(FontFamily.GenericSansSerif, 20f), Size = new Size(300, 50) };
+                form.Controls.Add(box);
+                form.Show();
+                var inner = box.Controls[0];
+                Func<bool> red = () =>
+                {
+                    using (var bmp = new Bitmap(inner.Width, inner.Height))
+                    {
+                        using (var g = Graphics.FromImage(bmp))
+                            g.CopyFromScreen(inner.PointToScreen(Point.Empty), Point.Empty, bmp.Size);
+                        for (int x = 0; x < bmp.Width; x++)
+                            for (int y = 0; y < bmp.Height; y++)
+                                if (bmp.GetPixel(x, y).R > 200 && bmp.GetPixel(x, y).G < 80)
+                                    return true;
+                        return false;
+                    }
+                };
+                TestAppTests.Poll(red);
+                box.Text = "x";
+                inner.Refresh();
+                TestAppTests.Poll(() => !red());
+            }
+        }
     }
 }
