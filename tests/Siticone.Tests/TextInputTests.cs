@@ -1,8 +1,11 @@
 using System;
+using System.ComponentModel;
+using System.ComponentModel.Design;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Siticone.Desktop.UI.Designer;
 using Siticone.Desktop.UI.WinForms;
 using Siticone.Desktop.UI.WinForms.Enums;
 using Siticone.Desktop.UI.WinForms.Internal;
@@ -156,6 +159,53 @@ namespace Siticone.Tests
                 inner.Refresh();
                 TestAppTests.Poll(() => !red());
             }
+        }
+    
+        [Fact]
+        public void TextBoxAndDateTimePickerDesignersSmartTagsChangeTheControls()
+        {
+            using (var surface = new DesignSurface(typeof(Form)))
+            {
+                var host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+                var box = (SiticoneTextBox)host.CreateComponent(typeof(SiticoneTextBox));
+                var picker = (SiticoneDateTimePicker)host.CreateComponent(typeof(SiticoneDateTimePicker));
+                var boxList = (TextBoxDesigner.TextBoxActionList)((TextBoxDesigner)host.GetDesigner(box)).ActionLists[0];
+                var pickerList = (DateTimePickerDesigner.DateTimePickerActionList)((DateTimePickerDesigner)host.GetDesigner(picker)).ActionLists[0];
+                foreach (DesignerActionList list in new DesignerActionList[] { boxList, pickerList })
+                    foreach (DesignerActionPropertyItem item in list.GetSortedActionItems())
+                        Assert.NotNull(list.GetType().GetProperty(item.MemberName));
+
+                boxList.PlaceholderText = "Name";
+                boxList.BorderRadius = 6;
+                boxList.Text = "abc";
+                Assert.Equal("Name", box.PlaceholderText);
+                Assert.Equal(6, box.BorderRadius);
+                Assert.Equal("abc", box.Text);
+
+                pickerList.BorderThickness = 3;
+                pickerList.AutoRoundedCorners = true;
+                pickerList.AutoSize = true;
+                Assert.Equal(3, picker.BorderThickness);
+                Assert.Equal(picker.Height / 2 - 1, picker.BorderRadius);
+                Assert.Equal(picker.GetPreferredSize(Size.Empty).Height, picker.Height);
+            }
+        }
+    
+        [Fact]
+        public void DateTimePickerBoundsRefuseOrPullTheValue()
+        {
+            var picker = new SiticoneDateTimePicker { Value = new DateTime(2024, 1, 10) };
+            picker.MinDate = new DateTime(2024, 1, 20);
+            Assert.Equal(picker.MinDate, picker.Value);
+            Assert.Throws<ArgumentOutOfRangeException>(() => picker.Value = new DateTime(2024, 1, 19));
+            Assert.Throws<ArgumentOutOfRangeException>(() => picker.MaxDate = new DateTime(2024, 1, 1));
+            picker.MaxDate = new DateTime(2024, 1, 25);
+            picker.Value = picker.MaxDate;
+            picker.Format = DateTimePickerFormat.Time;
+            Key(picker, Keys.Up);
+            Assert.Equal(picker.MaxDate, picker.Value);
+            Key(picker, Keys.Down);
+            Assert.Equal(picker.MaxDate.AddMinutes(-1), picker.Value);
         }
     }
 }
