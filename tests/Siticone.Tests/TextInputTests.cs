@@ -71,6 +71,12 @@ namespace Siticone.Tests
 
                 box.Enabled = false;
                 Assert.Equal(Color.Black.ToArgb(), BorderPixel(box).ToArgb());
+
+                box.PasswordChar = '*';
+                box.Multiline = true;
+                box.Height = 120;
+                Assert.Equal('*', inner.PasswordChar);
+                Assert.True(inner.Multiline && inner.Height > 100);
             }
         }
     
