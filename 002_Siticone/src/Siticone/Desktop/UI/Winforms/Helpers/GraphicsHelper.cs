@@ -49,7 +49,11 @@ namespace Siticone.Desktop.UI.WinForms.Helpers
         }
 
         public static Color GetColor(Color baseColor, Color colorDesired, int amount) => Blend(baseColor, colorDesired, amount);
-        public static Color GetColorBetweenColors(Color baseColor, Color colorDesired, int amount) => Blend(baseColor, colorDesired, amount);
+        /// <summary>
+        /// Like <see cref="Blend"/>, but an empty or transparent <paramref name="colorDesired"/>
+        /// (a state colour left unset) keeps <paramref name="baseColor"/>; the result is opaque.
+        /// </summary>
+        public static Color GetColorBetweenColors(Color baseColor, Color colorDesired, int amount) => AuxiliaryClass.GetAmountAlt(amount, baseColor, colorDesired);
         public static Color InterpolateColor(Color baseColor, Color colorDesired, int amount) => Blend(baseColor, colorDesired, amount);
 
         /// <summary>
