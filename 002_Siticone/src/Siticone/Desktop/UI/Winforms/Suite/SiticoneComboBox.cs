@@ -17,7 +17,7 @@ namespace Siticone.Desktop.UI.WinForms.Suite
             get => _parent;
             set
             {
-                if (_parent != null)
+                if (_parent == null)
                     _parent = value;
             }
         }
@@ -113,7 +113,7 @@ TypeConverter(typeof(ExpandableObjectConverter))]
             get => _parent;
             set
             {
-                if (_parent != null)
+                if (_parent == null)
                     _parent = value;
             }
         }
