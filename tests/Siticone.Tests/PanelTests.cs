@@ -71,7 +71,7 @@ namespace Siticone.Tests
                 {
                     var child = new Button { Bounds = new Rectangle(10, 10, 30, 30) };
                     control.Controls.Add(child);
-                    Assert.Same(control, child.Parent);
+                    Assert.True(child.Visible && control.RectangleToScreen(control.ClientRectangle).Contains(child.RectangleToScreen(child.ClientRectangle)));
                     using (var bmp = Render(control))
                     {
                         Assert.Equal(Color.White.ToArgb(), Argb(bmp, 1, 1));
