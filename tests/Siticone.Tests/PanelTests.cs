@@ -212,16 +212,15 @@ namespace Siticone.Tests
                 Assert.True(filled(100, 150));
             }
 
-            // The tool draws the same shape on the control it targets, until it is taken off.
-            var target = new Panel { Size = new Size(300, 300), BackColor = Color.White };
-            using (var form = Show(target))
-            using (var tool = new SiticoneShapesTool { Shape = ShapeType.Ellipse, Location = new Point(50, 50), Size = new Size(100, 100) })
+            // The tool draws the same shape on the form it sits on, until the form's components are disposed.
+            using (var form = Show())
             {
-                tool.TargetControl = target;
-                using (var bmp = Render(target))
+                var components = new System.ComponentModel.Container();
+                var tool = new SiticoneShapesTool(components) { Shape = ShapeType.Ellipse, Location = new Point(50, 50), Size = new Size(100, 100), TargetControl = form };
+                using (var bmp = Render(form))
                     Assert.Equal(new[] { Fill, Color.White.ToArgb(), Color.White.ToArgb() }, new[] { Argb(bmp, 100, 100), Argb(bmp, 55, 55), Argb(bmp, 200, 200) });
-                tool.TargetControl = null;
-                using (var bmp = Render(target))
+                components.Dispose();
+                using (var bmp = Render(form))
                     Assert.Equal(Color.White.ToArgb(), Argb(bmp, 100, 100));
             }
         }
