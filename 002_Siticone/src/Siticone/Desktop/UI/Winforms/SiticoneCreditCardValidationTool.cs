@@ -659,8 +659,10 @@ namespace Siticone.Desktop.UI.Winforms
                 && GetSize(number) <= 16
                 && (this.PrefixMatched(number, 4)
                     || this.PrefixMatched(number, 5)
-                    || this.PrefixMatched(number, 37)
-                    || this.PrefixMatched(number, 6))
+                    || this.PrefixMatched(number, 3)
+                    || this.PrefixMatched(number, 6)
+                    || this.PrefixMatched(number, 2131)
+                    || this.PrefixMatched(number, 1800))
                 && (this.SumOfDoubleEvenPlace(number) + this.SumOfOddPlace(number)) % 10 == 0;
         }
 

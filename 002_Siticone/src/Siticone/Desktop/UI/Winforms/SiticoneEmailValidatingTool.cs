@@ -173,7 +173,7 @@ namespace Siticone.Desktop.UI.Winforms
             {
                 if (_emailTextbox == sender && !_emailTextbox.IsDisposed)
                 {
-                    var text = new EmailAddressValidator(GetEmailText().Trim()).Message;
+                    var text = new Security.CybernetixEmail(GetEmailText().Trim()).Sequre;
 
                     if (text == "Email is valid")
                         IsValid = true;
