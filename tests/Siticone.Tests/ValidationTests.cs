@@ -1,10 +1,93 @@
+using System.Drawing;
+using System.Windows.Forms;
 using Siticone.Desktop.UI.Security;
+using Siticone.Desktop.UI.Winforms;
+using Siticone.Desktop.UI.WinForms;
 using Xunit;
 
 namespace Siticone.Tests
 {
     public class ValidationTests
     {
+        [Fact]
+        public void ToolsCheckTheTextBoxesOfAFormAndWriteTheirMessages()
+        {
+            using (var form = new Form())
+            {
+                TextBox card = new TextBox(), password = new TextBox();
+                SiticoneTextBox email = new SiticoneTextBox(), confirm = new SiticoneTextBox();
+                Label cardLabel = new Label(), emailLabel = new Label(), passwordLabel = new Label();
+                form.Controls.AddRange(new Control[] { card, password, email, confirm, cardLabel, emailLabel, passwordLabel });
+                form.Show();
+                var cardTool = new SiticoneCreditCardValidationTool { CardType = CardTypes.Visa, CardInputControl = card, MessageDisplayControl = cardLabel };
+                var emailTool = new SiticoneEmailValidatingTool { EmailTextbox = email, MessageDescription = emailLabel };
+                var passwordTool = new SiticonePasswordValidationTool { PasswordStrength = Strength.Strong, PasswordTextBox = password, PasswordTextBoxConfirm = confirm, MessageLabel = passwordLabel };
+
+                card.Text = "4111111111111112";
+                Assert.Equal((false, "Credit card number is not valid", Color.Red), (cardTool.IsValid, cardLabel.Text, cardLabel.ForeColor));
+                card.Text = "4111111111111111";
+                Assert.Equal((true, "Credit card is valid", Color.DodgerBlue), (cardTool.IsValid, cardLabel.Text, cardLabel.ForeColor));
+
+                email.Text = "john@mail";
+                Assert.Equal((false, "The domain should contain a '.' symbol", Color.Red), (emailTool.IsValid, emailLabel.Text, emailLabel.ForeColor));
+                email.Text = " john@mail.com ";
+                Assert.Equal((true, "Email is valid", Color.DodgerBlue), (emailTool.IsValid, emailLabel.Text, emailLabel.ForeColor));
+
+                password.Text = "Secret123";
+                confirm.Text = "Secret12";
+                Assert.Equal((Passcode.Invalid, "Password do not match", Color.Red), (passwordTool.PasswordStatus, passwordLabel.Text, passwordLabel.ForeColor));
+                confirm.Text = "Secret123";
+                Assert.Equal((Passcode.Valid, "Password is valid", Color.DodgerBlue), (passwordTool.PasswordStatus, passwordLabel.Text, passwordLabel.ForeColor));
+            }
+        }
+
+        [Theory]
+        [InlineData(CardTypes.Visa, "4111111111111111", "Credit card is valid")]
+        [InlineData(CardTypes.Visa, "4222222222222", "Credit card is valid")]
+        [InlineData(CardTypes.Visa, "42222222222222", "Credit card number is not valid")]
+        [InlineData(CardTypes.Visa, "5500000000000004", "Credit card number is not valid")]
+        [InlineData(CardTypes.Visa, "4111-1111", "Credit card number must have digits only")]
+        [InlineData(CardTypes.Visa, "411111111111", "Credit card number is too short")]
+        [InlineData(CardTypes.Visa, "41111111111111111", "Credit card number is too long")]
+        [InlineData(CardTypes.Mastercard, "5500000000000004", "Credit card is valid")]
+        [InlineData(CardTypes.Mastercard, "5500000000000005", "Credit card number is not valid")]
+        [InlineData(CardTypes.AmericanExpress, "340000000000009", "Credit card is valid")]
+        [InlineData(CardTypes.Discover, "6011111111111117", "Credit card is valid")]
+        [InlineData(CardTypes.JCB, "3530111333300000", "Credit card is valid")]
+        [InlineData(CardTypes.JCB, "213100000000001", "Credit card is valid")]
+        [InlineData(CardTypes.JCB, "180000000000002", "Credit card is valid")]
+        [InlineData(CardTypes.DinersClub, "30569309025904", "Credit card is valid")]
+        public void CardNumbersAreCheckedByPrefixLengthAndChecksum(CardTypes type, string number, string message)
+        {
+            var tool = new SiticoneCreditCardValidationTool { CardType = type, CardInputControl = new TextBox() };
+            tool.CardInputControl.Text = number;
+            Assert.Equal((message == "Credit card is valid", message), (tool.IsValid, tool.ErrorMessage));
+        }
+
+        [Theory]
+        [InlineData(Strength.Medium, false, "Secret 12", "Secret 12", "Password cannot contain trailing, in-between or leading whitespace")]
+        [InlineData(Strength.Medium, true, "Secret 12", "Secret 12", "Password is valid")]
+        [InlineData(Strength.Medium, false, "", "Secret12", "Password cannot be blank")]
+        [InlineData(Strength.Medium, false, "Secret12", "", "Confirm password cannot be blank")]
+        [InlineData(Strength.Medium, false, "Secret", "Secret", "Password must be between 8 - 16 characters")]
+        [InlineData(Strength.Medium, false, "Secret1234567890x", "Secret1234567890x", "Password must be between 8 - 16 characters")]
+        [InlineData(Strength.Medium, false, "secret12", "secret12", "Password must contains at least 1 uppercase")]
+        [InlineData(Strength.Medium, false, "SECRET12", "SECRET12", "Password must contains at least 1 lowercase")]
+        [InlineData(Strength.Medium, false, "Secretss", "Secretss", "Password is valid")]
+        [InlineData(Strength.Strong, false, "Secretss", "Secretss", "Password must contains at least 1 digit")]
+        [InlineData(Strength.Strongest, false, "Secret12", "Secret12", "Password must contains at least 1 special character")]
+        [InlineData(Strength.Strongest, false, "Secret#12", "Secret#12", "Password is valid")]
+        public void PasswordRulesGiveTheirStatusAndColour(Strength strength, bool allowWhitespace, string password, string confirm, string message)
+        {
+            TextBox first = new TextBox(), second = new TextBox();
+            var label = new Label();
+            var tool = new SiticonePasswordValidationTool { PasswordStrength = strength, AllowWhitespace = allowWhitespace, PasswordTextBox = first, PasswordTextBoxConfirm = second, MessageLabel = label };
+            first.Text = password;
+            second.Text = confirm;
+            var valid = message == "Password is valid";
+            Assert.Equal((valid ? Passcode.Valid : Passcode.Invalid, message, valid ? Color.DodgerBlue : Color.Red), (tool.PasswordStatus, label.Text, label.ForeColor));
+        }
+
         [Theory]
         [InlineData("john.doe@mail.example.com", "Email is valid")]
         [InlineData("\"john doe\"@[192.168.1.10]", "Email is valid")]
