@@ -52,10 +52,10 @@ internal class DataGridViewScrollHelper : ScrollHelperBase, IDisposable
         }
     }
     
-    private ScrollHelperData.ScrollMetrics CalculateMetrics()
+    private ScrollHelper.ScrollState CalculateMetrics()
     {
-        ScrollHelperData.ScrollMetrics metrics = default(ScrollHelperData.ScrollMetrics);
-        ScrollHelperData.ScrollMetrics defaults = default(ScrollHelperData.ScrollMetrics);
+        ScrollHelper.ScrollState metrics = default(ScrollHelper.ScrollState);
+        ScrollHelper.ScrollState defaults = default(ScrollHelper.ScrollState);
         
         defaults.Maximum = 100;
         defaults.Minimum = 0;
@@ -127,7 +127,7 @@ internal class DataGridViewScrollHelper : ScrollHelperBase, IDisposable
     
     public override void UpdateScrollBar()
     {
-        ScrollHelperData.ScrollMetrics metrics = default(ScrollHelperData.ScrollMetrics);
+        ScrollHelper.ScrollState metrics = default(ScrollHelper.ScrollState);
         base.UpdateScrollBar();
         
         metrics = CalculateMetrics();

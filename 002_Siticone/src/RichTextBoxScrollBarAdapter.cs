@@ -32,16 +32,16 @@ internal class RichTextBoxScrollBarAdapter : ScrollBarAdapter, IDisposable
 		}
 	}
 
-	private ScrollBarHelper.ScrollInfo GetScrollInfo()
+	private ScrollHelper.ScrollState GetScrollInfo()
 	{
-		ScrollBarHelper.ScrollInfo defaults = default(ScrollBarHelper.ScrollInfo);
+		ScrollHelper.ScrollState defaults = default(ScrollHelper.ScrollState);
 		defaults.Maximum = 100;
 		defaults.Minimum = 0;
 		defaults.LargeChange = 0;
 		defaults.SmallChange = 1;
 		defaults.Enabled = true;
 		defaults.Visible = true;
-		ScrollBarHelper.ScrollInfo info = defaults;
+		ScrollHelper.ScrollState info = defaults;
 		if (orientation != ScrollOrientation.VerticalScroll)
 		{
 			Size textSize = TextRenderer.MeasureText(richTextBox.Text, richTextBox.Font);
@@ -111,7 +111,7 @@ internal class RichTextBoxScrollBarAdapter : ScrollBarAdapter, IDisposable
 
 	public override void UpdateScrollBar()
 	{
-		ScrollBarHelper.ScrollInfo info = default(ScrollBarHelper.ScrollInfo);
+		ScrollHelper.ScrollState info = default(ScrollHelper.ScrollState);
 		base.UpdateScrollBar();
 		info = GetScrollInfo();
 		SetMaximum(info.Maximum);

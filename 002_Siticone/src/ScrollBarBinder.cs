@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Reflection;
 using System.Security.Permissions;
 using System.Windows.Forms;
+using Siticone.Desktop.UI.Utilities.Helpers;
 
 [PermissionSet(SecurityAction.Demand, Name = "FullTrust")]
 internal class ScrollBarBinder : NativeWindow
@@ -58,8 +59,8 @@ internal class ScrollBarBinder : NativeWindow
         if (Orientation == ScrollOrientation.VerticalScroll)
             _target.MouseWheel += new MouseEventHandler(OnTargetMouseWheel);
 
-        ReflectionHelper.SetEventHandler(this, _scrollBar, new Action<object, ScrollEventArgs>(OnScrollBarScroll).Method, "Scroll", true);
-        ReflectionHelper.SetEventHandler(this, _scrollBar, new Action<object, EventArgs>(OnScrollBarValueChanged).Method, "ValueChanged", true);
+        ReflectionHelper.AssociateMethodWithEvent(this, _scrollBar, new Action<object, ScrollEventArgs>(OnScrollBarScroll).Method, "Scroll", true);
+        ReflectionHelper.AssociateMethodWithEvent(this, _scrollBar, new Action<object, EventArgs>(OnScrollBarValueChanged).Method, "ValueChanged", true);
         OnBound(EventArgs.Empty);
     }
 
@@ -88,8 +89,8 @@ internal class ScrollBarBinder : NativeWindow
 
             if (_scrollBar != null)
             {
-                ReflectionHelper.SetEventHandler(this, _scrollBar, new Action<object, ScrollEventArgs>(OnScrollBarScroll).Method, "Scroll", false);
-                ReflectionHelper.SetEventHandler(this, _scrollBar, new Action<object, EventArgs>(OnScrollBarValueChanged).Method, "ValueChanged", false);
+                ReflectionHelper.AssociateMethodWithEvent(this, _scrollBar, new Action<object, ScrollEventArgs>(OnScrollBarScroll).Method, "Scroll", false);
+                ReflectionHelper.AssociateMethodWithEvent(this, _scrollBar, new Action<object, EventArgs>(OnScrollBarValueChanged).Method, "ValueChanged", false);
             }
         }
         catch
@@ -109,7 +110,7 @@ internal class ScrollBarBinder : NativeWindow
 
         _isWheelScrolling = true;
         if (Orientation == ScrollOrientation.VerticalScroll)
-            ReflectionHelper.InvokeMethod(_scrollBar, "OnMouseWheel", new object[] { e });
+            ReflectionHelper.Read_MethodReturnValue(_scrollBar, "OnMouseWheel", new object[] { e });
     }
 
     internal void OnTargetLayoutChanged(object sender, EventArgs e)
@@ -141,7 +142,7 @@ internal class ScrollBarBinder : NativeWindow
         }
     }
 
-    protected ScrollHelper.ScrollInfo GetScrollInfo()
+    protected ScrollHelper.ScrollState GetScrollInfo()
     {
         return ScrollHelper.GetScrollInfo(_target, Orientation);
     }

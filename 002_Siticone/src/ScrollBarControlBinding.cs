@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using Siticone.Desktop.UI.Utilities.Helpers;
 
 internal class ScrollBarControlBinding : ScrollBinding, IDisposable
 {
@@ -52,7 +53,7 @@ internal class ScrollBarControlBinding : ScrollBinding, IDisposable
     {
         _source = target;
         _target = scrollBar;
-        EventHooks.Hook(this, _source, new Action<object, ScrollEventArgs>(OnSourceScroll).Method, "Scroll", true);
+        ReflectionHelper.AssociateMethodWithEvent(this, _source, new Action<object, ScrollEventArgs>(OnSourceScroll).Method, "Scroll", true);
 
         base.Bind(scrollBar, target, orientation);
         UpdateScrollBar();
@@ -63,7 +64,7 @@ internal class ScrollBarControlBinding : ScrollBinding, IDisposable
     public override void Dispose()
     {
         base.Dispose();
-        EventHooks.Hook(this, _source, new Action<object, ScrollEventArgs>(OnSourceScroll).Method, "Scroll", false);
+        ReflectionHelper.AssociateMethodWithEvent(this, _source, new Action<object, ScrollEventArgs>(OnSourceScroll).Method, "Scroll", false);
     }
     private void OnSourceScroll(object sender, ScrollEventArgs e)
     {

@@ -6,7 +6,7 @@ internal class ScrollableControlBinding : ScrollBinding, IDisposable
 {
     private ScrollableControl _container;
     private Control _scrollBar;
-    private ScrollMetrics.State _lastState;
+    private ScrollHelper.ScrollState _lastState;
 
     /// <summary>
     /// Sets the scroll bar and the scroll container.
@@ -65,7 +65,7 @@ internal class ScrollableControlBinding : ScrollBinding, IDisposable
     /// </summary>
     public override void UpdateScrollBar()
     {
-        var info = default(ScrollMetrics.State);
+        var info = default(ScrollHelper.ScrollState);
         base.UpdateScrollBar();
         info = GetScrollInfo();
         if (info.Minimum != _lastState.Minimum || info.Maximum != _lastState.Maximum || info.LargeChange != _lastState.LargeChange)

@@ -1,4 +1,4 @@
-internal static class ScrollHelper
+internal static partial class ScrollHelper
 {
 	private enum ScrollInfoMask : uint
 	{

@@ -10,7 +10,7 @@ using ScrollEventHandler = System.Windows.Forms.ScrollEventHandler;
 using ScrollOrientation = System.Windows.Forms.ScrollOrientation;
 using VScrollBar = System.Windows.Forms.VScrollBar;
 
-internal class SiticoneScrollBoxHelper : IDisposable, IScrollHelper
+internal class SiticoneScrollBoxHelper : IDisposable, global::_____________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________gIHSRs6oNGUBaiTLizwXQGftKht
 {
     private ScrollOrientation _scrollOrientation;
     private bool _allowHide;
@@ -29,7 +29,7 @@ internal class SiticoneScrollBoxHelper : IDisposable, IScrollHelper
     private int ViewSmallChange { get; set; }
     private int Value
     {
-        get => NativeScrollHelper.GetScrollPosition(_majorElement, ScrollOrientation);
+        get => ScrollHelper.GetScrollPosition(_majorElement, ScrollOrientation);
         set
         {
             if (_majorElement.View != View.Details) return;
@@ -63,7 +63,7 @@ internal class SiticoneScrollBoxHelper : IDisposable, IScrollHelper
         ScrollOrientation = scrollOrientation;
         _majorElement = majorElment;
         _scrollBar = scrollbar;
-        _showScrollingWhenDataIsInsufficient = ControlHelper.ShowsScrollingWhenDataIsInsufficient(_majorElement);
+        _showScrollingWhenDataIsInsufficient = _majorElement.IsInDesignMode();
         _allowHide = allowHide;
         BindToMajorElement();
         SetNecessaryValues();
@@ -165,7 +165,7 @@ internal class SiticoneScrollBoxHelper : IDisposable, IScrollHelper
             offset = 1;
         }
 
-        _scrollBar.Width = NativeScrollHelper.GetVisibleScrollbars(_majorElement) != ScrollBars.Both
+        _scrollBar.Width = ScrollHelper.GetScrollBars(_majorElement) != ScrollBars.Both
             ? _majorElement.Width - sizeReduction
             : _majorElement.Width - Math.Max(18, SystemInformation.VerticalScrollBarWidth) - sizeReduction;
         _scrollBar.Height = Math.Max(18, SystemInformation.HorizontalScrollBarHeight);
@@ -211,10 +211,10 @@ internal class SiticoneScrollBoxHelper : IDisposable, IScrollHelper
 
         tryAddScrollbarToControl();
         if (_majorElement.View != View.Details) return;
-        var scrollInfo = NativeScrollHelper.GetScrollInfo(_majorElement, ScrollOrientation);
+        var scrollInfo = ScrollHelper.GetScrollInfo(_majorElement, ScrollOrientation);
         ViewMinimum = scrollInfo.Minimum;
         ViewMaximum = scrollInfo.Maximum;
-        var visibleScrollbars = NativeScrollHelper.GetVisibleScrollbars(_majorElement);
+        var visibleScrollbars = ScrollHelper.GetScrollBars(_majorElement);
         var show = ValidateRange(visibleScrollbars);
         BringToFront(visibleScrollbars, show);
         ViewSmallChange = 1;

@@ -7,7 +7,7 @@ namespace Siticone.Desktop.UI.Controls
     {
         private TreeView treeView;
         private Control scrollBar;
-        private NativeMethods.ScrollInfo lastScrollInfo;
+        private ScrollHelper.ScrollState lastScrollInfo;
         public override void Initialize(Control scrollBarControl, Control target, ScrollOrientation orientation)
         {
             treeView = (TreeView)target;
@@ -35,7 +35,7 @@ namespace Siticone.Desktop.UI.Controls
             {
                 int position = ScrollHelperBase.GetPropertyValue(scrollBar, "Value");
                 if (Orientation != ScrollOrientation.HorizontalScroll) treeView.TopNode = treeView.Nodes[position];
-                else NativeMethods.SetScrollPosition(treeView, position, Orientation);
+                else Siticone.Desktop.UI.WinForms.Helpers.NativeMethods.Scroll(treeView, position, Orientation);
             }
             catch { }
         }
@@ -43,16 +43,16 @@ namespace Siticone.Desktop.UI.Controls
         {
             base.UpdateScrollBar();
             var info = GetScrollInfo();
-            if (info.Position != lastScrollInfo.Position || info.Maximum != lastScrollInfo.Maximum || info.Page != lastScrollInfo.Page)
+            if (info.Value != lastScrollInfo.Value || info.Maximum != lastScrollInfo.Maximum || info.LargeChange != lastScrollInfo.LargeChange)
             {
                 SetMaximum(info.Maximum);
-                SetValue(info.Position);
+                SetValue(info.Value);
                 SetSmallChange(Orientation == ScrollOrientation.HorizontalScroll ? treeView.Font.Height : 1);
-                SetLargeChange(info.Page);
+                SetLargeChange(info.LargeChange);
                 SetMinimum(info.Minimum);
                 lastScrollInfo = info;
             }
-            if (info.Page == 0 || info.Page > info.Maximum || treeView.Nodes.Count == 0)
+            if (info.LargeChange == 0 || info.LargeChange > info.Maximum || treeView.Nodes.Count == 0)
             {
                 scrollBar.Enabled = false;
                 return;

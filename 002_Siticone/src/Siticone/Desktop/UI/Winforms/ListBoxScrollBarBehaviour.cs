@@ -6,7 +6,7 @@ using Siticone.Desktop.UI.WinForms;
 
 namespace Siticone.Desktop.UI.WinForms
 {
-    internal class ListBoxScrollBarBehaviour : IDisposable, IScrollBarBehaviour
+    internal class ListBoxScrollBarBehaviour : IDisposable, global::_____________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________gIHSRs6oNGUBaiTLizwXQGftKht
     {
         /// <summary>
         /// Gets the orientation of the scrollbar . Read-only.
@@ -24,7 +24,7 @@ namespace Siticone.Desktop.UI.WinForms
         private int _minimum;
         private int _smallChange;
         private int _largeChange;
-        private int Value { get => ScrollBarHelper.GetScrollPosition(_listBox, Orientation); set => ScrollBarHelper.SetScrollPosition(_listBox, value, Orientation); }
+        private int Value { get => ScrollHelper.GetScrollPosition(_listBox, Orientation); set => ScrollHelper.ScrollTo(_listBox, value, Orientation); }
         private bool _keepVisibility = true;
 
         /// <summary>
@@ -93,7 +93,7 @@ namespace Siticone.Desktop.UI.WinForms
 
                 // Store the Scrollbar to make it hide / show
                 _scrollBar = value;
-                _keepVisibility = ControlHelper.KeepScrollBarVisibility(_listBox);
+                _keepVisibility = _listBox.IsInDesignMode();
                 _autoLayout = autoLayout;
 
                 if (orientation == ScrollOrientation.HorizontalScroll && !target.HorizontalScrollbar)
@@ -146,7 +146,7 @@ namespace Siticone.Desktop.UI.WinForms
                 if (_scrollBar is HScrollBar d)
                     d.Scroll += OnScrollBarScroll;
 
-                if (_scrollBar is Desktop.UI.WinForms.SiticoneHScrollBar g)
+                if (_scrollBar is SiticoneHScrollBar g)
                     g.Scroll += OnScrollBarScroll;
 
                 if (_scrollBar is VScrollBar e)
@@ -164,7 +164,7 @@ namespace Siticone.Desktop.UI.WinForms
                 if (_scrollBar is HScrollBar d)
                     d.Scroll -= OnScrollBarScroll;
 
-                if (_scrollBar is Desktop.UI.WinForms.SiticoneHScrollBar g)
+                if (_scrollBar is SiticoneHScrollBar g)
                     g.Scroll -= OnScrollBarScroll;
 
                 if (_scrollBar is VScrollBar e)
@@ -192,7 +192,7 @@ namespace Siticone.Desktop.UI.WinForms
                 LocationOffset = 1;
             }
 
-            if (ScrollBarHelper.GetVisibleScrollBars(_listBox) == System.Windows.Forms.ScrollBars.Both)
+            if (ScrollHelper.GetScrollBars(_listBox) == System.Windows.Forms.ScrollBars.Both)
                 _scrollBar.Width = _listBox.Width - System.Math.Max(18, SystemInformation.VerticalScrollBarWidth) - WidthOffset;
             else
                 _scrollBar.Width = _listBox.Width - WidthOffset;
@@ -267,12 +267,12 @@ namespace Siticone.Desktop.UI.WinForms
         {
             EnsureSameParent();
 
-            var visibleScrollBars = ScrollBarHelper.GetVisibleScrollBars(_listBox);
+            var visibleScrollBars = ScrollHelper.GetScrollBars(_listBox);
             ApplyLayout(visibleScrollBars, IsOrientationVisible(visibleScrollBars));
 
-            var info = ScrollBarHelper.GetScrollInfo(_listBox, Orientation);
+            var info = ScrollHelper.GetScrollInfo(_listBox, Orientation);
             _smallChange = 1;
-            _largeChange = info.PageSize;
+            _largeChange = info.LargeChange;
             _minimum = info.Minimum;
             _maximum = info.Maximum;
 
@@ -354,7 +354,7 @@ namespace Siticone.Desktop.UI.WinForms
 
         private void OnListBoxMouseWheel(object sender, MouseEventArgs e)
         {
-            var visible = ScrollBarHelper.GetVisibleScrollBars(_listBox);
+            var visible = ScrollHelper.GetScrollBars(_listBox);
 
             if (Orientation == System.Windows.Forms.ScrollOrientation.VerticalScroll)
             {
@@ -402,7 +402,7 @@ namespace Siticone.Desktop.UI.WinForms
             Dispose();
         }
 
-        void IScrollBarBehaviour.Dispose()
+        void global::_____________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________gIHSRs6oNGUBaiTLizwXQGftKht.Dispose()
         {
             Dispose();
         }

@@ -8,7 +8,7 @@ namespace Siticone.Desktop.UI.WinForms
     {
         private ListBox _listBox;
         private Control _control;
-        private Win32.ScrollInfo _scrollInfo;
+        private ScrollHelper.ScrollState _scrollInfo;
 
         public override void Attach(Control control, Control content, ScrollOrientation so)
         {
@@ -40,15 +40,15 @@ namespace Siticone.Desktop.UI.WinForms
         public override void UpdateScroll()
         {
             base.UpdateScroll();
-            Win32.ScrollInfo info = GetScrollInfo();
-            if (info.Maximum != _scrollInfo.Maximum || info.Page != _scrollInfo.Page || info.Minimum != _scrollInfo.Minimum)
+            ScrollHelper.ScrollState info = GetScrollInfo();
+            if (info.Maximum != _scrollInfo.Maximum || info.LargeChange != _scrollInfo.LargeChange || info.Minimum != _scrollInfo.Minimum)
             {
                 SetMaximum(info.Maximum);
                 SetMinimum(info.Minimum);
                 SetSmallChange(Orientation == ScrollOrientation.HorizontalScroll ? _listBox.Font.Height : 1);
-                SetLargeChange(info.Page);
-                SetValue(info.Position);
-                if (info.Page == 0 || info.Page > info.Maximum)
+                SetLargeChange(info.LargeChange);
+                SetValue(info.Value);
+                if (info.LargeChange == 0 || info.LargeChange > info.Maximum)
                 {
                     _control.Enabled = false;
                 }

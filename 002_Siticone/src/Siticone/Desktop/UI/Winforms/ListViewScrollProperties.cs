@@ -10,7 +10,7 @@ namespace Siticone.Desktop.UI.WinForms
     {
         private ListView _ListView;
         private Control _Control;
-        private Win32.ScrollInfo _scrollInfo;
+        private ScrollHelper.ScrollState _scrollInfo;
 
         protected override bool WrapAround
         {
@@ -50,19 +50,19 @@ namespace Siticone.Desktop.UI.WinForms
                 }
                 else if (newValue == _scrollInfo.Minimum)
                 {
-                    Win32.SendMessage(_ListView.Handle, WM_HSCROLL, (IntPtr)SB_LEFT, IntPtr.Zero);
+                    ScrollHelper.SendMessage(_ListView.Handle, WM_HSCROLL, (IntPtr)SB_LEFT, IntPtr.Zero);
                 }
-                else if (newValue >= _scrollInfo.Maximum - _scrollInfo.Page)
+                else if (newValue >= _scrollInfo.Maximum - _scrollInfo.LargeChange)
                 {
-                    Win32.SendMessage(_ListView.Handle, WM_HSCROLL, (IntPtr)SB_RIGHT, IntPtr.Zero);
+                    ScrollHelper.SendMessage(_ListView.Handle, WM_HSCROLL, (IntPtr)SB_RIGHT, IntPtr.Zero);
                 }
                 else if (newValue < _LastItem)
                 {
-                    Win32.SendMessage(_ListView.Handle, WM_HSCROLL, (IntPtr)SB_LINELEFT, IntPtr.Zero);
+                    ScrollHelper.SendMessage(_ListView.Handle, WM_HSCROLL, (IntPtr)SB_LINELEFT, IntPtr.Zero);
                 }
                 else if (newValue > _LastItem)
                 {
-                    Win32.SendMessage(_ListView.Handle, WM_HSCROLL, (IntPtr)SB_LINERIGHT, IntPtr.Zero);
+                    ScrollHelper.SendMessage(_ListView.Handle, WM_HSCROLL, (IntPtr)SB_LINERIGHT, IntPtr.Zero);
                 }
                 _LastItem = newValue;
             }
@@ -73,21 +73,21 @@ namespace Siticone.Desktop.UI.WinForms
         public override void UpdateScroll()
         {
             base.UpdateScroll();
-            Win32.ScrollInfo info = GetScrollInfo();
-            if (info.Minimum != _scrollInfo.Minimum || info.Maximum != _scrollInfo.Maximum || info.Page != _scrollInfo.Page)
+            ScrollHelper.ScrollState info = GetScrollInfo();
+            if (info.Minimum != _scrollInfo.Minimum || info.Maximum != _scrollInfo.Maximum || info.LargeChange != _scrollInfo.LargeChange)
             {
                 SetMaximum(info.Maximum);
                 SetMinimum(info.Minimum);
                 SetSmallChange(1);
-                SetLargeChange(info.Page);
-                SetValue(info.Position);
+                SetLargeChange(info.LargeChange);
+                SetValue(info.Value);
                 if (_LastItem == -1)
                 {
                     _LastItem = GetPropValue(_Control, "Value");
                 }
                 _scrollInfo = info;
             }
-            if (info.Page == 0 || info.Page > info.Maximum)
+            if (info.LargeChange == 0 || info.LargeChange > info.Maximum)
             {
                 _Control.Enabled = false;
                 return;

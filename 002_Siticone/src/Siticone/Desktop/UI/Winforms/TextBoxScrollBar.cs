@@ -32,9 +32,9 @@ namespace Siticone.Desktop.UI.WinForms
                 textBox.TextChanged -= TextBox_TextChanged;
         }
 
-        MainWindow.SCROLLINFO GetInitialScrollInfo()
+        ScrollHelper.ScrollState GetInitialScrollInfo()
         {
-            MainWindow.SCROLLINFO defaultInfo = new MainWindow.SCROLLINFO();
+            ScrollHelper.ScrollState defaultInfo = new ScrollHelper.ScrollState();
             defaultInfo.Maximum = 100;
             defaultInfo.Minimum = 0;
             defaultInfo.LargeChange = 0;
@@ -42,7 +42,7 @@ namespace Siticone.Desktop.UI.WinForms
             defaultInfo.Enabled = true;
             defaultInfo.Visible = true;
 
-            MainWindow.SCROLLINFO info = defaultInfo;
+            ScrollHelper.ScrollState info = defaultInfo;
 
             if (orientation == ScrollOrientation.VerticalScroll)
             {
@@ -129,7 +129,7 @@ namespace Siticone.Desktop.UI.WinForms
         public override void WatchForScrollDown()
         {
             base.WatchForScrollDown();
-            MainWindow.SCROLLINFO info = GetInitialScrollInfo();
+            ScrollHelper.ScrollState info = GetInitialScrollInfo();
             SetMaximum(info.Maximum);
             SetMinimum(info.Minimum);
             SetSmallChange(info.SmallChange);

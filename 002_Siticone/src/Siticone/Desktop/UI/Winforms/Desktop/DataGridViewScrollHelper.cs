@@ -256,7 +256,7 @@ namespace Siticone.Desktop.UI.WinForms.Desktop
 							int rowIndex;
 
 							if (value >= 0 && value < _grid.Rows.Count) {
-								rowIndex = value + (value == 1 ? -1 : 1);
+								rowIndex = value - 1;
 
 								if (rowIndex >= _grid.Rows.Count) {
 									rowIndex = _grid.Rows.Count - 1;
@@ -509,7 +509,7 @@ namespace Siticone.Desktop.UI.WinForms.Desktop
 				if (Orientation == ScrollOrientation.VerticalScroll) {
 					LayoutVertical();
 					int a = Math.Max(1, GetDisplayedRowCount());
-					ApplyScrollBarValues(_scrollBar, Math.Max(1, _gridVScrollBar.Minimum), _grid.RowCount, _gridVScrollBar.SmallChange, a, _grid.FirstDisplayedScrollingRowIndex, ScrollOrientation.VerticalScroll);
+					ApplyScrollBarValues(_scrollBar, Math.Max(1, _gridVScrollBar.Minimum), _grid.RowCount, _gridVScrollBar.SmallChange, a, _grid.FirstDisplayedScrollingRowIndex + 1, ScrollOrientation.VerticalScroll);
 					return;
 				}
 

@@ -5,19 +5,19 @@ namespace Siticone.Desktop.UI.WinForms.Helpers
 {
     public class DataGridViewScrollHelper : IDisposable
     {
-        private DataGridViewScrollHelperExtender DGVHelperEx;
+        private Desktop.DataGridViewScrollHelper DGVHelperEx;
 
         public DataGridViewScrollHelper(DataGridView dgv, VScrollBar vsb, bool useDarkTheme = true)
         {
-            DGVHelperEx = new DataGridViewScrollHelperExtender(dgv,vsb, useDarkTheme);
+            DGVHelperEx = new Desktop.DataGridViewScrollHelper(dgv,vsb, useDarkTheme);
         }
         public DataGridViewScrollHelper(DataGridView dgv, SiticoneHScrollBar vsb, bool useDarkTheme = true)
         {
-            DGVHelperEx = new DataGridViewScrollHelperExtender(dgv,vsb, useDarkTheme);
+            DGVHelperEx = new Desktop.DataGridViewScrollHelper(dgv,vsb, useDarkTheme);
         }
         public DataGridViewScrollHelper(DataGridView dgv, SiticoneVScrollBar vsb, bool useDarkTheme = true)
         {
-            DGVHelperEx = new DataGridViewScrollHelperExtender(dgv, vsb, useDarkTheme);
+            DGVHelperEx = new Desktop.DataGridViewScrollHelper(dgv, vsb, useDarkTheme);
         }
 
         public void Dispose()

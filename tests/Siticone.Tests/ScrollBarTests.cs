@@ -1,0 +1,223 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Design;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using Siticone.Desktop.UI.Designer;
+using Siticone.Desktop.UI.WinForms;
+using Xunit;
+
+namespace Siticone.Tests
+{
+    public class ScrollBarTests
+    {
+        private class Bar : SiticoneVScrollBar
+        {
+            public void Down(int y) => OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, 9, y, 0));
+            public void Move(int y) => OnMouseMove(new MouseEventArgs(MouseButtons.Left, 1, 9, y, 0));
+            public void Up(int y) => OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, 9, y, 0));
+            public void Key(Keys key) => OnKeyDown(new KeyEventArgs(key));
+        }
+
+        private static Bar ShowBar(Form form)
+        {
+            var bar = new Bar { Size = new Size(18, 200), Location = new Point(380, 0), LargeChange = 10 };
+            form.ClientSize = new Size(400, 300);
+            form.Controls.Add(bar);
+            form.Show();
+            Application.DoEvents();
+            return bar;
+        }
+
+        [Fact]
+        public void ArrowsTrackThumbAndKeysMoveTheValueAndRaiseEvents()
+        {
+            using (var form = new Form())
+            {
+                var bar = ShowBar(form);
+                var scrolls = new List<ScrollEventType>();
+                int changes = 0;
+                bar.Scroll += (s, e) => scrolls.Add(e.Type);
+                bar.ValueChanged += (s, e) => changes++;
+
+                bar.Down(195); bar.Up(195);
+                Assert.Equal(1, bar.Value);
+                bar.Down(150); bar.Up(150);
+                Assert.Equal(11, bar.Value);
+                bar.Key(Keys.Up);
+                Assert.Equal(10, bar.Value);
+                bar.Key(Keys.End);
+                Assert.Equal(91, bar.Value);
+                bar.Down(170); bar.Move(20); bar.Up(20);
+                Assert.Equal(0, bar.Value);
+                Assert.Equal(5, changes);
+                Assert.Equal(new[] { ScrollEventType.SmallIncrement, ScrollEventType.EndScroll, ScrollEventType.LargeIncrement, ScrollEventType.EndScroll,
+                    ScrollEventType.SmallDecrement, ScrollEventType.Last, ScrollEventType.ThumbTrack, ScrollEventType.ThumbPosition, ScrollEventType.EndScroll }, scrolls.ToArray());
+
+                bar.PressedState.ThumbColor = Color.Red;
+                bar.Down(25);
+                using (var bitmap = new Bitmap(bar.Width, bar.Height))
+                {
+                    bar.DrawToBitmap(bitmap, new Rectangle(Point.Empty, bar.Size));
+                    Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(9, 27).ToArgb());
+                }
+            }
+        }
+
+        [Fact]
+        public void ValueStaysWithinMinimumAndMaximum()
+        {
+            using (var form = new Form())
+            {
+                var bar = ShowBar(form);
+                bar.Value = 500;
+                Assert.Equal(100, bar.Value);
+                bar.Maximum = 40;
+                Assert.Equal(40, bar.Value);
+                bar.Minimum = 60;
+                Assert.Equal(new[] { 60, 60, 60 }, new[] { bar.Minimum, bar.Maximum, bar.Value });
+                bar.Maximum = 100;
+                bar.Key(Keys.PageDown);
+                bar.Key(Keys.Down);
+                Assert.Equal(71, bar.Value);
+                bar.Key(Keys.Home);
+                Assert.Equal(60, bar.Value);
+            }
+        }
+
+        [Fact]
+        public void BindingContainerKeepsEachControlAndTheBarInStep()
+        {
+            var lines = string.Join("\n", Enumerable.Range(0, 60).Select(i => "line " + i));
+            var grid = new DataGridView();
+            grid.Columns.Add("a", "a");
+            grid.Rows.Add(60);
+            var panel = new FlowLayoutPanel { AutoScroll = true };
+            panel.Controls.Add(new Button { Height = 900 });
+            var listBox = new CheckedListBox();
+            var treeView = new TreeView();
+            var listView = new ListView { View = View.Details };
+            listView.Columns.Add("a");
+            for (int i = 0; i < 60; i++)
+            {
+                listBox.Items.Add(i);
+                treeView.Nodes.Add(i.ToString());
+                listView.Items.Add(i.ToString());
+            }
+            var richTextBox = new RichTextBox { Text = lines };
+            var cases = new Dictionary<Control, Func<int>>
+            {
+                [panel] = () => -panel.AutoScrollPosition.Y,
+                [richTextBox] = () => richTextBox.GetLineFromCharIndex(richTextBox.GetCharIndexFromPosition(new Point(1, 1))),
+                [grid] = () => grid.FirstDisplayedScrollingRowIndex + 1,
+                [listBox] = () => listBox.TopIndex,
+                [treeView] = () => treeView.TopNode.Index,
+                [listView] = () => listView.TopItem.Index,
+            };
+            using (var form = new Form())
+            {
+                var bar = ShowBar(form);
+                foreach (var bound in cases)
+                {
+                    bound.Key.Size = new Size(200, 120);
+                    form.Controls.Add(bound.Key);
+                    bound.Key.PerformLayout();
+                    bar.Value = 0;
+                    bar.BindingContainer = bound.Key;
+                    Application.DoEvents();
+                    bar.Key(Keys.Down);
+                    bar.Key(Keys.PageDown);
+                    Application.DoEvents();
+                    Assert.True(bar.Value > 1, bound.Key.GetType().Name);
+                    Assert.Equal(bar.Value, bound.Value());
+                    form.Controls.Remove(bound.Key);
+                }
+
+                treeView.TopNode = treeView.Nodes[0];
+                form.Controls.Add(treeView);
+                bar.BindingContainer = treeView;
+                treeView.TopNode = treeView.Nodes[30];
+                TestAppTests.Poll(() => bar.Value == 30);
+            }
+        }
+
+        [Fact]
+        public void TextBoxBindingTakesItsRangeFromTheLinesAndScrollsByLine()
+        {
+            using (var form = new Form())
+            {
+                var bar = ShowBar(form);
+                var siticoneTextBox = new SiticoneTextBox { Multiline = true, Size = new Size(200, 100), Location = new Point(0, 110) };
+                foreach (var host in new Control[] { new TextBox { Multiline = true, WordWrap = false }, siticoneTextBox })
+                {
+                    host.Text = string.Join("\r\n", Enumerable.Range(0, 30).Select(i => "line " + i));
+                    form.Controls.Add(host);
+                    var textBox = host as TextBox ?? siticoneTextBox._____________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________cDh2kTPJia7D48qZWfIjadFptjB;
+                    textBox.WordWrap = false;
+                    textBox.Height = 100;
+                    bar.BindingContainer = host;
+                    Assert.Equal(new[] { 0, 31, 100 / textBox.Font.Height }, new[] { bar.Minimum, bar.Maximum, bar.LargeChange });
+                    Assert.Equal(ScrollBars.None, textBox.ScrollBars);
+                    bar.Value = 0;
+                    bar.Key(Keys.PageDown);
+                    Assert.Equal(textBox.GetFirstCharIndexFromLine(bar.LargeChange), textBox.SelectionStart);
+                }
+            }
+        }
+
+        [Fact]
+        public void GridRowsFollowTheBarAndTheBarFollowsTheGrid()
+        {
+            using (var form = new Form())
+            {
+                var bar = ShowBar(form);
+                var grid = new DataGridView { Size = new Size(200, 150) };
+                grid.Columns.Add("a", "a");
+                grid.Rows.Add(50);
+                form.Controls.Add(grid);
+                bar.BindingContainer = grid;
+                Assert.Equal(new[] { 1, grid.RowCount }, new[] { bar.Minimum, bar.Maximum });
+                bar.Key(Keys.PageDown);
+                Assert.Equal(bar.Value - 1, grid.FirstDisplayedScrollingRowIndex);
+
+                grid.FirstDisplayedScrollingRowIndex = 5;
+                grid.Height = 140;
+                Assert.Equal(6, bar.Value);
+                Assert.Equal(grid.Right - bar.Width - 1, bar.Left);
+            }
+        }
+
+        [Fact]
+        public void AFormOrAnUnsupportedControlIsRefused()
+        {
+            using (var form = new Form())
+            {
+                var bar = ShowBar(form);
+                foreach (Control control in new Control[] { new Form(), new Button() })
+                {
+                    var error = Assert.Throws<Exception>(() => bar.BindingContainer = control);
+                    Assert.Equal(Environment.NewLine + Environment.NewLine + "SiticoneVScrollBar: Bind scrollbar to selected control, e.g: 'Panel', 'FlowLayoutPanel', 'UserControl', 'ContainerControl' or 'TextBox', 'RichTextBox', 'DataGridView', 'ListBox', 'CheckedListBox' and 'TreeView'.'", error.Message);
+                    Assert.Null(bar.BindingContainer);
+                }
+            }
+        }
+
+        [Fact]
+        public void DesignerActionListChangesTheBar()
+        {
+            using (var surface = new DesignSurface(typeof(Form)))
+            {
+                var host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+                var bar = (SiticoneVScrollBar)host.CreateComponent(typeof(SiticoneVScrollBar));
+                var list = (ScrollBarDesigner.ScrollBarActionList)((ScrollBarDesigner)host.GetDesigner(bar)).ActionLists[0];
+                list.Maximum = 50;
+                list.Value = 20;
+                list.ThumbColor = Color.Red;
+                list.AutoRoundedCorners = true;
+                Assert.Equal(new object[] { 50, 20, Color.Red, true }, new object[] { bar.Maximum, bar.Value, bar.ThumbColor, bar.AutoRoundedCorners });
+                Assert.Equal(13, list.GetSortedActionItems().Count);
+            }
+        }
+    }
+}
