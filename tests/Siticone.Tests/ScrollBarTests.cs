@@ -139,6 +139,10 @@ namespace Siticone.Tests
                 bar.BindingContainer = treeView;
                 treeView.TopNode = treeView.Nodes[30];
                 TestAppTests.Poll(() => bar.Value == 30);
+                form.Controls.Add(listView);
+                bar.BindingContainer = listView;
+                listView.Items.Add("60");
+                TestAppTests.Poll(() => bar.Maximum == 60);
             }
         }
 

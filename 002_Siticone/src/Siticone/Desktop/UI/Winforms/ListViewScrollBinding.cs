@@ -16,6 +16,9 @@ namespace Siticone.Desktop.UI.WinForms
         {
             var binder = new ListViewScrollProperties();
             binder.Attach(scrollBar, listView, OrientationOf(scrollBar));
+            // Items added or removed reach the binder as list view messages on Windows only; the timer
+            // re-reads the range elsewhere.
+            binder.SetUpdateTimer(true, 300);
             return Updated(binder);
         }
     }
