@@ -19,7 +19,7 @@ namespace Siticone.Desktop.UI.WinForms.Suite
             get { return parent; }
             set
             {
-                if (parent != null)
+                if (parent != value)
                 {
                     parent = value;
                 }
