@@ -892,6 +892,14 @@ namespace Siticone.Desktop.UI.WinForms
             return fallback;
         }
 
+        /// <summary>
+        /// The brush that fills the button with the current state's two fill colours.
+        /// </summary>
+        protected virtual Brush CreateFillBrush(Color fillColor, Color fillColor2)
+        {
+            return new LinearGradientBrush(ClientRectangle, fillColor, fillColor2, _gradientMode);
+        }
+
         private void DrawControl(Graphics g)
         {
             UpdateState();
@@ -899,7 +907,7 @@ namespace Siticone.Desktop.UI.WinForms
             // and the tint appear together.
             bool drawFocus = !_checked && Enabled && Focused && _indicateFocus && _mouseState == MouseState.OUT;
 
-            using (var fillBrush = new LinearGradientBrush(ClientRectangle, _currentState.FillColor, _currentState.FillColor2, _gradientMode))
+            using (var fillBrush = CreateFillBrush(_currentState.FillColor, _currentState.FillColor2))
             {
                 if (BorderRadius > 0)
                 {

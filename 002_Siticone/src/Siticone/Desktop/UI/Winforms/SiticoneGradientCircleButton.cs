@@ -1004,6 +1004,17 @@ namespace Siticone.Desktop.UI.WinForms
             return baseColor;
         }
 
+        /// <summary>
+        /// The brush that fills the circle with the current state's two fill colours.
+        /// </summary>
+        protected virtual Brush CreateFillBrush(Color fillColor, Color fillColor2)
+        {
+            return new LinearGradientBrush(new Rectangle(ClientRectangle.X - 1, ClientRectangle.Y,
+                ClientRectangle.Width + 2, ClientRectangle.Height),
+                fillColor, fillColor2,
+                GradientMode);
+        }
+
         private void PaintButton(Graphics graph)
         {
             UpdateStateProperties();
@@ -1024,10 +1035,7 @@ namespace Siticone.Desktop.UI.WinForms
 
             bool useFill = !isChecked && Enabled && Focused && mIndicateFocus && state == MouseState.OUT;
 
-            var brush = new LinearGradientBrush(new Rectangle(ClientRectangle.X - 1, ClientRectangle.Y,
-                ClientRectangle.Width + 2, ClientRectangle.Height),
-                currentState.FillColor, currentState.FillColor2,
-                GradientMode);
+            var brush = CreateFillBrush(currentState.FillColor, currentState.FillColor2);
             try
             {
                 graphicsPath = new GraphicsPath();
