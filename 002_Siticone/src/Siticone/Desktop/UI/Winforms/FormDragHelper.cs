@@ -55,13 +55,13 @@ namespace Siticone.Desktop.UI.WinForms
 
         public DragMode Mode_
         {
-            get => (formDrag.Target == DragTarget.Form) ? DragMode.Form : DragMode.Control;
+            get => (formDrag.Target == DragTargetType.Form) ? DragMode.Form : DragMode.Control;
             set
             {
                 if (value != Mode)
                 {
                     Mode = value;
-                    formDrag.Target = (Mode == DragMode.Form) ? DragTarget.Form : DragTarget.Control;
+                    formDrag.Target = (Mode == DragMode.Form) ? DragTargetType.Form : DragTargetType.Control;
                 }
             }
         }
