@@ -66,5 +66,119 @@ namespace Siticone.Tests
                 }
             }
         }
+
+        static readonly bool Mono = Type.GetType("Mono.Runtime") != null;
+
+        [Fact]
+        public void ElipseRoundsItsTargetAndClearRestoresIt()
+        {
+            using (var form = new Form())
+            using (var elipse = new SiticoneElipse())
+            {
+                if (Mono) // gdi32 CreateRoundRectRgn is the Windows host; Mono maps gdi32 to libgdiplus, which lacks it
+                {
+                    Assert.Throws<EntryPointNotFoundException>(() => elipse.SetElipse(form, 20));
+                    return;
+                }
+                elipse.SetElipse(form, 20);
+                Assert.Equal(FormBorderStyle.None, form.FormBorderStyle);
+                Assert.NotNull(form.Region);
+                elipse.Clear();
+                Assert.Null(form.Region);
+            }
+        }
+
+        [Fact]
+        public void ResizeFormResizesABorderlessFormFromItsEdges()
+        {
+            using (var form = Shown())
+            using (new SiticoneResizeForm(form))
+            {
+                Drag(form, new Point(399, 200), new Point(449, 260));
+                Assert.Equal(new Rectangle(100, 100, 350, 200), form.Bounds);
+                Drag(form, new Point(100, 150), new Point(80, 150));
+                Assert.Equal(new Rectangle(80, 100, 370, 200), form.Bounds);
+            }
+        }
+
+        [Fact]
+        public void ResizingStartsOnlyOnAnAllowedEdgeOfAnAddedControl()
+        {
+            using (var form = Shown())
+            using (var resizer = new FormResizer { AllowResize = true })
+            {
+                resizer.ResizeForm(form, form);
+                resizer.Resizing.Right = false;
+                resizer.Resizing.TopLeft = false;
+                Cursor.Position = new Point(100, 100);
+                Assert.Equal(Anchors.Left, FormDragExtension.GetAnchorStyle(form, resizer.Resizing));
+                Drag(form, new Point(399, 200), new Point(449, 200));
+                resizer.ResizeForm(form, null);
+                Drag(form, new Point(100, 150), new Point(80, 150));
+                Assert.Equal(new Rectangle(100, 100, 300, 200), form.Bounds);
+            }
+        }
+
+        [Fact]
+        public void TransitionSitsOnAFormInADesigner()
+        {
+            using (var surface = new DesignSurface(typeof(Form)))
+            {
+                var host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+                var transition = host.CreateComponent(typeof(SiticoneTransition));
+                Assert.Contains(transition, host.Container.Components.Cast<IComponent>());
+            }
+        }
+
+        [Fact]
+        public void FocusHandlersReportWhenFocusEntersAndLeavesTheirControls()
+        {
+            var a = new TextBox();
+            var b = new TextBox { Top = 30 };
+            var other = new TextBox { Top = 60 };
+            using (var form = Shown(other, a, b))
+            using (var handler = new SiticoneControlFocusHandler())
+            using (var tracker = new FocusTracker())
+            {
+                var log = new List<string>();
+                handler.GotFocus += (s, e) => log.Add("handler got");
+                handler.LostFocus += (s, e) => log.Add("handler lost");
+                tracker.GotFocus += (s, e) => log.Add("tracker got");
+                tracker.LostFocus += (s, e) => log.Add("tracker lost");
+                foreach (var c in new[] { a, b })
+                {
+                    handler.Add(c);
+                    tracker.Add(c);
+                }
+                a.Focus();
+                Poll(() => log.Count == 2);
+                b.Focus();
+                var until = DateTime.Now.AddMilliseconds(400);
+                while (DateTime.Now < until)
+                    Application.DoEvents();
+                Assert.Equal(2, log.Count);
+                other.Focus();
+                Poll(() => log.Count == 4);
+                Assert.Equal(new[] { "handler got", "handler lost", "tracker got", "tracker lost" }, log.OrderBy(x => x));
+            }
+        }
+
+        [Fact]
+        public void DeviceInfoAnswersFromThisMachine()
+        {
+            var info = new SiticoneDeviceInfo();
+            Assert.Equal(Environment.MachineName, info.GetSystemMachineName);
+            foreach (var property in typeof(SiticoneDeviceInfo).GetProperties().Where(p => p.PropertyType == typeof(string)))
+            {
+                try
+                {
+                    Assert.NotNull(property.GetValue(info));
+                }
+                catch (TargetInvocationException e) when (Mono && e.InnerException is NotImplementedException)
+                {
+                    // WMI (System.Management) is the Windows host; Mono does not implement it.
+                }
+            }
+        }
     }
 }
