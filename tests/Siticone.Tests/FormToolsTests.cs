@@ -89,6 +89,21 @@ namespace Siticone.Tests
         }
 
         [Fact]
+        public void ShadowFollowsItsFormAndGoesWithIt()
+        {
+            var form = Shown();
+            var shadow = new ShadowForm(form, 12, Color.Black);
+            Assert.True(shadow.Visible);
+            Assert.Equal(new Rectangle(94, 94, 312, 212), shadow.Bounds);
+            form.Bounds = new Rectangle(50, 60, 200, 100);
+            Assert.Equal(new Rectangle(44, 54, 212, 112), shadow.Bounds);
+            form.Hide();
+            Assert.False(shadow.Visible);
+            form.Dispose();
+            Assert.True(shadow.IsDisposed);
+        }
+
+        [Fact]
         public void ResizeFormResizesABorderlessFormFromItsEdges()
         {
             using (var form = Shown())

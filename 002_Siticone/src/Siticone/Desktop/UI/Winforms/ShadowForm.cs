@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Windows.Forms.Design;
 
 namespace Siticone.Desktop.UI.WinForms
@@ -56,6 +57,104 @@ namespace Siticone.Desktop.UI.WinForms
         Activated += new EventHandler(i.OnShadowActivated);
         i.Dialog.FormClosed += new FormClosedEventHandler(i.OnDialogClosed);
         Show();
+      }
+
+      private const int Spread = 6;
+      private Form target;
+      private int borderRadius;
+
+      /// <summary>
+      /// A shadow around targetForm that follows its place, size and visibility, and goes with it.
+      /// </summary>
+      public ShadowForm(Form targetForm, int borderRadius, Color shadowColor)
+      {
+        target = targetForm;
+        this.borderRadius = borderRadius;
+        ControlBox = false;
+        StartPosition = FormStartPosition.Manual;
+        FormBorderStyle = FormBorderStyle.None;
+        ShowInTaskbar = false;
+        Enabled = false;
+        Opacity = 0.3;
+        BackColor = shadowColor;
+        target.LocationChanged += new EventHandler(OnTargetChanged);
+        target.SizeChanged += new EventHandler(OnTargetChanged);
+        target.VisibleChanged += new EventHandler(OnTargetChanged);
+        target.Disposed += new EventHandler(OnTargetDisposed);
+        OnTargetChanged(target, EventArgs.Empty);
+      }
+
+      public int BorderRadius
+      {
+        get { return borderRadius; }
+        set
+        {
+          borderRadius = value;
+          OnTargetChanged(target, EventArgs.Empty);
+        }
+      }
+
+      public Color ShadowColor
+      {
+        get { return BackColor; }
+        set { BackColor = value; }
+      }
+
+      protected override bool ShowWithoutActivation
+      {
+        get { return true; }
+      }
+
+      private void OnTargetChanged(object sender, EventArgs e)
+      {
+        if (target == null)
+        {
+          return;
+        }
+        Bounds = Rectangle.Inflate(target.Bounds, Spread, Spread);
+        GraphicsPath path = new GraphicsPath();
+        int d = Math.Min(2 * (borderRadius + Spread), Math.Min(Width, Height));
+        if (borderRadius <= 0 || d <= 0)
+        {
+          path.AddRectangle(new Rectangle(0, 0, Width, Height));
+        }
+        else
+        {
+          path.AddArc(0, 0, d, d, 180, 90);
+          path.AddArc(Width - d, 0, d, d, 270, 90);
+          path.AddArc(Width - d, Height - d, d, d, 0, 90);
+          path.AddArc(0, Height - d, d, d, 90, 90);
+          path.CloseFigure();
+        }
+        Region = new Region(path);
+        path.Dispose();
+        if (target.Visible && !Visible)
+        {
+          Show();
+          target.BringToFront();
+        }
+        else if (!target.Visible && Visible)
+        {
+          Hide();
+        }
+      }
+
+      private void OnTargetDisposed(object sender, EventArgs e)
+      {
+        Dispose();
+      }
+
+      protected override void Dispose(bool disposing)
+      {
+        if (disposing && target != null)
+        {
+          target.LocationChanged -= new EventHandler(OnTargetChanged);
+          target.SizeChanged -= new EventHandler(OnTargetChanged);
+          target.VisibleChanged -= new EventHandler(OnTargetChanged);
+          target.Disposed -= new EventHandler(OnTargetDisposed);
+          target = null;
+        }
+        base.Dispose(disposing);
       }
 
       private sealed class ShadowContext
