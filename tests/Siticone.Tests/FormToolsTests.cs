@@ -28,6 +28,14 @@ namespace Siticone.Tests
         static void Raise(Control c, string name, EventArgs e) =>
             typeof(Control).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { e });
 
+        /// <summary>Runs the message loop for a while, so checks that run on other threads and the timers get through.</summary>
+        static void Pump()
+        {
+            var until = DateTime.Now.AddMilliseconds(300);
+            while (DateTime.Now < until)
+                Application.DoEvents();
+        }
+
         /// <summary>Presses the left button on c at the screen point from, moves to to, releases.</summary>
         static void Drag(Control c, Point from, Point to)
         {
@@ -146,6 +154,34 @@ namespace Siticone.Tests
         }
 
         [Fact]
+        public void MouseStateHandlerReportsHoverPressAndIdleForItsControlsTogether()
+        {
+            var a = new Panel();
+            var b = new Panel { Left = 120 };
+            using (var form = Shown(a, b))
+            using (var handler = new SiticoneMouseStateHandler())
+            {
+                var log = new List<string>();
+                handler.HoverState += (s, e) => log.Add("hover");
+                handler.PressedState += (s, e) => log.Add("pressed");
+                handler.IdleState += (s, e) => log.Add("idle");
+                handler.Add(a);
+                handler.Add(b);
+                Pump(); // lets the checks that Add starts finish first
+                var press = new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0);
+                Raise(a, "OnMouseEnter", EventArgs.Empty);
+                Raise(a, "OnMouseDown", press);
+                Raise(a, "OnMouseUp", press);
+                Raise(a, "OnMouseLeave", EventArgs.Empty);
+                Raise(b, "OnMouseEnter", EventArgs.Empty);
+                Pump();
+                Raise(b, "OnMouseLeave", EventArgs.Empty);
+                Poll(() => log.Count == 4);
+                Assert.Equal(new[] { "hover", "pressed", "hover", "idle" }, log);
+            }
+        }
+
+        [Fact]
         public void FocusHandlersReportWhenFocusEntersAndLeavesTheirControls()
         {
             var a = new TextBox();
@@ -165,13 +201,12 @@ namespace Siticone.Tests
                     handler.Add(c);
                     tracker.Add(c);
                 }
+                Pump(); // lets the checks that Add starts finish first
                 a.Focus();
                 Poll(() => log.Count == 2);
                 b.Focus();
-                var until = DateTime.Now.AddMilliseconds(400);
-                while (DateTime.Now < until)
-                    Application.DoEvents();
-                Assert.Equal(2, log.Count);
+                Pump();
+                Assert.Equal("handler got,tracker got", string.Join(",", log.OrderBy(x => x)));
                 other.Focus();
                 Poll(() => log.Count == 4);
                 Assert.Equal(new[] { "handler got", "handler lost", "tracker got", "tracker lost" }, log.OrderBy(x => x));
