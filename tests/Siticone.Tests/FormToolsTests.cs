@@ -33,7 +33,10 @@ namespace Siticone.Tests
         {
             var until = DateTime.Now.AddMilliseconds(300);
             while (DateTime.Now < until)
+            {
                 Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
         }
 
         /// <summary>Presses the left button on c at the screen point from, moves to to, releases.</summary>
