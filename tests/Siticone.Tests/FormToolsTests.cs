@@ -190,6 +190,7 @@ namespace Siticone.Tests
             var a = new TextBox();
             var b = new TextBox { Top = 30 };
             var other = new TextBox { Top = 60 };
+            Cursor.Position = new Point(200, 200); // the X input focus follows the pointer where no window manager runs
             using (var form = Shown(other, a, b))
             using (var handler = new SiticoneControlFocusHandler())
             using (var tracker = new FocusTracker())
@@ -206,13 +207,12 @@ namespace Siticone.Tests
                 }
                 Pump(); // lets the checks that Add starts finish first
                 a.Focus();
-                Poll(() => log.Count == 2);
                 b.Focus();
                 Pump();
                 Assert.Equal("handler got,tracker got", string.Join(",", log.OrderBy(x => x)));
                 other.Focus();
-                Poll(() => log.Count == 4);
-                Assert.Equal(new[] { "handler got", "handler lost", "tracker got", "tracker lost" }, log.OrderBy(x => x));
+                Pump();
+                Assert.Equal("handler got,handler lost,tracker got,tracker lost", string.Join(",", log.OrderBy(x => x)));
             }
         }
 
