@@ -100,18 +100,52 @@ namespace Siticone.Tests
         }
 
         [Fact]
-        public void ShadowFollowsItsFormAndGoesWithIt()
+        public void ShadowFormGivesItsFormAShadowThatFollowsItAndGoesWithIt()
         {
             var form = Shown();
-            var shadow = new ShadowForm(form, 12, Color.Black);
-            Assert.True(shadow.Visible);
-            Assert.Equal(new Rectangle(94, 94, 312, 212), shadow.Bounds);
-            form.Bounds = new Rectangle(50, 60, 200, 100);
-            Assert.Equal(new Rectangle(44, 54, 212, 112), shadow.Bounds);
-            form.Hide();
-            Assert.False(shadow.Visible);
-            form.Dispose();
-            Assert.True(shadow.IsDisposed);
+            using (var component = new SiticoneShadowForm { TargetForm = form })
+            {
+                Poll(() => Application.OpenForms.OfType<ShadowForm>().Any());
+                var shadow = Application.OpenForms.OfType<ShadowForm>().Single();
+                Assert.True(shadow.Visible);
+                Assert.Equal(new Rectangle(94, 94, 312, 212), shadow.Bounds);
+                component.ShadowColor = Color.Navy;
+                Assert.Equal(Color.Navy, shadow.BackColor);
+                form.Bounds = new Rectangle(50, 60, 200, 100);
+                Assert.Equal(new Rectangle(44, 54, 212, 112), shadow.Bounds);
+                form.Hide();
+                Assert.False(shadow.Visible);
+                form.Dispose();
+                Assert.True(shadow.IsDisposed);
+            }
+        }
+
+        [Fact]
+        public void LicenceMessageBoxShowsItsMessageOverADimmedOwnerAndClosesOnOk()
+        {
+            using (var owner = Shown())
+            using (var timer = new Timer { Interval = 50 })
+            {
+                string[] text = LicenseMessages.ActivationErrors.LicenseInvalid, shown = null;
+                bool dimmed = false;
+                timer.Tick += (s, e) =>
+                {
+                    var box = Application.OpenForms.OfType<UIMessageBox>().FirstOrDefault();
+                    if (box == null || !box.Visible)
+                        return;
+                    timer.Stop();
+                    shown = new[] { box.Controls.Find("lbTitle", true)[0].Text, box.Controls.Find("lbMsg", true)[0].Text };
+                    dimmed = Application.OpenForms.OfType<ShadowForm>().Any(f => f.Visible && f.Bounds == owner.Bounds);
+                    ((IButtonControl)box.Controls.Find("OK", true)[0]).PerformClick();
+                };
+                timer.Start();
+                UIMessageBox.ShowMessageTextBox(owner, text[0], text[1]);
+                Assert.Equal(text, shown);
+                Assert.True(dimmed);
+                Pump();
+                Assert.Empty(Application.OpenForms.OfType<ShadowForm>());
+                Assert.False(SignatureVerifier.IsSignedBy("Siticone", "no-such-file.dll"));
+            }
         }
 
         [Fact]

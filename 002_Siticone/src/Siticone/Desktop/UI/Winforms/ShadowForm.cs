@@ -174,6 +174,8 @@ namespace Siticone.Desktop.UI.WinForms
           object sender,
           FormClosedEventArgs e)
         {
+          // Mono's Form ignores Close while the form is disabled.
+          Shadow.Enabled = true;
           Shadow.Close();
           ParentForm.Activate();
         }

@@ -142,7 +142,7 @@ namespace Siticone.Desktop.UI.WinForms
             var p = new UIMessageBox();
             p.TopMost = true;
             p.ShowText(t,m);
-            new DimOverlay(owner, p, 0.65f, 5, true);
+            new ShadowForm(owner, p, 0.65f, 5, true);
             p.ShowDialog(owner);
         }
 
