@@ -16,6 +16,8 @@ namespace Siticone.Tests
 {
     public class FormToolsTests
     {
+        static readonly bool Mono = Type.GetType("Mono.Runtime") != null;
+
         static Form Shown(params Control[] children)
         {
             var form = new Form { FormBorderStyle = FormBorderStyle.None, StartPosition = FormStartPosition.Manual, Bounds = new Rectangle(100, 100, 300, 200) };
@@ -77,8 +79,6 @@ namespace Siticone.Tests
                 }
             }
         }
-
-        static readonly bool Mono = Type.GetType("Mono.Runtime") != null;
 
         [Fact]
         public void ElipseRoundsItsTargetAndClearRestoresIt()
