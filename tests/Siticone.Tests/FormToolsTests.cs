@@ -14,9 +14,14 @@ using static Siticone.Tests.TestAppTests;
 
 namespace Siticone.Tests
 {
-    public class FormToolsTests
+    public class FormToolsTests : IDisposable
     {
         static readonly bool Mono = Type.GetType("Mono.Runtime") != null;
+
+        // The tests move the real pointer; it goes back afterwards so that it is over no other test's form.
+        readonly Point pointer = Cursor.Position;
+
+        public void Dispose() => Cursor.Position = pointer;
 
         static Form Shown(params Control[] children)
         {
