@@ -1,12 +1,11 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using System.Drawing.Drawing2D;
 using System.Globalization;
 using System.Windows.Forms;
 using Siticone.Desktop.UI.Designer;
-using Siticone.Desktop.UI.Material.Animation;
 using Siticone.Desktop.UI.WinForms.Helpers;
+using Siticone.Desktop.UI.WinForms.Internal;
 
 namespace Siticone.Desktop.UI.WinForms
 {
@@ -21,31 +20,21 @@ namespace Siticone.Desktop.UI.WinForms
     [ToolboxBitmap(typeof(DateTimePicker))]
     [DefaultEvent("ValueChanged")]
     [DefaultProperty("Value")]
-    public class SiticoneDateTimePicker : Control
+    public class SiticoneDateTimePicker : AnimatedBorderedControl
     {
         private DateTime _Value = DateTime.Now;
         private DateTime _MinDate = DateTimePicker.MinimumDateTime, _MaxDate = DateTimePicker.MaximumDateTime;
         private DateTimePickerFormat _Format = DateTimePickerFormat.Long;
         private string _CustomFormat;
-        private Color _FillColor = Color.White;
-        private Color _BorderColor = Color.FromArgb(217, 221, 226);
         private Color _FocusedColor = Color.FromArgb(94, 148, 255);
-        private int _BorderRadius, _SavedBorderRadius, _BorderThickness = 1;
-        private DashStyle _BorderStyle = DashStyle.Solid;
-        private bool _AutoRoundedCorners, _UseTransparentBackground, _IndicateFocus, _Hovered;
-        private readonly AnimationManager _HoverAnimation = new AnimationManager(true);
+        private bool _UseTransparentBackground, _IndicateFocus;
         private ToolStripDropDown _DropDown;
 
         public event EventHandler ValueChanged;
 
         public SiticoneDateTimePicker()
         {
-            SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer
-                | ControlStyles.ResizeRedraw | ControlStyles.SupportsTransparentBackColor | ControlStyles.Selectable, true);
-            _HoverAnimation.OnAnimationProgress += s => Invalidate();
-            BackColor = Color.Transparent;
-            ForeColor = Color.FromArgb(68, 88, 112);
-            Font = new Font("Segoe UI", 9f);
+            SetStyle(ControlStyles.Selectable, true);
             Size = new Size(200, 36);
         }
 
@@ -154,22 +143,6 @@ namespace Siticone.Desktop.UI.WinForms
 
         #region Appearance
 
-        [Description("The BackColor that will fill the control.")]
-        [DefaultValue(typeof(Color), "White")]
-        public Color FillColor
-        {
-            get => _FillColor;
-            set { _FillColor = value; Invalidate(); }
-        }
-
-        [Description("The control's border color.")]
-        [DefaultValue(typeof(Color), "217, 221, 226")]
-        public Color BorderColor
-        {
-            get => _BorderColor;
-            set { _BorderColor = value; Invalidate(); }
-        }
-
         [Description("The focused color.")]
         [DefaultValue(typeof(Color), "94, 148, 255")]
         public Color FocusedColor
@@ -177,48 +150,6 @@ namespace Siticone.Desktop.UI.WinForms
             get => _FocusedColor;
             set { _FocusedColor = value; Invalidate(); }
         }
-
-        [Description("The curve angle of the control on all angles.")]
-        [DefaultValue(0)]
-        public int BorderRadius
-        {
-            get => _BorderRadius;
-            set { _BorderRadius = Math.Max(0, value); Invalidate(); }
-        }
-
-        [Description("The border thickness. The higher the value, the thicker the border.")]
-        [DefaultValue(1)]
-        public int BorderThickness
-        {
-            get => _BorderThickness;
-            set { _BorderThickness = Math.Max(0, value); Invalidate(); }
-        }
-
-        [Description("The css-like style of the border. You can customize the border to meet your design needs.")]
-        [DefaultValue(DashStyle.Solid)]
-        public DashStyle BorderStyle
-        {
-            get => _BorderStyle;
-            set { _BorderStyle = value; Invalidate(); }
-        }
-
-        [Description("If true, the border on the control is rounded off automatically.")]
-        [DefaultValue(false)]
-        public bool AutoRoundedCorners
-        {
-            get => _AutoRoundedCorners;
-            set
-            {
-                if (!_AutoRoundedCorners)
-                    _SavedBorderRadius = BorderRadius;
-                _AutoRoundedCorners = value;
-                BorderRadius = value ? Math.Min(Width, Height) / 2 - 1 : _SavedBorderRadius;
-            }
-        }
-
-        [Description("If true, the control will be animated while interacting with the mouse.")]
-        [DefaultValue(false)]
-        public bool Animated { get; set; }
 
         [Description("If true, the background will allow a transparent color.")]
         [DefaultValue(false)]
@@ -253,17 +184,15 @@ namespace Siticone.Desktop.UI.WinForms
 
         /// <summary>The text's height with room for the border and a margin above and below.</summary>
         public override Size GetPreferredSize(Size proposedSize) =>
-            new Size(Width, TextRenderer.MeasureText("0", Font).Height + 2 * (_BorderThickness + 6));
+            new Size(Width, TextRenderer.MeasureText("0", Font).Height + 2 * (BorderThickness + 6));
 
         #endregion
 
         #region Paint
 
-        private int HoverProgress => Animated ? (int)(_HoverAnimation.GetProgress() * 100) : _Hovered ? 100 : 0;
-
         /// <summary>The border color: focused, else blended towards a 10% shade while hovered.</summary>
         internal Color CurrentBorderColor => Focused ? _FocusedColor
-            : GraphicsHelper.GetColorBetweenColors(_BorderColor, GraphicsHelper.ChangeColorBrightness(_BorderColor, Color.Black, Color.White, 10), HoverProgress);
+            : GraphicsHelper.GetColorBetweenColors(BorderColor, GraphicsHelper.ChangeColorBrightness(BorderColor, Color.Black, Color.White, 10), HoverProgress);
 
         /// <summary>
         /// A transparent background shows the parent through the rounded corners; otherwise they
@@ -281,24 +210,9 @@ namespace Siticone.Desktop.UI.WinForms
         protected override void OnPaint(PaintEventArgs e)
         {
             Graphics g = e.Graphics;
-            g.SmoothingMode = SmoothingMode.AntiAlias;
-            using (var fill = new SolidBrush(_FillColor))
-            using (var border = new SolidBrush(CurrentBorderColor))
-            {
-                if (_BorderRadius > 0)
-                {
-                    using (GraphicsPath path = GraphicsHelper.RoundRect(GraphicsHelper.AdjustRectangle(ClientRectangle), _BorderRadius * 2, null))
-                        g.FillPath(fill, path);
-                    GraphicsHelper.DrawRoundBorder(g, border, ClientRectangle, _BorderRadius, _BorderThickness, _BorderStyle, null);
-                }
-                else
-                {
-                    g.FillRectangle(fill, ClientRectangle);
-                    GraphicsHelper.DrawBorder(g, border, ClientRectangle, _BorderThickness, _BorderStyle);
-                }
-            }
+            PaintBox(g, FillColor, CurrentBorderColor, BorderStyle);
 
-            int inset = _BorderThickness + Math.Max(6, _BorderRadius / 2);
+            int inset = Inset(6);
             Rectangle text = new Rectangle(inset, 0, Math.Max(0, Width - 2 * inset - 16), Height);
             TextRenderer.DrawText(g, Text, Font, text, Enabled ? ForeColor : SystemColors.GrayText,
                 TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix);
@@ -321,38 +235,11 @@ namespace Siticone.Desktop.UI.WinForms
             ValueChanged?.Invoke(this, e);
         }
 
-        protected override void OnResize(EventArgs e)
-        {
-            base.OnResize(e);
-            if (_AutoRoundedCorners)
-                BorderRadius = Math.Min(Width, Height) / 2 - 1;
-        }
-
         protected override void OnFontChanged(EventArgs e)
         {
             base.OnFontChanged(e);
             if (AutoSize)
                 Height = GetPreferredSize(Size.Empty).Height;
-        }
-
-        protected override void OnMouseEnter(EventArgs e)
-        {
-            base.OnMouseEnter(e);
-            SetHovered(true);
-        }
-
-        protected override void OnMouseLeave(EventArgs e)
-        {
-            base.OnMouseLeave(e);
-            SetHovered(false);
-        }
-
-        private void SetHovered(bool hovered)
-        {
-            _Hovered = hovered;
-            if (Animated)
-                _HoverAnimation.StartNewAnimation(hovered ? AnimationDirection.In : AnimationDirection.Out);
-            Invalidate();
         }
 
         protected override void OnGotFocus(EventArgs e)
@@ -370,7 +257,6 @@ namespace Siticone.Desktop.UI.WinForms
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);
-            Focus();
             if (e.Button == MouseButtons.Left)
                 ShowCalendar();
         }

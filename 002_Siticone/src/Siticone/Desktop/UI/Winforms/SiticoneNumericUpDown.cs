@@ -5,6 +5,7 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Siticone.Desktop.UI.WinForms.Enums;
 using Siticone.Desktop.UI.WinForms.Helpers;
+using Siticone.Desktop.UI.WinForms.Internal;
 using Siticone.Desktop.UI.WinForms.Suite;
 
 namespace Siticone.Desktop.UI.WinForms
@@ -18,25 +19,19 @@ namespace Siticone.Desktop.UI.WinForms
     [ToolboxBitmap(typeof(NumericUpDown))]
     [DefaultEvent("ValueChanged")]
     [DefaultProperty("Value")]
-    public class SiticoneNumericUpDown : Control
+    public class SiticoneNumericUpDown : BorderedControl
     {
         private readonly SiticoneNumericUpDownHelper _Helper;
         private readonly NumericUpDownState _HoverState, _FocusedState, _DisabledState;
-        private Color _FillColor = Color.White;
-        private Color _BorderColor = Color.FromArgb(217, 221, 226);
         private Color _UpDownButtonFillColor = Color.FromArgb(94, 148, 255);
         private Color _UpDownButtonForeColor = Color.White;
-        private int _BorderRadius, _BorderThickness = 1;
         private bool _UpDownButtonBorderVisible;
         private MouseState _UpState = MouseState.OUT, _DownState = MouseState.OUT;
-        private bool _Hovered;
 
         public event EventHandler ValueChanged;
 
         public SiticoneNumericUpDown()
         {
-            SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer
-                | ControlStyles.ResizeRedraw | ControlStyles.SupportsTransparentBackColor, true);
             _HoverState = new NumericUpDownState { Parent = this, BorderColor = Color.FromArgb(94, 148, 255) };
             _FocusedState = new NumericUpDownState { Parent = this, BorderColor = Color.FromArgb(94, 148, 255) };
             _DisabledState = new NumericUpDownState
@@ -53,17 +48,10 @@ namespace Siticone.Desktop.UI.WinForms
             foreach (Control child in _Helper.Controls)
                 child.Visible = child is TextBox;
             _Helper.ValueChanged += (s, e) => OnValueChanged(e);
-            _Helper.TextChanged += (s, e) => OnTextChanged(e);
-            _Helper.KeyDown += (s, e) => OnKeyDown(e);
-            _Helper.KeyPress += (s, e) => OnKeyPress(e);
-            _Helper.KeyUp += (s, e) => OnKeyUp(e);
             _Helper.MouseEnter += (s, e) => Invalidate();
             _Helper.MouseLeave += (s, e) => Invalidate();
             _Helper.HelperRaiseInteractionEvent += state => Invalidate();
-            Controls.Add(_Helper);
-            BackColor = Color.Transparent;
-            ForeColor = Color.FromArgb(68, 88, 112);
-            Font = new Font("Segoe UI", 9f);
+            AddInner(_Helper);
             Size = new Size(100, 36);
         }
 
@@ -121,38 +109,6 @@ namespace Siticone.Desktop.UI.WinForms
             set => _Helper.Text = value;
         }
 
-        [Description("The BackColor that will fill the control.")]
-        [DefaultValue(typeof(Color), "White")]
-        public Color FillColor
-        {
-            get => _FillColor;
-            set { _FillColor = value; Invalidate(); }
-        }
-
-        [Description("The control's border color.")]
-        [DefaultValue(typeof(Color), "217, 221, 226")]
-        public Color BorderColor
-        {
-            get => _BorderColor;
-            set { _BorderColor = value; Invalidate(); }
-        }
-
-        [Description("The curve angle of the control on all angles.")]
-        [DefaultValue(0)]
-        public int BorderRadius
-        {
-            get => _BorderRadius;
-            set { _BorderRadius = Math.Max(0, value); LayoutHelper(); Invalidate(); }
-        }
-
-        [Description("The border thickness. The higher the value, the thicker the border.")]
-        [DefaultValue(1)]
-        public int BorderThickness
-        {
-            get => _BorderThickness;
-            set { _BorderThickness = Math.Max(0, value); LayoutHelper(); Invalidate(); }
-        }
-
         [Description("The UpDown button fill color.")]
         [DefaultValue(typeof(Color), "94, 148, 255")]
         public Color UpDownButtonFillColor
@@ -194,25 +150,25 @@ namespace Siticone.Desktop.UI.WinForms
         #region Buttons
 
         /// <summary>The buttons' column on the right, inside the border: the up button above the down button.</summary>
-        internal Rectangle UpButtonBounds => new Rectangle(Width - ButtonWidth - _BorderThickness, _BorderThickness, ButtonWidth, (Height - 2 * _BorderThickness) / 2);
+        internal Rectangle UpButtonBounds => new Rectangle(Width - ButtonWidth - BorderThickness, BorderThickness, ButtonWidth, (Height - 2 * BorderThickness) / 2);
 
         internal Rectangle DownButtonBounds
         {
             get
             {
                 Rectangle up = UpButtonBounds;
-                return new Rectangle(up.X, up.Bottom, up.Width, Height - _BorderThickness - up.Bottom);
+                return new Rectangle(up.X, up.Bottom, up.Width, Height - BorderThickness - up.Bottom);
             }
         }
 
-        private int ButtonWidth => Math.Max(16, Math.Min(30, Height - 2 * _BorderThickness)) + _BorderRadius / 2;
+        private int ButtonWidth => Math.Max(16, Math.Min(30, Height - 2 * BorderThickness)) + BorderRadius / 2;
 
         internal MouseState UpButtonState => _UpState;
 
         internal MouseState DownButtonState => _DownState;
 
         /// <summary>Hovered while the cursor is over the control or over its helper.</summary>
-        private bool IsHovered => _Hovered || _Helper.mouseState != MouseState.OUT;
+        private bool IsHovered => Hovered || _Helper.mouseState != MouseState.OUT;
 
         private bool IsFocused => _Helper.ContainsFocus;
 
@@ -232,16 +188,14 @@ namespace Siticone.Desktop.UI.WinForms
 
         #region Layout and paint
 
-        private void LayoutHelper()
+        private protected override void LayoutInner()
         {
             if (_Helper == null)
                 return;
-            int inset = _BorderThickness + Math.Max(4, _BorderRadius / 2);
-            _Helper.Width = Math.Max(1, Width - ButtonWidth - _BorderThickness - inset - 2);
+            int inset = Inset(4);
+            _Helper.Width = Math.Max(1, Width - ButtonWidth - BorderThickness - inset - 2);
             _Helper.Location = new Point(inset, (Height - _Helper.Height) / 2);
         }
-
-        private static Color Pick(Color state, Color normal) => state.IsEmpty ? normal : state;
 
         /// <summary>
         /// A color of the current state, falling back to <paramref name="normal"/> where the state's
@@ -259,21 +213,12 @@ namespace Siticone.Desktop.UI.WinForms
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            Color fill = StateColor(state => state.FillColor, _FillColor);
-            Color inner = fill.A == 255 ? fill : Parent != null && Parent.BackColor.A == 255 ? Parent.BackColor : SystemColors.Window;
-            if (_Helper.BackColor != inner)
-                _Helper.BackColor = inner;
-            _Helper.ForeColor = StateColor(state => state.ForeColor, ForeColor);
-
+            Color fill = StateColor(state => state.FillColor, FillColor);
+            ColorInner(fill, StateColor(state => state.ForeColor, ForeColor));
+            Color border = StateColor(state => state.BorderColor, BorderColor);
             Graphics g = e.Graphics;
-            g.SmoothingMode = SmoothingMode.AntiAlias;
-            using (GraphicsPath path = _BorderRadius > 0 ? GraphicsHelper.RoundRect(GraphicsHelper.AdjustRectangle(ClientRectangle), _BorderRadius * 2, null) : new GraphicsPath())
+            PaintBox(g, fill, border, DashStyle.Solid, path =>
             {
-                if (_BorderRadius <= 0)
-                    path.AddRectangle(ClientRectangle);
-                using (var brush = new SolidBrush(fill))
-                    g.FillPath(brush, path);
-
                 Color buttonFill = StateColor(state => state.UpDownButtonFillColor, _UpDownButtonFillColor);
                 Color buttonFore = StateColor(state => state.UpDownButtonForeColor, _UpDownButtonForeColor);
                 Region clip = g.Clip;
@@ -281,20 +226,12 @@ namespace Siticone.Desktop.UI.WinForms
                 DrawButton(g, UpButtonBounds, ButtonColor(buttonFill, _UpState), buttonFore, true);
                 DrawButton(g, DownButtonBounds, ButtonColor(buttonFill, _DownState), buttonFore, false);
                 g.Clip = clip;
-            }
-
-            using (var border = new SolidBrush(StateColor(state => state.BorderColor, _BorderColor)))
-            {
                 if (_UpDownButtonBorderVisible)
                 {
                     using (var pen = new Pen(border))
                         g.DrawLine(pen, UpButtonBounds.X, UpButtonBounds.Bottom, UpButtonBounds.Right, UpButtonBounds.Bottom);
                 }
-                if (_BorderRadius > 0)
-                    GraphicsHelper.DrawRoundBorder(g, border, ClientRectangle, _BorderRadius, _BorderThickness, DashStyle.Solid, null);
-                else
-                    GraphicsHelper.DrawBorder(g, border, ClientRectangle, _BorderThickness, DashStyle.Solid);
-            }
+            });
             base.OnPaint(e);
         }
 
@@ -320,38 +257,10 @@ namespace Siticone.Desktop.UI.WinForms
             ValueChanged?.Invoke(this, e);
         }
 
-        protected override void OnResize(EventArgs e)
-        {
-            base.OnResize(e);
-            LayoutHelper();
-        }
-
-        protected override void OnFontChanged(EventArgs e)
-        {
-            base.OnFontChanged(e);
-            _Helper.Font = Font;
-            LayoutHelper();
-        }
-
-        protected override void OnEnabledChanged(EventArgs e)
-        {
-            base.OnEnabledChanged(e);
-            Invalidate();
-        }
-
-        protected override void OnMouseEnter(EventArgs e)
-        {
-            base.OnMouseEnter(e);
-            _Hovered = true;
-            Invalidate();
-        }
-
         protected override void OnMouseLeave(EventArgs e)
         {
             base.OnMouseLeave(e);
-            _Hovered = false;
             SetButtonStates(new Point(-1, -1), false);
-            Invalidate();
         }
 
         protected override void OnMouseMove(MouseEventArgs e)
@@ -364,7 +273,6 @@ namespace Siticone.Desktop.UI.WinForms
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);
-            _Helper.Focus();
             SetButtonStates(e.Location, true);
             if (e.Button != MouseButtons.Left)
                 return;
@@ -378,12 +286,6 @@ namespace Siticone.Desktop.UI.WinForms
         {
             base.OnMouseUp(e);
             SetButtonStates(e.Location, false);
-        }
-
-        protected override void OnGotFocus(EventArgs e)
-        {
-            base.OnGotFocus(e);
-            _Helper.Focus();
         }
 
         #endregion
