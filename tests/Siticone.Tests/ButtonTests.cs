@@ -1,42 +1,9 @@
-using System;
-using System.ComponentModel.Design;
-using System.Drawing;
-using System.Linq;
-using System.Reflection;
-using System.Windows.Forms;
-using Siticone.Desktop.UI.WinForms;
 using Siticone.Desktop.UI.WinForms.Enums;
-using Xunit;
 
 namespace Siticone.Tests
 {
     public class ButtonTests
     {
-        private static void Call(object target, string method, params object[] args)
-        {
-            target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public,
-                null, args.Select(a => a.GetType()).ToArray(), null).Invoke(target, args);
-        }
-
-        private static MouseEventArgs At(int x, int y) => new MouseEventArgs(MouseButtons.Left, 1, x, y, 0);
-
-        /// <summary>
-        /// Paints the control through its own OnPaint and reads one pixel, by default the middle one.
-        /// </summary>
-        private static Color Pixel(Control control, int x = -1, int y = -1)
-        {
-            using (var bitmap = Paint(control))
-                return bitmap.GetPixel(x < 0 ? control.Width / 2 : x, y < 0 ? control.Height / 2 : y);
-        }
-
-        private static Bitmap Paint(Control control)
-        {
-            var bitmap = new Bitmap(control.Width, control.Height);
-            using (var g = Graphics.FromImage(bitmap))
-                Call(control, "OnPaint", new PaintEventArgs(g, control.ClientRectangle));
-            return bitmap;
-        }
-
         private static Bitmap Filled(Color left, Color right)
         {
             var bitmap = new Bitmap(64, 64);
@@ -66,12 +33,12 @@ namespace Siticone.Tests
             {
                 int clicks = 0;
                 button.Click += (s, e) => clicks++;
-                Assert.Equal(Color.Blue.ToArgb(), Pixel(button).ToArgb());
+                Assert.Equal(Color.Blue.ToArgb(), Pixel(button));
                 Call(button, "OnMouseEnter", EventArgs.Empty);
-                Assert.Equal(Color.Red.ToArgb(), Pixel(button).ToArgb());
-                Call(button, "OnMouseDown", At(5, 5));
-                Assert.InRange(Pixel(button).R, pressedRed - 3, pressedRed + 3);
-                Call(button, "OnMouseUp", At(5, 5));
+                Assert.Equal(Color.Red.ToArgb(), Pixel(button));
+                Call(button, "OnMouseDown", Mouse(5, 5));
+                Assert.InRange(Color.FromArgb(Pixel(button)).R, pressedRed - 3, pressedRed + 3);
+                Call(button, "OnMouseUp", Mouse(5, 5));
                 Call(button, "OnKeyDown", new KeyEventArgs(Keys.Space));
                 Assert.Equal(1, clicks);
             }
@@ -100,24 +67,24 @@ namespace Siticone.Tests
             box.CheckedState.Image = Filled(Color.Lime, Color.Lime);
             using (Show(button, box))
             {
-                Assert.Equal(Color.Blue.ToArgb(), Pixel(button).ToArgb());
+                Assert.Equal(Color.Blue.ToArgb(), Pixel(button));
                 Call(button, "OnMouseEnter", EventArgs.Empty);
-                Assert.Equal(Color.Red.ToArgb(), Pixel(button).ToArgb());
-                Call(button, "OnMouseDown", At(5, 5));
-                Assert.Equal(Color.Lime.ToArgb(), Pixel(button).ToArgb());
+                Assert.Equal(Color.Red.ToArgb(), Pixel(button));
+                Call(button, "OnMouseDown", Mouse(5, 5));
+                Assert.Equal(Color.Lime.ToArgb(), Pixel(button));
                 button.Checked = true;
-                Assert.Equal(Color.Yellow.ToArgb(), Pixel(button).ToArgb());
+                Assert.Equal(Color.Yellow.ToArgb(), Pixel(button));
 
-                Assert.Equal(Color.Red.ToArgb(), Pixel(box, 10, 32).ToArgb());
+                Assert.Equal(Color.Red.ToArgb(), Pixel(box, 10, 32));
                 box.ImageFlip = FlipOrientation.Horizontal;
-                Assert.Equal(Color.Blue.ToArgb(), Pixel(box, 10, 32).ToArgb());
+                Assert.Equal(Color.Blue.ToArgb(), Pixel(box, 10, 32));
                 box.ImageFlip = FlipOrientation.Normal;
                 box.ImageRotate = 180;
-                Assert.Equal(Color.Blue.ToArgb(), Pixel(box, 10, 32).ToArgb());
+                Assert.Equal(Color.Blue.ToArgb(), Pixel(box, 10, 32));
 
                 Call(box, "OnClick", EventArgs.Empty);
                 Assert.True(box.Checked);
-                Assert.Equal(Color.Lime.ToArgb(), Pixel(box).ToArgb());
+                Assert.Equal(Color.Lime.ToArgb(), Pixel(box));
                 Call(box, "OnClick", EventArgs.Empty);
                 Assert.False(box.Checked);
             }
@@ -151,7 +118,7 @@ namespace Siticone.Tests
             var kept = new SiticoneChip { Text = "", IsClosable = false };
             using (var form = Show(chip, kept))
             {
-                Assert.Equal(Color.Blue.ToArgb(), Pixel(chip, 30).ToArgb());
+                Assert.Equal(Color.Blue.ToArgb(), Pixel(chip, 30));
                 chip.Text = "WWWWW";
                 chip.ForeColor = Color.White;
                 using (var bitmap = Paint(chip))
@@ -159,13 +126,13 @@ namespace Siticone.Tests
 
                 int clicks = 0;
                 chip.Click += (s, e) => clicks++;
-                Call(chip, "OnMouseMove", At(20, 20));
+                Call(chip, "OnMouseMove", Mouse(20, 20));
                 Call(chip, "OnClick", EventArgs.Empty);
                 Assert.Same(form, chip.Parent);
-                Call(kept, "OnMouseMove", At(kept.Width - 5, 20));
+                Call(kept, "OnMouseMove", Mouse(kept.Width - 5, 20));
                 Call(kept, "OnClick", EventArgs.Empty);
                 Assert.Same(form, kept.Parent);
-                Call(chip, "OnMouseMove", At(chip.Width - 5, 20));
+                Call(chip, "OnMouseMove", Mouse(chip.Width - 5, 20));
                 Call(chip, "OnClick", EventArgs.Empty);
                 Assert.Null(chip.Parent);
                 Assert.Equal(2, clicks);
@@ -177,12 +144,12 @@ namespace Siticone.Tests
         {
             using (var surface = new DesignSurface(typeof(Form)))
             {
-                var host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+                var host = Host(surface);
                 foreach (var type in new[] { typeof(SiticoneButton), typeof(SiticoneCircleButton), typeof(SiticoneImageButton),
                     typeof(SiticoneImageCheckBox), typeof(SiticoneImageRadioButton) })
                 {
                     var control = (Control)host.CreateComponent(type);
-                    var list = ((System.ComponentModel.Design.ComponentDesigner)host.GetDesigner(control)).ActionLists[0];
+                    var list = SmartTag(host, control);
                     foreach (var item in list.GetSortedActionItems().OfType<DesignerActionPropertyItem>())
                         Assert.NotNull(list.GetType().GetProperty(item.MemberName));
 

@@ -1,51 +1,10 @@
-using System;
-using System.ComponentModel.Design;
-using System.Drawing;
 using System.Drawing.Drawing2D;
-using System.Linq;
-using System.Reflection;
-using System.Windows.Forms;
-using Siticone.Desktop.UI.WinForms;
 using Siticone.Desktop.UI.WinForms.Suite;
-using Xunit;
 
 namespace Siticone.Tests
 {
     public class CheckTests
     {
-        private static void Call(object target, string method, params object[] args)
-        {
-            target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public,
-                null, args.Select(a => a.GetType()).ToArray(), null).Invoke(target, args);
-        }
-
-        /// <summary>
-        /// Paints the control through its own OnPaint and reads the pixel at (x, y).
-        /// </summary>
-        private static int Pixel(Control control, int x, int y)
-        {
-            using (var bitmap = new Bitmap(control.Width, control.Height))
-            {
-                using (var g = Graphics.FromImage(bitmap))
-                    Call(control, "OnPaint", new PaintEventArgs(g, control.ClientRectangle));
-                return bitmap.GetPixel(x, y).ToArgb();
-            }
-        }
-
-        /// <summary>
-        /// Lets the circle button's threads, which wait 10 ms and then invoke on the UI thread, finish.
-        /// </summary>
-        private static void Pump()
-        {
-            for (int i = 0; i < 5; i++)
-            {
-                System.Threading.Thread.Sleep(20);
-                Application.DoEvents();
-            }
-        }
-
-        private static MouseEventArgs Mouse(int x, int y) => new MouseEventArgs(MouseButtons.Left, 1, x, y, 0);
-
         [Fact]
         public void CheckBoxesToggleOnClickAndPaintTheirState()
         {
@@ -140,7 +99,7 @@ namespace Siticone.Tests
                 box.Animated = true;
                 Call(box, "OnMouseEnter", EventArgs.Empty);
                 Assert.NotEqual(Color.Red.ToArgb(), Pixel(box, 1, 1));
-                TestAppTests.Poll(() => Pixel(box, 1, 1) == Color.Red.ToArgb());
+                Poll(() => Pixel(box, 1, 1) == Color.Red.ToArgb());
             }
         }
 
@@ -182,7 +141,7 @@ namespace Siticone.Tests
                 circle.AddHandlingControl(second);
                 circle.AddHandlingControl(second);
                 Assert.Equal(2, circle.HandlingControlCount);
-                Pump();
+                Pump(100); // the circle button's threads wait 10 ms, then invoke on the UI thread
 
                 Call(first, "OnMouseEnter", EventArgs.Empty);
                 Call(first, "OnMouseDown", Mouse(1, 1));
@@ -190,10 +149,10 @@ namespace Siticone.Tests
                 // Moving onto another handled control keeps the hover.
                 Call(first, "OnMouseLeave", EventArgs.Empty);
                 Call(second, "OnMouseEnter", EventArgs.Empty);
-                Pump();
+                Pump(100);
                 Assert.Equal("hover down hover ", events);
                 Call(second, "OnMouseLeave", EventArgs.Empty);
-                TestAppTests.Poll(() => events.EndsWith("out "));
+                Poll(() => events.EndsWith("out "));
 
                 circle.RemoveHandlingControl(first);
                 Call(first, "OnMouseEnter", EventArgs.Empty);
@@ -207,12 +166,12 @@ namespace Siticone.Tests
         {
             using (var surface = new DesignSurface(typeof(Form)))
             {
-                var host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+                var host = Host(surface);
                 var check = (SiticoneCheckBox)host.CreateComponent(typeof(SiticoneCheckBox));
                 var radio = (SiticoneRadioButton)host.CreateComponent(typeof(SiticoneRadioButton));
                 foreach (Control control in new Control[] { check, radio })
                 {
-                    var list = ((ComponentDesigner)host.GetDesigner(control)).ActionLists[0];
+                    var list = SmartTag(host, control);
                     foreach (var item in list.GetSortedActionItems().OfType<DesignerActionPropertyItem>())
                         Assert.NotNull(list.GetType().GetProperty(item.MemberName));
                     foreach (var set in new (string, object)[] { ("Checked", true), ("BorderStyle", DashStyle.Dot),

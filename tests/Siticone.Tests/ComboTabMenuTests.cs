@@ -1,43 +1,10 @@
-using System;
-using System.ComponentModel.Design;
-using System.Drawing;
-using System.Linq;
 using System.Reflection;
-using System.Windows.Forms;
-using Siticone.Desktop.UI.WinForms;
 using Siticone.Desktop.UI.WinForms.Utilities;
-using Xunit;
 
 namespace Siticone.Tests
 {
     public class ComboTabMenuTests
     {
-        private static object Call(object target, string method, params object[] args)
-        {
-            for (var type = target.GetType(); ; type = type.BaseType)
-            {
-                var m = type.GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly,
-                    null, args.Select(a => a.GetType()).ToArray(), null);
-                if (m != null)
-                    return m.Invoke(target, args);
-            }
-        }
-
-        private static MouseEventArgs Mouse(int x, int y) => new MouseEventArgs(MouseButtons.Left, 1, x, y, 0);
-
-        /// <summary>
-        /// Paints the control through its own OnPaint and reads the pixel at (x, y); the middle by default.
-        /// </summary>
-        private static int Pixel(Control control, int x = -1, int y = -1)
-        {
-            using (var bitmap = new Bitmap(control.Width, control.Height))
-            {
-                using (var g = Graphics.FromImage(bitmap))
-                    Call(control, "OnPaint", new PaintEventArgs(g, control.ClientRectangle));
-                return bitmap.GetPixel(x < 0 ? control.Width / 2 : x, y < 0 ? control.Height / 2 : y).ToArgb();
-            }
-        }
-
         private static int Screen(Point point)
         {
             using (var bitmap = new Bitmap(1, 1))
@@ -105,9 +72,9 @@ namespace Siticone.Tests
         {
             using (var surface = new DesignSurface(typeof(Form)))
             {
-                var host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+                var host = Host(surface);
                 var combo = (SiticoneComboBox)host.CreateComponent(typeof(SiticoneComboBox));
-                var list = ((ComponentDesigner)host.GetDesigner(combo)).ActionLists[0];
+                var list = SmartTag(host, combo);
                 foreach (DesignerActionPropertyItem item in list.GetSortedActionItems())
                     Assert.NotNull(list.GetType().GetProperty(item.MemberName));
 

@@ -1,16 +1,8 @@
-using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.ComponentModel.Design;
-using System.Drawing;
-using System.Linq;
 using System.Reflection;
-using System.Windows.Forms;
 using Siticone.Desktop.UI;
-using Siticone.Desktop.UI.WinForms;
 using Siticone.Desktop.UI.WinForms.Enums;
-using Xunit;
-using static Siticone.Tests.TestAppTests;
 
 namespace Siticone.Tests
 {
@@ -32,29 +24,15 @@ namespace Siticone.Tests
             return form;
         }
 
-        static void Raise(Control c, string name, EventArgs e) =>
-            typeof(Control).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { e });
-
-        /// <summary>Runs the message loop for a while, so checks that run on other threads and the timers get through.</summary>
-        static void Pump()
-        {
-            var until = DateTime.Now.AddMilliseconds(300);
-            while (DateTime.Now < until)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(10);
-            }
-        }
-
         /// <summary>Presses the left button on c at the screen point from, moves to to, releases.</summary>
         static void Drag(Control c, Point from, Point to)
         {
             var at = c.PointToClient(from);
             Cursor.Position = from;
-            Raise(c, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0));
+            Call(c, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0));
             Cursor.Position = to;
-            Raise(c, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, at.X, at.Y, 0));
-            Raise(c, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0));
+            Call(c, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, at.X, at.Y, 0));
+            Call(c, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0));
         }
 
         [Fact]
@@ -189,7 +167,7 @@ namespace Siticone.Tests
         {
             using (var surface = new DesignSurface(typeof(Form)))
             {
-                var host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+                var host = Host(surface);
                 var transition = host.CreateComponent(typeof(SiticoneTransition));
                 Assert.Contains(transition, host.Container.Components.Cast<IComponent>());
             }
@@ -211,13 +189,13 @@ namespace Siticone.Tests
                 handler.Add(b);
                 Pump(); // lets the checks that Add starts finish first
                 var press = new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0);
-                Raise(a, "OnMouseEnter", EventArgs.Empty);
-                Raise(a, "OnMouseDown", press);
-                Raise(a, "OnMouseUp", press);
-                Raise(a, "OnMouseLeave", EventArgs.Empty);
-                Raise(b, "OnMouseEnter", EventArgs.Empty);
+                Call(a, "OnMouseEnter", EventArgs.Empty);
+                Call(a, "OnMouseDown", press);
+                Call(a, "OnMouseUp", press);
+                Call(a, "OnMouseLeave", EventArgs.Empty);
+                Call(b, "OnMouseEnter", EventArgs.Empty);
                 Pump();
-                Raise(b, "OnMouseLeave", EventArgs.Empty);
+                Call(b, "OnMouseLeave", EventArgs.Empty);
                 Poll(() => log.Count == 4);
                 Assert.Equal(new[] { "hover", "pressed", "hover", "idle" }, log);
             }

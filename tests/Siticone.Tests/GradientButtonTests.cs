@@ -1,27 +1,14 @@
-using System;
 using System.ComponentModel;
-using System.ComponentModel.Design;
-using System.Drawing;
-using System.Linq;
 using System.Reflection;
-using System.Windows.Forms;
 using Siticone.Desktop.UI.Designer;
 using Siticone.Desktop.UI.Material.Animation;
-using Siticone.Desktop.UI.WinForms;
 using Siticone.Desktop.UI.WinForms.Enums;
 using Siticone.Desktop.UI.WinForms.Suite;
-using Xunit;
 
 namespace Siticone.Tests
 {
     public class GradientButtonTests
     {
-        private static object Call(object target, string method, params object[] args)
-        {
-            return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public,
-                null, args.Select(a => a.GetType()).ToArray(), null).Invoke(target, args);
-        }
-
         private static T Field<T>(object target, string name)
         {
             for (var type = target.GetType(); type != null; type = type.BaseType)
@@ -31,34 +18,6 @@ namespace Siticone.Tests
                     return (T)field.GetValue(target);
             }
             throw new MissingFieldException(name);
-        }
-
-        private static object Get(object target, string path)
-        {
-            foreach (var name in path.Split('.'))
-                target = target.GetType().GetProperty(name).GetValue(target);
-            return target;
-        }
-
-        private static void Set(object target, string path, object value)
-        {
-            int dot = path.LastIndexOf('.');
-            if (dot >= 0)
-                target = Get(target, path.Substring(0, dot));
-            target.GetType().GetProperty(path.Substring(dot + 1)).SetValue(target, value);
-        }
-
-        /// <summary>
-        /// Paints the control through its own OnPaint and reads the pixel in its middle.
-        /// </summary>
-        private static Color Middle(Control control)
-        {
-            using (var bitmap = new Bitmap(control.Width, control.Height))
-            {
-                using (var g = Graphics.FromImage(bitmap))
-                    Call(control, "OnPaint", new PaintEventArgs(g, control.ClientRectangle));
-                return bitmap.GetPixel(control.Width / 2, control.Height / 2);
-            }
         }
 
         private static void Style(Control button)
@@ -86,16 +45,16 @@ namespace Siticone.Tests
                 int clicks = 0;
                 button.Click += (s, e) => clicks++;
 
-                Assert.Equal(Color.Blue.ToArgb(), Middle(button).ToArgb());
+                Assert.Equal(Color.Blue.ToArgb(), Pixel(button));
                 Call(button, "OnMouseEnter", EventArgs.Empty);
-                Assert.Equal(Color.Red.ToArgb(), Middle(button).ToArgb());
-                Call(button, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+                Assert.Equal(Color.Red.ToArgb(), Pixel(button));
+                Call(button, "OnMouseDown", Mouse(5, 5));
                 // Pressing darkens FillColor only: the middle lies between the pressed end (178) and the hover end (255).
-                Assert.InRange(Middle(button).R, 210, 222);
-                Call(button, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+                Assert.InRange(Color.FromArgb(Pixel(button)).R, 210, 222);
+                Call(button, "OnMouseUp", Mouse(5, 5));
                 ((IButtonControl)button).PerformClick();
                 Assert.Equal(1, clicks);
-                Assert.Equal(Color.Green.ToArgb(), Middle(button).ToArgb());
+                Assert.Equal(Color.Green.ToArgb(), Pixel(button));
 
                 var hover = Field<AnimationManager>(button, "HoveredAnimationManager");
                 var check = Field<AnimationManager>(button, "CheckedAnimationManager");
@@ -103,11 +62,11 @@ namespace Siticone.Tests
                 Set(button, "Animated", true);
                 Call(button, "OnMouseLeave", EventArgs.Empty);
                 var ripple = Field<AnimationManager>(button, "AnimationManager");
-                TestAppTests.Poll(() => !hover.IsAnimating() && !check.IsAnimating() && !ripple.IsAnimating());
+                Poll(() => !hover.IsAnimating() && !check.IsAnimating() && !ripple.IsAnimating());
                 Call(button, "OnMouseEnter", EventArgs.Empty);
                 Assert.True(hover.IsAnimating());
-                TestAppTests.Poll(() => hover.GetProgress() == 1);
-                Assert.Equal(Color.Red.ToArgb(), Middle(button).ToArgb());
+                Poll(() => hover.GetProgress() == 1);
+                Assert.Equal(Color.Red.ToArgb(), Pixel(button));
             }
         }
 
@@ -167,11 +126,11 @@ namespace Siticone.Tests
         {
             using (var surface = new DesignSurface(typeof(Form)))
             {
-                var host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+                var host = Host(surface);
                 foreach (var type in new[] { typeof(SiticoneGradientButton), typeof(SiticoneGradientCircleButton) })
                 {
                     var button = (Control)host.CreateComponent(type);
-                    var list = ((ComponentDesigner)host.GetDesigner(button)).ActionLists[0];
+                    var list = SmartTag(host, button);
                     foreach (DesignerActionPropertyItem item in list.GetSortedActionItems())
                         Assert.NotNull(list.GetType().GetProperty(item.MemberName));
 

@@ -1,31 +1,14 @@
-using System;
-using System.ComponentModel.Design;
-using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.IO;
-using System.Linq;
-using System.Windows.Forms;
-using System.Windows.Forms.Design;
 using Siticone.Desktop.UI;
 using Siticone.Desktop.UI.Controls;
-using Siticone.Desktop.UI.WinForms;
 using Siticone.Desktop.UI.WinForms.Enums;
-using Xunit;
 
 namespace Siticone.Tests
 {
     public class PanelTests
     {
-        static Bitmap Render(Control control)
-        {
-            var bmp = new Bitmap(control.Width, control.Height);
-            control.DrawToBitmap(bmp, new Rectangle(Point.Empty, control.Size));
-            return bmp;
-        }
-
         static int Argb(Bitmap bmp, int x, int y) => bmp.GetPixel(x, y).ToArgb();
-
-        static void Set(object target, string property, object value) => target.GetType().GetProperty(property).SetValue(target, value);
 
         static int Radius(Control control) => (int)control.GetType().GetProperty("BorderRadius").GetValue(control);
 
@@ -102,11 +85,11 @@ namespace Siticone.Tests
             var shadowed = new SiticonePanel { Bounds = new Rectangle(100, 100, 100, 100) };
             using (var form = Show(shadowed))
             {
-                Func<int> beside = () => { using (var bmp = Render(form)) return Argb(bmp, 97, 150); };
+                Func<int> beside = () => Drawn(form, 97, 150);
                 Assert.Equal(Color.White.ToArgb(), beside());
                 shadowed.ShadowDecoration.Depth = 255;
                 shadowed.ShadowDecoration.Enabled = true;
-                TestAppTests.Poll(() => beside() != Color.White.ToArgb());
+                Poll(() => beside() != Color.White.ToArgb());
             }
         }
 
@@ -117,8 +100,8 @@ namespace Siticone.Tests
             var circle = new SiticoneCirclePictureBox { Bounds = new Rectangle(150, 0, 100, 100), SizeMode = PictureBoxSizeMode.StretchImage, Image = Halves() };
             using (var form = Show(box, circle))
             {
-                Func<Control, int> left = control => { using (var bmp = Render(control)) return Argb(bmp, 15, 50); };
-                Func<Control, int> corner = control => { using (var bmp = Render(control)) return Argb(bmp, 3, 3); };
+                Func<Control, int> left = control => Drawn(control, 15, 50);
+                Func<Control, int> corner = control => Drawn(control, 3, 3);
                 Assert.Equal(Color.Red.ToArgb(), left(box));
                 Assert.Equal(Color.Red.ToArgb(), corner(box));
                 box.ImageFlip = FlipOrientation.Horizontal;
@@ -181,7 +164,7 @@ namespace Siticone.Tests
             var shapes = new SiticoneShapes();
             using (var form = Show(shapes))
             {
-                Func<int, int, bool> filled = (x, y) => { using (var bmp = Render(shapes)) return Argb(bmp, x, y) == Fill; };
+                Func<int, int, bool> filled = (x, y) => Drawn(shapes, x, y) == Fill;
                 // Inside every shape, and outside all but the rectangle.
                 foreach (ShapeType type in Enum.GetValues(typeof(ShapeType)))
                 {
@@ -228,26 +211,11 @@ namespace Siticone.Tests
         [Fact]
         public void DesignersActionListsChangeTheirControls()
         {
-            using (var surface = new DesignSurface(typeof(Form)))
-            {
-                var host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
-                var cases = new (Type type, string property, object value)[]
-                {
-                    (typeof(SiticonePictureBox), "ImageFlip", FlipOrientation.Vertical),
-                    (typeof(SiticoneCirclePictureBox), "ImageRotate", 90f),
-                    (typeof(SiticoneSeparator), "FillThickness", 4),
-                    (typeof(SiticoneShapes), "Shape", ShapeType.Triangle),
-                };
-                foreach (var (type, property, value) in cases)
-                {
-                    var control = host.CreateComponent(type);
-                    var list = ((ControlDesigner)host.GetDesigner(control)).ActionLists[0];
-                    foreach (var item in list.GetSortedActionItems().OfType<DesignerActionPropertyItem>())
-                        list.GetType().GetProperty(item.MemberName).GetValue(list);
-                    list.GetType().GetProperty(property).SetValue(list, value);
-                    Assert.Equal(value, type.GetProperty(property).GetValue(control));
-                }
-            }
+            SmartTagsSet(
+                (typeof(SiticonePictureBox), "ImageFlip", FlipOrientation.Vertical),
+                (typeof(SiticoneCirclePictureBox), "ImageRotate", 90f),
+                (typeof(SiticoneSeparator), "FillThickness", 4),
+                (typeof(SiticoneShapes), "Shape", ShapeType.Triangle));
         }
 
         [Fact]
@@ -273,7 +241,7 @@ namespace Siticone.Tests
             using (var form = Show(shapes))
             {
                 // Between two points of the pentagon, inside it but outside the star.
-                Func<bool> filled = () => { using (var bmp = Render(shapes)) return Argb(bmp, 129, 60) == Fill; };
+                Func<bool> filled = () => Drawn(shapes, 129, 60) == Fill;
                 Assert.True(filled());
                 shapes.PolygonSkip = 2;
                 Assert.False(filled());

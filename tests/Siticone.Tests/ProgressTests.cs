@@ -1,29 +1,9 @@
-using System;
-using System.ComponentModel.Design;
-using System.Drawing;
-using System.Linq;
-using System.Reflection;
-using System.Windows.Forms;
-using System.Windows.Forms.Design;
-using Siticone.Desktop.UI.WinForms;
 using Siticone.Desktop.UI.WinForms.Enums;
-using Xunit;
 
 namespace Siticone.Tests
 {
     public class ProgressTests
     {
-        static void Call(Control control, string method, EventArgs e) =>
-            typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e });
-
-        static Bitmap Paint(Control control)
-        {
-            var bmp = new Bitmap(control.Width, control.Height);
-            using (var g = Graphics.FromImage(bmp))
-                Call(control, "OnPaint", new PaintEventArgs(g, control.ClientRectangle));
-            return bmp;
-        }
-
         [Fact]
         public void ProgressBarsFillToValueWithEachBrushMode()
         {
@@ -142,10 +122,10 @@ namespace Siticone.Tests
                 foreach (var indicator in indicators)
                 {
                     int step = indicator.Step;
-                    TestAppTests.Poll(() => indicator.Step > step + 1);
+                    Poll(() => indicator.Step > step + 1);
                     indicator.Stop();
                     step = indicator.Step;
-                    for (int i = 0; i < 10; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(20); }
+                    Pump(200);
                     Assert.Equal(step, indicator.Step);
                 }
                 Assert.Equal(ProgressIndicatorStyle.Windows, indicators[1].Style);
@@ -210,25 +190,10 @@ namespace Siticone.Tests
         [Fact]
         public void DesignersActionListsChangeTheirControls()
         {
-            using (var surface = new DesignSurface(typeof(Form)))
-            {
-                var host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
-                var cases = new (Type type, string property, object value)[]
-                {
-                    (typeof(SiticoneCircleProgressBar), "Value", 40),
-                    (typeof(SiticoneProgressIndicator), "ProgressColor", Color.Red),
-                    (typeof(SiticoneTrackBar), "Style", TrackBarStyle.Metro),
-                };
-                foreach (var (type, property, value) in cases)
-                {
-                    var control = host.CreateComponent(type);
-                    var list = ((ControlDesigner)host.GetDesigner(control)).ActionLists[0];
-                    foreach (var item in list.GetSortedActionItems().OfType<DesignerActionPropertyItem>())
-                        list.GetType().GetProperty(item.MemberName).GetValue(list);
-                    list.GetType().GetProperty(property).SetValue(list, value);
-                    Assert.Equal(value, type.GetProperty(property).GetValue(control));
-                }
-            }
+            SmartTagsSet(
+                (typeof(SiticoneCircleProgressBar), "Value", 40),
+                (typeof(SiticoneProgressIndicator), "ProgressColor", Color.Red),
+                (typeof(SiticoneTrackBar), "Style", TrackBarStyle.Metro));
         }
     }
 }

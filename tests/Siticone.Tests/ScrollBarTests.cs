@@ -1,12 +1,5 @@
-using System;
 using System.Collections.Generic;
-using System.ComponentModel.Design;
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
 using Siticone.Desktop.UI.Designer;
-using Siticone.Desktop.UI.WinForms;
-using Xunit;
 
 namespace Siticone.Tests
 {
@@ -57,11 +50,7 @@ namespace Siticone.Tests
 
                 bar.PressedState.ThumbColor = Color.Red;
                 bar.Down(25);
-                using (var bitmap = new Bitmap(bar.Width, bar.Height))
-                {
-                    bar.DrawToBitmap(bitmap, new Rectangle(Point.Empty, bar.Size));
-                    Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(9, 27).ToArgb());
-                }
+                Assert.Equal(Color.Red.ToArgb(), Drawn(bar, 9, 27));
             }
         }
 
@@ -138,11 +127,11 @@ namespace Siticone.Tests
                 form.Controls.Add(treeView);
                 bar.BindingContainer = treeView;
                 treeView.TopNode = treeView.Nodes[30];
-                TestAppTests.Poll(() => bar.Value == 30);
+                Poll(() => bar.Value == 30);
                 form.Controls.Add(listView);
                 bar.BindingContainer = listView;
                 listView.Items.Add("60");
-                TestAppTests.Poll(() => bar.Maximum == 60);
+                Poll(() => bar.Maximum == 60);
             }
         }
 
@@ -212,9 +201,9 @@ namespace Siticone.Tests
         {
             using (var surface = new DesignSurface(typeof(Form)))
             {
-                var host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+                var host = Host(surface);
                 var bar = (SiticoneVScrollBar)host.CreateComponent(typeof(SiticoneVScrollBar));
-                var list = (ScrollBarDesigner.ScrollBarActionList)((ScrollBarDesigner)host.GetDesigner(bar)).ActionLists[0];
+                var list = (ScrollBarDesigner.ScrollBarActionList)SmartTag(host, bar);
                 list.Maximum = 50;
                 list.Value = 20;
                 list.ThumbColor = Color.Red;

@@ -1,8 +1,4 @@
-using System.Drawing;
-using System.Linq;
-using System.Windows.Forms;
 using TestApp;
-using Xunit;
 
 namespace Siticone.Tests
 {
@@ -31,17 +27,6 @@ namespace Siticone.Tests
                     Assert.NotEqual(Color.Red, grids[1].ColumnHeadersDefaultCellStyle.BackColor);
                 }
             }
-        }
-
-        internal static void Poll(System.Func<bool> done)
-        {
-            var until = System.DateTime.Now.AddSeconds(5);
-            while (!done() && System.DateTime.Now < until)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
-            }
-            Assert.True(done());
         }
     }
 }

@@ -1,23 +1,13 @@
-using System;
 using System.ComponentModel;
-using System.ComponentModel.Design;
-using System.Drawing;
-using System.Linq;
 using System.Reflection;
-using System.Windows.Forms;
 using Siticone.Desktop.UI.Designer;
-using Siticone.Desktop.UI.WinForms;
 using Siticone.Desktop.UI.WinForms.Enums;
 using Siticone.Desktop.UI.WinForms.Internal;
-using Xunit;
 
 namespace Siticone.Tests
 {
     public class TextInputTests
     {
-        static void Call(Control c, string method, EventArgs e) =>
-            c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(c, new object[] { e });
-
         /// <summary>Types the text as WM_CHAR messages, as the keyboard does.</summary>
         internal static void Type(Control c, string text)
         {
@@ -26,16 +16,7 @@ namespace Siticone.Tests
                 wndProc.Invoke(c, new object[] { Message.Create(c.Handle, 0x0102, (IntPtr)ch, IntPtr.Zero) });
         }
 
-        static Color Pixel(Control c, int x, int y)
-        {
-            using (var bmp = new Bitmap(c.Width, c.Height))
-            {
-                c.DrawToBitmap(bmp, new Rectangle(Point.Empty, c.Size));
-                return bmp.GetPixel(x, y);
-            }
-        }
-
-        static Color BorderPixel(Control c) => Pixel(c, c.Width / 2, 1);
+        static int BorderPixel(Control c) => Drawn(c, c.Width / 2, 1);
 
         static void Key(Control c, Keys key) =>
             typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic)
@@ -55,13 +36,13 @@ namespace Siticone.Tests
                 form.Show();
                 var inner = (PlaceholderTextBox)box.Controls[0];
                 Assert.True(inner.CanShowPlaceholder);
-                Assert.Equal(Color.Red.ToArgb(), BorderPixel(box).ToArgb());
+                Assert.Equal(Color.Red.ToArgb(), BorderPixel(box));
 
                 Call(box, "OnMouseEnter", EventArgs.Empty);
-                Assert.Equal(Color.Lime.ToArgb(), BorderPixel(box).ToArgb());
+                Assert.Equal(Color.Lime.ToArgb(), BorderPixel(box));
                 box.Focus();
-                TestAppTests.Poll(() => inner.Focused);
-                Assert.Equal(Color.Blue.ToArgb(), BorderPixel(box).ToArgb());
+                Poll(() => inner.Focused);
+                Assert.Equal(Color.Blue.ToArgb(), BorderPixel(box));
 
                 string changed = null;
                 box.TextChanged += (s, e) => changed = box.Text;
@@ -70,7 +51,7 @@ namespace Siticone.Tests
                 Assert.False(inner.CanShowPlaceholder);
 
                 box.Enabled = false;
-                Assert.Equal(Color.Black.ToArgb(), BorderPixel(box).ToArgb());
+                Assert.Equal(Color.Black.ToArgb(), BorderPixel(box));
 
                 box.PasswordChar = '*';
                 box.Multiline = true;
@@ -90,11 +71,11 @@ namespace Siticone.Tests
                 form.Show();
                 Rectangle up = box.UpButtonBounds;
                 var press = new MouseEventArgs(MouseButtons.Left, 1, up.X + 2, up.Y + 2, 0);
-                Assert.Equal(Color.Blue.ToArgb(), Pixel(box, up.X + 2, up.Y + 2).ToArgb());
+                Assert.Equal(Color.Blue.ToArgb(), Drawn(box, up.X + 2, up.Y + 2));
 
                 Call(box, "OnMouseDown", press);
                 Assert.Equal(MouseState.DOWN, box.UpButtonState);
-                Assert.NotEqual(Color.Blue.ToArgb(), Pixel(box, up.X + 2, up.Y + 2).ToArgb());
+                Assert.NotEqual(Color.Blue.ToArgb(), Drawn(box, up.X + 2, up.Y + 2));
                 Call(box, "OnMouseDown", press);
                 Assert.Equal(3m, box.Value);
                 Call(box, "OnMouseUp", press);
@@ -160,10 +141,10 @@ namespace Siticone.Tests
                         return false;
                     }
                 };
-                TestAppTests.Poll(red);
+                Poll(red);
                 box.Text = "x";
                 inner.Refresh();
-                TestAppTests.Poll(() => !red());
+                Poll(() => !red());
             }
         }
     
@@ -172,11 +153,11 @@ namespace Siticone.Tests
         {
             using (var surface = new DesignSurface(typeof(Form)))
             {
-                var host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+                var host = Host(surface);
                 var box = (SiticoneTextBox)host.CreateComponent(typeof(SiticoneTextBox));
                 var picker = (SiticoneDateTimePicker)host.CreateComponent(typeof(SiticoneDateTimePicker));
-                var boxList = (TextBoxDesigner.TextBoxActionList)((TextBoxDesigner)host.GetDesigner(box)).ActionLists[0];
-                var pickerList = (DateTimePickerDesigner.DateTimePickerActionList)((DateTimePickerDesigner)host.GetDesigner(picker)).ActionLists[0];
+                var boxList = (TextBoxDesigner.TextBoxActionList)SmartTag(host, box);
+                var pickerList = (DateTimePickerDesigner.DateTimePickerActionList)SmartTag(host, picker);
                 foreach (DesignerActionList list in new DesignerActionList[] { boxList, pickerList })
                     foreach (DesignerActionPropertyItem item in list.GetSortedActionItems())
                         Assert.NotNull(list.GetType().GetProperty(item.MemberName));

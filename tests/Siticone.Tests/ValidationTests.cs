@@ -1,9 +1,5 @@
-using System.Drawing;
-using System.Windows.Forms;
 using Siticone.Desktop.UI.Security;
 using Siticone.Desktop.UI.Winforms;
-using Siticone.Desktop.UI.WinForms;
-using Xunit;
 
 namespace Siticone.Tests
 {
