@@ -91,6 +91,10 @@ namespace Siticone.Tests
         }
 
         [Fact]
+        public void ImageButtonClosesADialogWithItsDialogResult() =>
+            Assert.Equal(DialogResult.OK, GradientButtonTests.ShowDialogAndClick(new SiticoneImageButton()));
+
+        [Fact]
         public void ImageRadioButtonsCheckOneOfTheirGroup()
         {
             var radios = Enumerable.Range(0, 3).Select(i => new SiticoneImageRadioButton()).ToArray();

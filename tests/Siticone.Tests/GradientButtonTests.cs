@@ -70,7 +70,7 @@ namespace Siticone.Tests
             }
         }
 
-        private static DialogResult ShowDialogAndClick(Control button)
+        internal static DialogResult ShowDialogAndClick(Control button)
         {
             ((IButtonControl)button).DialogResult = DialogResult.OK;
             using (var dialog = new Form())

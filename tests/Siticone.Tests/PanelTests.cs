@@ -221,7 +221,7 @@ namespace Siticone.Tests
         [Fact]
         public void AutoRoundedCornersTakeHalfTheShorterSideAndGiveBackTheRadius()
         {
-            foreach (var control in new Control[] { new SiticonePanel(), new SiticoneContainerControl(), new SiticoneGroupBox(), new SiticonePictureBox() })
+            foreach (var control in new Control[] { new SiticonePanel(), new SiticoneContainerControl(), new SiticoneGroupBox(), new SiticonePictureBox(), new SiticoneGradientButton() })
             {
                 control.Size = new Size(300, 200);
                 Set(control, "BorderRadius", 10);

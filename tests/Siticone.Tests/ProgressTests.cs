@@ -55,11 +55,12 @@ namespace Siticone.Tests
         {
             using (var form = new Form())
             {
-                var bar = new SiticoneProgressBar { Value = 40 };
-                var custom = new SiticoneProgressBar { Value = 40, ShowText = true, TextMode = ProgressBarTextMode.Custom };
+                // The percentage counts from Minimum, as the bar fills.
+                var bar = new SiticoneProgressBar { Minimum = 20, Maximum = 120, Value = 70 };
+                var custom = new SiticoneProgressBar { Minimum = 20, Maximum = 120, Value = 70, ShowText = true, TextMode = ProgressBarTextMode.Custom };
                 form.Controls.AddRange(new Control[] { bar, custom });
                 form.Show();
-                foreach (var (mode, text) in new[] { (ProgressBarTextMode.Percentage, "40%"), (ProgressBarTextMode.Value, "40"), (ProgressBarTextMode.Custom, "abc") })
+                foreach (var (mode, text) in new[] { (ProgressBarTextMode.Percentage, "50%"), (ProgressBarTextMode.Value, "70"), (ProgressBarTextMode.Custom, "abc") })
                 {
                     bar.TextMode = mode;
                     bar.Text = custom.Text = text;

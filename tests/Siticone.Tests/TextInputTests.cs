@@ -62,6 +62,22 @@ namespace Siticone.Tests
         }
     
         [Fact]
+        public void AnimatedTextBoxRepaintsItsBorderAsTheFocusFades()
+        {
+            using (var form = new Form())
+            {
+                var box = new SiticoneTextBox { Animated = true, BorderThickness = 3 };
+                box.FocusedState.BorderColor = Color.Blue;
+                form.Controls.Add(box);
+                form.Show();
+                int repaints = 0;
+                box.Invalidated += (s, e) => repaints++;
+                box.Focus();
+                Poll(() => repaints > 5 && BorderPixel(box) == Color.Blue.ToArgb());
+            }
+        }
+
+        [Fact]
         public void NumericUpDownStepsWithinItsBoundsByButtonsAndKeysAndPaintsButtonStates()
         {
             using (var form = new Form())

@@ -300,10 +300,9 @@ namespace Siticone.Desktop.UI.WinForms
             get { return _useRoundCorners; }
             set
             {
-                // Setting false while already false records the current radius. Switching from
-                // true to false restores the last recorded one, which is 0 if none was ever
-                // recorded, and drops the auto radius.
-                if (!_useRoundCorners && !value)
+                // Switching from false to true records the current radius. Switching from true
+                // to false restores it and drops the auto radius.
+                if (!_useRoundCorners && value)
                     _manualRadius = BorderRadius;
                 _useRoundCorners = value;
 

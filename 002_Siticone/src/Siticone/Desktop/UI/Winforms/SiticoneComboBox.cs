@@ -82,10 +82,9 @@ namespace Siticone.Desktop.UI.WinForms
             get => _AutoRoundedCorners;
             set
             {
-                // Turning the option off restores the radius held in _SavedBorderRadius. That
-                // radius is captured here only when the option was already off and is being set
-                // off again.
-                if (!_AutoRoundedCorners && !value)
+                // Turning the option on captures the radius in _SavedBorderRadius; turning it off
+                // restores it.
+                if (!_AutoRoundedCorners && value)
                 {
                     _SavedBorderRadius = BorderRadius;
                 }

@@ -218,12 +218,12 @@ namespace Siticone.Desktop.UI.WinForms
         [Browsable(true)]
         public virtual bool AutoRoundedCorners
         {
-            // Turning this on replaces BorderRadius with the computed value. Turning it off
-            // restores the radius held in _savedBorderRadius.
+            // Turning this on saves BorderRadius in _savedBorderRadius and replaces it with the
+            // computed value. Turning it off restores the saved radius.
             get => _autoRoundedCorners;
             set
             {
-                if (!_autoRoundedCorners && !value)
+                if (!_autoRoundedCorners && value)
                 {
                     _savedBorderRadius = BorderRadius;
                 }

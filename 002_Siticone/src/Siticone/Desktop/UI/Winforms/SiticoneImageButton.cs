@@ -529,6 +529,19 @@ namespace Siticone.Desktop.UI.WinForms
             OnClick(EventArgs.Empty);
         }
 
+        /// <summary>
+        /// A DialogResult other than None is handed to the form, which closes a modal dialog.
+        /// </summary>
+        protected override void OnClick(EventArgs e)
+        {
+            Form form = FindForm();
+            if (form != null && dialogResult != DialogResult.None)
+            {
+                form.DialogResult = dialogResult;
+            }
+            base.OnClick(e);
+        }
+
         #endregion Button Implementation
 
         public event EventHandler CheckedChanged;

@@ -647,14 +647,14 @@ namespace Siticone.Desktop.UI.WinForms
         [Browsable(false)]
         public virtual double ProgressTotalValue
         {
-            get { return (1.0 - ((double)(Maximum_value - myValue)) / Maximum_value); }
+            get { return (1.0 - ((double)(Maximum_value - myValue)) / (Maximum_value - Minimum_value)); }
         }
 
         [Description("The progress value represented as percentage.")]
         [Browsable(false)]
         public virtual double ProgressTotalPercent
         {
-            get { return ((1.0 - ((double)(Maximum_value - myValue)) / Maximum_value) * 100); }
+            get { return ((1.0 - ((double)(Maximum_value - myValue)) / (Maximum_value - Minimum_value)) * 100); }
         }
 
         [Description("Ther progress percentage text.")]

@@ -186,9 +186,11 @@ namespace Siticone.Desktop.UI.WinForms
 
         void OnTimer(object sender, EventArgs e)
         {
-            // Stopping first means each Start yields exactly one ShadowForm.
+            // Stopping first means each Start yields at most one ShadowForm; none when the
+            // target was set back to null before the tick.
             timer.Stop();
-            shadowForm = new ShadowForm(targetForm, borderRadius, shadowColor);
+            if (targetForm != null)
+                shadowForm = new ShadowForm(targetForm, borderRadius, shadowColor);
         }
 
         #endregion
