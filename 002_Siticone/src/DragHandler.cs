@@ -238,11 +238,11 @@ internal class DragHandler
         }
     }
 
-    private void OnDragMove()
+    protected virtual void OnDragMove()
     {
     }
 
-    private void ShowDragStart()
+    protected virtual void ShowDragStart()
     {
         if (this._form != null)
         {
@@ -254,7 +254,7 @@ internal class DragHandler
         }
     }
 
-    private void ShowDragEnd()
+    protected virtual void ShowDragEnd()
     {
         if (this._form != null)
         {

@@ -64,6 +64,53 @@ namespace Siticone.Tests
         }
 
         [Fact]
+        public void DragHighlightFramesThePressedControlWhileItIsDraggedAndOnlyWhenOn()
+        {
+            var label = new Label { Bounds = new Rectangle(20, 20, 60, 20) };
+            var panel = new Panel { Bounds = new Rectangle(0, 0, 200, 100) };
+            panel.Controls.Add(label);
+            using (Shown(panel))
+            {
+                foreach (var (on, mode) in new[] { (true, DragMode.Form), (true, DragMode.Control), (false, DragMode.Control) })
+                {
+                    using (var helper = new FormDragHelper(on) { DragHighlightColor = Color.Lime, Mode_ = mode })
+                    {
+                        helper.AttachTo(label);
+                        Cursor.Position = label.PointToScreen(new Point(5, 5));
+                        Call(label, "OnMouseDown", Mouse(5, 5));
+                        Cursor.Position = label.PointToScreen(new Point(15, 10));
+                        Call(label, "OnMouseMove", Mouse(5, 5));
+                        Assert.Equal(on ? Color.Lime.ToArgb() : 0, Pixel(panel, label.Left - 1, label.Bottom));
+                        Call(label, "OnMouseUp", Mouse(5, 5));
+                        Assert.Equal(0, Pixel(panel, label.Left - 1, label.Bottom));
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void TransparencySensitivityHoldsTheDragTransparencyBackUntilThePointerHasMovedThatFar()
+        {
+            var grip = new Panel { Bounds = new Rectangle(0, 0, 300, 30) };
+            using (var form = Shown(grip))
+            using (var helper = new FormDragHelper(false) { TransparencySensitivity = 20 })
+            {
+                helper.AttachTo(grip);
+                Cursor.Position = new Point(150, 110);
+                Call(grip, "OnMouseDown", Mouse(50, 10));
+                Assert.Equal(1, form.Opacity);
+                foreach (var (x, opacity) in new[] { (160, 1), (170, 0.9) })
+                {
+                    Cursor.Position = new Point(x, 110);
+                    Call(grip, "OnMouseMove", Mouse(50, 10));
+                    Assert.Equal(opacity, form.Opacity);
+                }
+                Call(grip, "OnMouseUp", Mouse(50, 10));
+                Assert.Equal(1, form.Opacity);
+            }
+        }
+
+        [Fact]
         public void ElipseRoundsItsTargetAndClearRestoresIt()
         {
             using (var form = new Form())
