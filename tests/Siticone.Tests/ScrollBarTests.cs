@@ -182,6 +182,43 @@ namespace Siticone.Tests
         }
 
         [Fact]
+        public void AHorizontalBarScrollsItsPanelSideways()
+        {
+            using (var form = new Form())
+            {
+                var bar = new SiticoneHScrollBar { Size = new Size(300, 20), Location = new Point(0, 250) };
+                var panel = new Panel { AutoScroll = true, Size = new Size(200, 120) };
+                panel.Controls.Add(new Button { Width = 700 });
+                form.Controls.AddRange(new Control[] { bar, panel });
+                form.Show();
+                panel.PerformLayout();
+                bar.BindingContainer = panel;
+                Assert.Equal(new[] { panel.HorizontalScroll.Maximum, panel.HorizontalScroll.LargeChange }, new[] { bar.Maximum, bar.LargeChange });
+                bar.Value = 20;
+                Assert.Equal(new Point(-20, 0), panel.AutoScrollPosition);
+            }
+        }
+
+        [Fact]
+        public void AHorizontalBarScrollsItsGridColumnsAndLiesAlongItsBottom()
+        {
+            using (var form = new Form())
+            {
+                var bar = new SiticoneHScrollBar();
+                var grid = new DataGridView { Size = new Size(200, 150) };
+                for (int i = 0; i < 5; i++)
+                    grid.Columns.Add("c" + i, "c" + i);
+                form.Controls.AddRange(new Control[] { bar, grid });
+                form.Show();
+                bar.BindingContainer = grid;
+                Assert.Equal(new[] { grid.RowHeadersWidth + 500, grid.ClientSize.Width }, new[] { bar.Maximum, bar.LargeChange });
+                Call(bar, "OnKeyDown", new KeyEventArgs(Keys.PageDown));
+                Assert.Equal(bar.Value, grid.HorizontalScrollingOffset);
+                Assert.Equal(grid.Bottom - bar.Height - 1, bar.Top);
+            }
+        }
+
+        [Fact]
         public void AFormOrAnUnsupportedControlIsRefused()
         {
             using (var form = new Form())

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace Siticone.Desktop.UI.WinForms
 {
     /// <summary>
-    /// A binding that SiticoneVScrollBar.BindingContainer makes: it holds the helper that keeps the bar and the
+    /// A binding that a scroll bar's BindingContainer makes: it holds the helper that keeps the bar and the
     /// bound control in step, and ends it on Dispose.
     /// </summary>
     internal abstract class ScrollBindingBase : IDisposable

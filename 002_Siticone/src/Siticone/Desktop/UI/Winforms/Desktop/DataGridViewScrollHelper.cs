@@ -75,7 +75,7 @@ namespace Siticone.Desktop.UI.WinForms.Desktop
 				return;
 			}
 
-			Orientation = ScrollOrientation.VerticalScroll;
+			Orientation = scrollBar is SiticoneVScrollBar || scrollBar is VScrollBar ? ScrollOrientation.VerticalScroll : ScrollOrientation.HorizontalScroll;
 
 			_autoLayout = autoLayout;
 			_grid = grid;
@@ -515,7 +515,8 @@ namespace Siticone.Desktop.UI.WinForms.Desktop
 
 				LayoutHorizontal();
 				GetDisplayedColumnCount();
-				ApplyScrollBarValues(_scrollBar, _gridHScrollBar.Minimum, _gridHScrollBar.Maximum, _gridHScrollBar.SmallChange, _gridHScrollBar.LargeChange, _gridHScrollBar.Value, ScrollOrientation.HorizontalScroll);
+				ScrollHelper.ScrollState columns = ScrollHelper.GetScrollInfo(_grid, ScrollOrientation.HorizontalScroll);
+				ApplyScrollBarValues(_scrollBar, _gridHScrollBar.Minimum, columns.Maximum, _gridHScrollBar.SmallChange, columns.LargeChange, columns.Value, ScrollOrientation.HorizontalScroll);
 			} finally {
 				EndUpdate();
 			}
