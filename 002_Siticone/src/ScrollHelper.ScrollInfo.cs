@@ -49,13 +49,16 @@ internal static partial class ScrollHelper
 		}
 		if (vertical && host is TreeView treeView)
 		{
-			// Counted in root nodes, as the tree view helpers scroll by TopNode = Nodes[value].
+			// Counted in visible rows, as the tree view helpers scroll to the value-th visible node.
 			TreeNode top = treeView.TopNode;
-			while (top != null && top.Parent != null)
-				top = top.Parent;
-			state.Maximum = treeView.Nodes.Count - 1;
+			state.Maximum = -1;
+			for (TreeNode node = treeView.Nodes.Count > 0 ? treeView.Nodes[0] : null; node != null; node = node.NextVisibleNode)
+			{
+				state.Maximum++;
+				if (node == top)
+					state.Value = state.Maximum;
+			}
 			state.LargeChange = treeView.VisibleCount;
-			state.Value = top == null ? 0 : top.Index;
 			return state;
 		}
 		if (vertical && host is ListView listView)

@@ -73,7 +73,8 @@ internal class TextBoxScrollBarLinker : IDisposable, global::___________________
 		{
 			// Height of one line of "A" in the control's font, truncated to whole pixels. It
 			// serves as the small step.
-			return (int)control.CreateGraphics().MeasureString("A", control.Font).Height;
+			using Graphics graphics = control.CreateGraphics();
+			return (int)graphics.MeasureString("A", control.Font).Height;
 		}
 
 		public void ScrollTo(Control control, int position)
@@ -104,10 +105,11 @@ internal class TextBoxScrollBarLinker : IDisposable, global::___________________
 			}
 			// With word wrap on, lines are broken at the control width. Otherwise each line is
 			// measured at full length.
-			StringFormat stringFormat = new StringFormat(wordWrap ? StringFormatFlags.LineLimit : StringFormatFlags.NoWrap);
+			using StringFormat stringFormat = new StringFormat(wordWrap ? StringFormatFlags.LineLimit : StringFormatFlags.NoWrap);
 			// A layout width of 0 leaves the width unbounded, so the result is the widest line in
 			// pixels. That width becomes the horizontal maximum.
-			SizeF sizeF = control.CreateGraphics().MeasureString(control.Text, control.Font, new SizeF(0f, (float)control.Height), stringFormat, out charactersFitted, out linesFilled);
+			using Graphics graphics = control.CreateGraphics();
+			SizeF sizeF = graphics.MeasureString(control.Text, control.Font, new SizeF(0f, (float)control.Height), stringFormat, out charactersFitted, out linesFilled);
 			SmallChange = GetLineHeight(control);
 			// One page is the visible width plus one line height, e.g. width 200 and line height
 			// 15 give 215.
@@ -210,11 +212,12 @@ internal class TextBoxScrollBarLinker : IDisposable, global::___________________
 					wordWrap = richTextBox.WordWrap;
 				}
 			}
-			StringFormat stringFormat = new StringFormat(wordWrap ? StringFormatFlags.LineLimit : StringFormatFlags.NoWrap);
+			using StringFormat stringFormat = new StringFormat(wordWrap ? StringFormatFlags.LineLimit : StringFormatFlags.NoWrap);
 			SmallChange = GetLineHeight(control);
 			// A layout height of 0 leaves the height unbounded, so the text wraps at the control
 			// width and the full text height in pixels becomes the maximum.
-			SizeF sizeF = control.CreateGraphics().MeasureString(control.Text, control.Font, new SizeF((float)control.Width, 0f), stringFormat, out charactersFitted, out linesFilled);
+			using Graphics graphics = control.CreateGraphics();
+			SizeF sizeF = graphics.MeasureString(control.Text, control.Font, new SizeF((float)control.Width, 0f), stringFormat, out charactersFitted, out linesFilled);
 			// One page is the visible height less one line, e.g. height 100 and line height 15
 			// give 85.
 			LargeChange = control.Height - SmallChange;
@@ -224,7 +227,8 @@ internal class TextBoxScrollBarLinker : IDisposable, global::___________________
 
 		private int GetLineHeight(Control control)
 		{
-			return (int)control.CreateGraphics().MeasureString("A", control.Font).Height;
+			using Graphics graphics = control.CreateGraphics();
+			return (int)graphics.MeasureString("A", control.Font).Height;
 		}
 	}
 

@@ -249,5 +249,23 @@ namespace Siticone.Tests
                 Assert.Equal(13, list.GetSortedActionItems().Count);
             }
         }
+
+        [Fact]
+        public void AnExpandedTreeScrollsByItsVisibleRows()
+        {
+            var treeView = new TreeView { Size = new Size(200, 120) };
+            for (int i = 0; i < 5; i++)
+                treeView.Nodes.Add("r" + i).Nodes.AddRange(Enumerable.Range(0, 10).Select(j => new TreeNode(i + "." + j)).ToArray());
+            treeView.ExpandAll();
+            using (var form = new Form())
+            {
+                var bar = ShowBar(form);
+                form.Controls.Add(treeView);
+                bar.BindingContainer = treeView;
+                Poll(() => bar.Maximum == 54);
+                bar.Value = 23;
+                Assert.Equal("2.0", treeView.TopNode.Text);
+            }
+        }
     }
 }

@@ -36,7 +36,12 @@ namespace Siticone.Desktop.UI
                 {
                     try
                     {
-                        _treeView.TopNode = _treeView.Nodes[value];
+                        TreeNode node = _treeView.Nodes[0];
+                        for (int i = 0; i < value; i++)
+                        {
+                            node = node.NextVisibleNode;
+                        }
+                        _treeView.TopNode = node;
                     }
                     catch
                     {

@@ -34,7 +34,12 @@ namespace Siticone.Desktop.UI.Controls
             try
             {
                 int position = ScrollHelperBase.GetPropertyValue(scrollBar, "Value");
-                if (Orientation != ScrollOrientation.HorizontalScroll) treeView.TopNode = treeView.Nodes[position];
+                if (Orientation != ScrollOrientation.HorizontalScroll)
+                {
+                    TreeNode node = treeView.Nodes[0];
+                    for (int i = 0; i < position; i++) node = node.NextVisibleNode;
+                    treeView.TopNode = node;
+                }
                 else Siticone.Desktop.UI.WinForms.Helpers.NativeMethods.Scroll(treeView, position, Orientation);
             }
             catch { }
