@@ -103,8 +103,11 @@ internal static partial class ScrollHelper
 		}
 		if (vertical && host is TreeView treeView)
 		{
-			if (position >= 0 && position < treeView.Nodes.Count)
-				treeView.TopNode = treeView.Nodes[position];
+			TreeNode node = treeView.Nodes.Count > 0 ? treeView.Nodes[0] : null;
+			for (int i = 0; i < position && node != null; i++)
+				node = node.NextVisibleNode;
+			if (position >= 0 && node != null)
+				treeView.TopNode = node;
 			return;
 		}
 		if (vertical && host is ListView listView)
