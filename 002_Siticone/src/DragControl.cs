@@ -258,7 +258,8 @@ internal class DragControl : global::System.ComponentModel.Component
 
     private void TargetControl_MouseUp(object sender, MouseEventArgs e)
     {
-        EndDrag();
+        if (_isDragging)
+            EndDrag();
     }
 
     private void OnDragging()
@@ -372,7 +373,8 @@ internal class DragControl : global::System.ComponentModel.Component
             _parentForm.Size = _formSize;
             return;
         }
-        _formSize = _parentForm.Size;
+        // _formSize is not taken here: ParentForm_Resize keeps it while the form is undocked, and a form
+        // dropped again while docked would otherwise save its docked size as the one to restore.
         _parentForm.Size = _indicator.Size;
         _parentForm.Left = _indicator.Left;
         _parentForm.Top = _indicator.Top;

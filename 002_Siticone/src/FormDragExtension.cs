@@ -573,7 +573,7 @@ internal class FormDragExtension : IDisposable
         {
             if (ControlResizer.CanResize && ExtendedControl != null && e.Button == MouseButtons.Left)
             {
-                anchorStyle = GetAnchorStyle(controller, ControlResizer.Resizing);
+                anchorStyle = GetAnchorStyle(ExtendedControl, ControlResizer.Resizing);
                 if (anchorStyle != Anchors.None)
                 {
                     s = ExtendedControl.Size;

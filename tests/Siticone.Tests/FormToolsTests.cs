@@ -209,6 +209,36 @@ namespace Siticone.Tests
             }
         }
 
+        // Resizing and docking through a control other than the form.
+
+        [Fact]
+        public void ResizingThroughAControllerGoesByTheEdgesOfTheResizedForm()
+        {
+            var bar = new Panel { Bounds = new Rectangle(0, 170, 300, 30) };
+            using (var form = Shown(bar))
+            using (var resizer = new FormResizer { AllowResize = true })
+            {
+                resizer.ResizeForm(bar, form);
+                Drag(bar, new Point(399, 271), new Point(449, 291)); // the form's right edge, the bar's top right corner
+                Assert.Equal(new Rectangle(100, 100, 350, 200), form.Bounds);
+            }
+        }
+
+        [Fact]
+        public void AFormDockedAgainWhileDockedGetsItsOwnSizeBackWhenUndocked()
+        {
+            var grip = new Panel { Bounds = new Rectangle(0, 0, 300, 30) };
+            using (var form = Shown(grip))
+            using (var dragControl = new DragControl(grip) { UseDockingIndicators = true })
+            {
+                Poll(() => typeof(DragControl).GetField("_parentForm", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dragControl) != null);
+                Drag(grip, new Point(150, 110), new Point(0, 500)); // docks on the left
+                Drag(grip, new Point(0, 500), new Point(0, 50)); // docks again, top left
+                Drag(grip, new Point(0, 50), new Point(600, 600)); // undocks
+                Assert.Equal(new Size(300, 200), form.Size);
+            }
+        }
+
         [Fact]
         public void TransitionSitsOnAFormInADesigner()
         {

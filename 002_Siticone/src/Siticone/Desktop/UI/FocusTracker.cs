@@ -145,7 +145,7 @@ namespace Siticone.Desktop.UI
             {
                 if (item.Control == control) return;
             }
-            items.Add(new Boundary_Container
+            lock (items) items.Add(new Boundary_Container
             {
                 Owner = this,
                 Control = control,
@@ -159,7 +159,7 @@ namespace Siticone.Desktop.UI
                 if (item.Control == control)
                 {
                     item.Control = null;
-                    items.Remove(item);
+                    lock (items) items.Remove(item);
                     return;
                 }
             }
@@ -170,7 +170,7 @@ namespace Siticone.Desktop.UI
             {
                 item.Control = null;
             }
-            items.Clear();
+            lock (items) items.Clear();
         }
         class Boundary_Container
         {
@@ -247,9 +247,12 @@ namespace Siticone.Desktop.UI
             private void CheckFocusLater()
             {
                 System.Threading.Thread.Sleep(10);
-                int count = Owner.items.Count;
+                // A copy taken under the lock that Add, Remove and Clear take, since they run on the UI thread.
+                Boundary_Container[] snapshot;
+                lock (Owner.items) snapshot = Owner.items.ToArray();
+                int count = snapshot.Length;
                 int countOut = 0;
-                foreach (Boundary_Container item in Owner.items)
+                foreach (Boundary_Container item in snapshot)
                 {
                     if (!item.IsFocused)
                     {

@@ -14,7 +14,7 @@ namespace Siticone.Desktop.UI.WinForms
         }
 
         /// <summary>
-        /// Lets form be resized from the edges of controller; a null form stops it.
+        /// Lets form be resized from its own edges by presses on controller; a null form stops it.
         /// </summary>
         public void ResizeForm(Control controller, Control form)
         {

@@ -152,23 +152,30 @@ namespace Siticone.Desktop.UI.WinForms
         }
         private void SetRound(int borders)
         {
+            // FromHrgn copies the native region, so it is deleted at once; the previous Region goes once the control has the new one.
+            Region previous = round_region;
+            IntPtr hrgn;
             if (borders == 0 && control != null)
             {
-                round_region = Region.FromHrgn(WinApi.CreateRoundRectRgn(0, 0, control.Width, control.Height, 0, 0));
+                round_region = Region.FromHrgn(hrgn = WinApi.CreateRoundRectRgn(0, 0, control.Width, control.Height, 0, 0));
+                WinApi.DeleteObject(hrgn);
                 CreateReg();
+                previous?.Dispose();
                 return;
             }
             if (control != null)
             {
                 try
                 {
-                    round_region = Region.FromHrgn(WinApi.CreateRoundRectRgn(0, 0, control.Width, control.Height, borders, borders));
+                    round_region = Region.FromHrgn(hrgn = WinApi.CreateRoundRectRgn(0, 0, control.Width, control.Height, borders, borders));
                 }
                 catch
                 {
-                    round_region = Region.FromHrgn(WinApi.CreateRoundRectRgn(0, 0, control.Width, control.Height, 0, 0));
+                    round_region = Region.FromHrgn(hrgn = WinApi.CreateRoundRectRgn(0, 0, control.Width, control.Height, 0, 0));
                 }
+                WinApi.DeleteObject(hrgn);
                 control.Region = round_region;
+                previous?.Dispose();
             }
         }
         private void timer1_Tick(object sender, EventArgs e)

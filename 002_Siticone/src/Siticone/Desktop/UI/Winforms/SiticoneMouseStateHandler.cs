@@ -131,7 +131,7 @@ namespace Siticone.Desktop.UI.WinForms
                 }
             }
 
-            this.items.Add(new Item { This = this, Control = control, CurrentState = this.ActualMouseState });
+            lock (this.items) this.items.Add(new Item { This = this, Control = control, CurrentState = this.ActualMouseState });
         }
 
         /// <summary>
@@ -144,7 +144,7 @@ namespace Siticone.Desktop.UI.WinForms
             {
                 if (item.Control == control)
                 {
-                    this.items.Remove(item);
+                    lock (this.items) this.items.Remove(item);
                     item.Control = null;
                     return;
                 }
@@ -161,7 +161,7 @@ namespace Siticone.Desktop.UI.WinForms
                 item.Control = null;
             }
 
-            this.items.Clear();
+            lock (this.items) this.items.Clear();
         }
 
         #region class Item
@@ -262,9 +262,12 @@ namespace Siticone.Desktop.UI.WinForms
             private void CheckMouseState()
             {
                 Thread.Sleep(10);
-                int count = this.This.items.Count;
+                // A copy taken under the lock that Add, Remove and Clear take, since they run on the UI thread.
+                Item[] snapshot;
+                lock (this.This.items) snapshot = this.This.items.ToArray();
+                int count = snapshot.Length;
                 int countOUT = 0;
-                foreach (var item in this.This.items)
+                foreach (var item in snapshot)
                 {
                     if (item.CurrentState == MouseState.OUT)
                     {
