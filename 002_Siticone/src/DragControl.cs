@@ -9,6 +9,7 @@ using System.Windows.Forms;
 internal class DragControl : global::System.ComponentModel.Component
 {
     private Size _formSize;
+    private bool _docked;
     private Timer _timer;
     private Form _parentForm;
     private IContainer components;
@@ -371,10 +372,12 @@ internal class DragControl : global::System.ComponentModel.Component
         if (_dockPosition == DockPosition.None)
         {
             _parentForm.Size = _formSize;
+            _docked = false;
             return;
         }
-        // _formSize is not taken here: ParentForm_Resize keeps it while the form is undocked, and a form
-        // dropped again while docked would otherwise save its docked size as the one to restore.
+        if (!_docked)
+            _formSize = _parentForm.Size;
+        _docked = true;
         _parentForm.Size = _indicator.Size;
         _parentForm.Left = _indicator.Left;
         _parentForm.Top = _indicator.Top;
