@@ -9,6 +9,7 @@ using System.Windows.Forms;
 internal class DragControl : global::System.ComponentModel.Component
 {
     private Size _formSize;
+    private bool _docked;
     private Timer _timer;
     private Form _parentForm;
     private IContainer components;
@@ -258,7 +259,8 @@ internal class DragControl : global::System.ComponentModel.Component
 
     private void TargetControl_MouseUp(object sender, MouseEventArgs e)
     {
-        EndDrag();
+        if (_isDragging)
+            EndDrag();
     }
 
     private void OnDragging()
@@ -370,9 +372,12 @@ internal class DragControl : global::System.ComponentModel.Component
         if (_dockPosition == DockPosition.None)
         {
             _parentForm.Size = _formSize;
+            _docked = false;
             return;
         }
-        _formSize = _parentForm.Size;
+        if (!_docked)
+            _formSize = _parentForm.Size;
+        _docked = true;
         _parentForm.Size = _indicator.Size;
         _parentForm.Left = _indicator.Left;
         _parentForm.Top = _indicator.Top;
