@@ -28,6 +28,7 @@ internal class ScrollBarControlBinding : ScrollBinding, IDisposable
 
         _updating = true;
         ScrollBinding.SetProperty(_target, "Value", val);
+        _updating = false;
     }
 
     /// <summary>
@@ -70,6 +71,7 @@ internal class ScrollBarControlBinding : ScrollBinding, IDisposable
     {
         _updating = true;
         ScrollBinding.SetProperty(_target, "Value", e.NewValue);
+        _updating = false;
     }
 
 }

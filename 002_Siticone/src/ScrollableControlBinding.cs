@@ -68,7 +68,7 @@ internal class ScrollableControlBinding : ScrollBinding, IDisposable
         var info = default(ScrollHelper.ScrollState);
         base.UpdateScrollBar();
         info = GetScrollInfo();
-        if (info.Minimum != _lastState.Minimum || info.Maximum != _lastState.Maximum || info.LargeChange != _lastState.LargeChange)
+        if (info.Value != _lastState.Value || info.Minimum != _lastState.Minimum || info.Maximum != _lastState.Maximum || info.LargeChange != _lastState.LargeChange)
         {
             SetMaximum(info.Maximum);
             SetMinimum(info.Minimum);

@@ -196,7 +196,7 @@ internal class SiticoneScrollBoxHelper : IDisposable, global::__________________
         {
             if (_scrollBar.Parent != _majorElement.Parent)
             {
-                _scrollBar.Parent.Controls.Remove(_scrollBar);
+                _scrollBar.Parent?.Controls.Remove(_scrollBar);
                 _majorElement.Parent.Controls.Add(_scrollBar);
             }
         }

@@ -218,6 +218,52 @@ namespace Siticone.Tests
             }
         }
 
+        // The helpers and bindings that tie a bar to a container, a list view or another bar.
+
+        [Fact]
+        public void ContainerBindingsFollowTheContainerAndScrollOnTheBarsAxis()
+        {
+            using (var form = new Form())
+            {
+                var panel = new Panel { AutoScroll = true, Size = new Size(200, 120) };
+                var control = new UserControl { AutoScroll = true, Size = new Size(200, 120), Top = 130 };
+                panel.Controls.Add(new Button { Width = 700 });
+                control.Controls.Add(new Button { Width = 700 });
+                var bar = new SiticoneHScrollBar { Top = 260 };
+                var hBar = new HScrollBar { Top = 290 };
+                form.Controls.AddRange(new Control[] { panel, control, bar, hBar });
+                form.Show();
+                bar.BindingContainer = panel;
+                panel.AutoScrollPosition = new Point(50, 0);
+                Poll(() => bar.Value == 50);
+                new SiticoneScrollHelper(control, hBar);
+                hBar.Value = 20;
+                Assert.Equal(new Point(-20, 0), control.AutoScrollPosition);
+            }
+        }
+
+        [Fact]
+        public void ListViewHelperTakesItsBarBesideTheListAndABoundBarPassesItsChangesBack()
+        {
+            using (var form = new Form())
+            {
+                var listView = new ListView { Size = new Size(200, 120) };
+                var bar = new SiticoneVScrollBar();
+                form.Controls.Add(listView);
+                new SiticoneScrollBoxHelper(listView, bar);
+                Assert.Same(form, bar.Parent);
+
+                var source = new VScrollBar { Left = 250 };
+                var target = new VScrollBar { Left = 280 };
+                form.Controls.AddRange(new Control[] { source, target });
+                form.Show();
+                new ScrollBarControlBinding().Bind(target, source, ScrollOrientation.VerticalScroll);
+                // The source takes the value first; the Windows call that then scrolls it is missing under Mono.
+                Record.Exception(() => target.Value = 30);
+                Assert.Equal(30, source.Value);
+            }
+        }
+
         [Fact]
         public void AFormOrAnUnsupportedControlIsRefused()
         {

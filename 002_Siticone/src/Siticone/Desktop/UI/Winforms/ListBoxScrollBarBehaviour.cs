@@ -254,7 +254,7 @@ namespace Siticone.Desktop.UI.WinForms
             {
                 if (_scrollBar.Parent != _listBox.Parent)
                 {
-                    _scrollBar.Parent.Controls.Remove(_scrollBar);
+                    _scrollBar.Parent?.Controls.Remove(_scrollBar);
                     _listBox.Parent.Controls.Add(_scrollBar);
                 }
             }

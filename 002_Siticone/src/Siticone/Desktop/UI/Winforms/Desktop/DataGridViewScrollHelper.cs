@@ -183,10 +183,10 @@ namespace Siticone.Desktop.UI.WinForms.Desktop
 							_gridVScrollBar = verticalBar;
 						}
 
-						VScrollBar otherBar;
+						HScrollBar otherBar;
 
-						if (((otherBar = control as VScrollBar) != null)) {
-							_gridVScrollBar = otherBar;
+						if (((otherBar = control as HScrollBar) != null)) {
+							_gridHScrollBar = otherBar;
 						}
 					}
 

@@ -149,12 +149,12 @@ namespace Siticone.Desktop.UI.WinForms.Helpers
                 return;
             if (orientation == ScrollOrientation.HorizontalScroll)
             {
-                SetScrollPos(target.Handle, (int)NativeMethods.WM_HSCROLL, NativeMethods.SB_HORZ, true);
+                SetScrollPos(target.Handle, NativeMethods.SB_HORZ, value, true);
                 NativeMethods.PostMessage(target.Handle, NativeMethods.WM_HSCROLL, ((int)ScrollBarCommands.SB_THUMBPOSITION + 0x10000 * value), 0);
             }
             else if (orientation == ScrollOrientation.VerticalScroll)
             {
-                SetScrollPos(target.Handle, (int)NativeMethods.WM_VSCROLL, NativeMethods.SB_VERT, true);
+                SetScrollPos(target.Handle, NativeMethods.SB_VERT, value, true);
                 NativeMethods.PostMessage(target.Handle, NativeMethods.WM_VSCROLL, ((int)ScrollBarCommands.SB_THUMBPOSITION + 0x10000 * value), 0);
             }
         }
