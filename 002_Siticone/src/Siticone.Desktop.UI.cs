@@ -245,12 +245,12 @@ internal static partial class ScrollHelper
 	{
 		if (orientation == System.Windows.Forms.ScrollOrientation.HorizontalScroll)
 		{
-			ScrollHelper.SetScrollPos(host.Handle, (int)WM_HSCROLL, 0, true);
+			ScrollHelper.SetScrollPos(host.Handle, (int)ScrollBarDirection.SB_HORZ, position, true);
 			ScrollHelper.PostScrollMessage(host.Handle, WM_HSCROLL, 4 + 65536 * position, 0);
 		}
 		else
 		{
-			ScrollHelper.SetScrollPos(host.Handle, (int)WM_VSCROLL, 1, true);
+			ScrollHelper.SetScrollPos(host.Handle, (int)ScrollBarDirection.SB_VERT, position, true);
 			ScrollHelper.PostScrollMessage(host.Handle, WM_VSCROLL, 4 + 65536 * position, 0);
 		}
 	}
@@ -259,12 +259,12 @@ internal static partial class ScrollHelper
 	{
 		if (orientation == System.Windows.Forms.ScrollOrientation.HorizontalScroll)
 		{
-			ScrollHelper.SetScrollPos(host.Handle, (int)WM_HSCROLL, 0, true);
+			ScrollHelper.SetScrollPos(host.Handle, (int)ScrollBarDirection.SB_HORZ, position, true);
 			ScrollHelper.PostScrollMessage(host.Handle, WM_HSCROLL, 4 + 65536 * position, 0);
 		}
 		else
 		{
-			ScrollHelper.SetScrollPos(host.Handle, (int)WM_VSCROLL, 1, true);
+			ScrollHelper.SetScrollPos(host.Handle, (int)ScrollBarDirection.SB_VERT, position, true);
 			ScrollHelper.PostScrollMessage(host.Handle, WM_VSCROLL, 4 + 65536 * position, 0);
 		}
 	}
@@ -273,12 +273,12 @@ internal static partial class ScrollHelper
 	{
 		if (orientation == System.Windows.Forms.ScrollOrientation.HorizontalScroll)
 		{
-			ScrollHelper.SetScrollPos(host.Handle, (int)WM_HSCROLL, 0, true);
+			ScrollHelper.SetScrollPos(host.Handle, (int)ScrollBarDirection.SB_HORZ, position, true);
 			ScrollHelper.PostScrollMessage(host.Handle, WM_HSCROLL, 4 + 65536 * position, 0);
 		}
 		else
 		{
-			ScrollHelper.SetScrollPos(host.Handle, (int)WM_VSCROLL, 1, true);
+			ScrollHelper.SetScrollPos(host.Handle, (int)ScrollBarDirection.SB_VERT, position, true);
 			ScrollHelper.PostScrollMessage(host.Handle, WM_VSCROLL, 4 + 65536 * position, 0);
 		}
 	}

@@ -270,7 +270,7 @@ namespace Siticone.Desktop.UI
             {
                 if (_scrollBar.Parent != _treeView.Parent)
                 {
-                    _scrollBar.Parent.Controls.Remove(_scrollBar);
+                    _scrollBar.Parent?.Controls.Remove(_scrollBar);
                     _treeView.Parent.Controls.Add(_scrollBar);
                 }
             }

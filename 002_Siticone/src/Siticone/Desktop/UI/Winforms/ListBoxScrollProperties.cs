@@ -41,7 +41,7 @@ namespace Siticone.Desktop.UI.WinForms
         {
             base.UpdateScroll();
             ScrollHelper.ScrollState info = GetScrollInfo();
-            if (info.Maximum != _scrollInfo.Maximum || info.LargeChange != _scrollInfo.LargeChange || info.Minimum != _scrollInfo.Minimum)
+            if (info.Value != _scrollInfo.Value || info.Maximum != _scrollInfo.Maximum || info.LargeChange != _scrollInfo.LargeChange || info.Minimum != _scrollInfo.Minimum)
             {
                 SetMaximum(info.Maximum);
                 SetMinimum(info.Minimum);

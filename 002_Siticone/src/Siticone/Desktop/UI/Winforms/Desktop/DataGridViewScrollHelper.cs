@@ -492,7 +492,7 @@ namespace Siticone.Desktop.UI.WinForms.Desktop
 			try {
 				if (_scrollBar.Parent != _grid) {
 					if (_scrollBar.Parent != _grid.Parent) {
-						_scrollBar.Parent.Controls.Remove(_scrollBar);
+						_scrollBar.Parent?.Controls.Remove(_scrollBar);
 						_grid.Parent.Controls.Add(_scrollBar);
 					}
 				}
