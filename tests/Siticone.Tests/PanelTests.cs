@@ -1,5 +1,6 @@
 using System.Drawing.Drawing2D;
 using System.IO;
+using System.Threading;
 using Siticone.Desktop.UI;
 using Siticone.Desktop.UI.Controls;
 using Siticone.Desktop.UI.WinForms.Enums;
@@ -276,6 +277,23 @@ namespace Siticone.Tests
             finally
             {
                 File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void ShadowSwitchedOnBeforeItsHostWaitsOnABackgroundThread()
+        {
+            // The thread that waits for the host must not keep the application from exiting.
+            var ui = Thread.CurrentThread;
+            bool? background = null;
+            using (var form = Show())
+            {
+                form.Invalidated += (s, e) => { if (Thread.CurrentThread != ui) background = Thread.CurrentThread.IsBackground; };
+                var panel = new SiticonePanel { Bounds = new Rectangle(100, 100, 100, 100) };
+                panel.ShadowDecoration.Enabled = true;
+                form.Controls.Add(panel);
+                Poll(() => background != null);
+                Assert.True(background);
             }
         }
     }

@@ -90,7 +90,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select Layout from Win32_Keyboard ");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["Layout"].ToString();
+                    value = Convert.ToString(item["Layout"]);
                 return value;
             }
         }
@@ -105,7 +105,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select Name from Win32_Keyboard ");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["Name"].ToString();
+                    value = Convert.ToString(item["Name"]);
                 return value;
             }
         }
@@ -120,7 +120,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select NumberOfFunctionKeys from Win32_Keyboard ");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["NumberOfFunctionKeys"].ToString();
+                    value = Convert.ToString(item["NumberOfFunctionKeys"]);
                 return value;
             }
         }
@@ -137,7 +137,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select BootupState from Win32_ComputerSystem");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["BootupState"].ToString();
+                    value = Convert.ToString(item["BootupState"]);
                 return value;
             }
         }
@@ -152,7 +152,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select AdminPasswordStatus from Win32_ComputerSystem");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["AdminPasswordStatus"].ToString();
+                    value = Convert.ToString(item["AdminPasswordStatus"]);
                 return value;
             }
         }
@@ -167,7 +167,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select Caption from Win32_ComputerSystem");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["Caption"].ToString();
+                    value = Convert.ToString(item["Caption"]);
                 return value;
             }
         }
@@ -182,7 +182,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select ChassisBootupState from Win32_ComputerSystem");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["ChassisBootupState"].ToString();
+                    value = Convert.ToString(item["ChassisBootupState"]);
                 return value;
             }
         }
@@ -197,7 +197,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select Workgroup from Win32_ComputerSystem");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["Workgroup"].ToString();
+                    value = Convert.ToString(item["Workgroup"]);
                 return value;
             }
         }
@@ -212,7 +212,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select Username from Win32_ComputerSystem");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["Username"].ToString();
+                    value = Convert.ToString(item["Username"]);
                 return value;
             }
         }
@@ -235,7 +235,7 @@ namespace Siticone.Desktop.UI.WinForms
 
         [Category(ErrorTag6)]
         [Description(ErrorTagProduct + "the number of miliseconds elapsed since the system started")]
-        public string GetSystemActiveInMiliseconds => Environment.TickCount.ToString();
+        public string GetSystemActiveInMiliseconds => ((uint)Environment.TickCount).ToString();
 
         [Category(ErrorTag6)]
         [Description(ErrorTagProduct + "user domain name")]
@@ -255,7 +255,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select SystemType from Win32_ComputerSystem");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["SystemType"].ToString();
+                    value = Convert.ToString(item["SystemType"]);
                 return value;
             }
         }
@@ -270,7 +270,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select SystemFamily from Win32_ComputerSystem");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["SystemFamily"].ToString();
+                    value = Convert.ToString(item["SystemFamily"]);
                 return value;
             }
         }
@@ -285,7 +285,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select WakeUpType from Win32_ComputerSystem");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["WakeUpType"].ToString();
+                    value = Convert.ToString(item["WakeUpType"]);
                 return value;
             }
         }
@@ -300,7 +300,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select TotalPhysicalMemory from Win32_ComputerSystem");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["TotalPhysicalMemory"].ToString();
+                    value = Convert.ToString(item["TotalPhysicalMemory"]);
                 return value;
             }
         }
@@ -315,7 +315,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select ThermalState from Win32_ComputerSystem");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["ThermalState"].ToString();
+                    value = Convert.ToString(item["ThermalState"]);
                 return value;
             }
         }
@@ -330,7 +330,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select PCSystemType from Win32_ComputerSystem");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["PCSystemType"].ToString();
+                    value = Convert.ToString(item["PCSystemType"]);
                 return value;
             }
         }
@@ -345,7 +345,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select PowerOnPasswordStatus from Win32_ComputerSystem");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["PowerOnPasswordStatus"].ToString();
+                    value = Convert.ToString(item["PowerOnPasswordStatus"]);
                 return value;
             }
         }
@@ -360,7 +360,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select PrimaryOwnerName from Win32_ComputerSystem");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["PrimaryOwnerName"].ToString();
+                    value = Convert.ToString(item["PrimaryOwnerName"]);
                 return value;
             }
         }
@@ -375,7 +375,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select PowerState from Win32_ComputerSystem");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["PowerState"].ToString();
+                    value = Convert.ToString(item["PowerState"]);
                 return value;
             }
         }
@@ -390,7 +390,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select DNSHostName from Win32_ComputerSystem");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["DNSHostName"].ToString();
+                    value = Convert.ToString(item["DNSHostName"]);
                 return value;
             }
         }
@@ -424,7 +424,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select BatteryStatus from Win32_Battery");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["BatteryStatus"].ToString();
+                    value = Convert.ToString(item["BatteryStatus"]);
                 return value;
             }
         }
@@ -439,7 +439,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select Chemistry from Win32_Battery");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["Chemistry"].ToString();
+                    value = Convert.ToString(item["Chemistry"]);
                 return value;
             }
         }
@@ -454,7 +454,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select EstimatedChargeRemaining from Win32_Battery");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["EstimatedChargeRemaining"].ToString();
+                    value = Convert.ToString(item["EstimatedChargeRemaining"]);
                 return value;
             }
         }
@@ -469,7 +469,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select EstimatedRunTime from Win32_Battery");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["EstimatedRunTime"].ToString();
+                    value = Convert.ToString(item["EstimatedRunTime"]);
                 return value;
             }
         }
@@ -484,7 +484,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select SystemName from Win32_Battery");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["SystemName"].ToString();
+                    value = Convert.ToString(item["SystemName"]);
                 return value;
             }
         }
@@ -502,7 +502,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select Version from Win32_BaseBoard");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["Version"].ToString();
+                    value = Convert.ToString(item["Version"]);
                 return value;
             }
         }
@@ -517,7 +517,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select Manufacturer from Win32_BaseBoard");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["Manufacturer"].ToString();
+                    value = Convert.ToString(item["Manufacturer"]);
                 return value;
             }
         }
@@ -532,7 +532,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select Product from Win32_BaseBoard");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["Product"].ToString();
+                    value = Convert.ToString(item["Product"]);
                 return value;
             }
         }
@@ -547,7 +547,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select Caption from Win32_BaseBoard");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["Caption"].ToString();
+                    value = Convert.ToString(item["Caption"]);
                 return value;
             }
         }
@@ -562,7 +562,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select Product from Win32_BaseBoard");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["Product"].ToString();
+                    value = Convert.ToString(item["Product"]);
                 return value;
             }
         }
@@ -577,7 +577,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select SerialNumber from Win32_BaseBoard");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["SerialNumber"].ToString();
+                    value = Convert.ToString(item["SerialNumber"]);
                 return value;
             }
         }
@@ -592,7 +592,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select Status from Win32_BaseBoard");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["Status"].ToString();
+                    value = Convert.ToString(item["Status"]);
                 return value;
             }
         }
@@ -625,7 +625,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select ProcessorId from Win32_processor");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["ProcessorId"].ToString();
+                    value = Convert.ToString(item["ProcessorId"]);
                 return value;
             }
         }
@@ -640,7 +640,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select AddressWidth from Win32_processor");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["AddressWidth"].ToString();
+                    value = Convert.ToString(item["AddressWidth"]);
                 return value;
             }
         }
@@ -655,7 +655,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select AssetTag from Win32_processor");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["AssetTag"].ToString();
+                    value = Convert.ToString(item["AssetTag"]);
                 return value;
             }
         }
@@ -670,7 +670,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select Caption from Win32_processor");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["Caption"].ToString();
+                    value = Convert.ToString(item["Caption"]);
                 return value;
             }
         }
@@ -685,7 +685,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select Characteristics from Win32_processor");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["Characteristics"].ToString();
+                    value = Convert.ToString(item["Characteristics"]);
                 return value;
             }
         }
@@ -700,7 +700,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select CurrentVoltage from Win32_processor");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["CurrentVoltage"].ToString();
+                    value = Convert.ToString(item["CurrentVoltage"]);
                 return value;
             }
         }
@@ -715,7 +715,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select CurrentClockSpeed from Win32_processor");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["CurrentClockSpeed"].ToString();
+                    value = Convert.ToString(item["CurrentClockSpeed"]);
                 return value;
             }
         }
@@ -732,7 +732,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select Manufacturer from Win32_processor");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["Manufacturer"].ToString();
+                    value = Convert.ToString(item["Manufacturer"]);
                 return value;
             }
         }
@@ -747,7 +747,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select MaxClockSpeed from Win32_processor");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["MaxClockSpeed"].ToString();
+                    value = Convert.ToString(item["MaxClockSpeed"]);
                 return value;
             }
         }
@@ -762,7 +762,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select NumberOfCores from Win32_processor");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["NumberOfCores"].ToString();
+                    value = Convert.ToString(item["NumberOfCores"]);
                 return value;
             }
         }
@@ -777,7 +777,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select NumberOfEnabledCore from Win32_processor");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["NumberOfEnabledCore"].ToString();
+                    value = Convert.ToString(item["NumberOfEnabledCore"]);
                 return value;
             }
         }
@@ -792,7 +792,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select NumberOfLogicalProcessors from Win32_processor");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["NumberOfLogicalProcessors"].ToString();
+                    value = Convert.ToString(item["NumberOfLogicalProcessors"]);
                 return value;
             }
         }
@@ -807,7 +807,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select Name from Win32_Processor");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["Name"].ToString();
+                    value = Convert.ToString(item["Name"]);
                 return value;
             }
         }
@@ -826,7 +826,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select SerialNumber from Win32_processor");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["SerialNumber"].ToString();
+                    value = Convert.ToString(item["SerialNumber"]);
                 return value;
             }
         }
@@ -841,7 +841,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select SocketDesignation from Win32_processor");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["SocketDesignation"].ToString();
+                    value = Convert.ToString(item["SocketDesignation"]);
                 return value;
             }
         }
@@ -856,7 +856,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select Status from Win32_processor");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["Status"].ToString();
+                    value = Convert.ToString(item["Status"]);
                 return value;
             }
         }
@@ -871,7 +871,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select Version from Win32_processor");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["Version"].ToString();
+                    value = Convert.ToString(item["Version"]);
                 return value;
             }
         }
@@ -889,7 +889,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select Name from Win32_VideoController");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["Name"].ToString();
+                    value = Convert.ToString(item["Name"]);
                 return value;
             }
         }
@@ -904,7 +904,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select AdapterCompatibility from Win32_VideoController");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["AdapterCompatibility"].ToString();
+                    value = Convert.ToString(item["AdapterCompatibility"]);
                 return value;
             }
         }
@@ -919,7 +919,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select AdapterDACType from Win32_VideoController");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["AdapterDACType"].ToString();
+                    value = Convert.ToString(item["AdapterDACType"]);
                 return value;
             }
         }
@@ -949,7 +949,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select DriverVersion from Win32_VideoController");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["DriverVersion"].ToString();
+                    value = Convert.ToString(item["DriverVersion"]);
                 return value;
             }
         }
@@ -964,7 +964,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select VideoProcessor from Win32_VideoController");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["VideoProcessor"].ToString();
+                    value = Convert.ToString(item["VideoProcessor"]);
                 return value;
             }
         }
@@ -982,7 +982,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select Manufacturer from Win32_BIOS");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["Manufacturer"].ToString();
+                    value = Convert.ToString(item["Manufacturer"]);
                 return value;
             }
         }
@@ -997,7 +997,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select Caption from Win32_BIOS");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["Caption"].ToString();
+                    value = Convert.ToString(item["Caption"]);
                 return value;
             }
         }
@@ -1012,7 +1012,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select CurrentLanguage from Win32_BIOS");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["CurrentLanguage"].ToString();
+                    value = Convert.ToString(item["CurrentLanguage"]);
                 return value;
             }
         }
@@ -1027,7 +1027,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select Description from Win32_BIOS");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["Description"].ToString();
+                    value = Convert.ToString(item["Description"]);
                 return value;
             }
         }
@@ -1057,7 +1057,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select SerialNumber from Win32_BIOS");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["SerialNumber"].ToString();
+                    value = Convert.ToString(item["SerialNumber"]);
                 return value;
             }
         }
@@ -1072,7 +1072,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select SMBIOSBIOSVersion from Win32_BIOS");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["SMBIOSBIOSVersion"].ToString();
+                    value = Convert.ToString(item["SMBIOSBIOSVersion"]);
                 return value;
             }
         }
@@ -1087,7 +1087,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select Status from Win32_BIOS");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["Status"].ToString();
+                    value = Convert.ToString(item["Status"]);
                 return value;
             }
         }
@@ -1117,7 +1117,7 @@ namespace Siticone.Desktop.UI.WinForms
                 var result = new ManagementObjectSearcher("Select ReleaseDate from Win32_BIOS");
                 var data = result.Get();
                 foreach (ManagementObject item in data)
-                    value = item["ReleaseDate"].ToString();
+                    value = Convert.ToString(item["ReleaseDate"]);
                 return value;
             }
         }

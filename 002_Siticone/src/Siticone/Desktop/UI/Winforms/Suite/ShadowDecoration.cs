@@ -58,7 +58,7 @@ public class ShadowDecoration
     internal void OnPaintValue(PaintValueEventArgs e)
     {
         if (Enabled)
-            e.Graphics.FillRectangle(new SolidBrush(Color), e.Bounds);
+            using (SolidBrush brush = new(Color)) e.Graphics.FillRectangle(brush, e.Bounds);
     }
 
     public ShadowDecoration(IControl control)
@@ -105,7 +105,7 @@ public class ShadowDecoration
                 if (shadowHost != null)
                     UpdateShadowHost(subscribe);
                 else
-                    new Thread(WaitForParent).Start();
+                    new Thread(WaitForParent) { IsBackground = true }.Start();
             }
 
             Update();
@@ -302,6 +302,7 @@ public class ShadowDecoration
                 Graphics graphics;
                 int bitmapPadding;
 
+                bitmap?.Dispose();
                 bitmap = new Bitmap(HostRectangle.Width, HostRectangle.Height);
                 graphics = Graphics.FromImage(bitmap);
 
@@ -309,19 +310,21 @@ public class ShadowDecoration
 
                 Bitmap shape = new(HostRectangle.Width / 2, HostRectangle.Height / 2);
                 Graphics shapeGraphics = Graphics.FromImage(shape);
+                using SolidBrush brush = new(Color.FromArgb(Depth, Color));
 
                 if (Mode == ShadowMode.Circle)
                 {
-                    GraphicsPath graphicsPath = new();
+                    using GraphicsPath graphicsPath = new();
                     graphicsPath.AddEllipse(0, 0, (HostRectangle.Width / 2) - 1, (HostRectangle.Height / 2) - 1);
 
                     shapeGraphics.SmoothingMode = SmoothingMode.AntiAlias;
-                    shapeGraphics.FillPath(new SolidBrush(Color.FromArgb(Depth, Color)), graphicsPath);
+                    shapeGraphics.FillPath(brush, graphicsPath);
                 }
                 else
                 {
                     shapeGraphics.SmoothingMode = SmoothingMode.AntiAlias;
-                    shapeGraphics.FillPath(new SolidBrush(Color.FromArgb(Depth, Color)), Siticone.Desktop.UI.WinForms.Helpers.GraphicsHelper.RoundRect(Siticone.Desktop.UI.WinForms.Helpers.GraphicsHelper.AdjustRectangle(new RectangleF(0, 0, HostRectangle.Width / 2, HostRectangle.Height / 2)), (BorderRadius < 2) ? 2 : BorderRadius, CustomizableEdges));
+                    using GraphicsPath roundRect = Siticone.Desktop.UI.WinForms.Helpers.GraphicsHelper.RoundRect(Siticone.Desktop.UI.WinForms.Helpers.GraphicsHelper.AdjustRectangle(new RectangleF(0, 0, HostRectangle.Width / 2, HostRectangle.Height / 2)), (BorderRadius < 2) ? 2 : BorderRadius, CustomizableEdges);
+                    shapeGraphics.FillPath(brush, roundRect);
                 }
 
                 bitmapPadding = (GetThinnestPaddingSide() < 10) ? GetThinnestPaddingSide() : 10;
@@ -330,7 +333,9 @@ public class ShadowDecoration
                     graphics.DrawImage(shape, new Rectangle(i, i, HostRectangle.Width - (i * 2), HostRectangle.Height - (i * 2)));
                 }
 
+                shapeGraphics.Dispose();
                 shape.Dispose();
+                graphics.Dispose();
                 updatingShadow = true;
             }
 
