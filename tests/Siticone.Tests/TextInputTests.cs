@@ -108,6 +108,21 @@ namespace Siticone.Tests
         }
     
         [Fact]
+        public void NumericUpDownRepaintsWhenAStateColourChanges()
+        {
+            using (var form = new Form())
+            {
+                var box = new SiticoneNumericUpDown();
+                form.Controls.Add(box);
+                form.Show();
+                int repaints = 0;
+                box.Invalidated += (s, e) => repaints++;
+                box.FocusedState.BorderColor = Color.Red;
+                Assert.True(repaints > 0);
+            }
+        }
+
+        [Fact]
         public void DateTimePickerShowsAndChangesItsDateWithinMinAndMaxDate()
         {
             using (var form = new Form())

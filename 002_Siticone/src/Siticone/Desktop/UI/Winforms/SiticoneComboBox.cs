@@ -1025,7 +1025,7 @@ namespace Siticone.Desktop.UI.WinForms
 
             if (this.Enabled)
             {
-                e.Graphics.DrawImage((Image)bmp.Clone(), 0, 0);
+                e.Graphics.DrawImage(bmp, 0, 0);
             }
             else
             {
@@ -1060,7 +1060,7 @@ namespace Siticone.Desktop.UI.WinForms
                 }
                 else
                 {
-                    e.Graphics.DrawImage((Image)bmp.Clone(), 0, 0);
+                    e.Graphics.DrawImage(bmp, 0, 0);
                 }
             }
             G.Dispose();
@@ -1093,17 +1093,20 @@ namespace Siticone.Desktop.UI.WinForms
 
         /// <summary>
         /// WM_CTLCOLORLISTBOX arrives when the drop-down list is about to paint, and its LParam is
-        /// the list's window handle. A fresh SiticoneComboBoxNativeWindow hooks that handle so the
-        /// list's frame can be repainted. After the default handling it gets the border color
-        /// recorded by the last ComboBox_Draw, so the open list's frame matches the control's
-        /// border.
+        /// the list's window handle. A SiticoneComboBoxNativeWindow hooks that handle once, not on
+        /// every repaint, so the list's frame can be repainted. After the default handling it gets
+        /// the border color recorded by the last ComboBox_Draw, so the open list's frame matches
+        /// the control's border.
         /// </summary>
         protected override void WndProc(ref System.Windows.Forms.Message m)
         {
             if (m.Msg == WM_CTLCOLORLISTBOX)
             {
-                this.m_nativeWindow = new SiticoneComboBoxNativeWindow(m.LParam);
-                this.m_nativeWindow.SetItemsArea += new SiticoneComboBoxNativeWindow.SetItemsAreaEventHandler(this.m_nativeWindow_SetItemsArea);
+                if (this.m_nativeWindow == null || this.m_nativeWindow.Handle != m.LParam)
+                {
+                    this.m_nativeWindow = new SiticoneComboBoxNativeWindow(m.LParam);
+                    this.m_nativeWindow.SetItemsArea += new SiticoneComboBoxNativeWindow.SetItemsAreaEventHandler(this.m_nativeWindow_SetItemsArea);
+                }
                 base.WndProc(ref m);
 
                 // The SetItemsArea handler sets this field to null once the list window is

@@ -567,7 +567,8 @@ namespace Siticone.Desktop.UI.WinForms
                 graphics.DrawImage(GraphicsHelper.FlipRotateImage(image, imageFlipt, imageRotation), pos);
             }
             if (_drawFocusRectangle && Focused)
-                GraphicsHelper.DrawBorder(graphics, new SolidBrush(GraphicsHelper.BackColorTransition(BackColor, Color.Black, Color.White, 30)), ClientRectangle, 1, DashStyle.Dot);
+                using (var brush = new SolidBrush(GraphicsHelper.BackColorTransition(BackColor, Color.Black, Color.White, 30)))
+                    GraphicsHelper.DrawBorder(graphics, brush, ClientRectangle, 1, DashStyle.Dot);
         }
 
         /// <summary>
@@ -585,6 +586,7 @@ namespace Siticone.Desktop.UI.WinForms
                     _InvalidateGraphics(graphics);
                 }
                 ControlPaint.DrawImageDisabled(e.Graphics, image, 0, 0, Color.White);
+                image.Dispose();
             }
             else _InvalidateGraphics(e.Graphics);
             base.OnPaint(e);

@@ -501,9 +501,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
 
             if (_indicateFocus && Focused)
-                GraphicsHelper.DrawBorder(g,
-                    new SolidBrush(GraphicsHelper.GetModeColor(BackColor, Color.Black, Color.White, 30)), ClientRectangle,
-                    1, DashStyle.Dot);
+                using (var brush = new SolidBrush(GraphicsHelper.GetModeColor(BackColor, Color.Black, Color.White, 30)))
+                    GraphicsHelper.DrawBorder(g, brush, ClientRectangle, 1, DashStyle.Dot);
         }
 
         protected override void OnPaint(PaintEventArgs e)
@@ -514,6 +513,7 @@ namespace Siticone.Desktop.UI.WinForms
                 {
                     var graphics = Graphics.FromImage(bitmap);
                     PaintImages(graphics);
+                    graphics.Dispose();
                     ControlPaint.DrawImageDisabled(e.Graphics, bitmap, 0, 0, Color.White);
                 }
             }

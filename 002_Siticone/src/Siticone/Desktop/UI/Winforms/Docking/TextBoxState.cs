@@ -41,7 +41,7 @@ namespace Siticone.Desktop.UI.WinForms.Docking
     public Color ForeColor
     {
       get => foreColor;
-      set => foreColor = value;
+      set { foreColor = value; InvalidateParent(); }
     }
 
     [NotifyParentProperty(true)]
@@ -52,7 +52,7 @@ namespace Siticone.Desktop.UI.WinForms.Docking
     public Color PlaceholderForeColor
     {
       get => placeholderForeColor;
-      set => placeholderForeColor = value;
+      set { placeholderForeColor = value; InvalidateParent(); }
     }
 
     [Browsable(true)]
@@ -63,7 +63,7 @@ namespace Siticone.Desktop.UI.WinForms.Docking
     public Color FillColor
     {
       get => fillColor;
-      set => fillColor = value;
+      set { fillColor = value; InvalidateParent(); }
     }
 
     [EditorBrowsable(EditorBrowsableState.Always)]
@@ -74,7 +74,7 @@ namespace Siticone.Desktop.UI.WinForms.Docking
     public Color BorderColor
     {
       get => borderColor;
-      set => borderColor = value;
+      set { borderColor = value; InvalidateParent(); }
     }
   }
 }

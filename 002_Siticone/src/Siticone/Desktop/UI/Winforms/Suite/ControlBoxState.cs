@@ -17,7 +17,7 @@ TypeConverter(typeof(ExpandableObjectConverter))]
             get => _parent;
             set
             {
-                if (_parent != null)
+                if (_parent != value)
                     _parent = value;
             }
         }

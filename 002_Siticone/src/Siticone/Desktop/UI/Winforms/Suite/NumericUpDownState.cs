@@ -44,7 +44,7 @@ namespace Siticone.Desktop.UI.WinForms.Suite
         public Color ForeColor
         {
             get => _foreColor;
-            set => _foreColor = value;
+            set { _foreColor = value; Check(); }
         }
 
         [Description("The control's UpDown button ForeColor")]
@@ -55,7 +55,7 @@ namespace Siticone.Desktop.UI.WinForms.Suite
         public Color UpDownButtonForeColor
         {
             get => _upDownButtonForeColor;
-            set => _upDownButtonForeColor = value;
+            set { _upDownButtonForeColor = value; Check(); }
         }
 
         [Description("The control's UpDown button fill color")]
@@ -66,7 +66,7 @@ namespace Siticone.Desktop.UI.WinForms.Suite
         public Color UpDownButtonFillColor
         {
             get => _upDownButtonFillColor;
-            set => _upDownButtonFillColor = value;
+            set { _upDownButtonFillColor = value; Check(); }
         }
 
         [Description("The control's UpDown button fill color")]
@@ -77,7 +77,7 @@ namespace Siticone.Desktop.UI.WinForms.Suite
         public Color FillColor
         {
             get => _fillColor;
-            set => _fillColor = value;
+            set { _fillColor = value; Check(); }
         }
 
         [Description("The control's UpDown button border color")]
@@ -88,7 +88,7 @@ namespace Siticone.Desktop.UI.WinForms.Suite
         public Color BorderColor
         {
             get => _borderColor;
-            set => _borderColor = value;
+            set { _borderColor = value; Check(); }
         }
 
         private Color _foreColor;
