@@ -261,6 +261,23 @@ namespace Siticone.Tests
         }
 
         [Fact]
+        public void TransparentBackgroundsSkipSiblingsWithoutArea()
+        {
+            foreach (var control in new Control[] { new SiticonePanel(), new SiticoneContainerControl(), new SiticoneShapes(), new SiticonePictureBox(), new SiticoneGroupBox(), new SiticoneProgressBar(), new SiticoneChip(), new SiticoneGradientButton(), new SiticoneGradientCircleButton(), new SiticoneImageButton(), new SiticoneSeparator(), new SiticoneImageCheckBox(), new SiticoneImageRadioButton() })
+            {
+                Set(control, "UseTransparentBackground", true);
+                control.Bounds = new Rectangle(0, 0, 120, 120);
+                var behind = new Panel { Bounds = new Rectangle(50, 50, 40, 40) };
+                using (var form = Show(control, behind))
+                {
+                    // A shown control keeps a zero width only when given it after showing.
+                    behind.Width = 0;
+                    Render(control).Dispose();
+                }
+            }
+        }
+
+        [Fact]
         public void PictureBoxLoadsItsImageLocationOrShowsTheErrorImage()
         {
             string file = Path.GetRandomFileName() + ".png";

@@ -51,7 +51,7 @@ namespace Siticone.Desktop.UI
                         if (control1.Visible)
                         {
                             Rectangle r = control1.Bounds;
-                            if (r.IntersectsWith(this.Bounds))
+                            if (r.IntersectsWith(this.Bounds) && r.Width > 0 && r.Height > 0)
                             {
                                 Bitmap source = new Bitmap(control1.Width, control1.Height, graphics);
                                 control1.DrawToBitmap(source, control1.ClientRectangle);

@@ -185,16 +185,19 @@ namespace Siticone.Desktop.UI.WinForms
                 return;
             }
 
-            graphics.DrawString(text,
-                                font,
-                                new SolidBrush(foreColor),
-                                buttonRect,
-                                new StringFormat
+            using var brush = new SolidBrush(foreColor);
+            using var format = new StringFormat
                                 {
                                     FormatFlags = StringFormatFlags.LineLimit,
                                     Alignment = horAlignment,
                                     LineAlignment = StringAlignment.Center
-                                });
+                                };
+
+            graphics.DrawString(text,
+                                font,
+                                brush,
+                                buttonRect,
+                                format);
         }
 
         internal static RectangleF CheckRectangle(RectangleF rect)
@@ -276,7 +279,7 @@ namespace Siticone.Desktop.UI.WinForms
 
             borderPen.DashStyle = dashStyle;
 
-            var graphPath = new GraphicsPath();
+            using var graphPath = new GraphicsPath();
             var rect = new RectangleF(bounds.X, bounds.Y, bounds.Width, bounds.Height);
 
             float offset = width / 2f;
@@ -313,6 +316,7 @@ namespace Siticone.Desktop.UI.WinForms
             borderPen.DashStyle = dashStyle;
 
             graphics.DrawPath(borderPen, path);
+            path.Dispose();
         }
 
         internal static GraphicsPath CreateRoundPath(Rectangle rect,

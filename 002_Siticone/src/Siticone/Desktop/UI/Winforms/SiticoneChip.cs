@@ -590,7 +590,7 @@ namespace Siticone.Desktop.UI.WinForms
             {
                 var c = Parent.Controls[i];
 
-                if (c.Bounds.IntersectsWith(Bounds) && c.Visible)
+                if (c.Bounds.IntersectsWith(Bounds) && c.Visible && c.Width > 0 && c.Height > 0)
                 {
                     using (var bmp = new Bitmap(c.Width, c.Height, graph))
                     {

@@ -246,6 +246,9 @@ namespace Siticone.Desktop.UI.WinForms
                 {
                     var currC = Parent.Controls[i];
 
+                    if (currC.Width <= 0 || currC.Height <= 0)
+                        continue;
+
                     var bmp = default(Bitmap);
 
                     bmp = new Bitmap(currC.Width, currC.Height, g);
@@ -272,25 +275,27 @@ namespace Siticone.Desktop.UI.WinForms
         protected override void OnPaint(PaintEventArgs e)
         {
             var graphics = e.Graphics;
+            using var fillBrush = new SolidBrush(fillColor);
+            using var borderBrush = new SolidBrush(borderColor);
 
             if (borderRadius <= 0)
             {
-                graphics.FillRectangle(new SolidBrush(fillColor), ClientRectangle);
-                GraphicsHelper.DrawBorder(graphics, new SolidBrush(borderColor), ClientRectangle, borderThickness, borderStyle);
+                graphics.FillRectangle(fillBrush, ClientRectangle);
+                GraphicsHelper.DrawBorder(graphics, borderBrush, ClientRectangle, borderThickness, borderStyle);
             }
             else
             {
                 graphics.SmoothingMode = SmoothingMode.AntiAlias;
 
-                var path = GraphicsHelper.RoundRect(GraphicsHelper.AdjustRectangle(ClientRectangle), checked(borderRadius * 2), CustomizableEdges);
+                using var path = GraphicsHelper.RoundRect(GraphicsHelper.AdjustRectangle(ClientRectangle), checked(borderRadius * 2), CustomizableEdges);
 
-                graphics.FillPath(new SolidBrush(fillColor), path);
+                graphics.FillPath(fillBrush, path);
                 graphics.SmoothingMode = SmoothingMode.HighQuality;
 
                 if (BackgroundImage == null & borderThickness == 0)
-                    GraphicsHelper.DrawRoundBorder(graphics, new SolidBrush(borderColor), ClientRectangle, borderRadius, borderThickness, DashStyle.Solid, CustomizableEdges);
+                    GraphicsHelper.DrawRoundBorder(graphics, borderBrush, ClientRectangle, borderRadius, borderThickness, DashStyle.Solid, CustomizableEdges);
                 else
-                    GraphicsHelper.DrawRoundBorder(graphics, new SolidBrush(borderColor), ClientRectangle, borderRadius, borderThickness, borderStyle, CustomizableEdges);
+                    GraphicsHelper.DrawRoundBorder(graphics, borderBrush, ClientRectangle, borderRadius, borderThickness, borderStyle, CustomizableEdges);
             }
 
             GraphicsHelper.DrawBorder(graphics, customBorderColor, ClientRectangle, customBorderThickness, borderRadius, CustomizableEdges);

@@ -1179,7 +1179,7 @@ namespace Siticone.Desktop.UI.WinForms
                 for (int i = Parent.Controls.Count - 1; i >= index + 1; i += -1)
                 {
                     var control = Parent.Controls[i];
-                    if (control.Visible == true && control.Bounds.IntersectsWith(Bounds))
+                    if (control.Visible == true && control.Bounds.IntersectsWith(Bounds) && control.Width > 0 && control.Height > 0)
                     {
                         g.SmoothingMode = SmoothingMode.AntiAlias;
                         g.PixelOffsetMode = PixelOffsetMode.HighQuality;

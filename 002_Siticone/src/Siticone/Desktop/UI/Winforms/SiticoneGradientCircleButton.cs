@@ -601,7 +601,7 @@ namespace Siticone.Desktop.UI.WinForms
                     for (int i = end; i >= start; i--)
                     {
                         var c = siblingControls[i];
-                        if (c.Visible && this.Bounds.IntersectsWith(c.Bounds))
+                        if (c.Visible && this.Bounds.IntersectsWith(c.Bounds) && c.Width > 0 && c.Height > 0)
                         {
                             if (this.BackColor != Color.Transparent)
                                 this.BackColor = Color.Transparent;

@@ -302,6 +302,8 @@ namespace Siticone.Desktop.UI.WinForms
                         continue;
                     if (!(control.Visible))
                         continue;
+                    if (control.Width <= 0 || control.Height <= 0)
+                        continue;
                     bitmap = new Bitmap(control.Width, control.Height, graph);
                     control.DrawToBitmap(bitmap, control.ClientRectangle);
                     graph.TranslateTransform(control.Left - this.Left, control.Top - this.Top);

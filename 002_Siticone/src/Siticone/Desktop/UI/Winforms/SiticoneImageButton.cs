@@ -469,7 +469,7 @@ namespace Siticone.Desktop.UI.WinForms
                         if (a.Visible)
                         {
                             Rectangle rect = a.Bounds;
-                            if (rect.IntersectsWith(Bounds))
+                            if (rect.IntersectsWith(Bounds) && rect.Width > 0 && rect.Height > 0)
                             {
                                 // The bitmap is sized to the sibling, not to this control. Only
                                 // the part that overlaps the control ends up inside the clip.

@@ -391,7 +391,7 @@ namespace Siticone.Desktop.UI.WinForms
                 for (int z = Parent.Controls.GetChildIndex(this) + 1, o = Parent.Controls.Count - 1; o >= z; o += -1)
                 {
                     var control = Parent.Controls[o];
-                    if (control.Visible && control.Bounds.IntersectsWith(Bounds))
+                    if (control.Visible && control.Bounds.IntersectsWith(Bounds) && control.Width > 0 && control.Height > 0)
                     {
                         using (var result = new Bitmap(control.Width, control.Height, graphics))
                         {

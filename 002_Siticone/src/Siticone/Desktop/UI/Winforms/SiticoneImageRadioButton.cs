@@ -370,7 +370,7 @@ namespace Siticone.Desktop.UI.WinForms
                 if (!parent.Visible)
                     continue;
 
-                if (!parent.Bounds.IntersectsWith(Bounds))
+                if (!parent.Bounds.IntersectsWith(Bounds) || parent.Width <= 0 || parent.Height <= 0)
                     continue;
 
                 g.SmoothingMode = SmoothingMode.AntiAlias;

@@ -253,7 +253,7 @@ namespace Siticone.Desktop.UI.WinForms
                         #region Background Control
                         var control = Parent.Controls[i];
                         var rect = control.Bounds;
-                        if (rect.IntersectsWith(Bounds))
+                        if (rect.IntersectsWith(Bounds) && rect.Width > 0 && rect.Height > 0)
                         {
                             if (control.Visible)
                             {

@@ -237,12 +237,12 @@ namespace Siticone.Desktop.UI.WinForms
                 endIndex = (Parent.Controls.Count - 1);
                 var controlIndex = endIndex;
 				// Siblings with a higher child index sit behind this control in z-order. Only
-				// those are drawn underneath it, and only where they overlap and are visible.
+				// those are drawn underneath it, and only where they overlap, are visible and have area.
 				while ((controlIndex >= startIndex + 1))
 				{
 					childControl = Parent.Controls[controlIndex];
 					invalidatedControlBounds = childControl.Bounds;
-					if (invalidatedControlBounds.IntersectsWith(Bounds) & childControl.Visible)
+					if (invalidatedControlBounds.IntersectsWith(Bounds) & childControl.Visible & childControl.Width > 0 & childControl.Height > 0)
 					{
 						var bitmap = new Bitmap(childControl.Width, childControl.Height, e.Graphics);
 						childControl.DrawToBitmap(bitmap, childControl.ClientRectangle);
@@ -377,7 +377,8 @@ namespace Siticone.Desktop.UI.WinForms
                     e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
                     // With a radius above zero, the composed image is used as a texture and
                     // clipped to the rounded path. The radius is doubled when passed to RoundRect.
-                    using (var textureBrush = new TextureBrush(getImage()))
+                    using (var image = getImage())
+                    using (var textureBrush = new TextureBrush(image))
                     using (var path = GraphicsHelper.RoundRect(GraphicsHelper.ReCalculateSizeByAngle(ClientRectangle), __ibco_Segment*2, CustomizableEdges))
                         e.Graphics.FillPath(textureBrush, path);
                 }

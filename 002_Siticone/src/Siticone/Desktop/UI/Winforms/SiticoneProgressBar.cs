@@ -271,7 +271,7 @@ namespace Siticone.Desktop.UI.WinForms
 
                     var Bounds = c.Bounds;
 
-                    if (!Bounds.IntersectsWith(this.Bounds))
+                    if (!Bounds.IntersectsWith(this.Bounds) || Bounds.Width <= 0 || Bounds.Height <= 0)
                         continue;
 
                     using (var bmp = new Bitmap(c.Width, c.Height, p))
@@ -304,7 +304,7 @@ namespace Siticone.Desktop.UI.WinForms
             {
                 using (var bmp = new Bitmap(Width, Height))
                 {
-                    var g = Graphics.FromImage(bmp);
+                    using var g = Graphics.FromImage(bmp);
                     DrawBrushes(g);
 
                     ControlPaint.DrawImageDisabled(e.Graphics, bmp, 0, 0, Color.White);

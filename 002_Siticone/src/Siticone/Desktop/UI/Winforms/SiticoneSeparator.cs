@@ -142,7 +142,7 @@ namespace Siticone.Desktop.UI.WinForms
                 {
                     if(Parent.Controls[i] is Control ctl)
                     {
-                        if (ctl.Visible && ctl.Bounds.IntersectsWith(Bounds))
+                        if (ctl.Visible && ctl.Bounds.IntersectsWith(Bounds) && ctl.Width > 0 && ctl.Height > 0)
                         {
                             Bitmap _ab = new Bitmap(ctl.Width, ctl.Height, g);
                             ctl.DrawToBitmap(_ab, ctl.ClientRectangle);

@@ -139,9 +139,9 @@ namespace Siticone.Desktop.UI.WinForms
                     Control c = Parent.Controls[i];
                     Rectangle bounds = c.Bounds;
 
-                    // Hidden siblings and those that do not overlap this control's bounds
-                    // contribute nothing to the area behind it.
-                    if(!bounds.IntersectsWith(Bounds) || !c.Visible)
+                    // Hidden siblings, those without area and those that do not overlap this
+                    // control's bounds contribute nothing to the area behind it.
+                    if(!bounds.IntersectsWith(Bounds) || !c.Visible || bounds.Width <= 0 || bounds.Height <= 0)
                         continue;
 
                     graph.TranslateTransform(c.Left - Left, c.Top - Top);

@@ -485,28 +485,29 @@ namespace Siticone.Desktop.UI.WinForms
 
         private void DrawTabControl(Graphics a)
         {
+            using var menuBrush = new SolidBrush(_tabMenuBackColor);
             switch (Alignment)
             {
                 case TabAlignment.Top:
                     {
                         // The whole strip is filled before any button is drawn, so space past the
                         // last tab shows TabMenuBackColor.
-                        a.FillRectangle(new System.Drawing.SolidBrush(this._tabMenuBackColor), new Rectangle(0, 0, this.Width, this.ButtonHeight));
+                        a.FillRectangle(menuBrush, new Rectangle(0, 0, this.Width, this.ButtonHeight));
                         break;
                     }
                 case TabAlignment.Bottom:
                     {
-                        a.FillRectangle(new System.Drawing.SolidBrush(this._tabMenuBackColor), new Rectangle(0, this.Height - this.ButtonHeight, this.Width, this.ButtonHeight));
+                        a.FillRectangle(menuBrush, new Rectangle(0, this.Height - this.ButtonHeight, this.Width, this.ButtonHeight));
                         break;
                     }
                 case TabAlignment.Left:
                     {
-                        a.FillRectangle(new SolidBrush(_tabMenuBackColor), new Rectangle(0, 0, ButtonWidth, Height));
+                        a.FillRectangle(menuBrush, new Rectangle(0, 0, ButtonWidth, Height));
                         break;
                     }
                 case TabAlignment.Right:
                     {
-                        a.FillRectangle(new SolidBrush(_tabMenuBackColor), new Rectangle(Width - ButtonWidth, 0, ButtonWidth, Height));
+                        a.FillRectangle(menuBrush, new Rectangle(Width - ButtonWidth, 0, ButtonWidth, Height));
                         break;
                     }
             }
@@ -520,7 +521,8 @@ namespace Siticone.Desktop.UI.WinForms
         {
             // The order matters: fill first, then accent bar and separator, then image and text
             // last so they are never painted over.
-            graphics.FillRectangle(new SolidBrush(state.FillColor), rect);
+            using (var fill = new SolidBrush(state.FillColor))
+                graphics.FillRectangle(fill, rect);
             DrawIndicator(graphics, state, rect);
             DrawSeparator(graphics, state, rect);
 
@@ -533,26 +535,27 @@ namespace Siticone.Desktop.UI.WinForms
         /// </summary>
         private void DrawSeparator(Graphics graphics, TabButtonState state, Rectangle rect)
         {
+            using var brush = new SolidBrush(state.BorderColor);
             switch (TabMenuOrientation)
             {
                 case TabMenuOrientation.HorizontalTop:
                     {
-                        FillSides(graphics, new SolidBrush(state.BorderColor), rect, 0, 0, 1, 0);
+                        FillSides(graphics, brush, rect, 0, 0, 1, 0);
                         break;
                     }
                 case TabMenuOrientation.HorizontalBottom:
                     {
-                        FillSides(graphics, new SolidBrush(state.BorderColor), rect, 0, 0, 1, 0);
+                        FillSides(graphics, brush, rect, 0, 0, 1, 0);
                         break;
                     }
                 case TabMenuOrientation.VerticalLeft:
                     {
-                        FillSides(graphics, new SolidBrush(state.BorderColor), rect, 0, 0, 0, 1);
+                        FillSides(graphics, brush, rect, 0, 0, 0, 1);
                         break;
                     }
                 case TabMenuOrientation.VerticalRight:
                     {
-                        FillSides(graphics, new SolidBrush(state.BorderColor), rect, 0, 0, 0, 1);
+                        FillSides(graphics, brush, rect, 0, 0, 0, 1);
                         break;
                     }
             }
@@ -566,26 +569,27 @@ namespace Siticone.Desktop.UI.WinForms
         /// </summary>
         private void DrawIndicator(Graphics graphics, TabButtonState state, Rectangle rect)
         {
+            using var brush = new SolidBrush(state.InnerColor);
             switch (TabMenuOrientation)
             {
                 case TabMenuOrientation.HorizontalTop:
                     {
-                        FillSides(graphics, new SolidBrush(state.InnerColor), rect, 0, 0, 0, 4);
+                        FillSides(graphics, brush, rect, 0, 0, 0, 4);
                         break;
                     }
                 case TabMenuOrientation.HorizontalBottom:
                     {
-                        FillSides(graphics, new SolidBrush(state.InnerColor), rect, 4, 0, 0, 0);
+                        FillSides(graphics, brush, rect, 4, 0, 0, 0);
                         break;
                     }
                 case TabMenuOrientation.VerticalLeft:
                     {
-                        FillSides(graphics, new SolidBrush(state.InnerColor), rect, 0, 4, 0, 0);
+                        FillSides(graphics, brush, rect, 0, 4, 0, 0);
                         break;
                     }
                 case TabMenuOrientation.VerticalRight:
                     {
-                        FillSides(graphics, new SolidBrush(state.InnerColor), rect, 0, 0, 4, 0);
+                        FillSides(graphics, brush, rect, 0, 0, 4, 0);
                         break;
                     }
             }
@@ -658,11 +662,13 @@ namespace Siticone.Desktop.UI.WinForms
                         _tabPageBackColor = TabPages[SelectedIndex].BackColor;
                 }
 
+                using var pageBrush = new SolidBrush(_tabPageBackColor);
+
                 // With the strip hidden, the whole control is filled with the page color and no
                 // button is drawn. Non-selected tabs are skipped by the else-branch below.
                 if (!this.TabMenuVisible)
                 {
-                    a.FillRectangle(new SolidBrush(_tabPageBackColor), new Rectangle(0, 0, this.Width, this.Height));
+                    a.FillRectangle(pageBrush, new Rectangle(0, 0, this.Width, this.Height));
                     return;
                 }
 
@@ -670,22 +676,22 @@ namespace Siticone.Desktop.UI.WinForms
                 {
                     case TabAlignment.Top:
                         {
-                            a.FillRectangle(new SolidBrush(_tabPageBackColor), new Rectangle(0, this.ButtonHeight, this.Width, this.Height - this.ButtonHeight));
+                            a.FillRectangle(pageBrush, new Rectangle(0, this.ButtonHeight, this.Width, this.Height - this.ButtonHeight));
                             break;
                         }
                     case TabAlignment.Bottom:
                         {
-                            a.FillRectangle(new SolidBrush(_tabPageBackColor), new Rectangle(0, 0, this.Width, this.Height - this.ButtonHeight));
+                            a.FillRectangle(pageBrush, new Rectangle(0, 0, this.Width, this.Height - this.ButtonHeight));
                             break;
                         }
                     case TabAlignment.Left:
                         {
-                            a.FillRectangle(new SolidBrush(_tabPageBackColor), new Rectangle(this.ButtonWidth, 0, this.Width - this.ButtonWidth, this.Height));
+                            a.FillRectangle(pageBrush, new Rectangle(this.ButtonWidth, 0, this.Width - this.ButtonWidth, this.Height));
                             break;
                         }
                     case TabAlignment.Right:
                         {
-                            a.FillRectangle(new SolidBrush(_tabPageBackColor), new Rectangle(0, 0, this.Width - this.ButtonWidth, this.Height));
+                            a.FillRectangle(pageBrush, new Rectangle(0, 0, this.Width - this.ButtonWidth, this.Height));
                             break;
                         }
                 }
