@@ -175,6 +175,7 @@ namespace Siticone.Tests
                 Pump();
                 Assert.Empty(Application.OpenForms.OfType<ShadowForm>());
                 Assert.False(SignatureVerifier.IsSignedBy("Siticone", "no-such-file.dll"));
+                Assert.False(SignatureVerifier.IsSignedBy("Siticone", typeof(FormToolsTests).Assembly.Location));
             }
         }
 

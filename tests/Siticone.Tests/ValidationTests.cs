@@ -37,6 +37,18 @@ namespace Siticone.Tests
             }
         }
 
+        [Fact]
+        public void PasswordTextBoxesCanBeUnboundWithNull()
+        {
+            TextBox first = new TextBox(), second = new TextBox();
+            var label = new Label();
+            var tool = new SiticonePasswordValidationTool { PasswordTextBox = first, PasswordTextBoxConfirm = second, MessageLabel = label };
+            tool.PasswordTextBox = null;
+            tool.PasswordTextBoxConfirm = null;
+            first.Text = second.Text = "Secretss";
+            Assert.Equal((null, null, ""), (tool.PasswordTextBox, tool.PasswordTextBoxConfirm, label.Text));
+        }
+
         [Theory]
         [InlineData(CardTypes.Visa, "4111111111111111", "Credit card is valid")]
         [InlineData(CardTypes.Visa, "4222222222222", "Credit card is valid")]
@@ -104,7 +116,7 @@ namespace Siticone.Tests
         [InlineData("john@ma+il.com", "The domain name is not valid")]
         [InlineData("john@mail.com-", "The domain name is not valid")]
         [InlineData("john@ma_il.com", "The domain name is not valid")]
-        [InlineData("john..doe@mail.com", "The domain name is not valid")]
+        [InlineData("john..doe@mail.com", "The user name is not valid")]
         public void EmailRulesGiveTheirMessage(string email, string message)
         {
             Assert.Equal(message, new CybernetixEmail(email).Sequre);

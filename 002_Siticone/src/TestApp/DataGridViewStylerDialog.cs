@@ -83,10 +83,9 @@ namespace TestApp
 
             lbBackgroundColor.BackColor = current.BackgroundColor;
 
-            // NumericUpDown throws if Value falls outside Minimum and Maximum, and the designer
-            // leaves these at their defaults of 0 to 100. A grid with a header or row height above
-            // 100 therefore fails here. Setting Value also raises ValueChanged, which resizes the
-            // preview panels.
+            // NumericUpDown throws if Value falls outside Minimum and Maximum, so the designer sets
+            // these to the limits that the grid itself allows for header and row heights. Setting
+            // Value also raises ValueChanged, which resizes the preview panels.
             nHeaderHeight.Value = current.ColumnHeadersHeight;
             nRowsHeight.Value = current.RowTemplate.Height;
 
@@ -521,6 +520,8 @@ namespace TestApp
             // nRowsHeight
             // 
             this.nRowsHeight.Location = new System.Drawing.Point(115, 308);
+            this.nRowsHeight.Maximum = new decimal(new int[] { 65536, 0, 0, 0 });
+            this.nRowsHeight.Minimum = new decimal(new int[] { 3, 0, 0, 0 });
             this.nRowsHeight.Name = "nRowsHeight";
             this.nRowsHeight.Size = new System.Drawing.Size(91, 20);
             this.nRowsHeight.TabIndex = 4;
@@ -530,6 +531,8 @@ namespace TestApp
             // nHeaderHeight
             // 
             this.nHeaderHeight.Location = new System.Drawing.Point(18, 308);
+            this.nHeaderHeight.Maximum = new decimal(new int[] { 32768, 0, 0, 0 });
+            this.nHeaderHeight.Minimum = new decimal(new int[] { 4, 0, 0, 0 });
             this.nHeaderHeight.Name = "nHeaderHeight";
             this.nHeaderHeight.Size = new System.Drawing.Size(91, 20);
             this.nHeaderHeight.TabIndex = 5;

@@ -19,6 +19,7 @@ namespace Siticone.Desktop.UI.Security
         internal const string InvalidDomain = "The domain name is not valid";
         internal const string DomainTooLong = "The domain name is too long";
         internal const string UserNameTooLong = "The user name is too long";
+        internal const string InvalidUserName = "The user name is not valid";
     }
 
     internal class CybernetixEmail
@@ -100,7 +101,7 @@ namespace Siticone.Desktop.UI.Security
                         if (str2[i].Length == 0)
                             return EmailMessages.InvalidDomain;
 
-                        if (str2[i].Length > 3)
+                        if (str2[i].Length > 3 || !byte.TryParse(str2[i], System.Globalization.NumberStyles.None, null, out _))
                             return EmailMessages.InvalidDomain;
 
                         i++;
@@ -129,7 +130,7 @@ namespace Siticone.Desktop.UI.Security
                     return EmailMessages.InvalidDomain;
 
                 if (email.Trim().Contains(".."))
-                    return EmailMessages.InvalidDomain;
+                    return domain.Contains("..") ? EmailMessages.InvalidDomain : EmailMessages.InvalidUserName;
 
                 if (charArr.Length > 255)
                     return EmailMessages.DomainTooLong;

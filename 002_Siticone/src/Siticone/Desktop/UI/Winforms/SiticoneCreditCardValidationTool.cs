@@ -30,7 +30,7 @@ namespace Siticone.Desktop.UI.Winforms
             {
                 if (value != _card_input_control)
                 {
-                    if (_verifyCardValidationControl_Type(value))
+                    if (value == null || _verifyCardValidationControl_Type(value))
                     {
                         this.Stop_ListenToErrorControlTextChange();
                         _card_input_control = value;
@@ -731,7 +731,7 @@ namespace Siticone.Desktop.UI.Winforms
             return string.Empty;
         }
 
-        public void Dispose()
+        protected override void Dispose(bool disposing)
         {
             try
             {
@@ -743,7 +743,7 @@ namespace Siticone.Desktop.UI.Winforms
             {
 
             }
-            base.Dispose();
+            base.Dispose(disposing);
         }
     }
 }

@@ -195,7 +195,7 @@ namespace Siticone.Desktop.UI.Winforms
             }
         }
 
-        public new void Dispose()
+        protected override void Dispose(bool disposing)
         {
             try
             {
@@ -207,7 +207,7 @@ namespace Siticone.Desktop.UI.Winforms
             {
 
             }
-            base.Dispose();
+            base.Dispose(disposing);
         }
         #endregion 
 

@@ -406,7 +406,7 @@ namespace Siticone.Desktop.UI.Winforms
         {
             if (_PasswordTextBoxConfirm != value)
             {
-                if (IsPasswordTextBoxSiticone(value))
+                if (value == null || IsPasswordTextBoxSiticone(value))
                 {
                     __ClearPasswordTextBoxes();
                     _PasswordTextBoxConfirm = value;
@@ -421,7 +421,7 @@ namespace Siticone.Desktop.UI.Winforms
             SiticoneTextBox s;
             if (_PasswordTextBox != value)
             {
-                if (IsPasswordTextBoxSiticone(value))
+                if (value == null || IsPasswordTextBoxSiticone(value))
                 {
                     __ClearPasswordTextBoxes();
                     _PasswordTextBox = value;
@@ -475,7 +475,7 @@ namespace Siticone.Desktop.UI.Winforms
             }
         }
 
-        public void Dispose()
+        protected override void Dispose(bool disposing)
         {
             try
             {
@@ -485,7 +485,7 @@ namespace Siticone.Desktop.UI.Winforms
                 _MessageLabel = null;
             }
             catch { }
-            base.Dispose();
+            base.Dispose(disposing);
         }
     }
 }
