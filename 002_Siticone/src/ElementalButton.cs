@@ -271,17 +271,18 @@ internal class ElementalButton : Control
         }
         Graphics graphics = e.Graphics;
         bool focused = this.Enabled && this.Focused && this.mouseState == MouseState.OUT;
+        using SolidBrush fillBrush = new SolidBrush(fillColor), borderBrush = new SolidBrush(focused ? focusedBorderColor : borderColor);
         if (this.BorderRadius > 0) {
             using (GraphicsPath path = DrawingHelper.CreateRoundedRectanglePath(DrawingHelper.AdjustBounds((RectangleF)this.ClientRectangle), this.BorderRadius * 2, this.CustomizableEdges)) {
                 graphics.SmoothingMode = SmoothingMode.AntiAlias;
-                graphics.FillPath(new SolidBrush(fillColor), path);
+                graphics.FillPath(fillBrush, path);
             }
-            DrawingHelper.DrawRoundedBorder(graphics, new SolidBrush(focused ? focusedBorderColor : borderColor), this.ClientRectangle, this.BorderRadius, focused ? Math.Max(1, this.BorderThickness) : this.BorderThickness, this.BorderDashStyle, this.CustomizableEdges);
+            DrawingHelper.DrawRoundedBorder(graphics, borderBrush, this.ClientRectangle, this.BorderRadius, focused ? Math.Max(1, this.BorderThickness) : this.BorderThickness, this.BorderDashStyle, this.CustomizableEdges);
         }
         else {
             graphics.SmoothingMode = SmoothingMode.Default;
-            graphics.FillRectangle(new SolidBrush(fillColor), this.ClientRectangle);
-            DrawingHelper.DrawBorder(graphics, new SolidBrush(focused ? focusedBorderColor : borderColor), this.ClientRectangle, focused ? Math.Max(1, this.BorderThickness) : this.BorderThickness, this.BorderDashStyle);
+            graphics.FillRectangle(fillBrush, this.ClientRectangle);
+            DrawingHelper.DrawBorder(graphics, borderBrush, this.ClientRectangle, focused ? Math.Max(1, this.BorderThickness) : this.BorderThickness, this.BorderDashStyle);
         }
         if (this.TextVisible) {
             DrawingHelper.DrawText(this, graphics, this.Text, this.Font, foreColor, this.ClientRectangle, DrawingHelper.CreateStringFormat(DrawingHelper.GetTextAlignment(this.RightToLeft, this.TextAlign)), true, this.Padding, true);

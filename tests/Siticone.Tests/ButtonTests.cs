@@ -15,6 +15,15 @@ namespace Siticone.Tests
             return bitmap;
         }
 
+        /// <summary>A 1 x 1 GIF of two frames that loops.</summary>
+        private static Image Gif()
+        {
+            var frame = new byte[] { 0x21, 0xF9, 4, 0, 2, 0, 0, 0, 0x2C, 0, 0, 0, 0, 1, 0, 1, 0, 0, 2, 2, 0x44, 1, 0 };
+            var header = "GIF89a".Select(c => (byte)c).Concat(new byte[] { 1, 0, 1, 0, 0x80, 0, 0, 0, 0, 0, 255, 255, 255, 0x21, 0xFF, 11 })
+                .Concat("NETSCAPE2.0".Select(c => (byte)c)).Concat(new byte[] { 3, 1, 0, 0, 0 });
+            return Image.FromStream(new System.IO.MemoryStream(header.Concat(frame).Concat(frame).Concat(new byte[] { 0x3B }).ToArray()));
+        }
+
         private static Form Show(params Control[] controls)
         {
             var form = new Form();
@@ -87,6 +96,25 @@ namespace Siticone.Tests
                 Assert.Equal(Color.Lime.ToArgb(), Pixel(box));
                 Call(box, "OnClick", EventArgs.Empty);
                 Assert.False(box.Checked);
+            }
+        }
+
+        [Fact]
+        public void ImageButtonStopsAnimatingTheHoverGifOnceThePointerLeaves()
+        {
+            var button = new SiticoneImageButton { Size = new Size(64, 64), AnimatedGIF = true, Image = Filled(Color.Blue, Color.Blue) };
+            button.HoverState.Image = Gif();
+            using (Show(button))
+            {
+                Pump(100); // the form's own first repaints
+                Call(button, "OnMouseEnter", EventArgs.Empty);
+                Paint(button).Dispose();
+                Call(button, "OnMouseLeave", EventArgs.Empty);
+                Paint(button).Dispose();
+                int repaints = 0;
+                button.Invalidated += (s, e) => repaints++;
+                Pump(500);
+                Assert.Equal(0, repaints);
             }
         }
 

@@ -135,8 +135,9 @@ namespace Siticone.Desktop.UI.WinForms
         private Size CloseButtonSize()
         {
             using (Font f = new Font("Marlett", buttonSize))
+            using (Graphics g = CreateGraphics())
             {
-                var measure = CreateGraphics().MeasureString("r", f);
+                var measure = g.MeasureString("r", f);
                 // Only the measured width is used, padded by 6, so the close area is always
                 // square.
                 return new Size((int)measure.Width + 6, (int)measure.Width + 6);
@@ -151,12 +152,15 @@ namespace Siticone.Desktop.UI.WinForms
             Graphics g = Graphics.FromImage(buttonBitmap);
             g.TextRenderingHint = TextRenderingHint.SystemDefault;
             using (Font f = new Font("Marlett", buttonSize))
-                g.DrawString("r", f, new SolidBrush(ForeColor), new Rectangle(0, 1, buttonBitmap.Width, buttonBitmap.Width), new StringFormat()
+            using (var brush = new SolidBrush(ForeColor))
+            using (var format = new StringFormat()
                 {
                     FormatFlags = StringFormatFlags.NoWrap,
                     Alignment = StringAlignment.Center,
                     LineAlignment = StringAlignment.Center
-                });
+                })
+                g.DrawString("r", f, brush, new Rectangle(0, 1, buttonBitmap.Width, buttonBitmap.Width), format);
+            g.Dispose();
 
             return buttonBitmap;
         }
@@ -621,23 +625,24 @@ namespace Siticone.Desktop.UI.WinForms
             Rectangle area;
             // This local hides the measuring field, so painting always targets e.Graphics.
             Graphics graphics = e.Graphics;
+            using SolidBrush fillBrush = new SolidBrush(FillColor), borderBrush = new SolidBrush(BorderColor);
 
             if (BorderRadius > 0)
             {
                 graphics.SmoothingMode = SmoothingMode.AntiAlias;
-                var path = GraphicsHelper.RoundRect(GraphicsHelper.GetModifiedBoundingRect(ClientRectangle), (BorderRadius * 2), CustomizableEdges);
-                graphics.FillPath(new SolidBrush(FillColor), path);
+                using var path = GraphicsHelper.RoundRect(GraphicsHelper.GetModifiedBoundingRect(ClientRectangle), (BorderRadius * 2), CustomizableEdges);
+                graphics.FillPath(fillBrush, path);
                 graphics.SmoothingMode = SmoothingMode.HighQuality;
 
                 if (BackgroundImage == null & BorderThickness == 0)
-                    GraphicsHelper.DrawRoundBorder(graphics, new SolidBrush(BorderColor), ClientRectangle, BorderRadius, BorderThickness, DashStyle.Solid, CustomizableEdges);
+                    GraphicsHelper.DrawRoundBorder(graphics, borderBrush, ClientRectangle, BorderRadius, BorderThickness, DashStyle.Solid, CustomizableEdges);
                 else
-                    GraphicsHelper.DrawRoundBorder(graphics, new SolidBrush(BorderColor), ClientRectangle, BorderRadius, BorderThickness, BorderStyle, CustomizableEdges);
+                    GraphicsHelper.DrawRoundBorder(graphics, borderBrush, ClientRectangle, BorderRadius, BorderThickness, BorderStyle, CustomizableEdges);
             }
             else
             {
-                graphics.FillRectangle(new SolidBrush(FillColor), ClientRectangle);
-                GraphicsHelper.DrawBorder(graphics, new SolidBrush(BorderColor), ClientRectangle, BorderThickness, BorderStyle);
+                graphics.FillRectangle(fillBrush, ClientRectangle);
+                GraphicsHelper.DrawBorder(graphics, borderBrush, ClientRectangle, BorderThickness, BorderStyle);
             }
 
             string text;

@@ -57,33 +57,35 @@ namespace Siticone.Desktop.UI.WinForms
         private Image CreateIcon(Color foreColor, Color fillColor)
         {
             Bitmap bitmap = new Bitmap(10, 10);
-            Graphics graphics = Graphics.FromImage(bitmap);
+            using Graphics graphics = Graphics.FromImage(bitmap);
+            using Pen pen = new Pen(foreColor, 1f);
+            using SolidBrush brush = new SolidBrush(fillColor);
 
             switch (controlBoxType)
             {
                 case ControlBoxType.MinimizeBox:
-                    graphics.DrawLine(new Pen(foreColor, 1f), new Point(0, 5), new Point(10, 5));
+                    graphics.DrawLine(pen, new Point(0, 5), new Point(10, 5));
                     break;
 
                 case ControlBoxType.MaximizeBox:
                     if (FindForm().WindowState == FormWindowState.Maximized)
                     {
-                        graphics.DrawRectangle(new Pen(foreColor, 1f), new Rectangle(2, 0, 7, 7));
-                        graphics.FillRectangle(new SolidBrush(fillColor), new Rectangle(0, 2, 7, 7));
-                        graphics.DrawRectangle(new Pen(foreColor, 1f), new Rectangle(0, 2, 7, 7));
+                        graphics.DrawRectangle(pen, new Rectangle(2, 0, 7, 7));
+                        graphics.FillRectangle(brush, new Rectangle(0, 2, 7, 7));
+                        graphics.DrawRectangle(pen, new Rectangle(0, 2, 7, 7));
                     }
                     else
                     {
-                        graphics.DrawRectangle(new Pen(foreColor, 1f), new Rectangle(0, 0, 9, 9));
+                        graphics.DrawRectangle(pen, new Rectangle(0, 0, 9, 9));
                     }
                     break;
 
                 case ControlBoxType.CloseBox:
                     graphics.SmoothingMode = SmoothingMode.AntiAlias;
-                    graphics.DrawLine(new Pen(foreColor, 1f), new Point(0, 0), new Point(10, 10));
-                    graphics.DrawLine(new Pen(foreColor, 1f), new Point(0, 9), new Point(9, 0));
-                    graphics.DrawLine(new Pen(foreColor, 1f), new Point(0, 0), new Point(10, 10));
-                    graphics.DrawLine(new Pen(foreColor, 1f), new Point(0, 9), new Point(9, 0));
+                    graphics.DrawLine(pen, new Point(0, 0), new Point(10, 10));
+                    graphics.DrawLine(pen, new Point(0, 9), new Point(9, 0));
+                    graphics.DrawLine(pen, new Point(0, 0), new Point(10, 10));
+                    graphics.DrawLine(pen, new Point(0, 9), new Point(9, 0));
                     break;
             }
 

@@ -1038,6 +1038,7 @@ namespace Siticone.Desktop.UI.WinForms
             var brush = CreateFillBrush(currentState.FillColor, currentState.FillColor2);
             try
             {
+                graphicsPath?.Dispose();
                 graphicsPath = new GraphicsPath();
                 graphicsPath.AddEllipse(0, 0, Width - 1, Height - 1);
 
@@ -1046,14 +1047,14 @@ namespace Siticone.Desktop.UI.WinForms
 
                 if (useFill || (BorderThickness > 0))
                 {
-                    GraphicsHelper.DrawCircleBorder(graph, useFill ? new SolidBrush(focusedColor) : new SolidBrush(currentState.BorderColor),
-                        ClientRectangle, borderThickness, borderStyle);
                     if (useFill)
-                        GraphicsHelper.DrawCircleBorder(graph, new SolidBrush(focusedColor), ClientRectangle,
-                            borderThickness == 0 ? 1 : borderThickness, borderStyle);
+                        using (var focusBrush = new SolidBrush(focusedColor))
+                            GraphicsHelper.DrawCircleBorder(graph, focusBrush, ClientRectangle,
+                                borderThickness == 0 ? 1 : borderThickness, borderStyle);
                     else
-                        GraphicsHelper.DrawCircleBorder(graph, new SolidBrush(currentState.BorderColor), ClientRectangle,
-                            borderThickness, borderStyle);
+                        using (var borderBrush = new SolidBrush(currentState.BorderColor))
+                            GraphicsHelper.DrawCircleBorder(graph, borderBrush, ClientRectangle,
+                                borderThickness, borderStyle);
                 }
             }
             finally

@@ -101,36 +101,38 @@ namespace Siticone.Desktop.UI.WinForms
             int width = Height + Width;
             int height = Height;
             Bitmap bitmap = new Bitmap(width, height);
-            Graphics graphics = Graphics.FromImage((Image)bitmap);
+            using Graphics graphics = Graphics.FromImage((Image)bitmap);
+            using SolidBrush fillBrush = new SolidBrush(FillColor), borderBrush = new SolidBrush(BorderColor);
             Rectangle rect = new Rectangle(0, 0, bitmap.Width, bitmap.Height);
             if (BorderRadius <= 0)
             {
-                graphics.FillRectangle((Brush)new SolidBrush(FillColor), rect);
-                Siticone.Desktop.UI.WinForms.Helpers.GraphicsHelper.DrawBorder(graphics, new SolidBrush(BorderColor), rect, BorderThickness, BorderStyle);
+                graphics.FillRectangle(fillBrush, rect);
+                Siticone.Desktop.UI.WinForms.Helpers.GraphicsHelper.DrawBorder(graphics, borderBrush, rect, BorderThickness, BorderStyle);
             }
             else
             {
                 graphics.SmoothingMode = SmoothingMode.AntiAlias;
-                GraphicsPath graphicsPath = Siticone.Desktop.UI.WinForms.Helpers.GraphicsHelper.RoundRect(Siticone.Desktop.UI.WinForms.Helpers.GraphicsHelper.AdjustBounds((RectangleF)rect), BorderRadius * 2, borderEdges);
-                graphics.FillPath((Brush)new SolidBrush(FillColor), graphicsPath);
+                using GraphicsPath graphicsPath = Siticone.Desktop.UI.WinForms.Helpers.GraphicsHelper.RoundRect(Siticone.Desktop.UI.WinForms.Helpers.GraphicsHelper.AdjustBounds((RectangleF)rect), BorderRadius * 2, borderEdges);
+                graphics.FillPath(fillBrush, graphicsPath);
                 graphics.SmoothingMode = SmoothingMode.HighQuality;
                 if (BackgroundImage == null & BorderThickness == 0)
-                    Siticone.Desktop.UI.WinForms.Helpers.GraphicsHelper.DrawRoundBorder(graphics, new SolidBrush(BorderColor), rect, BorderRadius, BorderThickness, DashStyle.Solid, CustomizableEdges);
+                    Siticone.Desktop.UI.WinForms.Helpers.GraphicsHelper.DrawRoundBorder(graphics, borderBrush, rect, BorderRadius, BorderThickness, DashStyle.Solid, CustomizableEdges);
                 else
-                    Siticone.Desktop.UI.WinForms.Helpers.GraphicsHelper.DrawRoundBorder(graphics, new SolidBrush(BorderColor), rect, BorderRadius, BorderThickness, BorderStyle, CustomizableEdges);
+                    Siticone.Desktop.UI.WinForms.Helpers.GraphicsHelper.DrawRoundBorder(graphics, borderBrush, rect, BorderRadius, BorderThickness, BorderStyle, CustomizableEdges);
             }
             return (Image)bitmap;
         }
         protected override void OnPaint(PaintEventArgs e)
         {
             Graphics graphics = e.Graphics;
-            graphics.DrawImage(GenerateButton(), new Rectangle(-Height, 0, Width + Height, Height));
+            using (Image button = GenerateButton())
+                graphics.DrawImage(button, new Rectangle(-Height, 0, Width + Height, Height));
             graphics.PixelOffsetMode = PixelOffsetMode.HighQuality;
             #region Arrow Icon
-            Image image1 = (Image)GenerateArrow(ForeColor);
+            using Image image1 = (Image)GenerateArrow(ForeColor), image2 = (Image)GenerateArrow(ForeColor);
             image1.RotateFlip(RotateFlipType.Rotate180FlipX);
             graphics.DrawImage(image1, new Rectangle(this.Width / 2 - (4 + BorderRadius / 10), this.Height / 2 - 13, 15, 15));
-            graphics.DrawImage((Image)GenerateArrow(ForeColor), new Rectangle(this.Width / 2 - (4 + BorderRadius / 10), this.Height / 2 - 1, 15, 15));
+            graphics.DrawImage(image2, new Rectangle(this.Width / 2 - (4 + BorderRadius / 10), this.Height / 2 - 1, 15, 15));
             #endregion
             base.OnPaint(e);
         }
@@ -138,8 +140,9 @@ namespace Siticone.Desktop.UI.WinForms
         {
             Point[] points = { new Point(20 - 20, 20 / 2 - 2), new Point(20 - 9, 20 / 2 - 2), new Point(20 - 15, 20 / 2 + 4) };
             Bitmap b = new Bitmap(20, 20);
-            Graphics g = Graphics.FromImage(b);
-            g.FillPolygon(new SolidBrush(ArrowColor), points);
+            using Graphics g = Graphics.FromImage(b);
+            using SolidBrush brush = new SolidBrush(ArrowColor);
+            g.FillPolygon(brush, points);
             return b;
         }
 

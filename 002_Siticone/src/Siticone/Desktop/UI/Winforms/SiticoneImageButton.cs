@@ -35,6 +35,7 @@ namespace Siticone.Desktop.UI.WinForms
         private bool checkedButton;
         private bool textFormatNoPrefix;
         internal bool _isAnimating;
+        private Image _animatedImage;
         private bool _isMouseHovered;
         internal bool _redrawOnMouseEvents;
         internal bool _redrawOnFocusEvents;
@@ -661,11 +662,13 @@ namespace Siticone.Desktop.UI.WinForms
 
             if (AnimatedGIF)
             {
-                // The image is registered once per reset of _isAnimating. UpdateFrames then moves
-                // every registered GIF to its current frame before it is drawn.
+                // The image is registered once per reset of _isAnimating, in place of the one
+                // registered before. UpdateFrames then moves every registered GIF to its current
+                // frame before it is drawn.
                 if (!_isAnimating && hoverimage != null)
                 {
-                    ImageAnimator.Animate(hoverimage, new EventHandler(OnAnimating));
+                    ImageAnimator.StopAnimate(_animatedImage, new EventHandler(OnAnimating));
+                    ImageAnimator.Animate(_animatedImage = hoverimage, new EventHandler(OnAnimating));
                     _isAnimating = true;
                 }
                 ImageAnimator.UpdateFrames();
@@ -682,8 +685,8 @@ namespace Siticone.Desktop.UI.WinForms
             // The dotted border colour is chosen from BackColor, so it stays visible against both
             // light and dark backgrounds.
             if (Focused && indicateFocus)
-                GraphicsHelper.DrawBorder(graph, new SolidBrush(GraphicsHelper.IdentifyLight(BackColor, Color.Black, Color.White, 30)),
-                    ClientRectangle, 1f, DashStyle.Dot);
+                using (var brush = new SolidBrush(GraphicsHelper.IdentifyLight(BackColor, Color.Black, Color.White, 30)))
+                    GraphicsHelper.DrawBorder(graph, brush, ClientRectangle, 1f, DashStyle.Dot);
         }
 
         protected override void OnPaint(PaintEventArgs e)
@@ -698,9 +701,9 @@ namespace Siticone.Desktop.UI.WinForms
             }
             else
             {
-                Bitmap img = new Bitmap(Width, Height);
-                Graphics grap = Graphics.FromImage(img);
-                OnPaintingForeground(grap);
+                using Bitmap img = new Bitmap(Width, Height);
+                using (Graphics grap = Graphics.FromImage(img))
+                    OnPaintingForeground(grap);
                 ControlPaint.DrawImageDisabled(e.Graphics, img, 0, 0, Color.White);
                 base.OnPaint(e);
             }
