@@ -99,11 +99,16 @@ namespace Siticone.Tests
             }
         }
 
-        [Fact]
-        public void ImageButtonStopsAnimatingTheHoverGifOnceThePointerLeaves()
+        [Theory]
+        [InlineData(typeof(SiticoneImageButton))]
+        [InlineData(typeof(SiticoneGradientButton))]
+        public void ButtonsStopAnimatingTheHoverGifOnceThePointerLeaves(Type type)
         {
-            var button = new SiticoneImageButton { Size = new Size(64, 64), AnimatedGIF = true, Image = Filled(Color.Blue, Color.Blue) };
-            button.HoverState.Image = Gif();
+            var button = (Control)Activator.CreateInstance(type);
+            button.Size = new Size(64, 64);
+            Set(button, "AnimatedGIF", true);
+            Set(button, "Image", Filled(Color.Blue, Color.Blue));
+            Set(button, "HoverState.Image", Gif());
             using (Show(button))
             {
                 Pump(100); // the form's own first repaints

@@ -17,6 +17,8 @@ namespace Siticone.Desktop.UI.WinForms
     public class SiticoneGradientButton : Control, IButtonControl, IControl, ICustomButtonControl
     {
         private bool _imageAnimating;
+        private Image _animatedImage;
+        private Image _animatedCustomImage;
         private DialogResult _dialogResult;
         private int _savedBorderRadius;
         private bool _autoRoundedCorners;
@@ -982,7 +984,7 @@ namespace Siticone.Desktop.UI.WinForms
 
             // _imageAnimating makes ImageAnimator.Animate register the current state image only
             // once. Every mouse, focus and Checked change clears the flag, so the next paint
-            // registers whichever image that state now shows. UpdateFrames advances the registered
+            // registers whichever image that state now shows, in place of the one before. UpdateFrames advances the registered
             // images to their current frame.
             if (AnimatedGIF && Enabled)
             {
@@ -990,7 +992,8 @@ namespace Siticone.Desktop.UI.WinForms
                 {
                     if (_currentState.Image != null)
                     {
-                        ImageAnimator.Animate(_currentState.Image, OnImageFrameChanged);
+                        ImageAnimator.StopAnimate(_animatedImage, OnImageFrameChanged);
+                        ImageAnimator.Animate(_animatedImage = _currentState.Image, OnImageFrameChanged);
                     }
                     _imageAnimating = true;
                 }
@@ -1095,7 +1098,9 @@ namespace Siticone.Desktop.UI.WinForms
 
                 if (AnimatedGIF && Enabled)
                 {
-                    ImageAnimator.Animate(customImage, OnCustomImageFrameChanged);
+                    if (_animatedCustomImage != customImage)
+                        ImageAnimator.StopAnimate(_animatedCustomImage, OnCustomImageFrameChanged);
+                    ImageAnimator.Animate(_animatedCustomImage = customImage, OnCustomImageFrameChanged);
                 }
 
                 g.DrawImage(customImage, customRect);
