@@ -102,12 +102,12 @@ namespace Siticone.Tests
         [Theory]
         [InlineData(typeof(SiticoneImageButton))]
         [InlineData(typeof(SiticoneGradientButton))]
+        [InlineData(typeof(SiticoneGradientCircleButton))]
         public void ButtonsStopAnimatingTheHoverGifOnceThePointerLeaves(Type type)
         {
             var button = (Control)Activator.CreateInstance(type);
             button.Size = new Size(64, 64);
             Set(button, "AnimatedGIF", true);
-            Set(button, "Image", Filled(Color.Blue, Color.Blue));
             Set(button, "HoverState.Image", Gif());
             using (Show(button))
             {

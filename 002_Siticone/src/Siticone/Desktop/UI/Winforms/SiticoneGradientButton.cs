@@ -984,15 +984,15 @@ namespace Siticone.Desktop.UI.WinForms
 
             // _imageAnimating makes ImageAnimator.Animate register the current state image only
             // once. Every mouse, focus and Checked change clears the flag, so the next paint
-            // registers whichever image that state now shows, in place of the one before. UpdateFrames advances the registered
-            // images to their current frame.
+            // registers whichever image that state now shows, in place of the one before.
+            // UpdateFrames advances the registered images to their current frame.
             if (AnimatedGIF && Enabled)
             {
                 if (!_imageAnimating)
                 {
+                    ImageAnimator.StopAnimate(_animatedImage, OnImageFrameChanged);
                     if (_currentState.Image != null)
                     {
-                        ImageAnimator.StopAnimate(_animatedImage, OnImageFrameChanged);
                         ImageAnimator.Animate(_animatedImage = _currentState.Image, OnImageFrameChanged);
                     }
                     _imageAnimating = true;

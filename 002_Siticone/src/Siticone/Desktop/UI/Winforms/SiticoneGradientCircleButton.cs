@@ -25,6 +25,8 @@ namespace Siticone.Desktop.UI.WinForms
         private int borderThickness;
         private ShadowDecoration shadowDecoration;
         private Image image;
+        private Image animatedImage;
+        private Image animatedCustomImage;
         private Size imageSize;
         private Point imageOffset;
         private Point textOffset;
@@ -1073,11 +1075,14 @@ namespace Siticone.Desktop.UI.WinForms
             {
                 if (!imageAnimationStarted)
                 {
+                    // The images registered before stop, so only those of the current state go on.
+                    ImageAnimator.StopAnimate(animatedImage, OnImageFrameChanged);
+                    ImageAnimator.StopAnimate(animatedCustomImage, OnImageFrameChanged);
                     if (currentState.Image != null)
                     {
-                        ImageAnimator.Animate(currentState.Image, (sender, args) => Invalidate());
+                        ImageAnimator.Animate(animatedImage = currentState.Image, OnImageFrameChanged);
                         if (CustomImages.Image != null)
-                            ImageAnimator.Animate(image, (sender, args) => Invalidate());
+                            ImageAnimator.Animate(animatedCustomImage = image, OnImageFrameChanged);
                     }
                     imageAnimationStarted = true;
                 }
@@ -1209,6 +1214,8 @@ namespace Siticone.Desktop.UI.WinForms
                 }
             }
         }
+
+        private void OnImageFrameChanged(object sender, EventArgs e) => Invalidate();
 
         protected override void OnPaint(System.Windows.Forms.PaintEventArgs e)
         {

@@ -665,9 +665,10 @@ namespace Siticone.Desktop.UI.WinForms
                 // The image is registered once per reset of _isAnimating, in place of the one
                 // registered before. UpdateFrames then moves every registered GIF to its current
                 // frame before it is drawn.
+                if (!_isAnimating)
+                    ImageAnimator.StopAnimate(_animatedImage, new EventHandler(OnAnimating));
                 if (!_isAnimating && hoverimage != null)
                 {
-                    ImageAnimator.StopAnimate(_animatedImage, new EventHandler(OnAnimating));
                     ImageAnimator.Animate(_animatedImage = hoverimage, new EventHandler(OnAnimating));
                     _isAnimating = true;
                 }

@@ -267,7 +267,7 @@ namespace Siticone.Desktop.UI.WinForms
             var imageOrientation = __imageFlip;
             var imageRotate = __imageRotate;
             var bitmap = new Bitmap(Width, Height);
-            var g = Graphics.FromImage(bitmap);
+            using var g = Graphics.FromImage(bitmap);
             if (Image != null) {
                 // Advances an animated image to its current frame before it is drawn.
                 ImageAnimator.UpdateFrames(Image);
@@ -276,7 +276,8 @@ namespace Siticone.Desktop.UI.WinForms
             else {
                 // With no image, the whole bitmap is the fill colour, so the rounded path shows a
                 // solid shape.
-                g.FillRectangle(new SolidBrush(__fillColor), ClientRectangle);
+                using (var brush = new SolidBrush(__fillColor))
+                    g.FillRectangle(brush, ClientRectangle);
                 }
             return bitmap;
         }
@@ -389,7 +390,8 @@ namespace Siticone.Desktop.UI.WinForms
             var imageOrientation = __imageFlip;
             // The fill colour is painted only when there is no image.
             if (Image == null && __fillColor != Color.Empty) {
-                e.Graphics.FillRectangle(new SolidBrush(__fillColor), ClientRectangle);
+                using (var brush = new SolidBrush(__fillColor))
+                    e.Graphics.FillRectangle(brush, ClientRectangle);
             }
             if (ImageFlip != FlipOrientation.None || ImageRotate != 0) {
                 if (Image != null) {
