@@ -36,12 +36,7 @@ namespace Siticone.Desktop.UI
                 {
                     try
                     {
-                        TreeNode node = _treeView.Nodes[0];
-                        for (int i = 0; i < value; i++)
-                        {
-                            node = node.NextVisibleNode;
-                        }
-                        _treeView.TopNode = node;
+                        ScrollHelper.ScrollControl(_treeView, value, Orientation);
                     }
                     catch
                     {

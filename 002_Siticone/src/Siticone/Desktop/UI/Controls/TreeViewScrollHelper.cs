@@ -34,12 +34,7 @@ namespace Siticone.Desktop.UI.Controls
             try
             {
                 int position = ScrollHelperBase.GetPropertyValue(scrollBar, "Value");
-                if (Orientation != ScrollOrientation.HorizontalScroll)
-                {
-                    TreeNode node = treeView.Nodes[0];
-                    for (int i = 0; i < position; i++) node = node.NextVisibleNode;
-                    treeView.TopNode = node;
-                }
+                if (Orientation != ScrollOrientation.HorizontalScroll) ScrollHelper.ScrollControl(treeView, position, Orientation);
                 else Siticone.Desktop.UI.WinForms.Helpers.NativeMethods.Scroll(treeView, position, Orientation);
             }
             catch { }
