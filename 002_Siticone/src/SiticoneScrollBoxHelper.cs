@@ -10,7 +10,7 @@ using ScrollEventHandler = System.Windows.Forms.ScrollEventHandler;
 using ScrollOrientation = System.Windows.Forms.ScrollOrientation;
 using VScrollBar = System.Windows.Forms.VScrollBar;
 
-internal class SiticoneScrollBoxHelper : IDisposable, global::_____________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________gIHSRs6oNGUBaiTLizwXQGftKht
+internal class SiticoneScrollBoxHelper : IDisposable
 {
     private ScrollOrientation _scrollOrientation;
     private bool _allowHide;

@@ -146,7 +146,7 @@ namespace Siticone.Tests
                 {
                     host.Text = string.Join("\r\n", Enumerable.Range(0, 30).Select(i => "line " + i));
                     form.Controls.Add(host);
-                    var textBox = host as TextBox ?? siticoneTextBox._____________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________cDh2kTPJia7D48qZWfIjadFptjB;
+                    var textBox = host as TextBox ?? siticoneTextBox.InnerTextBox;
                     textBox.WordWrap = false;
                     textBox.Height = 100;
                     bar.BindingContainer = host;

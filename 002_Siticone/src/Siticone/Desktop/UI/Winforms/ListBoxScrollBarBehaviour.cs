@@ -6,7 +6,7 @@ using Siticone.Desktop.UI.WinForms;
 
 namespace Siticone.Desktop.UI.WinForms
 {
-    internal class ListBoxScrollBarBehaviour : IDisposable, global::_____________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________gIHSRs6oNGUBaiTLizwXQGftKht
+    internal class ListBoxScrollBarBehaviour : IDisposable
     {
         /// <summary>
         /// Gets the orientation of the scrollbar . Read-only.
@@ -398,11 +398,6 @@ namespace Siticone.Desktop.UI.WinForms
         }
 
         void System.IDisposable.Dispose()
-        {
-            Dispose();
-        }
-
-        void global::_____________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________gIHSRs6oNGUBaiTLizwXQGftKht.Dispose()
         {
             Dispose();
         }

@@ -13,7 +13,7 @@ namespace Siticone.Desktop.UI.WinForms
         }
 
         public TextBoxScrollBinding(SiticoneTextBox textBox, SiticoneHScrollBar scrollBar, bool autoLayout)
-            : base(Bind(textBox._____________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________cDh2kTPJia7D48qZWfIjadFptjB, scrollBar))
+            : base(Bind(textBox.InnerTextBox, scrollBar))
         {
         }
 

@@ -9,7 +9,7 @@ namespace Siticone.Desktop.UI.WinForms.Desktop
 	/// <summary>
 	/// Binds a custom scroll bar to a DataGridView.
 	/// </summary>
-	internal class DataGridViewScrollHelper : IDisposable, _____________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________gIHSRs6oNGUBaiTLizwXQGftKht
+	internal class DataGridViewScrollHelper : IDisposable
 	{
 		private DataGridViewScrollHelper.ScrollBarValues _scrollValues;
 		private bool _wheelScrolling;
@@ -80,7 +80,7 @@ namespace Siticone.Desktop.UI.WinForms.Desktop
 			_autoLayout = autoLayout;
 			_grid = grid;
 			_scrollBar = scrollBar;
-			_keepVisibility = _____________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________lZfeuONRKuwWAccMihWuZ3HGKDCA._____________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________XKzDDKXI2lCladeyKypWtu1OUnU(_grid);
+			_keepVisibility = DesignTime.IsDesignMode(_grid);
 			FindGridScrollBars(grid);
 			HookEvents(true);
 			RefreshScrollBar();
@@ -550,10 +550,6 @@ namespace Siticone.Desktop.UI.WinForms.Desktop
 			Dispose();
 		}
 
-		void _____________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________gIHSRs6oNGUBaiTLizwXQGftKht.Dispose()
-		{
-			Dispose();
-		}
 
 		/// <summary>
 		/// Releases all resources used by the current instance.
