@@ -974,7 +974,6 @@ internal class TextBoxScrollBarLinker : IDisposable
 		Dispose();
 	}
 
-
 	protected virtual void Dispose(bool disposing)
 	{
 		// The _disposed flag makes repeated calls harmless. Handlers are removed only once and

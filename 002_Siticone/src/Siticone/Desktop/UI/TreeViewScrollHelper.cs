@@ -456,7 +456,6 @@ namespace Siticone.Desktop.UI
             Dispose();
         }
 
-
         protected virtual void Dispose(bool IsDisposing)
         {
             if (_disposed)

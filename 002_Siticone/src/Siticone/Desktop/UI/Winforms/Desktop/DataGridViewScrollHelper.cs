@@ -550,7 +550,6 @@ namespace Siticone.Desktop.UI.WinForms.Desktop
 			Dispose();
 		}
 
-
 		/// <summary>
 		/// Releases all resources used by the current instance.
 		/// </summary>
