@@ -6,44 +6,44 @@ using System.Security;
 internal partial class Module1
 {
 	/// <summary>The system's physical memory, in bytes.</summary>
-	internal static ulong na;
+	internal static ulong systemMemory;
 
 	/// <summary>The display adapter's dedicated video memory, in bytes.</summary>
-	internal static ulong ns;
+	internal static ulong dedicatedVideoMemory;
 
 	/// <summary>The system memory that the display adapter shares, in bytes.</summary>
-	internal static ulong nl;
+	internal static ulong sharedVideoMemory;
 
 	/// <summary>The display adapter works in the system's memory (unified memory).</summary>
-	internal static bool ne;
+	internal static bool unifiedMemory;
 
 	/// <summary>The display adapter's vendor id (0x1002, 0x10DE, 0x8086, ...).</summary>
-	internal static uint ng;
+	internal static uint vendorId;
 
 	/// <summary>The pixel shader version.</summary>
-	internal static float nv;
+	internal static float pixelShaderVersion;
 
 	/// <summary>The vertex shader version.</summary>
-	internal static float mz;
+	internal static float vertexShaderVersion;
 
-	/// <summary>The logical processors, as amr counts them.</summary>
-	internal static uint nn;
+	/// <summary>The logical processors, as CountLogicalProcessors counts them.</summary>
+	internal static uint logicalProcessorCount;
 
 	/// <summary>The device flag.</summary>
-	internal static bool ni;
+	internal static bool deviceFlag;
 
 	/// <summary>The sound device last enumerated: its id, description and module.</summary>
-	internal static unsafe _GUID* nc;
+	internal static unsafe _GUID* soundDeviceId;
 
-	internal static unsafe char* nu;
+	internal static unsafe char* soundDeviceDescription;
 
-	internal static unsafe char* nh;
+	internal static unsafe char* soundDeviceModule;
 
 	/// <summary>The input window's procedure from before the input took it over.</summary>
-	internal static unsafe void* aev;
+	internal static unsafe void* previousInputProc;
 
-	/// <summary>Counts the logical processors into nn: the bits set in the masks of the processor cores.</summary>
-	internal static unsafe void amr()
+	/// <summary>Counts the logical processors into logicalProcessorCount: the bits set in the masks of the processor cores.</summary>
+	internal static unsafe void CountLogicalProcessors()
 	{
 		uint length = 0u;
 		GetLogicalProcessorInformation(null, &length);
@@ -61,7 +61,7 @@ internal partial class Module1
 						count += CountSetBits(info[i].ProcessorMask);
 					}
 				}
-				nn = count;
+				logicalProcessorCount = count;
 			}
 		}
 		finally

@@ -800,7 +800,7 @@ internal partial class Module1
 
 	internal static uint GetSystemMemoryTier()
 	{
-		int megabytes = (int)(na >> 20);
+		int megabytes = (int)(systemMemory >> 20);
 		int rounded = megabytes % 128 == 0 ? megabytes : (megabytes / 128 + 1) * 128;
 		float roundedMegabytes = rounded;
 		if (roundedMegabytes > 14745.6f)
@@ -816,12 +816,12 @@ internal partial class Module1
 
 	internal static uint GetRecommendedGraphicsTier()
 	{
-		if (!(nv < 5f) && !(mz < 5f))
+		if (!(pixelShaderVersion < 5f) && !(vertexShaderVersion < 5f))
 		{
 			uint tier = GetVideoMemoryTier();
-			if (ng != 4098u && ng != 4318u)
+			if (vendorId != 4098u && vendorId != 4318u)
 			{
-				if (ng != 32902u)
+				if (vendorId != 32902u)
 				{
 					tier = 3u;
 				}
@@ -837,11 +837,11 @@ internal partial class Module1
 
 	internal static uint GetVideoMemoryTier()
 	{
-		int dedicated = (int)(ns >> 20);
+		int dedicated = (int)(dedicatedVideoMemory >> 20);
 		int dedicatedRounded = dedicated % 16 == 0 ? dedicated : (dedicated / 16 + 1) * 16;
-		int shared = (int)(nl >> 20);
+		int shared = (int)(sharedVideoMemory >> 20);
 		int sharedRounded = shared % 16 == 0 ? shared : (shared / 16 + 1) * 16;
-		if (ne)
+		if (unifiedMemory)
 		{
 			int total = sharedRounded + dedicatedRounded;
 			if (total >= 8192)
@@ -863,18 +863,18 @@ internal partial class Module1
 
 	internal static bool IsLowVideoMemory()
 	{
-		if (ne)
+		if (unifiedMemory)
 		{
 			return true;
 		}
-		int dedicated = (int)(ns >> 20);
+		int dedicated = (int)(dedicatedVideoMemory >> 20);
 		int dedicatedRounded = dedicated % 16 == 0 ? dedicated : (dedicated / 16 + 1) * 16;
 		return dedicatedRounded < 2048;
 	}
 
 	internal static int GetDedicatedVideoMemoryMB(int round)
 	{
-		int megabytes = (int)(ns >> 20);
+		int megabytes = (int)(dedicatedVideoMemory >> 20);
 		if (megabytes % round == 0)
 		{
 			return megabytes;
@@ -884,7 +884,7 @@ internal partial class Module1
 
 	internal static int GetSharedVideoMemoryMB(int round)
 	{
-		int megabytes = (int)(nl >> 20);
+		int megabytes = (int)(sharedVideoMemory >> 20);
 		if (megabytes % round == 0)
 		{
 			return megabytes;
@@ -894,26 +894,26 @@ internal partial class Module1
 
 	internal static bool IsUnifiedMemory()
 	{
-		return ne;
+		return unifiedMemory;
 	}
 
 	internal static bool GetDeviceFlag()
 	{
-		return ni;
+		return deviceFlag;
 	}
 
 	internal static unsafe int SoundDeviceEnumCallback(_GUID* guid, char* desc, char* mod, void* list)
 	{
-		nc = guid;
-		nu = desc;
-		nh = mod;
+		soundDeviceId = guid;
+		soundDeviceDescription = desc;
+		soundDeviceModule = mod;
 		return 1;
 	}
 
 	internal static int GetSystemMemoryMB(int round)
 	{
 		round = round >= 1 ? round : 1;
-		int megabytes = (int)(na >> 20);
+		int megabytes = (int)(systemMemory >> 20);
 		if (megabytes % round == 0)
 		{
 			return megabytes;
@@ -923,12 +923,12 @@ internal partial class Module1
 
 	internal static float GetVertexShaderVersion()
 	{
-		return mz;
+		return vertexShaderVersion;
 	}
 
 	internal static float GetPixelShaderVersion()
 	{
-		return nv;
+		return pixelShaderVersion;
 	}
 
 	internal static uint CountSetBits(ulong bitMask)
@@ -948,8 +948,8 @@ internal partial class Module1
 
 	internal static int GetLogicalProcessorCount()
 	{
-		amr();
-		return (int)nn;
+		CountLogicalProcessors();
+		return (int)logicalProcessorCount;
 	}
 
 	internal static unsafe void Destroy(std.cg* h)
@@ -1449,7 +1449,7 @@ internal partial class Module1
 
 	internal static unsafe long inputProc(HWND__* hwnd, uint message, ulong wparam, long lparam)
 	{
-		return CallWindowProcW(aev, hwnd, message, wparam, lparam);
+		return CallWindowProcW(previousInputProc, hwnd, message, wparam, lparam);
 	}
 
 	internal static unsafe int DIEnumDevicesCallback(DIDEVICEINSTANCEW* lpddi, void* pvRef)

@@ -8,12 +8,12 @@ namespace Part001.Tests
     {
         private static void Machine(ulong memoryMB, ulong dedicatedMB, ulong sharedMB, bool unified, uint vendor = 0x10DE, float shaders = 5f)
         {
-            Module1.na = memoryMB << 20;
-            Module1.ns = dedicatedMB << 20;
-            Module1.nl = sharedMB << 20;
-            Module1.ne = unified;
-            Module1.ng = vendor;
-            Module1.nv = Module1.mz = shaders;
+            Module1.systemMemory = memoryMB << 20;
+            Module1.dedicatedVideoMemory = dedicatedMB << 20;
+            Module1.sharedVideoMemory = sharedMB << 20;
+            Module1.unifiedMemory = unified;
+            Module1.vendorId = vendor;
+            Module1.pixelShaderVersion = Module1.vertexShaderVersion = shaders;
         }
 
         private static void NoExitLock()
@@ -63,7 +63,7 @@ namespace Part001.Tests
             fixed (char* name = "speakers")
             {
                 Assert.Equal(1, Module1.SoundDeviceEnumCallback(&id, name, null, null));
-                Assert.True(Module1.nc == &id && Module1.nu == name);
+                Assert.True(Module1.soundDeviceId == &id && Module1.soundDeviceDescription == name);
             }
         }
 
