@@ -72,17 +72,17 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe bool bac(lannedex.peripheral.input_keyboard_dx8* keyboard, DIDEVICEOBJECTINSTANCEW* deviceObject);
+	internal static extern unsafe bool EnumKeyboardObject(lannedex.peripheral.input_keyboard_dx8* keyboard, DIDEVICEOBJECTINSTANCEW* deviceObject);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe bool bar(lannedex.peripheral.input_joystick_dx8* joystick, DIDEVICEOBJECTINSTANCEW* deviceObject);
+	internal static extern unsafe bool EnumJoystickObject(lannedex.peripheral.input_joystick_dx8* joystick, DIDEVICEOBJECTINSTANCEW* deviceObject);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe bool bbh(lannedex.peripheral.input_dx8* input, DIDEVICEINSTANCEW* device);
+	internal static extern unsafe bool EnumDevice(lannedex.peripheral.input_dx8* input, DIDEVICEINSTANCEW* device);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe lannedex.peripheral.input_physical_device* bbk(lannedex.peripheral.input_dx8* input, lannedex.peripheral.input_physical_device.device_type tp, int no);
+	internal static extern unsafe lannedex.peripheral.input_physical_device* GetDx8Device(lannedex.peripheral.input_dx8* input, lannedex.peripheral.input_physical_device.device_type tp, int no);
 }

@@ -1428,7 +1428,7 @@ internal partial class Module1
 
 	internal static unsafe int EnumKeyboardObjectsCallback(DIDEVICEOBJECTINSTANCEW* lpddoi, void* pvRef)
 	{
-		return bac((lannedex.peripheral.input_keyboard_dx8*)pvRef, lpddoi) ? 1 : 0;
+		return EnumKeyboardObject((lannedex.peripheral.input_keyboard_dx8*)pvRef, lpddoi) ? 1 : 0;
 	}
 
 	internal static unsafe lannedex.peripheral.input_physical_device.device_type GetDeviceType(lannedex.peripheral.input_keyboard_dx8* h)
@@ -1444,7 +1444,7 @@ internal partial class Module1
 
 	internal static unsafe int EnumJoystickObjectsCallback(DIDEVICEOBJECTINSTANCEW* lpddoi, void* pvRef)
 	{
-		return bar((lannedex.peripheral.input_joystick_dx8*)pvRef, lpddoi) ? 1 : 0;
+		return EnumJoystickObject((lannedex.peripheral.input_joystick_dx8*)pvRef, lpddoi) ? 1 : 0;
 	}
 
 	internal static unsafe long inputProc(HWND__* hwnd, uint message, ulong wparam, long lparam)
@@ -1454,12 +1454,12 @@ internal partial class Module1
 
 	internal static unsafe int DIEnumDevicesCallback(DIDEVICEINSTANCEW* lpddi, void* pvRef)
 	{
-		return bbh((lannedex.peripheral.input_dx8*)pvRef, lpddi) ? 1 : 0;
+		return EnumDevice((lannedex.peripheral.input_dx8*)pvRef, lpddi) ? 1 : 0;
 	}
 
 	internal static unsafe lannedex.peripheral.input_physical_device* GetDevice(lannedex.peripheral.input_dx8* h, lannedex.peripheral.input_physical_device.device_type tp, int no)
 	{
-		return bbk(h, tp, no);
+		return GetDx8Device(h, tp, no);
 	}
 
 	internal static unsafe void Clear(std.je* h)
