@@ -1010,7 +1010,7 @@ internal partial class Module1
 		void* block;
 		if (size >= 4096ul)
 		{
-			block = apl(size);
+			block = AllocateLarge(size);
 		}
 		else if (size != 0ul)
 		{
@@ -1038,7 +1038,7 @@ internal partial class Module1
 		void* block;
 		if (size >= 4096ul)
 		{
-			block = apl(size);
+			block = AllocateLarge(size);
 		}
 		else if (size != 0ul)
 		{
@@ -1061,7 +1061,7 @@ internal partial class Module1
 		int result = hr;
 		if (hr >= 0)
 		{
-			result = apq(pszDest, cchDest, 0ul, pszSrc, 2147483646ul);
+			result = StringCopyWorkerW(pszDest, cchDest, 0ul, pszSrc, 2147483646ul);
 		}
 		else if (cchDest > 0ul)
 		{
@@ -1177,7 +1177,7 @@ internal partial class Module1
 		void* block;
 		if (size >= 4096ul)
 		{
-			block = apl(size);
+			block = AllocateLarge(size);
 		}
 		else if (size != 0ul)
 		{
@@ -1211,7 +1211,7 @@ internal partial class Module1
 		void* block;
 		if (size >= 4096ul)
 		{
-			block = apl(size);
+			block = AllocateLarge(size);
 		}
 		else if (size != 0ul)
 		{
@@ -1234,7 +1234,7 @@ internal partial class Module1
 		void* block;
 		if (size >= 4096ul)
 		{
-			block = apl(size);
+			block = AllocateLarge(size);
 		}
 		else if (size != 0ul)
 		{
@@ -1297,7 +1297,7 @@ internal partial class Module1
 		void* block;
 		if (size >= 4096ul)
 		{
-			block = apl(size);
+			block = AllocateLarge(size);
 		}
 		else if (size != 0ul)
 		{
@@ -1325,7 +1325,7 @@ internal partial class Module1
 		void* block;
 		if (size >= 4096ul)
 		{
-			block = apl(size);
+			block = AllocateLarge(size);
 		}
 		else if (size != 0ul)
 		{
@@ -1498,7 +1498,7 @@ internal partial class Module1
 		void* block;
 		if (size >= 4096ul)
 		{
-			block = apl(size);
+			block = AllocateLarge(size);
 		}
 		else if (size != 0ul)
 		{
@@ -1531,7 +1531,7 @@ internal partial class Module1
 		void* block;
 		if (size >= 4096ul)
 		{
-			block = apl(size);
+			block = AllocateLarge(size);
 		}
 		else if (size != 0ul)
 		{
@@ -1570,14 +1570,14 @@ internal partial class Module1
 	internal static unsafe void SetExitLock(object value)
 	{
 		exitLockHandle = null;
-		bdf(value);
+		AllocExitLockHandle(value);
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
 	internal static bool IsExitLockInitialized()
 	{
-		return bdg() != null;
+		return GetExitLockObject() != null;
 	}
 
 	[DebuggerStepThrough]
@@ -1599,7 +1599,7 @@ internal partial class Module1
 		exitLockRefCount = exitLockRefCount - 1;
 		if (exitLockRefCount == 0)
 		{
-			bdh();
+			FreeExitLockHandle();
 		}
 	}
 
@@ -1607,14 +1607,14 @@ internal partial class Module1
 	[SecurityCritical]
 	internal static void EnterExitLock()
 	{
-		Monitor.Enter(bdg());
+		Monitor.Enter(GetExitLockObject());
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
 	internal static void ExitExitLock()
 	{
-		Monitor.Exit(bdg());
+		Monitor.Exit(GetExitLockObject());
 	}
 
 	[DebuggerStepThrough]
@@ -1666,9 +1666,9 @@ internal partial class Module1
 		if (InitializeExitLock())
 		{
 			IntPtr block = Marshal.AllocHGlobal(256);
-			ahx = (delegate*<void>*)EncodePointer(block.ToPointer());
-			aib = ahx;
-			ahy = 32ul;
+			__onexitbegin_m = (delegate*<void>*)EncodePointer(block.ToPointer());
+			__onexitend_m = __onexitbegin_m;
+			__exit_list_size = 32ul;
 			result = 1;
 		}
 		return result;
@@ -1723,12 +1723,12 @@ internal partial class Module1
 	[SecuritySafeCritical]
 	internal static bool NeedsNativeInitialization()
 	{
-		return bdy() && !aij || bdz() && !aip && __scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized;
+		return HasPerProcess() && !perProcessExitOwed || HasNative() && !nativeExitOwed && __scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized;
 	}
 
 	internal static bool IsNativeInitialized()
 	{
-		return aih;
+		return nativeStarted;
 	}
 
 	internal static void ResetInitialized()
@@ -1770,7 +1770,7 @@ internal partial class Module1
 	internal static unsafe void InitializeDefaultAppDomain(b.LanguageSupport* h)
 	{
 		SetHandleTarget((jm*)h, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-		bec();
+		InitializePerProcess();
 	}
 
 	[DebuggerStepThrough]
@@ -1791,14 +1791,14 @@ internal partial class Module1
 	internal static unsafe int ExitCallback(void* cookie)
 	{
 		_exit_callback();
-		aij = false;
-		if (aim)
+		perProcessExitOwed = false;
+		if (crtExitOwed)
 		{
 			_cexit();
 			__scrt_current_native_startup_state = __scrt_native_startup_state.uninitialized;
-			aim = false;
+			crtExitOwed = false;
 		}
-		aip = false;
+		nativeExitOwed = false;
 		return 0;
 	}
 
@@ -1809,11 +1809,11 @@ internal partial class Module1
 	{
 		if (initialized != 0 && Interlocked.Exchange(ref uninitialized, 1) == 0)
 		{
-			bool lastReference = Interlocked.Decrement(ref aik) == 0;
+			bool lastReference = Interlocked.Decrement(ref domainCount) == 0;
 			RunAppExitCallback();
 			if (lastReference)
 			{
-				bet();
+				UninitializeDefaultDomain();
 			}
 		}
 	}
@@ -1825,11 +1825,11 @@ internal partial class Module1
 	{
 		try
 		{
-			bool lastReference = Interlocked.Decrement(ref aik) == 0;
+			bool lastReference = Interlocked.Decrement(ref domainCount) == 0;
 			RunAppExitCallback();
 			if (lastReference)
 			{
-				bet();
+				UninitializeDefaultDomain();
 			}
 		}
 		catch (Exception nestedException)
@@ -1871,10 +1871,10 @@ internal partial class Module1
 			}
 			finally
 			{
-				Interlocked.Increment(ref aik);
+				Interlocked.Increment(ref domainCount);
 				referenceAdded = true;
 			}
-			beq(h);
+			InitializeModule(h);
 		}
 		catch (Exception exception)
 		{

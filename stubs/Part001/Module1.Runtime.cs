@@ -10,23 +10,23 @@ using System.Security;
 internal partial class Module1
 {
 	/// <summary>The process's at-exit list: its start and end (encoded, so plain pointers: Mono's JIT stops on a pointer to function pointers) and its room.</summary>
-	internal static unsafe void* ahx;
+	internal static unsafe void* __onexitbegin_m;
 
-	internal static unsafe void* aib;
+	internal static unsafe void* __onexitend_m;
 
-	internal static ulong ahy;
+	internal static ulong __exit_list_size;
 
 	/// <summary>The domains that have started the module and not yet unloaded it.</summary>
-	internal static int aik;
+	internal static int domainCount;
 
-	/// <summary>The native start has run (aih), its exits are owed (aij, aip), the CRT must be shut (aim).</summary>
-	internal static bool aih;
+	/// <summary>The native start has run (nativeStarted), its exits are owed (perProcessExitOwed, nativeExitOwed), the CRT must be shut (crtExitOwed).</summary>
+	internal static bool nativeStarted;
 
-	internal static bool aij;
+	internal static bool perProcessExitOwed;
 
-	internal static bool aim;
+	internal static bool crtExitOwed;
 
-	internal static bool aip;
+	internal static bool nativeExitOwed;
 
 	/// <summary>The reason of the native DllMain call under way; none while it is uint.MaxValue.</summary>
 	internal static uint __scrt_native_dllmain_reason = uint.MaxValue;
@@ -34,20 +34,20 @@ internal partial class Module1
 	internal static __scrt_native_startup_state __scrt_current_native_startup_state;
 
 	/// <summary>Keeps the exit lock's object through a GC handle in exitLockHandle.</summary>
-	internal static unsafe void bdf(object value)
+	internal static unsafe void AllocExitLockHandle(object value)
 	{
 		exitLockHandle = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToPointer();
 	}
 
 	/// <summary>The exit lock's object, or null while there is none.</summary>
-	internal static object bdg()
+	internal static object GetExitLockObject()
 	{
 		ValueType handle = GetExitLock();
 		return handle == null ? null : ((GCHandle)handle).Target;
 	}
 
 	/// <summary>Frees the exit lock's handle.</summary>
-	internal static unsafe void bdh()
+	internal static unsafe void FreeExitLockHandle()
 	{
 		ValueType handle = GetExitLock();
 		if (handle != null)
@@ -61,7 +61,7 @@ internal partial class Module1
 	/// The module's start: the native part's, the default domain's (the process's at-exit list), this domain's
 	/// (its at-exit list), then the registration for the unload; each step first names itself as the failure to report.
 	/// </summary>
-	internal static unsafe void beq(b.LanguageSupport* h)
+	internal static unsafe void InitializeModule(b.LanguageSupport* h)
 	{
 		SetHandleTarget((jm*)h, "The C++ module failed to load during native initialization.\n");
 		nativeProgress = b.Progress.Started;
@@ -70,10 +70,10 @@ internal partial class Module1
 			__scrt_current_native_startup_state = __scrt_native_startup_state.initializing;
 			__security_init_cookie();
 			__scrt_current_native_startup_state = __scrt_native_startup_state.initialized;
-			aih = true;
-			aij = true;
-			aim = true;
-			aip = true;
+			nativeStarted = true;
+			perProcessExitOwed = true;
+			crtExitOwed = true;
+			nativeExitOwed = true;
 		}
 		nativeProgress = b.Progress.Finished;
 		isDefaultDomain = AppDomain.CurrentDomain.IsDefaultAppDomain();
@@ -92,25 +92,25 @@ internal partial class Module1
 	}
 
 	/// <summary>The default domain's start: the process's at-exit list.</summary>
-	internal static void bec()
+	internal static void InitializePerProcess()
 	{
 		_initatexit_m();
 	}
 
 	/// <summary>The default domain's uninitialisation, once the last domain has let the module go.</summary>
-	internal static unsafe void bet()
+	internal static unsafe void UninitializeDefaultDomain()
 	{
 		ExitCallback(null);
 	}
 
 	internal static unsafe void _exit_callback()
 	{
-		if (ahx != null)
+		if (__onexitbegin_m != null)
 		{
-			RunExitList(ahx, aib);
-			ahx = null;
-			aib = null;
-			ahy = 0ul;
+			RunExitList(__onexitbegin_m, __onexitend_m);
+			__onexitbegin_m = null;
+			__onexitend_m = null;
+			__exit_list_size = 0ul;
 		}
 	}
 
@@ -154,7 +154,7 @@ internal partial class Module1
 	/// a copy cut short by the room returns STRSAFE_E_INSUFFICIENT_BUFFER. A non-zero pcchNewDestLength is the address
 	/// that gets the copied length.
 	/// </summary>
-	internal static unsafe int apq(char* pszDest, ulong cchDest, ulong pcchNewDestLength, char* pszSrc, ulong cchToCopy)
+	internal static unsafe int StringCopyWorkerW(char* pszDest, ulong cchDest, ulong pcchNewDestLength, char* pszSrc, ulong cchToCopy)
 	{
 		ulong copied = 0ul;
 		while (copied + 1ul < cchDest && copied < cchToCopy && pszSrc[copied] != '\0')
@@ -171,18 +171,18 @@ internal partial class Module1
 	}
 
 	/// <summary>A large block: from operator new, as the small ones.</summary>
-	internal static unsafe void* apl(ulong size)
+	internal static unsafe void* AllocateLarge(ulong size)
 	{
 		return @new(size);
 	}
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern bool bdy();
+	internal static extern bool HasPerProcess();
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern bool bdz();
+	internal static extern bool HasNative();
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]

@@ -148,9 +148,9 @@ namespace Part001.Tests
             NoExitLock();
             Assert.False(Module1.TryEnterExitLock());
             Module1.InitializeExitLock();
-            object lockObject = Module1.bdg();
+            object lockObject = Module1.GetExitLockObject();
             Module1.InitializeExitLock();
-            Assert.Same(lockObject, Module1.bdg());
+            Assert.Same(lockObject, Module1.GetExitLockObject());
             Assert.Equal(2, Module1.exitLockRefCount);
             Module1.ReleaseExitLock();
             Assert.True(Module1.IsExitLockInitialized());
@@ -162,20 +162,20 @@ namespace Part001.Tests
         [Fact]
         public void FailedStartCleansUpAndReportsTheStep()
         {
-            Module1.aik = 0;
+            Module1.domainCount = 0;
             Module1.initialized = 0;
-            Module1.aij = true;
+            Module1.perProcessExitOwed = true;
             var support = default(b.LanguageSupport);
             Module1.ConstructLanguageSupport(&support);
             b.LanguageSupport* h = &support;
             var error = Assert.Throws<b.ModuleLoadException>(() => Module1.Initialize(h));
-            // Under Mono the native step stops the start: bdy, a native of the image, has no code here.
+            // Under Mono the native step stops the start: HasPerProcess, a native of the image, has no code here.
             Assert.Equal("The C++ module failed to load during native initialization.\n", error.Message);
             Assert.NotNull(error.InnerException);
             Assert.Equal(b.Progress.Started, Module1.nativeProgress);
-            Assert.Equal(0, Module1.aik);
+            Assert.Equal(0, Module1.domainCount);
             Assert.Equal(0, Module1.initialized);
-            Assert.False(Module1.aij);
+            Assert.False(Module1.perProcessExitOwed);
             Module1.DestructLanguageSupport(&support);
         }
 
@@ -184,16 +184,16 @@ namespace Part001.Tests
         {
             Module1.initialized = 1;
             Module1.uninitialized = 0;
-            Module1.aik = 2;
-            Module1.aij = true;
+            Module1.domainCount = 2;
+            Module1.perProcessExitOwed = true;
             Module1.DomainUnload(null, EventArgs.Empty);
             Module1.DomainUnload(null, EventArgs.Empty);
-            Assert.Equal(1, Module1.aik);
-            Assert.True(Module1.aij);
+            Assert.Equal(1, Module1.domainCount);
+            Assert.True(Module1.perProcessExitOwed);
             Module1.ResetUninitialized();
             Module1.DomainUnload(null, EventArgs.Empty);
-            Assert.Equal(0, Module1.aik);
-            Assert.False(Module1.aij);
+            Assert.Equal(0, Module1.domainCount);
+            Assert.False(Module1.perProcessExitOwed);
             Module1.ResetInitialized();
         }
     }
