@@ -997,7 +997,7 @@ internal partial class Module1
 
 	internal static unsafe void MoveRange(std.bx* h, tagSIZE* _First, tagSIZE* _Last, tagSIZE* _Dest)
 	{
-		apm(_First, _Last, _Dest, (std.cl*)h);
+		UninitializedMove(_First, _Last, _Dest, (std.cl*)h);
 	}
 
 	internal static unsafe tagSIZE* Allocate(std.cl* h, ulong _Count)
@@ -1192,7 +1192,7 @@ internal partial class Module1
 
 	internal static unsafe void DestroyRange(std.he* h, std.bu* _First, std.bu* _Last)
 	{
-		avv(_First, _Last, (std.hy*)h);
+		DestroyRange(_First, _Last, (std.hy*)h);
 	}
 
 	internal static unsafe std.hq* SetIterator(std.hq* h, std.hs* _Pnode, std.ht* _Plist)
@@ -1259,7 +1259,7 @@ internal partial class Module1
 
 	internal static void ThrowOutOfMemory()
 	{
-		aje(-2147024882);
+		AtlThrow(-2147024882);
 	}
 
 	internal static unsafe void FreeNode(std.hp* h, std.hn* _Pnode)
@@ -1518,7 +1518,7 @@ internal partial class Module1
 
 	internal static unsafe void MoveRange(std.je* h, lannedex.peripheral.input_device_dx8** _First, lannedex.peripheral.input_device_dx8** _Last, lannedex.peripheral.input_device_dx8** _Dest)
 	{
-		bcu(_First, _Last, _Dest, (std.jj*)h);
+		UninitializedMove(_First, _Last, _Dest, (std.jj*)h);
 	}
 
 	internal static unsafe lannedex.peripheral.input_device_dx8** Allocate(std.jj* h, ulong _Count)

@@ -186,15 +186,15 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe tagSIZE* apm(tagSIZE* first, tagSIZE* last, tagSIZE* destination, std.cl* allocator);
+	internal static extern unsafe tagSIZE* UninitializedMove(tagSIZE* first, tagSIZE* last, tagSIZE* destination, std.cl* allocator);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void avv(std.bu* first, std.bu* last, std.hy* allocator);
+	internal static extern unsafe void DestroyRange(std.bu* first, std.bu* last, std.hy* allocator);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe lannedex.peripheral.input_device_dx8** bcu(lannedex.peripheral.input_device_dx8** first, lannedex.peripheral.input_device_dx8** last, lannedex.peripheral.input_device_dx8** destination, std.jj* allocator);
+	internal static extern unsafe lannedex.peripheral.input_device_dx8** UninitializedMove(lannedex.peripheral.input_device_dx8** first, lannedex.peripheral.input_device_dx8** last, lannedex.peripheral.input_device_dx8** destination, std.jj* allocator);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -210,7 +210,7 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern void aje(int hr);
+	internal static extern void AtlThrow(int hr);
 
 	[DllImport("USER32.dll", EntryPoint = "CallWindowProcW", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
