@@ -101,132 +101,132 @@ internal partial class Module1
 	[DllImport("MSVCP140.dll", EntryPoint = "??1?$basic_iostream@DU?$char_traits@D@std@@@std@@UEAA@XZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void DestroyIostream(std.cb* stream);
+	internal static extern unsafe void DestroyIostream(std.iostream* stream);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "??6?$basic_ostream@DU?$char_traits@D@std@@@std@@QEAAAEAV01@I@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.cc* OstreamWrite(std.cc* stream, uint value);
+	internal static extern unsafe std.ostream* OstreamWrite(std.ostream* stream, uint value);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "??1?$basic_streambuf@DU?$char_traits@D@std@@@std@@UEAA@XZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void DestroyStreambuf(std.ce* buffer);
+	internal static extern unsafe void DestroyStreambuf(std.streambuf* buffer);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "??1?$basic_ios@DU?$char_traits@D@std@@@std@@UEAA@XZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void DestroyBasicIos(std.cf* ios);
+	internal static extern unsafe void DestroyBasicIos(std.ios* ios);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "??0?$basic_iostream@DU?$char_traits@D@std@@@std@@QEAA@PEAV?$basic_streambuf@DU?$char_traits@D@std@@@1@@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.cb* ConstructIostream(std.cb* stream, std.ce* buffer, int isStd);
+	internal static extern unsafe std.iostream* ConstructIostream(std.iostream* stream, std.streambuf* buffer, int isStd);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?eback@?$basic_streambuf@DU?$char_traits@D@std@@@std@@IEBAPEADXZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe sbyte* StreambufEback(std.ce* buffer);
+	internal static extern unsafe sbyte* StreambufEback(std.streambuf* buffer);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?setp@?$basic_streambuf@DU?$char_traits@D@std@@@std@@IEAAXPEAD00@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void StreambufSetp(std.ce* buffer, sbyte* first, sbyte* next, sbyte* last);
+	internal static extern unsafe void StreambufSetp(std.streambuf* buffer, sbyte* first, sbyte* next, sbyte* last);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?gptr@?$basic_streambuf@DU?$char_traits@D@std@@@std@@IEBAPEADXZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe sbyte* StreambufGptr(std.ce* buffer);
+	internal static extern unsafe sbyte* StreambufGptr(std.streambuf* buffer);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?setg@?$basic_streambuf@DU?$char_traits@D@std@@@std@@IEAAXPEAD00@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void StreambufSetg(std.ce* buffer, sbyte* first, sbyte* next, sbyte* last);
+	internal static extern unsafe void StreambufSetg(std.streambuf* buffer, sbyte* first, sbyte* next, sbyte* last);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?pbump@?$basic_streambuf@DU?$char_traits@D@std@@@std@@IEAAXH@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void StreambufPbump(std.ce* buffer, int offset);
+	internal static extern unsafe void StreambufPbump(std.streambuf* buffer, int offset);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?egptr@?$basic_streambuf@DU?$char_traits@D@std@@@std@@IEBAPEADXZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe sbyte* StreambufEgptr(std.ce* buffer);
+	internal static extern unsafe sbyte* StreambufEgptr(std.streambuf* buffer);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?pbase@?$basic_streambuf@DU?$char_traits@D@std@@@std@@IEBAPEADXZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe sbyte* StreambufPbase(std.ce* buffer);
+	internal static extern unsafe sbyte* StreambufPbase(std.streambuf* buffer);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?pptr@?$basic_streambuf@DU?$char_traits@D@std@@@std@@IEBAPEADXZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe sbyte* StreambufPptr(std.ce* buffer);
+	internal static extern unsafe sbyte* StreambufPptr(std.streambuf* buffer);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?epptr@?$basic_streambuf@DU?$char_traits@D@std@@@std@@IEBAPEADXZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe sbyte* StreambufEpptr(std.ce* buffer);
+	internal static extern unsafe sbyte* StreambufEpptr(std.streambuf* buffer);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "??0?$basic_ios@DU?$char_traits@D@std@@@std@@IEAA@XZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.cf* ConstructBasicIos(std.cf* ios);
+	internal static extern unsafe std.ios* ConstructBasicIos(std.ios* ios);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?fill@?$basic_ios@DU?$char_traits@D@std@@@std@@QEBADXZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe sbyte BasicIosFill(std.cf* ios);
+	internal static extern unsafe sbyte BasicIosFill(std.ios* ios);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?rdbuf@?$basic_ios@DU?$char_traits@D@std@@@std@@QEBAPEAV?$basic_streambuf@DU?$char_traits@D@std@@@2@XZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.ce* BasicIosRdbuf(std.cf* ios);
+	internal static extern unsafe std.streambuf* BasicIosRdbuf(std.ios* ios);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?setstate@?$basic_ios@DU?$char_traits@D@std@@@std@@QEAAXH_N@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void BasicIosSetstate(std.cf* ios, int state, [MarshalAs(UnmanagedType.U1)] bool reraise);
+	internal static extern unsafe void BasicIosSetstate(std.ios* ios, int state, [MarshalAs(UnmanagedType.U1)] bool reraise);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?flush@?$basic_ostream@DU?$char_traits@D@std@@@std@@QEAAAEAV12@XZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.cc* OstreamFlush(std.cc* stream);
+	internal static extern unsafe std.ostream* OstreamFlush(std.ostream* stream);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?_Osfx@?$basic_ostream@DU?$char_traits@D@std@@@std@@QEAAXXZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void OstreamOsfx(std.cc* stream);
+	internal static extern unsafe void OstreamOsfx(std.ostream* stream);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?setp@?$basic_streambuf@DU?$char_traits@D@std@@@std@@IEAAXPEAD0@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void StreambufSetp(std.ce* buffer, sbyte* first, sbyte* last);
+	internal static extern unsafe void StreambufSetp(std.streambuf* buffer, sbyte* first, sbyte* last);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?_Gndec@?$basic_streambuf@DU?$char_traits@D@std@@@std@@IEAAPEADXZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe sbyte* StreambufGndec(std.ce* buffer);
+	internal static extern unsafe sbyte* StreambufGndec(std.streambuf* buffer);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "??0?$basic_streambuf@DU?$char_traits@D@std@@@std@@IEAA@XZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.ce* ConstructStreambuf(std.ce* buffer);
+	internal static extern unsafe std.streambuf* ConstructStreambuf(std.streambuf* buffer);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?tie@?$basic_ios@DU?$char_traits@D@std@@@std@@QEBAPEAV?$basic_ostream@DU?$char_traits@D@std@@@2@XZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.cc* BasicIosTie(std.cf* ios);
+	internal static extern unsafe std.ostream* BasicIosTie(std.ios* ios);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?sputc@?$basic_streambuf@DU?$char_traits@D@std@@@std@@QEAAHD@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe int StreambufSputc(std.ce* buffer, sbyte ch);
+	internal static extern unsafe int StreambufSputc(std.streambuf* buffer, sbyte ch);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?sputn@?$basic_streambuf@DU?$char_traits@D@std@@@std@@QEAA_JPEBD_J@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe long StreambufSputn(std.ce* buffer, sbyte* data, long count);
+	internal static extern unsafe long StreambufSputn(std.streambuf* buffer, sbyte* data, long count);
 
 	[DllImport("ucrtbase.dll", EntryPoint = "malloc", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -488,12 +488,12 @@ internal partial class Module1
 	[DllImport("MSVCP140.dll", EntryPoint = "??1?$basic_ostream@DU?$char_traits@D@std@@@std@@UEAA@XZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void DestroyOstream(std.cc* stream);
+	internal static extern unsafe void DestroyOstream(std.ostream* stream);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "??0?$basic_ostream@DU?$char_traits@D@std@@@std@@QEAA@PEAV?$basic_streambuf@DU?$char_traits@D@std@@@1@_N@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.cc* ConstructOstream(std.cc* stream, std.ce* buffer, [MarshalAs(UnmanagedType.U1)] bool isStd, int virtualBase);
+	internal static extern unsafe std.ostream* ConstructOstream(std.ostream* stream, std.streambuf* buffer, [MarshalAs(UnmanagedType.U1)] bool isStd, int virtualBase);
 
 	[DllImport("ucrtbase.dll", EntryPoint = "fread", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -615,27 +615,27 @@ internal partial class Module1
 	[DllImport("MSVCP140.dll", EntryPoint = "??1?$basic_istream@DU?$char_traits@D@std@@@std@@UEAA@XZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void DestroyIstream(std.cd* stream);
+	internal static extern unsafe void DestroyIstream(std.istream* stream);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "??6?$basic_ostream@DU?$char_traits@D@std@@@std@@QEAAAEAV01@H@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.cc* OstreamWrite(std.cc* stream, int value);
+	internal static extern unsafe std.ostream* OstreamWrite(std.ostream* stream, int value);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?seekg@?$basic_istream@DU?$char_traits@D@std@@@std@@QEAAAEAV12@_JH@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.cd* IstreamSeekg(std.cd* stream, long offset, int direction);
+	internal static extern unsafe std.istream* IstreamSeekg(std.istream* stream, long offset, int direction);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?read@?$basic_istream@DU?$char_traits@D@std@@@std@@QEAAAEAV12@PEAD_J@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.cd* IstreamRead(std.cd* stream, sbyte* buffer, long count);
+	internal static extern unsafe std.istream* IstreamRead(std.istream* stream, sbyte* buffer, long count);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "??0?$basic_istream@DU?$char_traits@D@std@@@std@@QEAA@PEAV?$basic_streambuf@DU?$char_traits@D@std@@@1@_N@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.cd* ConstructIstream(std.cd* stream, std.ce* buffer, [MarshalAs(UnmanagedType.U1)] bool isStd, int virtualBase);
+	internal static extern unsafe std.istream* ConstructIstream(std.istream* stream, std.streambuf* buffer, [MarshalAs(UnmanagedType.U1)] bool isStd, int virtualBase);
 
 	[DllImport("KERNEL32.dll", EntryPoint = "GetProcessHeap", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -973,7 +973,7 @@ internal partial class Module1
 		return 9223372036854775807ul;
 	}
 
-	internal static unsafe void DestroyRange(std.bx* h, tagSIZE* _First, tagSIZE* _Last)
+	internal static unsafe void DestroyRange(std.tagSIZE_vector* h, tagSIZE* _First, tagSIZE* _Last)
 	{
 	}
 
@@ -995,12 +995,12 @@ internal partial class Module1
 		return flags;
 	}
 
-	internal static unsafe void MoveRange(std.bx* h, tagSIZE* _First, tagSIZE* _Last, tagSIZE* _Dest)
+	internal static unsafe void MoveRange(std.tagSIZE_vector* h, tagSIZE* _First, tagSIZE* _Last, tagSIZE* _Dest)
 	{
-		UninitializedMove(_First, _Last, _Dest, (std.cl*)h);
+		UninitializedMove(_First, _Last, _Dest, (std.tagSIZE_allocator*)h);
 	}
 
-	internal static unsafe tagSIZE* Allocate(std.cl* h, ulong _Count)
+	internal static unsafe tagSIZE* Allocate(std.tagSIZE_allocator* h, ulong _Count)
 	{
 		ulong size = _Count * 8ul;
 		if (2305843009213693951ul < _Count)
@@ -1028,7 +1028,7 @@ internal partial class Module1
 		return 9223372036854775806ul;
 	}
 
-	internal static unsafe char* Allocate(std.cm* h, ulong _Count)
+	internal static unsafe char* Allocate(std.wchar_allocator* h, ulong _Count)
 	{
 		ulong size = _Count * 2ul;
 		if (9223372036854775807ul < _Count)
@@ -1167,7 +1167,7 @@ internal partial class Module1
 		return 9223372036854775806ul;
 	}
 
-	internal static unsafe ushort* Allocate(std.hv* h, ulong _Count)
+	internal static unsafe ushort* Allocate(std.ushort_allocator* h, ulong _Count)
 	{
 		ulong size = _Count * 2ul;
 		if (9223372036854775807ul < _Count)
@@ -1462,7 +1462,7 @@ internal partial class Module1
 		return GetDx8Device(h, tp, no);
 	}
 
-	internal static unsafe void Clear(std.je* h)
+	internal static unsafe void Clear(std.input_device_vector* h)
 	{
 		bby(h);
 	}
@@ -1472,7 +1472,7 @@ internal partial class Module1
 		Deallocate((std.jk*)h, *(std.jg**)h);
 	}
 
-	internal static unsafe void DestroyRange(std.je* h, lannedex.peripheral.input_device_dx8** _First, lannedex.peripheral.input_device_dx8** _Last)
+	internal static unsafe void DestroyRange(std.input_device_vector* h, lannedex.peripheral.input_device_dx8** _First, lannedex.peripheral.input_device_dx8** _Last)
 	{
 	}
 
@@ -1482,7 +1482,7 @@ internal partial class Module1
 		return h;
 	}
 
-	internal static unsafe std.iz* SetIterator(std.iz* h, lannedex.peripheral.input_device_dx8** _Parg, std._Container_base0* _Pvector)
+	internal static unsafe std.input_device_vector_iterator* SetIterator(std.input_device_vector_iterator* h, lannedex.peripheral.input_device_dx8** _Parg, std._Container_base0* _Pvector)
 	{
 		*(lannedex.peripheral.input_device_dx8***)h = _Parg;
 		return h;
@@ -1516,12 +1516,12 @@ internal partial class Module1
 		delete(_Ptr, 48ul);
 	}
 
-	internal static unsafe void MoveRange(std.je* h, lannedex.peripheral.input_device_dx8** _First, lannedex.peripheral.input_device_dx8** _Last, lannedex.peripheral.input_device_dx8** _Dest)
+	internal static unsafe void MoveRange(std.input_device_vector* h, lannedex.peripheral.input_device_dx8** _First, lannedex.peripheral.input_device_dx8** _Last, lannedex.peripheral.input_device_dx8** _Dest)
 	{
-		UninitializedMove(_First, _Last, _Dest, (std.jj*)h);
+		UninitializedMove(_First, _Last, _Dest, (std.input_device_allocator*)h);
 	}
 
-	internal static unsafe lannedex.peripheral.input_device_dx8** Allocate(std.jj* h, ulong _Count)
+	internal static unsafe lannedex.peripheral.input_device_dx8** Allocate(std.input_device_allocator* h, ulong _Count)
 	{
 		ulong size = _Count * 8ul;
 		if (2305843009213693951ul < _Count)

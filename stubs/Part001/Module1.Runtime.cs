@@ -186,7 +186,7 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe tagSIZE* UninitializedMove(tagSIZE* first, tagSIZE* last, tagSIZE* destination, std.cl* allocator);
+	internal static extern unsafe tagSIZE* UninitializedMove(tagSIZE* first, tagSIZE* last, tagSIZE* destination, std.tagSIZE_allocator* allocator);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -194,11 +194,11 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe lannedex.peripheral.input_device_dx8** UninitializedMove(lannedex.peripheral.input_device_dx8** first, lannedex.peripheral.input_device_dx8** last, lannedex.peripheral.input_device_dx8** destination, std.jj* allocator);
+	internal static extern unsafe lannedex.peripheral.input_device_dx8** UninitializedMove(lannedex.peripheral.input_device_dx8** first, lannedex.peripheral.input_device_dx8** last, lannedex.peripheral.input_device_dx8** destination, std.input_device_allocator* allocator);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void bby(std.je* vector);
+	internal static extern unsafe void bby(std.input_device_vector* vector);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]

@@ -18,27 +18,27 @@ namespace std
 	{
 	}
 
-	internal struct bx
+	internal struct tagSIZE_vector
 	{
 	}
 
-	internal struct cb
+	internal struct iostream
 	{
 	}
 
-	internal struct cc
+	internal struct ostream
 	{
 	}
 
-	internal struct cd
+	internal struct istream
 	{
 	}
 
-	internal struct ce
+	internal struct streambuf
 	{
 	}
 
-	internal struct cf
+	internal struct ios
 	{
 	}
 
@@ -64,11 +64,11 @@ namespace std
 		}
 	}
 
-	internal struct cl
+	internal struct tagSIZE_allocator
 	{
 	}
 
-	internal struct cm
+	internal struct wchar_allocator
 	{
 	}
 
@@ -151,7 +151,7 @@ namespace std
 	{
 	}
 
-	internal struct hv
+	internal struct ushort_allocator
 	{
 	}
 
@@ -179,7 +179,7 @@ namespace std
 	{
 	}
 
-	internal struct iz
+	internal struct input_device_vector_iterator
 	{
 	}
 
@@ -187,7 +187,7 @@ namespace std
 	{
 	}
 
-	internal struct je
+	internal struct input_device_vector
 	{
 	}
 
@@ -207,7 +207,7 @@ namespace std
 	{
 	}
 
-	internal struct jj
+	internal struct input_device_allocator
 	{
 	}
 

@@ -42,7 +42,7 @@ namespace Part001.Tests
                 Assert.Equal(0, Module1.StringCchCopyW(text, 8ul, source));
             }
             Assert.Equal("tiers", new string(text));
-            Assert.True(Module1.Allocate((std.cm*)null, 0ul) == null);
+            Assert.True(Module1.Allocate((std.wchar_allocator*)null, 0ul) == null);
 
             NoExitLock();
             Assert.True(Module1.InitializeExitLock());
@@ -139,7 +139,7 @@ namespace Part001.Tests
 
             // A count whose size would wrap round to 0 asks for the largest block instead of returning none.
             Assert.True(Module1.Allocate((std.hz*)null, 0ul) == null);
-            Assert.ThrowsAny<Exception>(() => { Module1.Allocate((std.cl*)null, 1ul << 61); });
+            Assert.ThrowsAny<Exception>(() => { Module1.Allocate((std.tagSIZE_allocator*)null, 1ul << 61); });
         }
 
         [Fact]
