@@ -27,10 +27,10 @@ internal partial class Module1
 	internal static int uninitialized;
 
 	[FixedAddressValueType]
-	internal static b.Progress nativeProgress;
+	internal static CrtImplementationDetails.Progress nativeProgress;
 
 	[FixedAddressValueType]
-	internal static b.Progress perAppDomainProgress;
+	internal static CrtImplementationDetails.Progress perAppDomainProgress;
 
 	[FixedAddressValueType]
 	internal static int initialized;
@@ -39,10 +39,10 @@ internal partial class Module1
 	internal static bool isDefaultDomain;
 
 	[FixedAddressValueType]
-	internal static b.Progress vtablesProgress;
+	internal static CrtImplementationDetails.Progress vtablesProgress;
 
 	[FixedAddressValueType]
-	internal static b.Progress perProcessProgress;
+	internal static CrtImplementationDetails.Progress perProcessProgress;
 
 	[DllImport("KERNEL32.dll", EntryPoint = "DecodePointer")]
 	[SuppressUnmanagedCodeSecurity]
@@ -1690,22 +1690,22 @@ internal partial class Module1
 
 	internal static void ThrowNestedModuleLoadException(Exception innerException, Exception nestedException)
 	{
-		throw new b.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
+		throw new CrtImplementationDetails.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
 	}
 
 	internal static void ThrowModuleLoadException(string errorMessage)
 	{
-		throw new b.ModuleLoadException(errorMessage);
+		throw new CrtImplementationDetails.ModuleLoadException(errorMessage);
 	}
 
 	internal static void ThrowModuleLoadException(string errorMessage, Exception innerException)
 	{
-		throw new b.ModuleLoadException(errorMessage, innerException);
+		throw new CrtImplementationDetails.ModuleLoadException(errorMessage, innerException);
 	}
 
 	internal static void RegisterModuleUninitializer(EventHandler handler)
 	{
-		b.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
+		CrtImplementationDetails.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
 	}
 
 	internal static bool __scrt_is_safe_for_managed_code()
@@ -1748,36 +1748,36 @@ internal partial class Module1
 
 	internal static void ResetVtablesProgress()
 	{
-		vtablesProgress = b.Progress.NotStarted;
+		vtablesProgress = CrtImplementationDetails.Progress.NotStarted;
 	}
 
 	internal static void ResetNativeProgress()
 	{
-		nativeProgress = b.Progress.NotStarted;
+		nativeProgress = CrtImplementationDetails.Progress.NotStarted;
 	}
 
 	internal static void ResetPerProcessProgress()
 	{
-		perProcessProgress = b.Progress.NotStarted;
+		perProcessProgress = CrtImplementationDetails.Progress.NotStarted;
 	}
 
 	internal static void ResetPerAppDomainProgress()
 	{
-		perAppDomainProgress = b.Progress.NotStarted;
+		perAppDomainProgress = CrtImplementationDetails.Progress.NotStarted;
 	}
 
 	[SecuritySafeCritical]
-	internal static unsafe void InitializeDefaultAppDomain(b.LanguageSupport* h)
+	internal static unsafe void InitializeDefaultAppDomain(CrtImplementationDetails.LanguageSupport* h)
 	{
-		SetHandleTarget((jm*)h, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+		SetHandleTarget((gcroot*)h, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
 		InitializePerProcess();
 	}
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal static unsafe void InitializeUninitializer(b.LanguageSupport* h)
+	internal static unsafe void InitializeUninitializer(CrtImplementationDetails.LanguageSupport* h)
 	{
-		SetHandleTarget((jm*)h, "The C++ module failed to load during registration for the unload events.\n");
+		SetHandleTarget((gcroot*)h, "The C++ module failed to load during registration for the unload events.\n");
 		RegisterModuleUninitializer(new EventHandler(DomainUnload));
 	}
 
@@ -1821,7 +1821,7 @@ internal partial class Module1
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal static unsafe void Cleanup(b.LanguageSupport* h, Exception innerException)
+	internal static unsafe void Cleanup(CrtImplementationDetails.LanguageSupport* h, Exception innerException)
 	{
 		try
 		{
@@ -1843,28 +1843,28 @@ internal partial class Module1
 	}
 
 	[SecurityCritical]
-	internal static unsafe b.LanguageSupport* ConstructLanguageSupport(b.LanguageSupport* h)
+	internal static unsafe CrtImplementationDetails.LanguageSupport* ConstructLanguageSupport(CrtImplementationDetails.LanguageSupport* h)
 	{
-		AllocHandle((jm*)h);
+		AllocHandle((gcroot*)h);
 		return h;
 	}
 
 	[SecurityCritical]
-	internal static unsafe void DestructLanguageSupport(b.LanguageSupport* h)
+	internal static unsafe void DestructLanguageSupport(CrtImplementationDetails.LanguageSupport* h)
 	{
-		FreeHandle((jm*)h);
+		FreeHandle((gcroot*)h);
 	}
 
 	[SecurityCritical]
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
 	[DebuggerStepThrough]
-	internal static unsafe void Initialize(b.LanguageSupport* h)
+	internal static unsafe void Initialize(CrtImplementationDetails.LanguageSupport* h)
 	{
 		bool referenceAdded = false;
 		RuntimeHelpers.PrepareConstrainedRegions();
 		try
 		{
-			SetHandleTarget((jm*)h, "The C++ module failed to load.\n");
+			SetHandleTarget((gcroot*)h, "The C++ module failed to load.\n");
 			RuntimeHelpers.PrepareConstrainedRegions();
 			try
 			{
@@ -1882,7 +1882,7 @@ internal partial class Module1
 			{
 				Cleanup(h, exception);
 			}
-			ThrowModuleLoadException(GetHandleTarget((jm*)h), exception);
+			ThrowModuleLoadException(GetHandleTarget((gcroot*)h), exception);
 		}
 		catch
 		{
@@ -1890,12 +1890,12 @@ internal partial class Module1
 			{
 				Cleanup(h, null);
 			}
-			ThrowModuleLoadException(GetHandleTarget((jm*)h), (Exception)null);
+			ThrowModuleLoadException(GetHandleTarget((gcroot*)h), (Exception)null);
 		}
 	}
 
 	[SecuritySafeCritical]
-	internal static unsafe string GetHandleTarget(jm* h)
+	internal static unsafe string GetHandleTarget(gcroot* h)
 	{
 		IntPtr pointer = new IntPtr(*(long*)h);
 		GCHandle handle = (GCHandle)pointer;
@@ -1904,7 +1904,7 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static unsafe jm* SetHandleTarget(jm* h, string t)
+	internal static unsafe gcroot* SetHandleTarget(gcroot* h, string t)
 	{
 		IntPtr pointer = new IntPtr(*(long*)h);
 		GCHandle handle = (GCHandle)pointer;
@@ -1914,7 +1914,7 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static unsafe void FreeHandle(jm* h)
+	internal static unsafe void FreeHandle(gcroot* h)
 	{
 		IntPtr pointer = new IntPtr(*(long*)h);
 		GCHandle handle = (GCHandle)pointer;
@@ -1924,7 +1924,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecuritySafeCritical]
-	internal static unsafe jm* AllocHandle(jm* h)
+	internal static unsafe gcroot* AllocHandle(gcroot* h)
 	{
 		IntPtr pointer = (IntPtr)GCHandle.Alloc(null);
 		*(long*)h = (long)pointer;
@@ -1934,7 +1934,7 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal static ModuleHandle GetThisModuleHandle()
 	{
-		return typeof(b.ThisModule).Module.ModuleHandle;
+		return typeof(CrtImplementationDetails.ThisModule).Module.ModuleHandle;
 	}
 
 	[DebuggerStepThrough]

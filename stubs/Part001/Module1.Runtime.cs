@@ -61,10 +61,10 @@ internal partial class Module1
 	/// The module's start: the native part's, the default domain's (the process's at-exit list), this domain's
 	/// (its at-exit list), then the registration for the unload; each step first names itself as the failure to report.
 	/// </summary>
-	internal static unsafe void InitializeModule(b.LanguageSupport* h)
+	internal static unsafe void InitializeModule(CrtImplementationDetails.LanguageSupport* h)
 	{
-		SetHandleTarget((jm*)h, "The C++ module failed to load during native initialization.\n");
-		nativeProgress = b.Progress.Started;
+		SetHandleTarget((gcroot*)h, "The C++ module failed to load during native initialization.\n");
+		nativeProgress = CrtImplementationDetails.Progress.Started;
 		if (NeedsNativeInitialization())
 		{
 			__scrt_current_native_startup_state = __scrt_native_startup_state.initializing;
@@ -75,18 +75,18 @@ internal partial class Module1
 			crtExitOwed = true;
 			nativeExitOwed = true;
 		}
-		nativeProgress = b.Progress.Finished;
+		nativeProgress = CrtImplementationDetails.Progress.Finished;
 		isDefaultDomain = AppDomain.CurrentDomain.IsDefaultAppDomain();
 		if (isDefaultDomain)
 		{
-			perProcessProgress = b.Progress.Started;
+			perProcessProgress = CrtImplementationDetails.Progress.Started;
 			InitializeDefaultAppDomain(h);
-			perProcessProgress = b.Progress.Finished;
+			perProcessProgress = CrtImplementationDetails.Progress.Finished;
 		}
-		SetHandleTarget((jm*)h, "The C++ module failed to load during appdomain initialization.\n");
-		perAppDomainProgress = b.Progress.Started;
+		SetHandleTarget((gcroot*)h, "The C++ module failed to load during appdomain initialization.\n");
+		perAppDomainProgress = CrtImplementationDetails.Progress.Started;
 		_initatexit_app_domain();
-		perAppDomainProgress = b.Progress.Finished;
+		perAppDomainProgress = CrtImplementationDetails.Progress.Finished;
 		initialized = 1;
 		InitializeUninitializer(h);
 	}

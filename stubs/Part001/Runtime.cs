@@ -1,13 +1,13 @@
 // Stand-in: the managed C++ runtime types that Module1 uses (module start progress, the language support object,
 // the module's load exceptions and the unload handler list), written from Module1's calls, plus the handle
-// holder jm and the native startup state.
+// holder gcroot and the native startup state.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 /// <summary>A managed handle held in native memory: its first 8 bytes are a GCHandle.</summary>
 [StructLayout(LayoutKind.Sequential, Size = 8)]
-internal struct jm
+internal struct gcroot
 {
 }
 
@@ -18,7 +18,7 @@ internal enum __scrt_native_startup_state
 	initialized
 }
 
-namespace b
+namespace CrtImplementationDetails
 {
 	internal enum Progress
 	{
@@ -27,7 +27,7 @@ namespace b
 		Finished
 	}
 
-	/// <summary>The module start's state: a handle (jm) to the message that a failure reports.</summary>
+	/// <summary>The module start's state: a handle (gcroot) to the message that a failure reports.</summary>
 	[StructLayout(LayoutKind.Sequential, Size = 8)]
 	internal struct LanguageSupport
 	{

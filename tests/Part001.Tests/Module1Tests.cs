@@ -49,10 +49,10 @@ namespace Part001.Tests
             Assert.True(Module1.TryEnterExitLock() && Module1.TryExitExitLock());
             Module1.ReleaseExitLock();
 
-            var support = default(b.LanguageSupport);
+            var support = default(CrtImplementationDetails.LanguageSupport);
             Module1.ConstructLanguageSupport(&support);
-            Module1.SetHandleTarget((jm*)&support, "message");
-            Assert.Equal("message", Module1.GetHandleTarget((jm*)&support));
+            Module1.SetHandleTarget((gcroot*)&support, "message");
+            Assert.Equal("message", Module1.GetHandleTarget((gcroot*)&support));
             Module1.DestructLanguageSupport(&support);
             Assert.Equal(0L, *(long*)&support);
 
@@ -165,14 +165,14 @@ namespace Part001.Tests
             Module1.domainCount = 0;
             Module1.initialized = 0;
             Module1.perProcessExitOwed = true;
-            var support = default(b.LanguageSupport);
+            var support = default(CrtImplementationDetails.LanguageSupport);
             Module1.ConstructLanguageSupport(&support);
-            b.LanguageSupport* h = &support;
-            var error = Assert.Throws<b.ModuleLoadException>(() => Module1.Initialize(h));
+            CrtImplementationDetails.LanguageSupport* h = &support;
+            var error = Assert.Throws<CrtImplementationDetails.ModuleLoadException>(() => Module1.Initialize(h));
             // Under Mono the native step stops the start: HasPerProcess, a native of the image, has no code here.
             Assert.Equal("The C++ module failed to load during native initialization.\n", error.Message);
             Assert.NotNull(error.InnerException);
-            Assert.Equal(b.Progress.Started, Module1.nativeProgress);
+            Assert.Equal(CrtImplementationDetails.Progress.Started, Module1.nativeProgress);
             Assert.Equal(0, Module1.domainCount);
             Assert.Equal(0, Module1.initialized);
             Assert.False(Module1.perProcessExitOwed);
