@@ -1904,11 +1904,11 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static unsafe gcroot* SetHandleTarget(gcroot* h, string t)
+	internal static unsafe gcroot* SetHandleTarget(gcroot* h, string target)
 	{
 		IntPtr pointer = new IntPtr(*(long*)h);
 		GCHandle handle = (GCHandle)pointer;
-		handle.Target = t;
+		handle.Target = target;
 		return h;
 	}
 
