@@ -1560,7 +1560,7 @@ internal partial class Module1
 		if (exitLockHandle != null)
 		{
 			IntPtr handle = new IntPtr(exitLockHandle);
-			return (ValueType)GCHandle.FromIntPtr(handle);
+			return GCHandle.FromIntPtr(handle);
 		}
 		return null;
 	}
@@ -1666,7 +1666,7 @@ internal partial class Module1
 		if (InitializeExitLock())
 		{
 			IntPtr block = Marshal.AllocHGlobal(256);
-			__onexitbegin_m = (delegate*<void>*)EncodePointer(block.ToPointer());
+			__onexitbegin_m = EncodePointer(block.ToPointer());
 			__onexitend_m = __onexitbegin_m;
 			__exit_list_size = 32ul;
 			result = 1;
@@ -1890,7 +1890,7 @@ internal partial class Module1
 			{
 				Cleanup(h, null);
 			}
-			ThrowModuleLoadException(GetHandleTarget((gcroot*)h), (Exception)null);
+			ThrowModuleLoadException(GetHandleTarget((gcroot*)h), null);
 		}
 	}
 
