@@ -23,7 +23,7 @@ namespace Part001.Tests
         }
 
         [Fact]
-        public void ModuleJobAnswersForAMachine()
+        public void ModuleAnswersForAMachine()
         {
             Machine(16000, 4000, 8000, false);
             Assert.Equal(0u, Module1.GetSystemMemoryTier());
