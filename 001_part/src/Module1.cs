@@ -1464,7 +1464,7 @@ internal partial class Module1
 
 	internal static unsafe void Clear(std.input_device_vector* h)
 	{
-		bby(h);
+		ClearVector(h);
 	}
 
 	internal static unsafe void FreeHead(std.ji* h)
