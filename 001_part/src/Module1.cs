@@ -27,10 +27,10 @@ internal partial class Module1
 	internal static int uninitialized;
 
 	[FixedAddressValueType]
-	internal static b.Progress nativeProgress;
+	internal static CrtImplementationDetails.Progress nativeProgress;
 
 	[FixedAddressValueType]
-	internal static b.Progress perAppDomainProgress;
+	internal static CrtImplementationDetails.Progress perAppDomainProgress;
 
 	[FixedAddressValueType]
 	internal static int initialized;
@@ -39,10 +39,10 @@ internal partial class Module1
 	internal static bool isDefaultDomain;
 
 	[FixedAddressValueType]
-	internal static b.Progress vtablesProgress;
+	internal static CrtImplementationDetails.Progress vtablesProgress;
 
 	[FixedAddressValueType]
-	internal static b.Progress perProcessProgress;
+	internal static CrtImplementationDetails.Progress perProcessProgress;
 
 	[DllImport("KERNEL32.dll", EntryPoint = "DecodePointer")]
 	[SuppressUnmanagedCodeSecurity]
@@ -101,132 +101,132 @@ internal partial class Module1
 	[DllImport("MSVCP140.dll", EntryPoint = "??1?$basic_iostream@DU?$char_traits@D@std@@@std@@UEAA@XZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void DestroyIostream(std.cb* stream);
+	internal static extern unsafe void DestroyIostream(std.iostream* stream);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "??6?$basic_ostream@DU?$char_traits@D@std@@@std@@QEAAAEAV01@I@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.cc* OstreamWrite(std.cc* stream, uint value);
+	internal static extern unsafe std.ostream* OstreamWrite(std.ostream* stream, uint value);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "??1?$basic_streambuf@DU?$char_traits@D@std@@@std@@UEAA@XZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void DestroyStreambuf(std.ce* buffer);
+	internal static extern unsafe void DestroyStreambuf(std.streambuf* buffer);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "??1?$basic_ios@DU?$char_traits@D@std@@@std@@UEAA@XZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void DestroyBasicIos(std.cf* ios);
+	internal static extern unsafe void DestroyBasicIos(std.ios* ios);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "??0?$basic_iostream@DU?$char_traits@D@std@@@std@@QEAA@PEAV?$basic_streambuf@DU?$char_traits@D@std@@@1@@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.cb* ConstructIostream(std.cb* stream, std.ce* buffer, int isStd);
+	internal static extern unsafe std.iostream* ConstructIostream(std.iostream* stream, std.streambuf* buffer, int isStd);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?eback@?$basic_streambuf@DU?$char_traits@D@std@@@std@@IEBAPEADXZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe sbyte* StreambufEback(std.ce* buffer);
+	internal static extern unsafe sbyte* StreambufEback(std.streambuf* buffer);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?setp@?$basic_streambuf@DU?$char_traits@D@std@@@std@@IEAAXPEAD00@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void StreambufSetp(std.ce* buffer, sbyte* first, sbyte* next, sbyte* last);
+	internal static extern unsafe void StreambufSetp(std.streambuf* buffer, sbyte* first, sbyte* next, sbyte* last);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?gptr@?$basic_streambuf@DU?$char_traits@D@std@@@std@@IEBAPEADXZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe sbyte* StreambufGptr(std.ce* buffer);
+	internal static extern unsafe sbyte* StreambufGptr(std.streambuf* buffer);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?setg@?$basic_streambuf@DU?$char_traits@D@std@@@std@@IEAAXPEAD00@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void StreambufSetg(std.ce* buffer, sbyte* first, sbyte* next, sbyte* last);
+	internal static extern unsafe void StreambufSetg(std.streambuf* buffer, sbyte* first, sbyte* next, sbyte* last);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?pbump@?$basic_streambuf@DU?$char_traits@D@std@@@std@@IEAAXH@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void StreambufPbump(std.ce* buffer, int offset);
+	internal static extern unsafe void StreambufPbump(std.streambuf* buffer, int offset);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?egptr@?$basic_streambuf@DU?$char_traits@D@std@@@std@@IEBAPEADXZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe sbyte* StreambufEgptr(std.ce* buffer);
+	internal static extern unsafe sbyte* StreambufEgptr(std.streambuf* buffer);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?pbase@?$basic_streambuf@DU?$char_traits@D@std@@@std@@IEBAPEADXZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe sbyte* StreambufPbase(std.ce* buffer);
+	internal static extern unsafe sbyte* StreambufPbase(std.streambuf* buffer);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?pptr@?$basic_streambuf@DU?$char_traits@D@std@@@std@@IEBAPEADXZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe sbyte* StreambufPptr(std.ce* buffer);
+	internal static extern unsafe sbyte* StreambufPptr(std.streambuf* buffer);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?epptr@?$basic_streambuf@DU?$char_traits@D@std@@@std@@IEBAPEADXZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe sbyte* StreambufEpptr(std.ce* buffer);
+	internal static extern unsafe sbyte* StreambufEpptr(std.streambuf* buffer);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "??0?$basic_ios@DU?$char_traits@D@std@@@std@@IEAA@XZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.cf* ConstructBasicIos(std.cf* ios);
+	internal static extern unsafe std.ios* ConstructBasicIos(std.ios* ios);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?fill@?$basic_ios@DU?$char_traits@D@std@@@std@@QEBADXZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe sbyte BasicIosFill(std.cf* ios);
+	internal static extern unsafe sbyte BasicIosFill(std.ios* ios);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?rdbuf@?$basic_ios@DU?$char_traits@D@std@@@std@@QEBAPEAV?$basic_streambuf@DU?$char_traits@D@std@@@2@XZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.ce* BasicIosRdbuf(std.cf* ios);
+	internal static extern unsafe std.streambuf* BasicIosRdbuf(std.ios* ios);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?setstate@?$basic_ios@DU?$char_traits@D@std@@@std@@QEAAXH_N@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void BasicIosSetstate(std.cf* ios, int state, [MarshalAs(UnmanagedType.U1)] bool reraise);
+	internal static extern unsafe void BasicIosSetstate(std.ios* ios, int state, [MarshalAs(UnmanagedType.U1)] bool reraise);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?flush@?$basic_ostream@DU?$char_traits@D@std@@@std@@QEAAAEAV12@XZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.cc* OstreamFlush(std.cc* stream);
+	internal static extern unsafe std.ostream* OstreamFlush(std.ostream* stream);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?_Osfx@?$basic_ostream@DU?$char_traits@D@std@@@std@@QEAAXXZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void OstreamOsfx(std.cc* stream);
+	internal static extern unsafe void OstreamOsfx(std.ostream* stream);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?setp@?$basic_streambuf@DU?$char_traits@D@std@@@std@@IEAAXPEAD0@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void StreambufSetp(std.ce* buffer, sbyte* first, sbyte* last);
+	internal static extern unsafe void StreambufSetp(std.streambuf* buffer, sbyte* first, sbyte* last);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?_Gndec@?$basic_streambuf@DU?$char_traits@D@std@@@std@@IEAAPEADXZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe sbyte* StreambufGndec(std.ce* buffer);
+	internal static extern unsafe sbyte* StreambufGndec(std.streambuf* buffer);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "??0?$basic_streambuf@DU?$char_traits@D@std@@@std@@IEAA@XZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.ce* ConstructStreambuf(std.ce* buffer);
+	internal static extern unsafe std.streambuf* ConstructStreambuf(std.streambuf* buffer);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?tie@?$basic_ios@DU?$char_traits@D@std@@@std@@QEBAPEAV?$basic_ostream@DU?$char_traits@D@std@@@2@XZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.cc* BasicIosTie(std.cf* ios);
+	internal static extern unsafe std.ostream* BasicIosTie(std.ios* ios);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?sputc@?$basic_streambuf@DU?$char_traits@D@std@@@std@@QEAAHD@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe int StreambufSputc(std.ce* buffer, sbyte ch);
+	internal static extern unsafe int StreambufSputc(std.streambuf* buffer, sbyte ch);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?sputn@?$basic_streambuf@DU?$char_traits@D@std@@@std@@QEAA_JPEBD_J@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe long StreambufSputn(std.ce* buffer, sbyte* data, long count);
+	internal static extern unsafe long StreambufSputn(std.streambuf* buffer, sbyte* data, long count);
 
 	[DllImport("ucrtbase.dll", EntryPoint = "malloc", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -488,12 +488,12 @@ internal partial class Module1
 	[DllImport("MSVCP140.dll", EntryPoint = "??1?$basic_ostream@DU?$char_traits@D@std@@@std@@UEAA@XZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void DestroyOstream(std.cc* stream);
+	internal static extern unsafe void DestroyOstream(std.ostream* stream);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "??0?$basic_ostream@DU?$char_traits@D@std@@@std@@QEAA@PEAV?$basic_streambuf@DU?$char_traits@D@std@@@1@_N@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.cc* ConstructOstream(std.cc* stream, std.ce* buffer, [MarshalAs(UnmanagedType.U1)] bool isStd, int virtualBase);
+	internal static extern unsafe std.ostream* ConstructOstream(std.ostream* stream, std.streambuf* buffer, [MarshalAs(UnmanagedType.U1)] bool isStd, int virtualBase);
 
 	[DllImport("ucrtbase.dll", EntryPoint = "fread", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -615,27 +615,27 @@ internal partial class Module1
 	[DllImport("MSVCP140.dll", EntryPoint = "??1?$basic_istream@DU?$char_traits@D@std@@@std@@UEAA@XZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void DestroyIstream(std.cd* stream);
+	internal static extern unsafe void DestroyIstream(std.istream* stream);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "??6?$basic_ostream@DU?$char_traits@D@std@@@std@@QEAAAEAV01@H@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.cc* OstreamWrite(std.cc* stream, int value);
+	internal static extern unsafe std.ostream* OstreamWrite(std.ostream* stream, int value);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?seekg@?$basic_istream@DU?$char_traits@D@std@@@std@@QEAAAEAV12@_JH@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.cd* IstreamSeekg(std.cd* stream, long offset, int direction);
+	internal static extern unsafe std.istream* IstreamSeekg(std.istream* stream, long offset, int direction);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "?read@?$basic_istream@DU?$char_traits@D@std@@@std@@QEAAAEAV12@PEAD_J@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.cd* IstreamRead(std.cd* stream, sbyte* buffer, long count);
+	internal static extern unsafe std.istream* IstreamRead(std.istream* stream, sbyte* buffer, long count);
 
 	[DllImport("MSVCP140.dll", EntryPoint = "??0?$basic_istream@DU?$char_traits@D@std@@@std@@QEAA@PEAV?$basic_streambuf@DU?$char_traits@D@std@@@1@_N@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe std.cd* ConstructIstream(std.cd* stream, std.ce* buffer, [MarshalAs(UnmanagedType.U1)] bool isStd, int virtualBase);
+	internal static extern unsafe std.istream* ConstructIstream(std.istream* stream, std.streambuf* buffer, [MarshalAs(UnmanagedType.U1)] bool isStd, int virtualBase);
 
 	[DllImport("KERNEL32.dll", EntryPoint = "GetProcessHeap", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -800,7 +800,7 @@ internal partial class Module1
 
 	internal static uint GetSystemMemoryTier()
 	{
-		int megabytes = (int)(na >> 20);
+		int megabytes = (int)(systemMemory >> 20);
 		int rounded = megabytes % 128 == 0 ? megabytes : (megabytes / 128 + 1) * 128;
 		float roundedMegabytes = rounded;
 		if (roundedMegabytes > 14745.6f)
@@ -816,12 +816,12 @@ internal partial class Module1
 
 	internal static uint GetRecommendedGraphicsTier()
 	{
-		if (!(nv < 5f) && !(mz < 5f))
+		if (!(pixelShaderVersion < 5f) && !(vertexShaderVersion < 5f))
 		{
 			uint tier = GetVideoMemoryTier();
-			if (ng != 4098u && ng != 4318u)
+			if (vendorId != 4098u && vendorId != 4318u)
 			{
-				if (ng != 32902u)
+				if (vendorId != 32902u)
 				{
 					tier = 3u;
 				}
@@ -837,11 +837,11 @@ internal partial class Module1
 
 	internal static uint GetVideoMemoryTier()
 	{
-		int dedicated = (int)(ns >> 20);
+		int dedicated = (int)(dedicatedVideoMemory >> 20);
 		int dedicatedRounded = dedicated % 16 == 0 ? dedicated : (dedicated / 16 + 1) * 16;
-		int shared = (int)(nl >> 20);
+		int shared = (int)(sharedVideoMemory >> 20);
 		int sharedRounded = shared % 16 == 0 ? shared : (shared / 16 + 1) * 16;
-		if (ne)
+		if (unifiedMemory)
 		{
 			int total = sharedRounded + dedicatedRounded;
 			if (total >= 8192)
@@ -863,18 +863,18 @@ internal partial class Module1
 
 	internal static bool IsLowVideoMemory()
 	{
-		if (ne)
+		if (unifiedMemory)
 		{
 			return true;
 		}
-		int dedicated = (int)(ns >> 20);
+		int dedicated = (int)(dedicatedVideoMemory >> 20);
 		int dedicatedRounded = dedicated % 16 == 0 ? dedicated : (dedicated / 16 + 1) * 16;
 		return dedicatedRounded < 2048;
 	}
 
 	internal static int GetDedicatedVideoMemoryMB(int round)
 	{
-		int megabytes = (int)(ns >> 20);
+		int megabytes = (int)(dedicatedVideoMemory >> 20);
 		if (megabytes % round == 0)
 		{
 			return megabytes;
@@ -884,7 +884,7 @@ internal partial class Module1
 
 	internal static int GetSharedVideoMemoryMB(int round)
 	{
-		int megabytes = (int)(nl >> 20);
+		int megabytes = (int)(sharedVideoMemory >> 20);
 		if (megabytes % round == 0)
 		{
 			return megabytes;
@@ -894,26 +894,26 @@ internal partial class Module1
 
 	internal static bool IsUnifiedMemory()
 	{
-		return ne;
+		return unifiedMemory;
 	}
 
 	internal static bool GetDeviceFlag()
 	{
-		return ni;
+		return deviceFlag;
 	}
 
 	internal static unsafe int SoundDeviceEnumCallback(_GUID* guid, char* desc, char* mod, void* list)
 	{
-		nc = guid;
-		nu = desc;
-		nh = mod;
+		soundDeviceId = guid;
+		soundDeviceDescription = desc;
+		soundDeviceModule = mod;
 		return 1;
 	}
 
 	internal static int GetSystemMemoryMB(int round)
 	{
 		round = round >= 1 ? round : 1;
-		int megabytes = (int)(na >> 20);
+		int megabytes = (int)(systemMemory >> 20);
 		if (megabytes % round == 0)
 		{
 			return megabytes;
@@ -923,12 +923,12 @@ internal partial class Module1
 
 	internal static float GetVertexShaderVersion()
 	{
-		return mz;
+		return vertexShaderVersion;
 	}
 
 	internal static float GetPixelShaderVersion()
 	{
-		return nv;
+		return pixelShaderVersion;
 	}
 
 	internal static uint CountSetBits(ulong bitMask)
@@ -948,8 +948,8 @@ internal partial class Module1
 
 	internal static int GetLogicalProcessorCount()
 	{
-		amr();
-		return (int)nn;
+		CountLogicalProcessors();
+		return (int)logicalProcessorCount;
 	}
 
 	internal static unsafe void Destroy(std.cg* h)
@@ -973,7 +973,7 @@ internal partial class Module1
 		return 9223372036854775807ul;
 	}
 
-	internal static unsafe void DestroyRange(std.bx* h, tagSIZE* _First, tagSIZE* _Last)
+	internal static unsafe void DestroyRange(std.tagSIZE_vector* h, tagSIZE* _First, tagSIZE* _Last)
 	{
 	}
 
@@ -995,12 +995,12 @@ internal partial class Module1
 		return flags;
 	}
 
-	internal static unsafe void MoveRange(std.bx* h, tagSIZE* _First, tagSIZE* _Last, tagSIZE* _Dest)
+	internal static unsafe void MoveRange(std.tagSIZE_vector* h, tagSIZE* _First, tagSIZE* _Last, tagSIZE* _Dest)
 	{
-		apm(_First, _Last, _Dest, (std.cl*)h);
+		UninitializedMove(_First, _Last, _Dest, (std.tagSIZE_allocator*)h);
 	}
 
-	internal static unsafe tagSIZE* Allocate(std.cl* h, ulong _Count)
+	internal static unsafe tagSIZE* Allocate(std.tagSIZE_allocator* h, ulong _Count)
 	{
 		ulong size = _Count * 8ul;
 		if (2305843009213693951ul < _Count)
@@ -1010,7 +1010,7 @@ internal partial class Module1
 		void* block;
 		if (size >= 4096ul)
 		{
-			block = apl(size);
+			block = AllocateLarge(size);
 		}
 		else if (size != 0ul)
 		{
@@ -1028,7 +1028,7 @@ internal partial class Module1
 		return 9223372036854775806ul;
 	}
 
-	internal static unsafe char* Allocate(std.cm* h, ulong _Count)
+	internal static unsafe char* Allocate(std.wchar_allocator* h, ulong _Count)
 	{
 		ulong size = _Count * 2ul;
 		if (9223372036854775807ul < _Count)
@@ -1038,7 +1038,7 @@ internal partial class Module1
 		void* block;
 		if (size >= 4096ul)
 		{
-			block = apl(size);
+			block = AllocateLarge(size);
 		}
 		else if (size != 0ul)
 		{
@@ -1061,7 +1061,7 @@ internal partial class Module1
 		int result = hr;
 		if (hr >= 0)
 		{
-			result = apq(pszDest, cchDest, 0ul, pszSrc, 2147483646ul);
+			result = StringCopyWorkerW(pszDest, cchDest, 0ul, pszSrc, 2147483646ul);
 		}
 		else if (cchDest > 0ul)
 		{
@@ -1167,7 +1167,7 @@ internal partial class Module1
 		return 9223372036854775806ul;
 	}
 
-	internal static unsafe ushort* Allocate(std.hv* h, ulong _Count)
+	internal static unsafe ushort* Allocate(std.ushort_allocator* h, ulong _Count)
 	{
 		ulong size = _Count * 2ul;
 		if (9223372036854775807ul < _Count)
@@ -1177,7 +1177,7 @@ internal partial class Module1
 		void* block;
 		if (size >= 4096ul)
 		{
-			block = apl(size);
+			block = AllocateLarge(size);
 		}
 		else if (size != 0ul)
 		{
@@ -1192,7 +1192,7 @@ internal partial class Module1
 
 	internal static unsafe void DestroyRange(std.he* h, std.bu* _First, std.bu* _Last)
 	{
-		avv(_First, _Last, (std.hy*)h);
+		DestroyRange(_First, _Last, (std.hy*)h);
 	}
 
 	internal static unsafe std.hq* SetIterator(std.hq* h, std.hs* _Pnode, std.ht* _Plist)
@@ -1211,7 +1211,7 @@ internal partial class Module1
 		void* block;
 		if (size >= 4096ul)
 		{
-			block = apl(size);
+			block = AllocateLarge(size);
 		}
 		else if (size != 0ul)
 		{
@@ -1234,7 +1234,7 @@ internal partial class Module1
 		void* block;
 		if (size >= 4096ul)
 		{
-			block = apl(size);
+			block = AllocateLarge(size);
 		}
 		else if (size != 0ul)
 		{
@@ -1259,7 +1259,7 @@ internal partial class Module1
 
 	internal static void ThrowOutOfMemory()
 	{
-		aje(-2147024882);
+		AtlThrow(-2147024882);
 	}
 
 	internal static unsafe void FreeNode(std.hp* h, std.hn* _Pnode)
@@ -1297,7 +1297,7 @@ internal partial class Module1
 		void* block;
 		if (size >= 4096ul)
 		{
-			block = apl(size);
+			block = AllocateLarge(size);
 		}
 		else if (size != 0ul)
 		{
@@ -1325,7 +1325,7 @@ internal partial class Module1
 		void* block;
 		if (size >= 4096ul)
 		{
-			block = apl(size);
+			block = AllocateLarge(size);
 		}
 		else if (size != 0ul)
 		{
@@ -1428,7 +1428,7 @@ internal partial class Module1
 
 	internal static unsafe int EnumKeyboardObjectsCallback(DIDEVICEOBJECTINSTANCEW* lpddoi, void* pvRef)
 	{
-		return bac((lannedex.peripheral.input_keyboard_dx8*)pvRef, lpddoi) ? 1 : 0;
+		return EnumKeyboardObject((lannedex.peripheral.input_keyboard_dx8*)pvRef, lpddoi) ? 1 : 0;
 	}
 
 	internal static unsafe lannedex.peripheral.input_physical_device.device_type GetDeviceType(lannedex.peripheral.input_keyboard_dx8* h)
@@ -1444,27 +1444,27 @@ internal partial class Module1
 
 	internal static unsafe int EnumJoystickObjectsCallback(DIDEVICEOBJECTINSTANCEW* lpddoi, void* pvRef)
 	{
-		return bar((lannedex.peripheral.input_joystick_dx8*)pvRef, lpddoi) ? 1 : 0;
+		return EnumJoystickObject((lannedex.peripheral.input_joystick_dx8*)pvRef, lpddoi) ? 1 : 0;
 	}
 
 	internal static unsafe long inputProc(HWND__* hwnd, uint message, ulong wparam, long lparam)
 	{
-		return CallWindowProcW(aev, hwnd, message, wparam, lparam);
+		return CallWindowProcW(previousInputProc, hwnd, message, wparam, lparam);
 	}
 
 	internal static unsafe int DIEnumDevicesCallback(DIDEVICEINSTANCEW* lpddi, void* pvRef)
 	{
-		return bbh((lannedex.peripheral.input_dx8*)pvRef, lpddi) ? 1 : 0;
+		return EnumDevice((lannedex.peripheral.input_dx8*)pvRef, lpddi) ? 1 : 0;
 	}
 
 	internal static unsafe lannedex.peripheral.input_physical_device* GetDevice(lannedex.peripheral.input_dx8* h, lannedex.peripheral.input_physical_device.device_type tp, int no)
 	{
-		return bbk(h, tp, no);
+		return GetDx8Device(h, tp, no);
 	}
 
-	internal static unsafe void Clear(std.je* h)
+	internal static unsafe void Clear(std.input_device_vector* h)
 	{
-		bby(h);
+		ClearVector(h);
 	}
 
 	internal static unsafe void FreeHead(std.ji* h)
@@ -1472,7 +1472,7 @@ internal partial class Module1
 		Deallocate((std.jk*)h, *(std.jg**)h);
 	}
 
-	internal static unsafe void DestroyRange(std.je* h, lannedex.peripheral.input_device_dx8** _First, lannedex.peripheral.input_device_dx8** _Last)
+	internal static unsafe void DestroyRange(std.input_device_vector* h, lannedex.peripheral.input_device_dx8** _First, lannedex.peripheral.input_device_dx8** _Last)
 	{
 	}
 
@@ -1482,7 +1482,7 @@ internal partial class Module1
 		return h;
 	}
 
-	internal static unsafe std.iz* SetIterator(std.iz* h, lannedex.peripheral.input_device_dx8** _Parg, std._Container_base0* _Pvector)
+	internal static unsafe std.input_device_vector_iterator* SetIterator(std.input_device_vector_iterator* h, lannedex.peripheral.input_device_dx8** _Parg, std._Container_base0* _Pvector)
 	{
 		*(lannedex.peripheral.input_device_dx8***)h = _Parg;
 		return h;
@@ -1498,7 +1498,7 @@ internal partial class Module1
 		void* block;
 		if (size >= 4096ul)
 		{
-			block = apl(size);
+			block = AllocateLarge(size);
 		}
 		else if (size != 0ul)
 		{
@@ -1516,12 +1516,12 @@ internal partial class Module1
 		delete(_Ptr, 48ul);
 	}
 
-	internal static unsafe void MoveRange(std.je* h, lannedex.peripheral.input_device_dx8** _First, lannedex.peripheral.input_device_dx8** _Last, lannedex.peripheral.input_device_dx8** _Dest)
+	internal static unsafe void MoveRange(std.input_device_vector* h, lannedex.peripheral.input_device_dx8** _First, lannedex.peripheral.input_device_dx8** _Last, lannedex.peripheral.input_device_dx8** _Dest)
 	{
-		bcu(_First, _Last, _Dest, (std.jj*)h);
+		UninitializedMove(_First, _Last, _Dest, (std.input_device_allocator*)h);
 	}
 
-	internal static unsafe lannedex.peripheral.input_device_dx8** Allocate(std.jj* h, ulong _Count)
+	internal static unsafe lannedex.peripheral.input_device_dx8** Allocate(std.input_device_allocator* h, ulong _Count)
 	{
 		ulong size = _Count * 8ul;
 		if (2305843009213693951ul < _Count)
@@ -1531,7 +1531,7 @@ internal partial class Module1
 		void* block;
 		if (size >= 4096ul)
 		{
-			block = apl(size);
+			block = AllocateLarge(size);
 		}
 		else if (size != 0ul)
 		{
@@ -1560,7 +1560,7 @@ internal partial class Module1
 		if (exitLockHandle != null)
 		{
 			IntPtr handle = new IntPtr(exitLockHandle);
-			return (ValueType)GCHandle.FromIntPtr(handle);
+			return GCHandle.FromIntPtr(handle);
 		}
 		return null;
 	}
@@ -1570,14 +1570,14 @@ internal partial class Module1
 	internal static unsafe void SetExitLock(object value)
 	{
 		exitLockHandle = null;
-		bdf(value);
+		AllocExitLockHandle(value);
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
 	internal static bool IsExitLockInitialized()
 	{
-		return bdg() != null;
+		return GetExitLockObject() != null;
 	}
 
 	[DebuggerStepThrough]
@@ -1599,7 +1599,7 @@ internal partial class Module1
 		exitLockRefCount = exitLockRefCount - 1;
 		if (exitLockRefCount == 0)
 		{
-			bdh();
+			FreeExitLockHandle();
 		}
 	}
 
@@ -1607,14 +1607,14 @@ internal partial class Module1
 	[SecurityCritical]
 	internal static void EnterExitLock()
 	{
-		Monitor.Enter(bdg());
+		Monitor.Enter(GetExitLockObject());
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
 	internal static void ExitExitLock()
 	{
-		Monitor.Exit(bdg());
+		Monitor.Exit(GetExitLockObject());
 	}
 
 	[DebuggerStepThrough]
@@ -1666,9 +1666,9 @@ internal partial class Module1
 		if (InitializeExitLock())
 		{
 			IntPtr block = Marshal.AllocHGlobal(256);
-			ahx = (delegate*<void>*)EncodePointer(block.ToPointer());
-			aib = ahx;
-			ahy = 32ul;
+			__onexitbegin_m = EncodePointer(block.ToPointer());
+			__onexitend_m = __onexitbegin_m;
+			__exit_list_size = 32ul;
 			result = 1;
 		}
 		return result;
@@ -1690,22 +1690,22 @@ internal partial class Module1
 
 	internal static void ThrowNestedModuleLoadException(Exception innerException, Exception nestedException)
 	{
-		throw new b.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
+		throw new CrtImplementationDetails.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
 	}
 
 	internal static void ThrowModuleLoadException(string errorMessage)
 	{
-		throw new b.ModuleLoadException(errorMessage);
+		throw new CrtImplementationDetails.ModuleLoadException(errorMessage);
 	}
 
 	internal static void ThrowModuleLoadException(string errorMessage, Exception innerException)
 	{
-		throw new b.ModuleLoadException(errorMessage, innerException);
+		throw new CrtImplementationDetails.ModuleLoadException(errorMessage, innerException);
 	}
 
 	internal static void RegisterModuleUninitializer(EventHandler handler)
 	{
-		b.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
+		CrtImplementationDetails.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
 	}
 
 	internal static bool __scrt_is_safe_for_managed_code()
@@ -1723,12 +1723,12 @@ internal partial class Module1
 	[SecuritySafeCritical]
 	internal static bool NeedsNativeInitialization()
 	{
-		return bdy() && !aij || bdz() && !aip && __scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized;
+		return HasPerProcess() && !perProcessExitOwed || HasNative() && !nativeExitOwed && __scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized;
 	}
 
 	internal static bool IsNativeInitialized()
 	{
-		return aih;
+		return nativeStarted;
 	}
 
 	internal static void ResetInitialized()
@@ -1748,36 +1748,36 @@ internal partial class Module1
 
 	internal static void ResetVtablesProgress()
 	{
-		vtablesProgress = b.Progress.NotStarted;
+		vtablesProgress = CrtImplementationDetails.Progress.NotStarted;
 	}
 
 	internal static void ResetNativeProgress()
 	{
-		nativeProgress = b.Progress.NotStarted;
+		nativeProgress = CrtImplementationDetails.Progress.NotStarted;
 	}
 
 	internal static void ResetPerProcessProgress()
 	{
-		perProcessProgress = b.Progress.NotStarted;
+		perProcessProgress = CrtImplementationDetails.Progress.NotStarted;
 	}
 
 	internal static void ResetPerAppDomainProgress()
 	{
-		perAppDomainProgress = b.Progress.NotStarted;
+		perAppDomainProgress = CrtImplementationDetails.Progress.NotStarted;
 	}
 
 	[SecuritySafeCritical]
-	internal static unsafe void InitializeDefaultAppDomain(b.LanguageSupport* h)
+	internal static unsafe void InitializeDefaultAppDomain(CrtImplementationDetails.LanguageSupport* h)
 	{
-		SetHandleTarget((jm*)h, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-		bec();
+		SetHandleTarget((gcroot*)h, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+		InitializePerProcess();
 	}
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal static unsafe void InitializeUninitializer(b.LanguageSupport* h)
+	internal static unsafe void InitializeUninitializer(CrtImplementationDetails.LanguageSupport* h)
 	{
-		SetHandleTarget((jm*)h, "The C++ module failed to load during registration for the unload events.\n");
+		SetHandleTarget((gcroot*)h, "The C++ module failed to load during registration for the unload events.\n");
 		RegisterModuleUninitializer(new EventHandler(DomainUnload));
 	}
 
@@ -1791,14 +1791,14 @@ internal partial class Module1
 	internal static unsafe int ExitCallback(void* cookie)
 	{
 		_exit_callback();
-		aij = false;
-		if (aim)
+		perProcessExitOwed = false;
+		if (crtExitOwed)
 		{
 			_cexit();
 			__scrt_current_native_startup_state = __scrt_native_startup_state.uninitialized;
-			aim = false;
+			crtExitOwed = false;
 		}
-		aip = false;
+		nativeExitOwed = false;
 		return 0;
 	}
 
@@ -1809,11 +1809,11 @@ internal partial class Module1
 	{
 		if (initialized != 0 && Interlocked.Exchange(ref uninitialized, 1) == 0)
 		{
-			bool lastReference = Interlocked.Decrement(ref aik) == 0;
+			bool lastReference = Interlocked.Decrement(ref domainCount) == 0;
 			RunAppExitCallback();
 			if (lastReference)
 			{
-				bet();
+				UninitializeDefaultDomain();
 			}
 		}
 	}
@@ -1821,15 +1821,15 @@ internal partial class Module1
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal static unsafe void Cleanup(b.LanguageSupport* h, Exception innerException)
+	internal static unsafe void Cleanup(CrtImplementationDetails.LanguageSupport* h, Exception innerException)
 	{
 		try
 		{
-			bool lastReference = Interlocked.Decrement(ref aik) == 0;
+			bool lastReference = Interlocked.Decrement(ref domainCount) == 0;
 			RunAppExitCallback();
 			if (lastReference)
 			{
-				bet();
+				UninitializeDefaultDomain();
 			}
 		}
 		catch (Exception nestedException)
@@ -1843,38 +1843,38 @@ internal partial class Module1
 	}
 
 	[SecurityCritical]
-	internal static unsafe b.LanguageSupport* ConstructLanguageSupport(b.LanguageSupport* h)
+	internal static unsafe CrtImplementationDetails.LanguageSupport* ConstructLanguageSupport(CrtImplementationDetails.LanguageSupport* h)
 	{
-		AllocHandle((jm*)h);
+		AllocHandle((gcroot*)h);
 		return h;
 	}
 
 	[SecurityCritical]
-	internal static unsafe void DestructLanguageSupport(b.LanguageSupport* h)
+	internal static unsafe void DestructLanguageSupport(CrtImplementationDetails.LanguageSupport* h)
 	{
-		FreeHandle((jm*)h);
+		FreeHandle((gcroot*)h);
 	}
 
 	[SecurityCritical]
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
 	[DebuggerStepThrough]
-	internal static unsafe void Initialize(b.LanguageSupport* h)
+	internal static unsafe void Initialize(CrtImplementationDetails.LanguageSupport* h)
 	{
 		bool referenceAdded = false;
 		RuntimeHelpers.PrepareConstrainedRegions();
 		try
 		{
-			SetHandleTarget((jm*)h, "The C++ module failed to load.\n");
+			SetHandleTarget((gcroot*)h, "The C++ module failed to load.\n");
 			RuntimeHelpers.PrepareConstrainedRegions();
 			try
 			{
 			}
 			finally
 			{
-				Interlocked.Increment(ref aik);
+				Interlocked.Increment(ref domainCount);
 				referenceAdded = true;
 			}
-			beq(h);
+			InitializeModule(h);
 		}
 		catch (Exception exception)
 		{
@@ -1882,7 +1882,7 @@ internal partial class Module1
 			{
 				Cleanup(h, exception);
 			}
-			ThrowModuleLoadException(GetHandleTarget((jm*)h), exception);
+			ThrowModuleLoadException(GetHandleTarget((gcroot*)h), exception);
 		}
 		catch
 		{
@@ -1890,12 +1890,12 @@ internal partial class Module1
 			{
 				Cleanup(h, null);
 			}
-			ThrowModuleLoadException(GetHandleTarget((jm*)h), (Exception)null);
+			ThrowModuleLoadException(GetHandleTarget((gcroot*)h), null);
 		}
 	}
 
 	[SecuritySafeCritical]
-	internal static unsafe string GetHandleTarget(jm* h)
+	internal static unsafe string GetHandleTarget(gcroot* h)
 	{
 		IntPtr pointer = new IntPtr(*(long*)h);
 		GCHandle handle = (GCHandle)pointer;
@@ -1904,17 +1904,17 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static unsafe jm* SetHandleTarget(jm* h, string t)
+	internal static unsafe gcroot* SetHandleTarget(gcroot* h, string target)
 	{
 		IntPtr pointer = new IntPtr(*(long*)h);
 		GCHandle handle = (GCHandle)pointer;
-		handle.Target = t;
+		handle.Target = target;
 		return h;
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static unsafe void FreeHandle(jm* h)
+	internal static unsafe void FreeHandle(gcroot* h)
 	{
 		IntPtr pointer = new IntPtr(*(long*)h);
 		GCHandle handle = (GCHandle)pointer;
@@ -1924,7 +1924,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecuritySafeCritical]
-	internal static unsafe jm* AllocHandle(jm* h)
+	internal static unsafe gcroot* AllocHandle(gcroot* h)
 	{
 		IntPtr pointer = (IntPtr)GCHandle.Alloc(null);
 		*(long*)h = (long)pointer;
@@ -1934,7 +1934,7 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal static ModuleHandle GetThisModuleHandle()
 	{
-		return typeof(b.ThisModule).Module.ModuleHandle;
+		return typeof(CrtImplementationDetails.ThisModule).Module.ModuleHandle;
 	}
 
 	[DebuggerStepThrough]

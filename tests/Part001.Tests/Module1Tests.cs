@@ -8,12 +8,12 @@ namespace Part001.Tests
     {
         private static void Machine(ulong memoryMB, ulong dedicatedMB, ulong sharedMB, bool unified, uint vendor = 0x10DE, float shaders = 5f)
         {
-            Module1.na = memoryMB << 20;
-            Module1.ns = dedicatedMB << 20;
-            Module1.nl = sharedMB << 20;
-            Module1.ne = unified;
-            Module1.ng = vendor;
-            Module1.nv = Module1.mz = shaders;
+            Module1.systemMemory = memoryMB << 20;
+            Module1.dedicatedVideoMemory = dedicatedMB << 20;
+            Module1.sharedVideoMemory = sharedMB << 20;
+            Module1.unifiedMemory = unified;
+            Module1.vendorId = vendor;
+            Module1.pixelShaderVersion = Module1.vertexShaderVersion = shaders;
         }
 
         private static void NoExitLock()
@@ -23,7 +23,7 @@ namespace Part001.Tests
         }
 
         [Fact]
-        public void ModuleJobAnswersForAMachine()
+        public void ModuleAnswersForAMachine()
         {
             Machine(16000, 4000, 8000, false);
             Assert.Equal(0u, Module1.GetSystemMemoryTier());
@@ -42,17 +42,17 @@ namespace Part001.Tests
                 Assert.Equal(0, Module1.StringCchCopyW(text, 8ul, source));
             }
             Assert.Equal("tiers", new string(text));
-            Assert.True(Module1.Allocate((std.cm*)null, 0ul) == null);
+            Assert.True(Module1.Allocate((std.wchar_allocator*)null, 0ul) == null);
 
             NoExitLock();
             Assert.True(Module1.InitializeExitLock());
             Assert.True(Module1.TryEnterExitLock() && Module1.TryExitExitLock());
             Module1.ReleaseExitLock();
 
-            var support = default(b.LanguageSupport);
+            var support = default(CrtImplementationDetails.LanguageSupport);
             Module1.ConstructLanguageSupport(&support);
-            Module1.SetHandleTarget((jm*)&support, "message");
-            Assert.Equal("message", Module1.GetHandleTarget((jm*)&support));
+            Module1.SetHandleTarget((gcroot*)&support, "message");
+            Assert.Equal("message", Module1.GetHandleTarget((gcroot*)&support));
             Module1.DestructLanguageSupport(&support);
             Assert.Equal(0L, *(long*)&support);
 
@@ -63,7 +63,7 @@ namespace Part001.Tests
             fixed (char* name = "speakers")
             {
                 Assert.Equal(1, Module1.SoundDeviceEnumCallback(&id, name, null, null));
-                Assert.True(Module1.nc == &id && Module1.nu == name);
+                Assert.True(Module1.soundDeviceId == &id && Module1.soundDeviceDescription == name);
             }
         }
 
@@ -139,7 +139,7 @@ namespace Part001.Tests
 
             // A count whose size would wrap round to 0 asks for the largest block instead of returning none.
             Assert.True(Module1.Allocate((std.hz*)null, 0ul) == null);
-            Assert.ThrowsAny<Exception>(() => { Module1.Allocate((std.cl*)null, 1ul << 61); });
+            Assert.ThrowsAny<Exception>(() => { Module1.Allocate((std.tagSIZE_allocator*)null, 1ul << 61); });
         }
 
         [Fact]
@@ -148,9 +148,9 @@ namespace Part001.Tests
             NoExitLock();
             Assert.False(Module1.TryEnterExitLock());
             Module1.InitializeExitLock();
-            object lockObject = Module1.bdg();
+            object lockObject = Module1.GetExitLockObject();
             Module1.InitializeExitLock();
-            Assert.Same(lockObject, Module1.bdg());
+            Assert.Same(lockObject, Module1.GetExitLockObject());
             Assert.Equal(2, Module1.exitLockRefCount);
             Module1.ReleaseExitLock();
             Assert.True(Module1.IsExitLockInitialized());
@@ -162,20 +162,20 @@ namespace Part001.Tests
         [Fact]
         public void FailedStartCleansUpAndReportsTheStep()
         {
-            Module1.aik = 0;
+            Module1.domainCount = 0;
             Module1.initialized = 0;
-            Module1.aij = true;
-            var support = default(b.LanguageSupport);
+            Module1.perProcessExitOwed = true;
+            var support = default(CrtImplementationDetails.LanguageSupport);
             Module1.ConstructLanguageSupport(&support);
-            b.LanguageSupport* h = &support;
-            var error = Assert.Throws<b.ModuleLoadException>(() => Module1.Initialize(h));
-            // Under Mono the native step stops the start: bdy, a native of the image, has no code here.
+            CrtImplementationDetails.LanguageSupport* h = &support;
+            var error = Assert.Throws<CrtImplementationDetails.ModuleLoadException>(() => Module1.Initialize(h));
+            // Under Mono the native step stops the start: HasPerProcess, a native of the image, has no code here.
             Assert.Equal("The C++ module failed to load during native initialization.\n", error.Message);
             Assert.NotNull(error.InnerException);
-            Assert.Equal(b.Progress.Started, Module1.nativeProgress);
-            Assert.Equal(0, Module1.aik);
+            Assert.Equal(CrtImplementationDetails.Progress.Started, Module1.nativeProgress);
+            Assert.Equal(0, Module1.domainCount);
             Assert.Equal(0, Module1.initialized);
-            Assert.False(Module1.aij);
+            Assert.False(Module1.perProcessExitOwed);
             Module1.DestructLanguageSupport(&support);
         }
 
@@ -184,16 +184,16 @@ namespace Part001.Tests
         {
             Module1.initialized = 1;
             Module1.uninitialized = 0;
-            Module1.aik = 2;
-            Module1.aij = true;
+            Module1.domainCount = 2;
+            Module1.perProcessExitOwed = true;
             Module1.DomainUnload(null, EventArgs.Empty);
             Module1.DomainUnload(null, EventArgs.Empty);
-            Assert.Equal(1, Module1.aik);
-            Assert.True(Module1.aij);
+            Assert.Equal(1, Module1.domainCount);
+            Assert.True(Module1.perProcessExitOwed);
             Module1.ResetUninitialized();
             Module1.DomainUnload(null, EventArgs.Empty);
-            Assert.Equal(0, Module1.aik);
-            Assert.False(Module1.aij);
+            Assert.Equal(0, Module1.domainCount);
+            Assert.False(Module1.perProcessExitOwed);
             Module1.ResetInitialized();
         }
     }
