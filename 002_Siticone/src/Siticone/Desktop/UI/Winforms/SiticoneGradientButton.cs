@@ -726,12 +726,12 @@ namespace Siticone.Desktop.UI.WinForms
                     g.SmoothingMode = SmoothingMode.AntiAlias;
                     for (int i = 0; i <= AnimationManager.GetAnimationCount() - 1; i++)
                     {
-                        double value = AnimationManager.GetProgress(i);
+                        double progress = AnimationManager.GetProgress(i);
                         var loc = AnimationManager.GetSource(i);
-                        using (Brush b = new SolidBrush(Color.FromArgb((int)Math.Round(101d - value * 100d), PressedColor)))
+                        using (Brush b = new SolidBrush(Color.FromArgb((int)Math.Round(101d - progress * 100d), PressedColor)))
                         {
-                            int radius = Convert.ToInt32((int)Math.Round(value * Width * 2d));
-                            g.FillEllipse(b, new Rectangle((int)Math.Round(loc.X - radius / 2d), (int)Math.Round(loc.Y - radius / 2d), radius, radius));
+                            int diameter = Convert.ToInt32((int)Math.Round(progress * Width * 2d));
+                            g.FillEllipse(b, new Rectangle((int)Math.Round(loc.X - diameter / 2d), (int)Math.Round(loc.Y - diameter / 2d), diameter, diameter));
                         }
                     }
                 }
@@ -750,12 +750,12 @@ namespace Siticone.Desktop.UI.WinForms
                 g.SmoothingMode = SmoothingMode.AntiAlias;
                 for (int i = 0; i <= AnimationManager.GetAnimationCount() - 1; i++)
                 {
-                    double value = AnimationManager.GetProgress(i);
+                    double progress = AnimationManager.GetProgress(i);
                     var loc = AnimationManager.GetSource(i);
-                    using (Brush b = new SolidBrush(Color.FromArgb((int)Math.Round(101d - value * 100d), PressedColor)))
+                    using (Brush b = new SolidBrush(Color.FromArgb((int)Math.Round(101d - progress * 100d), PressedColor)))
                     {
-                        int radius = Convert.ToInt32((int)Math.Round(value * Width * 2d));
-                        g.FillEllipse(b, new Rectangle((int)Math.Round(loc.X - radius / 2d), (int)Math.Round(loc.Y - radius / 2d), radius, radius));
+                        int diameter = Convert.ToInt32((int)Math.Round(progress * Width * 2d));
+                        g.FillEllipse(b, new Rectangle((int)Math.Round(loc.X - diameter / 2d), (int)Math.Round(loc.Y - diameter / 2d), diameter, diameter));
                     }
                 }
             }
