@@ -42,7 +42,7 @@ namespace Siticone.Desktop.UI.WinForms
         protected AnimationManager AnimationManager;
         protected AnimationManager HoveredAnimationManager;
         protected AnimationManager CheckedAnimationManager;
-        private bool isMouseDown;
+        private bool isMouseInside;
         private GraphicsPath graphicsPath;
         private bool animatedGif;
         private bool mIndicateFocus;
@@ -52,14 +52,14 @@ namespace Siticone.Desktop.UI.WinForms
         private GradientButtonState disabledState;
         private LinearGradientMode gradientMode;
         private DefaultButtonState defaultState;
-        Graphics graphics = Graphics.FromImage(new Bitmap(10, 10));
+        Graphics measureGraphics = Graphics.FromImage(new Bitmap(10, 10));
         private Color borderColor = Color.Black;
         private bool tile = true;
         private Color fillColor = ThemeColors.Primary;
-        private Padding customPadding = new Padding(0);
+        private Padding customBorderThickness = new Padding(0);
         private Color pressedColor = Color.Black;
         private int pressedDepth = 30;
-        internal MouseState state = MouseState.OUT;
+        internal MouseState mouseState = MouseState.OUT;
         private Color fillColor2 = ThemeColors.Secondary;
         private GradientButtonState currentState = new GradientButtonState();
 
@@ -129,22 +129,22 @@ namespace Siticone.Desktop.UI.WinForms
                 if (this.Tile)
                 {
                     size = new Size(
-                        (int)graphics.MeasureString(this.Text, this.Font).Width + Padding.Left + Padding.Right + 26,
-                        this.ImageSize.Height + (int)graphics.MeasureString(this.Text, this.Font).Height + Padding.Top +
+                        (int)measureGraphics.MeasureString(this.Text, this.Font).Width + Padding.Left + Padding.Right + 26,
+                        this.ImageSize.Height + (int)measureGraphics.MeasureString(this.Text, this.Font).Height + Padding.Top +
                         Padding.Bottom + 10);
                 }
                 else
                 {
                     size = new Size(
-                        this.ImageSize.Width + (int)graphics.MeasureString(this.Text, this.Font).Width + Padding.Left + Padding.Right + 26,
-                        (int)graphics.MeasureString(this.Text, this.Font).Height + Padding.Top + Padding.Bottom + 10);
+                        this.ImageSize.Width + (int)measureGraphics.MeasureString(this.Text, this.Font).Width + Padding.Left + Padding.Right + 26,
+                        (int)measureGraphics.MeasureString(this.Text, this.Font).Height + Padding.Top + Padding.Bottom + 10);
                 }
             }
             else
             {
                 size = new Size(
-                    (int)graphics.MeasureString(this.Text, this.Font).Width + Padding.Left + Padding.Right + 26,
-                    (int)graphics.MeasureString(this.Text, this.Font).Height + Padding.Top + Padding.Bottom + 10);
+                    (int)measureGraphics.MeasureString(this.Text, this.Font).Width + Padding.Left + Padding.Right + 26,
+                    (int)measureGraphics.MeasureString(this.Text, this.Font).Height + Padding.Top + Padding.Bottom + 10);
             }
 
             return size;
@@ -159,9 +159,9 @@ namespace Siticone.Desktop.UI.WinForms
         {
             if (AutoSize && ((specified & BoundsSpecified.Size) != BoundsSpecified.None))
             {
-                Size tempSize = GetDesiredSize();
-                width = tempSize.Width;
-                height = tempSize.Height;
+                Size desiredSize = GetDesiredSize();
+                width = desiredSize.Width;
+                height = desiredSize.Height;
             }
             base.SetBoundsCore(x, y, width, height, specified);
         }
@@ -462,11 +462,11 @@ namespace Siticone.Desktop.UI.WinForms
         {
             get
             {
-                return customPadding;
+                return customBorderThickness;
             }
             set
             {
-                customPadding = value;
+                customBorderThickness = value;
                 Invalidate();
             }
         }
@@ -583,7 +583,7 @@ namespace Siticone.Desktop.UI.WinForms
                 CheckedChanged(this, EventArgs.Empty);
         }
 
-        private void PaintHoverBackground(Graphics graph)
+        private void DrawTransparentBackground(Graphics graph)
         {
             if (useTransparentBackground)
             {
@@ -625,7 +625,7 @@ namespace Siticone.Desktop.UI.WinForms
         protected override void OnPaintBackground(System.Windows.Forms.PaintEventArgs e)
         {
             base.OnPaintBackground(e);
-            PaintHoverBackground(e.Graphics);
+            DrawTransparentBackground(e.Graphics);
         }
 
         protected override void OnResize(EventArgs e)
@@ -644,8 +644,8 @@ namespace Siticone.Desktop.UI.WinForms
         protected override void OnLostFocus(EventArgs e)
         {
             imageAnimationStarted = false;
-            isMouseDown = false;
-            state = MouseState.OUT;
+            isMouseInside = false;
+            mouseState = MouseState.OUT;
             Invalidate();
             base.OnLostFocus(e);
         }
@@ -653,8 +653,8 @@ namespace Siticone.Desktop.UI.WinForms
         protected override void OnMouseDown(MouseEventArgs e)
         {
             imageAnimationStarted = false;
-            isMouseDown = true;
-            state = MouseState.DOWN;
+            isMouseInside = true;
+            mouseState = MouseState.DOWN;
             if (!Animated)
             {
                 Invalidate();
@@ -669,7 +669,7 @@ namespace Siticone.Desktop.UI.WinForms
         protected override void OnMouseUp(MouseEventArgs e)
         {
             imageAnimationStarted = false;
-            this.state = isMouseDown ? MouseState.HOVER : MouseState.OUT;
+            this.mouseState = isMouseInside ? MouseState.HOVER : MouseState.OUT;
 
             if (!Animated)
             {
@@ -677,7 +677,7 @@ namespace Siticone.Desktop.UI.WinForms
             }
             else if (!this.DesignMode && !Checked)
             {
-                HoveredAnimationManager.StartNewAnimation(state == MouseState.HOVER ? AnimationDirection.In : AnimationDirection.Out);
+                HoveredAnimationManager.StartNewAnimation(mouseState == MouseState.HOVER ? AnimationDirection.In : AnimationDirection.Out);
             }
 
             base.OnMouseUp(e);
@@ -686,8 +686,8 @@ namespace Siticone.Desktop.UI.WinForms
         protected override void OnMouseEnter(EventArgs e)
         {
             imageAnimationStarted = false;
-            isMouseDown = true;
-            state = MouseState.HOVER;
+            isMouseInside = true;
+            mouseState = MouseState.HOVER;
             if (!Animated)
                 Invalidate();
             else if (!this.DesignMode && !Checked)
@@ -698,8 +698,8 @@ namespace Siticone.Desktop.UI.WinForms
         protected override void OnMouseLeave(EventArgs e)
         {
             imageAnimationStarted = false;
-            isMouseDown = false;
-            state = MouseState.OUT;
+            isMouseInside = false;
+            mouseState = MouseState.OUT;
 
             if (!Animated)
                 Invalidate();
@@ -866,11 +866,11 @@ namespace Siticone.Desktop.UI.WinForms
                 if (this.Enabled == true)
                 {
                     graph.SmoothingMode = SmoothingMode.AntiAlias;
-                    int loopTo = checked(AnimationManager.GetAnimationCount() - 1);
-                    for (int cnt = 0; cnt <= loopTo; cnt++)
+                    int lastIndex = checked(AnimationManager.GetAnimationCount() - 1);
+                    for (int i = 0; i <= lastIndex; i++)
                     {
-                        double progress = AnimationManager.GetProgress(cnt);
-                        Point source = AnimationManager.GetSource(cnt);
+                        double progress = AnimationManager.GetProgress(i);
+                        Point source = AnimationManager.GetSource(i);
                         var brush = new SolidBrush(Color.FromArgb(checked((int)Math.Round(101d - (progress * 100d))), PressedColor));
                         try
                         {
@@ -929,7 +929,7 @@ namespace Siticone.Desktop.UI.WinForms
                 currentState.Font = HoverState.Font != null ? HoverState.Font : DefaultState.Font;
                 currentState.Font = CheckedState.Font != null ? CheckedState.Font : currentState.Font;
             }
-            else if (state == MouseState.HOVER || state == MouseState.DOWN)
+            else if (mouseState == MouseState.HOVER || mouseState == MouseState.DOWN)
             {
                 currentState.BorderColor = GetStateColor(HoverState.BorderColor, DefaultState.BorderColor, true);
                 currentState.CustomBorderColor = GetStateColor(HoverState.CustomBorderColor, DefaultState.CustomBorderColor, true);
@@ -939,7 +939,7 @@ namespace Siticone.Desktop.UI.WinForms
                 currentState.Image = HoverState.Image != null ? HoverState.Image : DefaultState.Image;
                 currentState.Font = HoverState.Font != null ? HoverState.Font : DefaultState.Font;
 
-                if (state == MouseState.DOWN && PressedDepth > 0)
+                if (mouseState == MouseState.DOWN && PressedDepth > 0)
                 {
                     currentState.FillColor = GraphicsHelper.GetColor(currentState.FillColor, PressedColor, PressedDepth);
                     currentState.CustomBorderColor = GraphicsHelper.GetColor(currentState.CustomBorderColor, PressedColor, PressedDepth);
@@ -988,7 +988,7 @@ namespace Siticone.Desktop.UI.WinForms
             if (Checked)
                 return;
 
-            if (mIndicateFocus && state == MouseState.OUT && Focused)
+            if (mIndicateFocus && mouseState == MouseState.OUT && Focused)
             {
                 currentState.FillColor = GraphicsHelper.GetColor(DefaultState.FillColor, FocusedColor, 20);
                 currentState.FillColor2 = GraphicsHelper.GetColor(DefaultState.FillColor2, FocusedColor, 20);
@@ -1029,13 +1029,13 @@ namespace Siticone.Desktop.UI.WinForms
                 else if (CustomImages.HoveredImage != null)
                     image = CustomImages.HoveredImage;
             }
-            else if (state == MouseState.HOVER || state == MouseState.DOWN)
+            else if (mouseState == MouseState.HOVER || mouseState == MouseState.DOWN)
             {
                 if (CustomImages.HoveredImage != null)
                     image = CustomImages.HoveredImage;
             }
 
-            bool useFill = !isChecked && Enabled && Focused && mIndicateFocus && state == MouseState.OUT;
+            bool useFill = !isChecked && Enabled && Focused && mIndicateFocus && mouseState == MouseState.OUT;
 
             var brush = CreateFillBrush(currentState.FillColor, currentState.FillColor2);
             try
@@ -1065,7 +1065,7 @@ namespace Siticone.Desktop.UI.WinForms
                     ((IDisposable)brush).Dispose();
             }
 
-            GraphicsHelper.DrawRoundedBorders(graph, currentState.CustomBorderColor, ClientRectangle, customPadding);
+            GraphicsHelper.DrawRoundedBorders(graph, currentState.CustomBorderColor, ClientRectangle, customBorderThickness);
 
             Rectangle textRect = new Rectangle(textOffset.X, textOffset.Y, Width, Height);
             SizeF textSize = graph.MeasureString(Text, Font);
