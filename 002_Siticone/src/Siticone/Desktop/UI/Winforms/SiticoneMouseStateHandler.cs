@@ -131,7 +131,7 @@ namespace Siticone.Desktop.UI.WinForms
                 }
             }
 
-            lock (this.items) this.items.Add(new Item { This = this, Control = control, CurrentState = this.ActualMouseState });
+            lock (this.items) this.items.Add(new Item { Owner = this, Control = control, CurrentState = this.ActualMouseState });
         }
 
         /// <summary>
@@ -168,13 +168,13 @@ namespace Siticone.Desktop.UI.WinForms
 
         private class Item
         {
-            private bool isMouseDown;
+            private bool isMouseInside;
 
             /// <summary>
-            /// Gets or sets the this.
+            /// Gets or sets the owner.
             /// </summary>
-            /// <value>The this.</value>
-            public SiticoneMouseStateHandler This { get; set; }
+            /// <value>The owner.</value>
+            public SiticoneMouseStateHandler Owner { get; set; }
 
             /// <summary>
             /// Gets or sets the state of the current.
@@ -188,7 +188,7 @@ namespace Siticone.Desktop.UI.WinForms
                     this.currentState = value;
                     if (value != MouseState.OUT)
                     {
-                        this.This.ActualMouseState = value;
+                        this.Owner.ActualMouseState = value;
                     }
 
                     new Thread(this.CheckMouseState).Start();
@@ -230,32 +230,32 @@ namespace Siticone.Desktop.UI.WinForms
 
             private void On_MouseDown(object sender, MouseEventArgs e)
             {
-                this.isMouseDown = true;
+                this.isMouseInside = true;
                 this.CurrentState = MouseState.DOWN;
             }
 
             private void On_MouseEnter(object sender, EventArgs e)
             {
-                this.isMouseDown = true;
+                this.isMouseInside = true;
                 this.CurrentState = MouseState.HOVER;
             }
 
             private void On_MouseLeave(object sender, EventArgs e)
             {
-                this.isMouseDown = false;
+                this.isMouseInside = false;
                 this.CurrentState = MouseState.OUT;
             }
 
             private void On_MouseUp(object sender, MouseEventArgs e)
             {
-                this.CurrentState = this.isMouseDown ? MouseState.HOVER : MouseState.OUT;
+                this.CurrentState = this.isMouseInside ? MouseState.HOVER : MouseState.OUT;
             }
 
-            private void ColorState(int count, int countOUT)
+            private void SetOutWhenAllOut(int count, int countOUT)
             {
                 if (countOUT == count)
                 {
-                    this.This.ActualMouseState = MouseState.OUT;
+                    this.Owner.ActualMouseState = MouseState.OUT;
                 }
             }
 
@@ -264,7 +264,7 @@ namespace Siticone.Desktop.UI.WinForms
                 Thread.Sleep(10);
                 // A copy taken under the lock that Add, Remove and Clear take, since they run on the UI thread.
                 Item[] snapshot;
-                lock (this.This.items) snapshot = this.This.items.ToArray();
+                lock (this.Owner.items) snapshot = this.Owner.items.ToArray();
                 int count = snapshot.Length;
                 int countOUT = 0;
                 foreach (var item in snapshot)
@@ -279,13 +279,13 @@ namespace Siticone.Desktop.UI.WinForms
                 {
                     if (this.Control != null)
                     {
-                        this.Control.Invoke(new UpdateColor(this.ColorState), new object[] { count, countOUT });
+                        this.Control.Invoke(new OutCountHandler(this.SetOutWhenAllOut), new object[] { count, countOUT });
                     }
                 }
                 catch { }
             }
 
-            private delegate void UpdateColor(int count, int countOUT);
+            private delegate void OutCountHandler(int count, int countOUT);
         }
 
         #endregion
