@@ -48,13 +48,13 @@ namespace Siticone.Desktop.UI.WinForms
                 Invalidate();
             }
         }
-        private bool isLeft(Point point)
+        private bool IsUpperHalf(Point point)
         {
             if (point.Y < Height / 2)
                     return true;
             return false;
         }
-        private bool isRight(Point point)
+        private bool IsLowerHalf(Point point)
         {
             if (point.Y > Height / 2)
                 return true;
@@ -68,7 +68,7 @@ namespace Siticone.Desktop.UI.WinForms
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);
-            if (isLeft(this.mousePoint))
+            if (IsUpperHalf(this.mousePoint))
                 OnLeftClick(EventArgs.Empty);
             else
                 OnRightClick(EventArgs.Empty);
@@ -136,12 +136,12 @@ namespace Siticone.Desktop.UI.WinForms
             #endregion
             base.OnPaint(e);
         }
-        private Bitmap GenerateArrow(Color ArrowColor)
+        private Bitmap GenerateArrow(Color arrowColor)
         {
             Point[] points = { new Point(20 - 20, 20 / 2 - 2), new Point(20 - 9, 20 / 2 - 2), new Point(20 - 15, 20 / 2 + 4) };
             Bitmap b = new Bitmap(20, 20);
             using Graphics g = Graphics.FromImage(b);
-            using SolidBrush brush = new SolidBrush(ArrowColor);
+            using SolidBrush brush = new SolidBrush(arrowColor);
             g.FillPolygon(brush, points);
             return b;
         }
