@@ -730,7 +730,7 @@ namespace Siticone.Desktop.UI.WinForms
                         var loc = AnimationManager.GetSource(i);
                         using (Brush b = new SolidBrush(Color.FromArgb((int)Math.Round(101d - progress * 100d), PressedColor)))
                         {
-                            int diameter = Convert.ToInt32((int)Math.Round(progress * Width * 2d));
+                            int diameter = (int)Math.Round(progress * Width * 2d);
                             g.FillEllipse(b, new Rectangle((int)Math.Round(loc.X - diameter / 2d), (int)Math.Round(loc.Y - diameter / 2d), diameter, diameter));
                         }
                     }
@@ -754,7 +754,7 @@ namespace Siticone.Desktop.UI.WinForms
                     var loc = AnimationManager.GetSource(i);
                     using (Brush b = new SolidBrush(Color.FromArgb((int)Math.Round(101d - progress * 100d), PressedColor)))
                     {
-                        int diameter = Convert.ToInt32((int)Math.Round(progress * Width * 2d));
+                        int diameter = (int)Math.Round(progress * Width * 2d);
                         g.FillEllipse(b, new Rectangle((int)Math.Round(loc.X - diameter / 2d), (int)Math.Round(loc.Y - diameter / 2d), diameter, diameter));
                     }
                 }

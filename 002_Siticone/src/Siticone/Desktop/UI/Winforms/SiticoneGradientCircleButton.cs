@@ -880,7 +880,7 @@ namespace Siticone.Desktop.UI.WinForms
                         finally
                         {
                             if (brush != null)
-                                ((IDisposable)brush).Dispose();
+                                brush.Dispose();
                         }
                     }
                 }
@@ -889,7 +889,7 @@ namespace Siticone.Desktop.UI.WinForms
             finally
             {
                 if (graph != null)
-                    ((IDisposable)graph).Dispose();
+                    graph.Dispose();
             }
         }
 
@@ -1062,7 +1062,7 @@ namespace Siticone.Desktop.UI.WinForms
             finally
             {
                 if (brush != null)
-                    ((IDisposable)brush).Dispose();
+                    brush.Dispose();
             }
 
             GraphicsHelper.DrawRoundedBorders(graph, currentState.CustomBorderColor, ClientRectangle, customBorderThickness);

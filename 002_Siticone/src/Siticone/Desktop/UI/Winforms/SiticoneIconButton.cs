@@ -82,7 +82,7 @@ namespace Siticone.Desktop.UI.WinForms
         {
             if (this.LeftClick == null)
                 return;
-            this.LeftClick((object)this, EventArgs.Empty);
+            this.LeftClick(this, EventArgs.Empty);
         }
 
         /// <summary>
@@ -94,14 +94,14 @@ namespace Siticone.Desktop.UI.WinForms
         {
             if (this.RightClick == null)
                 return;
-            this.RightClick((object)this, EventArgs.Empty);
+            this.RightClick(this, EventArgs.Empty);
         }
         private Image GenerateButton()
         {
             int width = Height + Width;
             int height = Height;
             Bitmap bitmap = new Bitmap(width, height);
-            using Graphics graphics = Graphics.FromImage((Image)bitmap);
+            using Graphics graphics = Graphics.FromImage(bitmap);
             using SolidBrush fillBrush = new SolidBrush(FillColor), borderBrush = new SolidBrush(BorderColor);
             Rectangle rect = new Rectangle(0, 0, bitmap.Width, bitmap.Height);
             if (BorderRadius <= 0)
@@ -112,7 +112,7 @@ namespace Siticone.Desktop.UI.WinForms
             else
             {
                 graphics.SmoothingMode = SmoothingMode.AntiAlias;
-                using GraphicsPath graphicsPath = Siticone.Desktop.UI.WinForms.Helpers.GraphicsHelper.RoundRect(Siticone.Desktop.UI.WinForms.Helpers.GraphicsHelper.AdjustBounds((RectangleF)rect), BorderRadius * 2, borderEdges);
+                using GraphicsPath graphicsPath = Siticone.Desktop.UI.WinForms.Helpers.GraphicsHelper.RoundRect(Siticone.Desktop.UI.WinForms.Helpers.GraphicsHelper.AdjustBounds(rect), BorderRadius * 2, borderEdges);
                 graphics.FillPath(fillBrush, graphicsPath);
                 graphics.SmoothingMode = SmoothingMode.HighQuality;
                 if (BackgroundImage == null & BorderThickness == 0)
@@ -120,7 +120,7 @@ namespace Siticone.Desktop.UI.WinForms
                 else
                     Siticone.Desktop.UI.WinForms.Helpers.GraphicsHelper.DrawRoundBorder(graphics, borderBrush, rect, BorderRadius, BorderThickness, BorderStyle, CustomizableEdges);
             }
-            return (Image)bitmap;
+            return bitmap;
         }
         protected override void OnPaint(PaintEventArgs e)
         {
@@ -129,7 +129,7 @@ namespace Siticone.Desktop.UI.WinForms
                 graphics.DrawImage(button, new Rectangle(-Height, 0, Width + Height, Height));
             graphics.PixelOffsetMode = PixelOffsetMode.HighQuality;
             #region Arrow Icon
-            using Image image1 = (Image)GenerateArrow(ForeColor), image2 = (Image)GenerateArrow(ForeColor);
+            using Image image1 = GenerateArrow(ForeColor), image2 = GenerateArrow(ForeColor);
             image1.RotateFlip(RotateFlipType.Rotate180FlipX);
             graphics.DrawImage(image1, new Rectangle(this.Width / 2 - (4 + BorderRadius / 10), this.Height / 2 - 13, 15, 15));
             graphics.DrawImage(image2, new Rectangle(this.Width / 2 - (4 + BorderRadius / 10), this.Height / 2 - 1, 15, 15));
@@ -155,7 +155,7 @@ namespace Siticone.Desktop.UI.WinForms
         {
             if (this.FocusReceived == null)
                 return;
-            this.FocusReceived((object)this, EventArgs.Empty);
+            this.FocusReceived(this, EventArgs.Empty);
         }
         protected override void OnGotFocus(EventArgs e)
         {

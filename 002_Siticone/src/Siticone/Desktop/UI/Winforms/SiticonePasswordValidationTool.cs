@@ -440,16 +440,16 @@ namespace Siticone.Desktop.UI.Winforms
             {
                 if (_PasswordTextBox != null)
                 {
-                    if (!((Control)_PasswordTextBox).IsDisposed)
+                    if (!_PasswordTextBox.IsDisposed)
                     {
-                        ((Control)_PasswordTextBox).TextChanged -= new System.EventHandler(__PasswordPromptChanged);
+                        _PasswordTextBox.TextChanged -= new System.EventHandler(__PasswordPromptChanged);
                     }
                 }
                 if (_PasswordTextBoxConfirm != null)
                 {
-                    if (!((Control)_PasswordTextBoxConfirm).IsDisposed)
+                    if (!_PasswordTextBoxConfirm.IsDisposed)
                     {
-                        ((Control)_PasswordTextBoxConfirm).TextChanged -= new System.EventHandler(__ConfirmPromptChanged);
+                        _PasswordTextBoxConfirm.TextChanged -= new System.EventHandler(__ConfirmPromptChanged);
                     }
                 }
             }
@@ -460,16 +460,16 @@ namespace Siticone.Desktop.UI.Winforms
             {
                 if (_PasswordTextBox != null)
                 {
-                    if (!((Control)_PasswordTextBox).IsDisposed)
+                    if (!_PasswordTextBox.IsDisposed)
                     {
-                        ((Control)_PasswordTextBox).TextChanged += new System.EventHandler(__PasswordPromptChanged);
+                        _PasswordTextBox.TextChanged += new System.EventHandler(__PasswordPromptChanged);
                     }
                 }
                 if (_PasswordTextBoxConfirm != null)
                 {
-                    if (!((Control)_PasswordTextBoxConfirm).IsDisposed)
+                    if (!_PasswordTextBoxConfirm.IsDisposed)
                     {
-                        ((Control)_PasswordTextBoxConfirm).TextChanged += new System.EventHandler(__ConfirmPromptChanged);
+                        _PasswordTextBoxConfirm.TextChanged += new System.EventHandler(__ConfirmPromptChanged);
                     }
                 }
             }
