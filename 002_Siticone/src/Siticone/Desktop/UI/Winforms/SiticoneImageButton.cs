@@ -466,23 +466,23 @@ namespace Siticone.Desktop.UI.WinForms
                     int index = Parent.Controls.GetChildIndex(this);
                     for (int x = Parent.Controls.Count - 1; x >= index + 1; x--)
                     {
-                        Control a = Parent.Controls[x];
-                        if (a.Visible)
+                        Control sibling = Parent.Controls[x];
+                        if (sibling.Visible)
                         {
-                            Rectangle rect = a.Bounds;
+                            Rectangle rect = sibling.Bounds;
                             if (rect.IntersectsWith(Bounds) && rect.Width > 0 && rect.Height > 0)
                             {
                                 // The bitmap is sized to the sibling, not to this control. Only
                                 // the part that overlaps the control ends up inside the clip.
-                                Bitmap newbmp = new Bitmap(a.Width, a.Height, graph);
-                                a.DrawToBitmap(newbmp, a.ClientRectangle);
+                                Bitmap newbmp = new Bitmap(sibling.Width, sibling.Height, graph);
+                                sibling.DrawToBitmap(newbmp, sibling.ClientRectangle);
                                 // Moves the origin to the sibling's position relative to this
                                 // control. A sibling at 10,20 with this control at 30,25 is drawn
                                 // at -20,-5. The next transform after drawing moves the origin
                                 // back by the same amount.
-                                graph.TranslateTransform(a.Left - Left, a.Top - Top);
+                                graph.TranslateTransform(sibling.Left - Left, sibling.Top - Top);
                                 graph.DrawImageUnscaled(newbmp, Point.Empty);
-                                graph.TranslateTransform(Left - a.Left, Top - a.Top);
+                                graph.TranslateTransform(Left - sibling.Left, Top - sibling.Top);
                                 newbmp.Dispose();
                             }
                         }
@@ -604,15 +604,15 @@ namespace Siticone.Desktop.UI.WinForms
         /// Checked values also fall back through hover, not pressed, before reaching the main
         /// values.
         /// </summary>
-        private Image GetHoverState_CheckedImage()
+        private Image GetCheckedState_Image()
         {
             return CheckedState.Image != default ? CheckedState.Image : GetHoverState_Image();
         }
-        private Size GetHoverState_CheckedSize()
+        private Size GetCheckedState_Size()
         {
             return CheckedState.ImageSize != default ? CheckedState.ImageSize : GetHoverState_Size();
         }
-        private Point GetHoverState_CheckedOffset()
+        private Point GetCheckedState_Offset()
         {
             return CheckedState.ImageOffset != default ? CheckedState.ImageOffset : GetHoverState_Offset();
         }
@@ -627,7 +627,7 @@ namespace Siticone.Desktop.UI.WinForms
             // ImageRotate.
             float rotate = imageRotate;
             FlipOrientation flip = imageFlip;
-            Image hoverimage = image;
+            Image stateImage = image;
             Point location = imageOffset;
             Size size = imageSize;
 
@@ -635,9 +635,9 @@ namespace Siticone.Desktop.UI.WinForms
             {
                 rotate = CheckedState.ImageRotate;
                 flip = CheckedState.ImageFlip;
-                hoverimage = GetHoverState_CheckedImage();
-                location = GetHoverState_CheckedOffset();
-                size = GetHoverState_CheckedSize();
+                stateImage = GetCheckedState_Image();
+                location = GetCheckedState_Offset();
+                size = GetCheckedState_Size();
             }
             else
             {
@@ -646,7 +646,7 @@ namespace Siticone.Desktop.UI.WinForms
                 {
                     rotate = HoverState.ImageRotate;
                     flip = HoverState.ImageFlip;
-                    hoverimage = GetHoverState_Image();
+                    stateImage = GetHoverState_Image();
                     location = GetHoverState_Offset();
                     size = GetHoverState_Size();
                 }
@@ -654,7 +654,7 @@ namespace Siticone.Desktop.UI.WinForms
                 {
                     rotate = PressedState.ImageRotate;
                     flip = PressedState.ImageFlip;
-                    hoverimage = GetPressedState_Image();
+                    stateImage = GetPressedState_Image();
                     location = GetPressedState_Offset();
                     size = GetPressedState_Size();
                 }
@@ -667,20 +667,20 @@ namespace Siticone.Desktop.UI.WinForms
                 // frame before it is drawn.
                 if (!_isAnimating)
                     ImageAnimator.StopAnimate(_animatedImage, new EventHandler(OnAnimating));
-                if (!_isAnimating && hoverimage != null)
+                if (!_isAnimating && stateImage != null)
                 {
-                    ImageAnimator.Animate(_animatedImage = hoverimage, new EventHandler(OnAnimating));
+                    ImageAnimator.Animate(_animatedImage = stateImage, new EventHandler(OnAnimating));
                     _isAnimating = true;
                 }
                 ImageAnimator.UpdateFrames();
             }
 
-            if (hoverimage != null)
+            if (stateImage != null)
             {
                 Rectangle dest = new Rectangle(location.X, location.Y, size.Width, size.Height);
                 dest.X += GraphicsHelper.SetAccurateEdges(size.Width, Width);
                 dest.Y += GraphicsHelper.SetAccurateEdges(size.Height, Height);
-                graph.DrawImage(GraphicsHelper.FlipRotateImage(hoverimage, flip, rotate), dest);
+                graph.DrawImage(GraphicsHelper.FlipRotateImage(stateImage, flip, rotate), dest);
             }
 
             // The dotted border colour is chosen from BackColor, so it stays visible against both
@@ -703,8 +703,8 @@ namespace Siticone.Desktop.UI.WinForms
             else
             {
                 using Bitmap img = new Bitmap(Width, Height);
-                using (Graphics grap = Graphics.FromImage(img))
-                    OnPaintingForeground(grap);
+                using (Graphics graphics = Graphics.FromImage(img))
+                    OnPaintingForeground(graphics);
                 ControlPaint.DrawImageDisabled(e.Graphics, img, 0, 0, Color.White);
                 base.OnPaint(e);
             }
