@@ -32,7 +32,7 @@ namespace Siticone.Desktop.UI.WinForms
         private bool _checked;
         internal bool _allowMouseTransportationChange;
         private bool _mouseIsInsideControl;
-        internal bool _allowAnimations;
+        internal bool _redrawOnMouseEvents;
         internal bool _invalidateOnFocusLost;
         private Size _imageSize = new Size(20, 20);
 
@@ -65,7 +65,7 @@ namespace Siticone.Desktop.UI.WinForms
             _checked = false;
             _imageSize = new Size(20, 20);
             _invalidateOnFocusLost = true;
-            _allowAnimations = true;
+            _redrawOnMouseEvents = true;
             Size = new Size(24, 24);
             _image = Properties.Resources.unchecked_32px;
         }
@@ -320,7 +320,7 @@ namespace Siticone.Desktop.UI.WinForms
             _allowMouseTransportationChange = false;
             _mouseIsInsideControl = true;
             MouseState = MouseState.DOWN;
-            if (_allowAnimations)
+            if (_redrawOnMouseEvents)
                 Invalidate();
             base.OnMouseDown(e);
         }
@@ -333,7 +333,7 @@ namespace Siticone.Desktop.UI.WinForms
         {
             _allowMouseTransportationChange = false;
             MouseState = _mouseIsInsideControl ? MouseState.HOVER : MouseState.OUT;
-            if (_allowAnimations)
+            if (_redrawOnMouseEvents)
                 Invalidate();
             base.OnMouseUp(e);
         }
@@ -347,7 +347,7 @@ namespace Siticone.Desktop.UI.WinForms
             _allowMouseTransportationChange = false;
             _mouseIsInsideControl = true;
             MouseState = MouseState.HOVER;
-            if (_allowAnimations)
+            if (_redrawOnMouseEvents)
                 Invalidate();
             base.OnMouseEnter(e);
         }
@@ -361,7 +361,7 @@ namespace Siticone.Desktop.UI.WinForms
             _allowMouseTransportationChange = false;
             _mouseIsInsideControl = false;
             MouseState = MouseState.OUT;
-            if (_allowAnimations)
+            if (_redrawOnMouseEvents)
                 Invalidate();
             base.OnMouseLeave(e);
         }
@@ -384,20 +384,20 @@ namespace Siticone.Desktop.UI.WinForms
         /// Draws the visible controls behind this one when the background is transparent.
         /// </summary>
         /// <param name="graphics"></param>
-        private void _InvalidateBackGraphics(Graphics graphics)
+        private void DrawTransparentBackground(Graphics graphics)
         {
             if (_useTransparentBackground)
             {
-                for (int z = Parent.Controls.GetChildIndex(this) + 1, o = Parent.Controls.Count - 1; o >= z; o += -1)
+                for (int first = Parent.Controls.GetChildIndex(this) + 1, i = Parent.Controls.Count - 1; i >= first; i += -1)
                 {
-                    var control = Parent.Controls[o];
+                    var control = Parent.Controls[i];
                     if (control.Visible && control.Bounds.IntersectsWith(Bounds) && control.Width > 0 && control.Height > 0)
                     {
-                        using (var result = new Bitmap(control.Width, control.Height, graphics))
+                        using (var bitmap = new Bitmap(control.Width, control.Height, graphics))
                         {
-                            control.DrawToBitmap(result, control.ClientRectangle);
+                            control.DrawToBitmap(bitmap, control.ClientRectangle);
                             graphics.TranslateTransform(control.Left - Left, control.Top - Top);
-                            graphics.DrawImageUnscaled(result, Point.Empty);
+                            graphics.DrawImageUnscaled(bitmap, Point.Empty);
                         }
                         if (BackColor != Color.Transparent)
                             BackColor = Color.Transparent;
@@ -417,7 +417,7 @@ namespace Siticone.Desktop.UI.WinForms
         protected override void OnPaintBackground(PaintEventArgs e)
         {
             base.OnPaintBackground(e);
-            _InvalidateBackGraphics(e.Graphics);
+            DrawTransparentBackground(e.Graphics);
         }
 
         /// <summary>
@@ -525,11 +525,11 @@ namespace Siticone.Desktop.UI.WinForms
         /// Draws the image of the current state and the focus border.
         /// </summary>
         /// <param name="graphics"></param>
-        private void _InvalidateGraphics(Graphics graphics)
+        private void PaintImages(Graphics graphics)
         {
             var image = _image;
             var imageRotation = _imageRotation;
-            var imageFlipt = _flipOrientation;
+            var imageFlip = _flipOrientation;
 
             var imageSize = _imageSize;
             var imageOffset = _imageOffset;
@@ -538,7 +538,7 @@ namespace Siticone.Desktop.UI.WinForms
             {
                 image = _GetHoverImage();
                 imageRotation = HoverState.ImageRotate;
-                imageFlipt = HoverState.ImageFlip;
+                imageFlip = HoverState.ImageFlip;
                 imageSize = _GetHoverImageSize();
                 imageOffset = _GetHoverImageOffset();
             }
@@ -546,7 +546,7 @@ namespace Siticone.Desktop.UI.WinForms
             {
                 image = _GetPressedImage();
                 imageRotation = PressedState.ImageRotate;
-                imageFlipt = PressedState.ImageFlip;
+                imageFlip = PressedState.ImageFlip;
                 imageSize = _GetPressedImageSize();
                 imageOffset = _GetPressedImageOffset();
             }
@@ -554,7 +554,7 @@ namespace Siticone.Desktop.UI.WinForms
             {
                 image = _GetCheckedStateImage();
                 imageRotation = CheckedState.ImageRotate;
-                imageFlipt = CheckedState.ImageFlip;
+                imageFlip = CheckedState.ImageFlip;
                 imageSize = _GetCheckedStateImageSize();
                 imageOffset = _GetCheckedStateImageOffset();
             }
@@ -564,7 +564,7 @@ namespace Siticone.Desktop.UI.WinForms
                 pos = new Rectangle(imageOffset.X, imageOffset.Y, imageSize.Width, imageSize.Height);
                 pos.X += GraphicsHelper.GetOffset(imageSize.Width, Width);
                 pos.Y += GraphicsHelper.GetOffset(imageSize.Height, Height);
-                graphics.DrawImage(GraphicsHelper.FlipRotateImage(image, imageFlipt, imageRotation), pos);
+                graphics.DrawImage(GraphicsHelper.FlipRotateImage(image, imageFlip, imageRotation), pos);
             }
             if (_drawFocusRectangle && Focused)
                 using (var brush = new SolidBrush(GraphicsHelper.BackColorTransition(BackColor, Color.Black, Color.White, 30)))
@@ -583,12 +583,12 @@ namespace Siticone.Desktop.UI.WinForms
                 image = new Bitmap(Width, Height);
                 using (var graphics = Graphics.FromImage(image))
                 {
-                    _InvalidateGraphics(graphics);
+                    PaintImages(graphics);
                 }
                 ControlPaint.DrawImageDisabled(e.Graphics, image, 0, 0, Color.White);
                 image.Dispose();
             }
-            else _InvalidateGraphics(e.Graphics);
+            else PaintImages(e.Graphics);
             base.OnPaint(e);
         }
 
