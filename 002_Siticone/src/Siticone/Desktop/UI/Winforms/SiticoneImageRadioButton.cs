@@ -354,7 +354,7 @@ namespace Siticone.Desktop.UI.WinForms
                 Invalidate();
         }
 
-        private void CreateParentBackground(Graphics g)
+        private void DrawTransparentBackground(Graphics g)
         {
             if (!backgroundTransparent || Parent == null) 
                 return;
@@ -365,27 +365,27 @@ namespace Siticone.Desktop.UI.WinForms
 
             for (var i = lastIndex; i >= index + 1; i += -1) 
             {
-                var parent = Parent.Controls[i];
+                var sibling = Parent.Controls[i];
 
-                if (!parent.Visible)
+                if (!sibling.Visible)
                     continue;
 
-                if (!parent.Bounds.IntersectsWith(Bounds) || parent.Width <= 0 || parent.Height <= 0)
+                if (!sibling.Bounds.IntersectsWith(Bounds) || sibling.Width <= 0 || sibling.Height <= 0)
                     continue;
 
                 g.SmoothingMode = SmoothingMode.AntiAlias;
                 g.CompositingQuality = CompositingQuality.GammaCorrected;
                 g.PixelOffsetMode = PixelOffsetMode.HighQuality;
 
-                var parentBackground = new Bitmap(parent.Width, parent.Height, g);
+                var siblingBitmap = new Bitmap(sibling.Width, sibling.Height, g);
 
-                parent.DrawToBitmap(parentBackground, parent.ClientRectangle);
+                sibling.DrawToBitmap(siblingBitmap, sibling.ClientRectangle);
 
-                g.TranslateTransform(parent.Left - Left, parent.Top - Top);
-                g.DrawImageUnscaled(parentBackground, Point.Empty);
-                g.TranslateTransform(Left - parent.Left, Top - parent.Top);
+                g.TranslateTransform(sibling.Left - Left, sibling.Top - Top);
+                g.DrawImageUnscaled(siblingBitmap, Point.Empty);
+                g.TranslateTransform(Left - sibling.Left, Top - sibling.Top);
 
-                parentBackground.Dispose();
+                siblingBitmap.Dispose();
             }
             if (BackColor != Color.Transparent)
                 BackColor = Color.Transparent;
@@ -394,7 +394,7 @@ namespace Siticone.Desktop.UI.WinForms
         protected override void OnPaintBackground(PaintEventArgs e)
         {
             base.OnPaintBackground(e);
-            CreateParentBackground(e.Graphics);
+            DrawTransparentBackground(e.Graphics);
         }
 
         protected override void OnClick(EventArgs e)
