@@ -78,7 +78,7 @@ namespace Siticone.Desktop.UI.Winforms
             Description("This property contains the description or message related to the password status. Usually you can capture such messages and display to the user")]
         public string PasswordStatusDescription { get => _PasswordStatusDescription; private set => _PasswordStatusDescription = value; }
 
-        private bool IsPasswordTextBoxSiticone(Control control)
+        private bool IsValidTarget(Control control)
         {
             bool result = false;
 
@@ -243,12 +243,12 @@ namespace Siticone.Desktop.UI.Winforms
 
         private bool isCollectionStringContainsWhiteSpace(string collectionString)
         {
-            char[] vs = collectionString.ToCharArray();
+            char[] chars = collectionString.ToCharArray();
             int i = 0;
             while (true)
             {
-                if (i >= vs.Length) break;
-                if (char.IsWhiteSpace(vs[i])) return true;
+                if (i >= chars.Length) break;
+                if (char.IsWhiteSpace(chars[i])) return true;
                 i++;
             }
             return false;
@@ -266,7 +266,7 @@ namespace Siticone.Desktop.UI.Winforms
             }
         }
 
-        private string get_Password_Prompt()
+        private string GetPasswordText()
         {
             var siticone = PasswordTextBox as SiticoneTextBox;
             if (siticone != null) return siticone.Text;
@@ -274,7 +274,7 @@ namespace Siticone.Desktop.UI.Winforms
             return string.Empty;
         }
 
-        private string get_Confirm_Password_Prompt()
+        private string GetConfirmPasswordText()
         {
             var siticone = PasswordTextBoxConfirm as SiticoneTextBox;
             if (siticone != null) return siticone.Text;
@@ -282,35 +282,35 @@ namespace Siticone.Desktop.UI.Winforms
             return string.Empty;
         }
 
-        void __PasswordPromptChanged(object s, EventArgs b)
+        void __PasswordPromptChanged(object sender, EventArgs e)
         {
             __ValidatePasswordPrompt();
         }
 
-        void __ConfirmPromptChanged(object s, EventArgs b)
+        void __ConfirmPromptChanged(object sender, EventArgs e)
         {
             __ValidatePasswordPrompt();
         }
 
         private void __ValidatePasswordPrompt()
         {
-            string p = string.Empty, c = string.Empty;
+            string password = string.Empty, confirmPassword = string.Empty;
             if (PasswordTextBox == null) return;
             if (PasswordTextBox.IsDisposed) return;
             if (PasswordTextBoxConfirm == null) return;
             if (PasswordTextBoxConfirm.IsDisposed) return;
-            p = get_Password_Prompt();
-            c = get_Confirm_Password_Prompt();
+            password = GetPasswordText();
+            confirmPassword = GetConfirmPasswordText();
             if (AllowWhitespace == false)
             {
-                if (isCollectionStringContainsWhiteSpace(p) == true)
+                if (isCollectionStringContainsWhiteSpace(password) == true)
                 {
                     PasswordStatus = Passcode.Invalid;
                     PasswordStatusDescription = "Password cannot contain trailing, in-between or leading whitespace";
                     Set_Message_Prompt(PasswordStatusDescription);
                     return;
                 }
-                if (isCollectionStringContainsWhiteSpace(c) == true)
+                if (isCollectionStringContainsWhiteSpace(confirmPassword) == true)
                 {
                     PasswordStatus = Passcode.Invalid;
                     PasswordStatusDescription = "Confirm password cannot contain trailing, in-between or leading whitespace";
@@ -318,56 +318,56 @@ namespace Siticone.Desktop.UI.Winforms
                     return;
                 }
             }
-            if (string.IsNullOrWhiteSpace(p))
+            if (string.IsNullOrWhiteSpace(password))
             {
                 PasswordStatus = Passcode.Invalid;
                 PasswordStatusDescription = "Password cannot be blank";
                 Set_Message_Prompt(PasswordStatusDescription);
                 return;
             }
-            if (string.IsNullOrWhiteSpace(c))
+            if (string.IsNullOrWhiteSpace(confirmPassword))
             {
                 PasswordStatus = Passcode.Invalid;
                 PasswordStatusDescription = "Confirm password cannot be blank";
                 Set_Message_Prompt(PasswordStatusDescription);
                 return;
             }
-            if (p != c)
+            if (password != confirmPassword)
             {
                 PasswordStatus = Passcode.Invalid;
                 PasswordStatusDescription = "Password do not match";
                 Set_Message_Prompt(PasswordStatusDescription);
                 return;
             }
-            if (p.Length < 8)
+            if (password.Length < 8)
             {
                 PasswordStatus = Passcode.Invalid;
                 PasswordStatusDescription = string.Format("Password must be between 8 - {0} characters", PasswordMaximumLength);
                 Set_Message_Prompt(PasswordStatusDescription);
                 return;
             }
-            if (c.Length < 8)
+            if (confirmPassword.Length < 8)
             {
                 PasswordStatus = Passcode.Invalid;
                 PasswordStatusDescription = string.Format("Confirm password must be between 8 - {0} characters", PasswordMaximumLength);
                 Set_Message_Prompt(PasswordStatusDescription);
                 return;
             }
-            if (p.Length > PasswordMaximumLength)
+            if (password.Length > PasswordMaximumLength)
             {
                 PasswordStatus = Passcode.Invalid;
                 PasswordStatusDescription = string.Format("Password must be between 8 - {0} characters", PasswordMaximumLength);
                 Set_Message_Prompt(PasswordStatusDescription);
                 return;
             }
-            if (c.Length > PasswordMaximumLength)
+            if (confirmPassword.Length > PasswordMaximumLength)
             {
                 PasswordStatus = Passcode.Invalid;
                 PasswordStatusDescription = string.Format("Confirm password must be between 8 - {0} characters", PasswordMaximumLength);
                 Set_Message_Prompt(PasswordStatusDescription);
                 return;
             }
-            if (p.Length >= 8 && c.Length <= _PasswordMaximumLengthLimit)
+            if (password.Length >= 8 && confirmPassword.Length <= _PasswordMaximumLengthLimit)
             {
                 PasswordStatus = Passcode.Valid;
                 PasswordStatusDescription = "Password is valid";
@@ -376,7 +376,7 @@ namespace Siticone.Desktop.UI.Winforms
             switch (PasswordStrength)
             {
                 case Strength.Medium:
-                    if (TestPasswordStrengthMedium(p, c) != Passcode.Invalid)
+                    if (TestPasswordStrengthMedium(password, confirmPassword) != Passcode.Invalid)
                     {
                         PasswordStatus = Passcode.Valid;
                         PasswordStatusDescription = "Password is valid";
@@ -384,7 +384,7 @@ namespace Siticone.Desktop.UI.Winforms
                     Set_Message_Prompt(PasswordStatusDescription);
                     break;
                 case Strength.Strong:
-                    if (TestPasswordStrengthMedium(p, c) != Passcode.Invalid && TestPasswordStrengthStrong(p, c) != Passcode.Invalid)
+                    if (TestPasswordStrengthMedium(password, confirmPassword) != Passcode.Invalid && TestPasswordStrengthStrong(password, confirmPassword) != Passcode.Invalid)
                     {
                         PasswordStatus = Passcode.Valid;
                         PasswordStatusDescription = "Password is valid";
@@ -392,7 +392,7 @@ namespace Siticone.Desktop.UI.Winforms
                     Set_Message_Prompt(PasswordStatusDescription);
                     break;
                 case Strength.Strongest:
-                    if (TestPasswordStrengthMedium(p, c) != Passcode.Invalid && TestPasswordStrengthStrong(p, c) != Passcode.Invalid && TestPasswordStrengthStrongEst(p, c) != Passcode.Invalid)
+                    if (TestPasswordStrengthMedium(password, confirmPassword) != Passcode.Invalid && TestPasswordStrengthStrong(password, confirmPassword) != Passcode.Invalid && TestPasswordStrengthStrongEst(password, confirmPassword) != Passcode.Invalid)
                     {
                         PasswordStatus = Passcode.Valid;
                         PasswordStatusDescription = "Password is valid";
@@ -406,11 +406,11 @@ namespace Siticone.Desktop.UI.Winforms
         {
             if (_PasswordTextBoxConfirm != value)
             {
-                if (value == null || IsPasswordTextBoxSiticone(value))
+                if (value == null || IsValidTarget(value))
                 {
-                    __ClearPasswordTextBoxes();
+                    DetachTextChanged();
                     _PasswordTextBoxConfirm = value;
-                    Set_Prompt_Event();
+                    AttachTextChanged();
                     return;
                 }
                 throw new Exception("Property value is not valid.");
@@ -418,23 +418,23 @@ namespace Siticone.Desktop.UI.Winforms
         }
         private void Set_PasswordTextBox(Control value)
         {
-            SiticoneTextBox s;
+            SiticoneTextBox siticoneTextBox;
             if (_PasswordTextBox != value)
             {
-                if (value == null || IsPasswordTextBoxSiticone(value))
+                if (value == null || IsValidTarget(value))
                 {
-                    __ClearPasswordTextBoxes();
+                    DetachTextChanged();
                     _PasswordTextBox = value;
-                    s = value as SiticoneTextBox;
-                    if (s != null) sPasswordTextBox = s;
-                    Set_Prompt_Event();
+                    siticoneTextBox = value as SiticoneTextBox;
+                    if (siticoneTextBox != null) sPasswordTextBox = siticoneTextBox;
+                    AttachTextChanged();
                     return;
                 }
                 throw new Exception("Property value is not valid.");
             }
         }
 
-        private void __ClearPasswordTextBoxes()
+        private void DetachTextChanged()
         {
             if (!DesignMode)
             {
@@ -454,7 +454,7 @@ namespace Siticone.Desktop.UI.Winforms
                 }
             }
         }
-        private void Set_Prompt_Event()
+        private void AttachTextChanged()
         {
             if (!DesignMode)
             {
@@ -479,7 +479,7 @@ namespace Siticone.Desktop.UI.Winforms
         {
             try
             {
-                __ClearPasswordTextBoxes();
+                DetachTextChanged();
                 _PasswordTextBox = null;
                 _PasswordTextBoxConfirm = null;
                 _MessageLabel = null;
