@@ -49,8 +49,8 @@ namespace Siticone.Desktop.UI.Winforms
             set
             {
                 _PasswordMaximumLength = value;
-                if (_PasswordMaximumLength >= 8 && _PasswordMaximumLength <= _PasswordMaximumLengthLimit) return;
-                _PasswordMaximumLength = 8;
+                if (_PasswordMaximumLength >= PasswordDefaultMinimumLength && _PasswordMaximumLength <= _PasswordMaximumLengthLimit) return;
+                _PasswordMaximumLength = PasswordDefaultMinimumLength;
             }
         }
 
@@ -339,14 +339,14 @@ namespace Siticone.Desktop.UI.Winforms
                 Set_Message_Prompt(PasswordStatusDescription);
                 return;
             }
-            if (password.Length < 8)
+            if (password.Length < PasswordDefaultMinimumLength)
             {
                 PasswordStatus = Passcode.Invalid;
                 PasswordStatusDescription = string.Format("Password must be between 8 - {0} characters", PasswordMaximumLength);
                 Set_Message_Prompt(PasswordStatusDescription);
                 return;
             }
-            if (confirmPassword.Length < 8)
+            if (confirmPassword.Length < PasswordDefaultMinimumLength)
             {
                 PasswordStatus = Passcode.Invalid;
                 PasswordStatusDescription = string.Format("Confirm password must be between 8 - {0} characters", PasswordMaximumLength);
@@ -367,7 +367,7 @@ namespace Siticone.Desktop.UI.Winforms
                 Set_Message_Prompt(PasswordStatusDescription);
                 return;
             }
-            if (password.Length >= 8 && confirmPassword.Length <= _PasswordMaximumLengthLimit)
+            if (password.Length >= PasswordDefaultMinimumLength && confirmPassword.Length <= _PasswordMaximumLengthLimit)
             {
                 PasswordStatus = Passcode.Valid;
                 PasswordStatusDescription = "Password is valid";
