@@ -25,13 +25,13 @@ namespace Siticone.Desktop.UI.WinForms
     [ToolboxBitmap(typeof(System.Windows.Forms.PictureBox))]
 	public class SiticonePictureBox : System.Windows.Forms.PictureBox, IControl
 	{
-	    private int __borderRadius;
+	    private int __savedBorderRadius;
         private bool __autoRoundedCorners=false;
         private CustomizableEdges __customizableEdges;
 		private float __imageRotate=0;
 		private FlipOrientation __imageFlip=FlipOrientation.None;
 		private ShadowDecoration __shadowDecoration;
-		private int __ibco_Segment=0;
+		private int __borderRadius=0;
 		private bool __useTransparentBackground;
 		private string __imageLocation;
 		private System.IO.StreamReader __streamReader;
@@ -77,7 +77,7 @@ namespace Siticone.Desktop.UI.WinForms
 	        {
 	            if (!__autoRoundedCorners)
 	            {
-	                __borderRadius = BorderRadius;
+	                __savedBorderRadius = BorderRadius;
 	            }
 	            __autoRoundedCorners = value;
 	            if (__autoRoundedCorners)
@@ -86,7 +86,7 @@ namespace Siticone.Desktop.UI.WinForms
 	            }
 	            else
 	            {
-	                BorderRadius = __borderRadius;
+	                BorderRadius = __savedBorderRadius;
 	            }
 	        }
         }
@@ -175,14 +175,14 @@ namespace Siticone.Desktop.UI.WinForms
         [Description("The curve angle of the control on all angles.")]
 		[DefaultValue(0)]
 		public virtual int BorderRadius {
-			get => __ibco_Segment;
+			get => __borderRadius;
 			set
             {
                 // Negative values are stored as 0. The shadow gets the same radius so it follows
                 // the control's shape.
-                __ibco_Segment = (value < 0) ? 0 : value;
+                __borderRadius = (value < 0) ? 0 : value;
                 Invalidate();
-                ShadowDecoration.SetControlBorderRadius(__ibco_Segment);
+                ShadowDecoration.SetControlBorderRadius(__borderRadius);
 
             }
 		}
@@ -212,12 +212,12 @@ namespace Siticone.Desktop.UI.WinForms
 				Invalidate();
 			}
 		}
-        private void UpdateColorTrans(PaintEventArgs e)
+        private void DrawTransparentBackground(PaintEventArgs e)
 		{
 			Control childControl;
 			int startIndex;
             int endIndex;
-			Rectangle invalidatedControlBounds;
+			Rectangle childBounds;
 			if (__useTransparentBackground)
 			{
 				e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
@@ -241,8 +241,8 @@ namespace Siticone.Desktop.UI.WinForms
 				while ((controlIndex >= startIndex + 1))
 				{
 					childControl = Parent.Controls[controlIndex];
-					invalidatedControlBounds = childControl.Bounds;
-					if (invalidatedControlBounds.IntersectsWith(Bounds) & childControl.Visible & childControl.Width > 0 & childControl.Height > 0)
+					childBounds = childControl.Bounds;
+					if (childBounds.IntersectsWith(Bounds) & childControl.Visible & childControl.Width > 0 & childControl.Height > 0)
 					{
 						var bitmap = new Bitmap(childControl.Width, childControl.Height, e.Graphics);
 						childControl.DrawToBitmap(bitmap, childControl.ClientRectangle);
@@ -261,7 +261,7 @@ namespace Siticone.Desktop.UI.WinForms
 		protected override void OnPaintBackground(PaintEventArgs e)
 		{
 			base.OnPaintBackground(e);
-			UpdateColorTrans(e);
+			DrawTransparentBackground(e);
 		}
         private protected Bitmap getImage() {
             var imageOrientation = __imageFlip;
@@ -373,14 +373,14 @@ namespace Siticone.Desktop.UI.WinForms
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            if (__ibco_Segment > 0) {
+            if (__borderRadius > 0) {
                 if (Image != null | __fillColor != Color.Empty) {
                     e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
                     // With a radius above zero, the composed image is used as a texture and
                     // clipped to the rounded path. The radius is doubled when passed to RoundRect.
                     using (var image = getImage())
                     using (var textureBrush = new TextureBrush(image))
-                    using (var path = GraphicsHelper.RoundRect(GraphicsHelper.ReCalculateSizeByAngle(ClientRectangle), __ibco_Segment*2, CustomizableEdges))
+                    using (var path = GraphicsHelper.RoundRect(GraphicsHelper.ReCalculateSizeByAngle(ClientRectangle), __borderRadius*2, CustomizableEdges))
                         e.Graphics.FillPath(textureBrush, path);
                 }
                 // Returns so the base paint does not draw the image again over the rounded result.
