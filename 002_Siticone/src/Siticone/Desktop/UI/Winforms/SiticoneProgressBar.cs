@@ -18,7 +18,7 @@ namespace Siticone.Desktop.UI.WinForms
     public class SiticoneProgressBar : Control, IControl
     {
         // ROUNDED CORNERS
-        int BorderRadius_ = 0;
+        int SavedBorderRadius = 0;
         bool AutoRoundedCorners_ = false;
 
         [Browsable(true)]
@@ -30,14 +30,14 @@ namespace Siticone.Desktop.UI.WinForms
             set
             {
                 if (!AutoRoundedCorners_ && value)
-                    BorderRadius_ = BorderRadius;
+                    SavedBorderRadius = BorderRadius;
 
                 AutoRoundedCorners_ = value;
 
                 if (AutoRoundedCorners_)
                     CircleRounding();
                 else
-                    BorderRadius = BorderRadius_;
+                    BorderRadius = SavedBorderRadius;
             }
         }
 
@@ -180,14 +180,14 @@ namespace Siticone.Desktop.UI.WinForms
         // MOUSE ENTER/DOWN/OUT
         protected MouseState MouseState = MouseState.OUT;
         internal bool Hover = false;
-        bool Down = false;
+        bool MouseInside = false;
         internal bool RedrawOnMouseEvents = false;
         internal bool RedrawOnLostFocus = false;
 
         protected override void OnMouseDown(MouseEventArgs e)
         {
             Hover = false;
-            Down = true;
+            MouseInside = true;
             MouseState = MouseState.DOWN;
 
             if (RedrawOnMouseEvents)
@@ -199,7 +199,7 @@ namespace Siticone.Desktop.UI.WinForms
         protected override void OnMouseUp(MouseEventArgs e)
         {
             Hover = false;
-            MouseState = Down ? MouseState.HOVER : MouseState.OUT;
+            MouseState = MouseInside ? MouseState.HOVER : MouseState.OUT;
 
             if (RedrawOnMouseEvents)
                 Invalidate();
@@ -210,7 +210,7 @@ namespace Siticone.Desktop.UI.WinForms
         protected override void OnMouseEnter(EventArgs e)
         {
             Hover = false;
-            Down = true;
+            MouseInside = true;
             MouseState = MouseState.HOVER;
 
             if (RedrawOnMouseEvents)
@@ -222,7 +222,7 @@ namespace Siticone.Desktop.UI.WinForms
         protected override void OnMouseLeave(EventArgs e)
         {
             Hover = false;
-            Down = false;
+            MouseInside = false;
 
             MouseState = MouseState.OUT;
 
@@ -235,7 +235,7 @@ namespace Siticone.Desktop.UI.WinForms
         protected override void OnLostFocus(EventArgs e)
         {
             Hover = false;
-            Down = false;
+            MouseInside = false;
 
             MouseState = MouseState.OUT;
 
@@ -246,13 +246,13 @@ namespace Siticone.Desktop.UI.WinForms
         }
 
         // PAINT METHODS
-        void DrawTransparentBackground(Graphics p)
+        void DrawTransparentBackground(Graphics g)
         {
             if (UseTransparentBackground)
             {
-                p.SmoothingMode = SmoothingMode.AntiAlias;
-                p.PixelOffsetMode = PixelOffsetMode.HighQuality;
-                p.CompositingQuality = CompositingQuality.GammaCorrected;
+                g.SmoothingMode = SmoothingMode.AntiAlias;
+                g.PixelOffsetMode = PixelOffsetMode.HighQuality;
+                g.CompositingQuality = CompositingQuality.GammaCorrected;
 
                 if (Parent == null)
                     return;
@@ -260,26 +260,26 @@ namespace Siticone.Desktop.UI.WinForms
                 if (BackColor != Color.Transparent)
                     BackColor = Color.Transparent;
 
-                var Index = Parent.Controls.GetChildIndex(this);
+                var index = Parent.Controls.GetChildIndex(this);
 
-                for (int i = Parent.Controls.Count - 1; i >= Index + 1; i += -1)
+                for (int i = Parent.Controls.Count - 1; i >= index + 1; i += -1)
                 {
                     var c = Parent.Controls[i];
 
                     if (!c.Visible)
                         continue;
 
-                    var Bounds = c.Bounds;
+                    var bounds = c.Bounds;
 
-                    if (!Bounds.IntersectsWith(this.Bounds) || Bounds.Width <= 0 || Bounds.Height <= 0)
+                    if (!bounds.IntersectsWith(this.Bounds) || bounds.Width <= 0 || bounds.Height <= 0)
                         continue;
 
-                    using (var bmp = new Bitmap(c.Width, c.Height, p))
+                    using (var bmp = new Bitmap(c.Width, c.Height, g))
                     {
                         c.DrawToBitmap(bmp, c.ClientRectangle);
-                        p.TranslateTransform(c.Left - Left, c.Top - Top);
-                        p.DrawImageUnscaled(bmp, Point.Empty);
-                        p.TranslateTransform(Left - c.Left, Top - c.Top);
+                        g.TranslateTransform(c.Left - Left, c.Top - Top);
+                        g.DrawImageUnscaled(bmp, Point.Empty);
+                        g.TranslateTransform(Left - c.Left, Top - c.Top);
                     }
                 }
             }
@@ -825,12 +825,12 @@ namespace Siticone.Desktop.UI.WinForms
                 {
                     var barPath = GraphicsHelper.RoundRect(GraphicsHelper.ToRectangleF(barRect), BorderRadius * 2, CustomizableEdges);
 
-                    using (var b = new Bitmap(Width, Height))
-                    using (var b_g = Graphics.FromImage(b))
+                    using (var bitmap = new Bitmap(Width, Height))
+                    using (var bitmapGraphics = Graphics.FromImage(bitmap))
                     {
-                        b_g.SmoothingMode = SmoothingMode.AntiAlias;
-                        b_g.FillPath(PG_Brush(), barPath);
-                        graphics.FillPath(new TextureBrush(b), GraphicsHelper.RoundRect(GraphicsHelper.ToRectangleF(ClientRectangle), BorderRadius * 2, CustomizableEdges));
+                        bitmapGraphics.SmoothingMode = SmoothingMode.AntiAlias;
+                        bitmapGraphics.FillPath(PG_Brush(), barPath);
+                        graphics.FillPath(new TextureBrush(bitmap), GraphicsHelper.RoundRect(GraphicsHelper.ToRectangleF(ClientRectangle), BorderRadius * 2, CustomizableEdges));
                     }
                 }
                 else
@@ -870,30 +870,30 @@ namespace Siticone.Desktop.UI.WinForms
             //SET TEXT RENDERING
             graphics.TextRenderingHint = TextRenderingHint;
 
-            var rectF = new Rectangle(TextOffset.X, TextOffset.Y, Width, Height);
+            var textRect = new Rectangle(TextOffset.X, TextOffset.Y, Width, Height);
 
             if (Orientation_value == Orientation.Horizontal)
             {
                 if (TextAlign == HorizontalAlignment.Right)
                 {
-                    rectF.X = -10;
-                    rectF.X += TextOffset.X;
+                    textRect.X = -10;
+                    textRect.X += TextOffset.X;
                 }
                 else if (TextAlign == HorizontalAlignment.Left)
-                    rectF.X += 10;
+                    textRect.X += 10;
             }
             else
             {
                 if (TextAlign == HorizontalAlignment.Right)
                 {
-                    rectF.Y = -10;
-                    rectF.Y += TextOffset.Y;
+                    textRect.Y = -10;
+                    textRect.Y += TextOffset.Y;
                 }
                 else if (TextAlign == HorizontalAlignment.Left)
-                    rectF.Y += 10;
+                    textRect.Y += 10;
             }
 
-            graphics.DrawString(text, base.Font, new SolidBrush(ForeColor), rectF, new StringFormat()
+            graphics.DrawString(text, base.Font, new SolidBrush(ForeColor), textRect, new StringFormat()
             {
                 FormatFlags = StringFormatFlags.LineLimit,
                 Alignment = Orientation_value == Orientation.Horizontal ? GraphicsHelper.GetStringAlignment(TextAlign) : StringAlignment.Center,
