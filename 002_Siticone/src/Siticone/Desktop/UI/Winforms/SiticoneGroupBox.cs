@@ -23,7 +23,7 @@ namespace Siticone.Desktop.UI.WinForms
             bordercolor = Color.FromArgb(213, 218, 223);
             borderthick = 1;
             custbordercolor = Color.FromArgb(213, 218, 223);
-            custbordertheme = new Padding(0, 40, 0, 0);
+            customBorderThickness = new Padding(0, 40, 0, 0);
             borderRadius = 0;
             textRenderingHint = TextRenderingHint.ClearTypeGridFit;
             this.textalignment = HorizontalAlignment.Left;
@@ -172,15 +172,15 @@ namespace Siticone.Desktop.UI.WinForms
             set { custbordercolor = value; this.Invalidate(); }
         }
 
-        Padding custbordertheme;
+        Padding customBorderThickness;
 
         [Browsable(true)]
         [DefaultValue(typeof(Padding), "0, 40, 0, 0")]
         [Description("The thickness of the border. The higher the value, the thicker the border.")]
         public virtual Padding CustomBorderThickness
         {
-            get { return custbordertheme; }
-            set { custbordertheme = value; Invalidate(); }
+            get { return customBorderThickness; }
+            set { customBorderThickness = value; Invalidate(); }
         }
 
         private int borderRadius;
@@ -282,7 +282,7 @@ namespace Siticone.Desktop.UI.WinForms
                 int max;
                 int z;
                 Control control;
-                Rectangle rectMe;
+                Rectangle controlBounds;
                 Bitmap bitmap;
                 graph.SmoothingMode = SmoothingMode.AntiAlias;
                 graph.PixelOffsetMode = PixelOffsetMode.HighQuality;
@@ -297,8 +297,8 @@ namespace Siticone.Desktop.UI.WinForms
                 for (; z >= max; z += -1)
                 {
                     control = this.Parent.Controls[z];
-                    rectMe = control.Bounds;
-                    if (!rectMe.IntersectsWith(this.Bounds))
+                    controlBounds = control.Bounds;
+                    if (!controlBounds.IntersectsWith(this.Bounds))
                         continue;
                     if (!(control.Visible))
                         continue;
@@ -336,7 +336,7 @@ namespace Siticone.Desktop.UI.WinForms
         protected override void OnPaint(PaintEventArgs e)
         {
             Graphics graph = e.Graphics;
-            var maindraw = new Rectangle(textoffset.X, textoffset.Y, this.Width, 40);
+            var textRect = new Rectangle(textoffset.X, textoffset.Y, this.Width, 40);
                 if (borderRadius > 0)
                 {
                     graph.SmoothingMode = SmoothingMode.AntiAlias;
@@ -357,30 +357,30 @@ namespace Siticone.Desktop.UI.WinForms
                 }
 
             //Draw CustomBorder
-            GraphicsHelper.DrawCustomBorder(graph, custbordercolor, this.ClientRectangle, custbordertheme, borderRadius, customizableEdges);
+            GraphicsHelper.DrawCustomBorder(graph, custbordercolor, this.ClientRectangle, customBorderThickness, borderRadius, customizableEdges);
             
             //Draw Text
             graph.TextRenderingHint = textRenderingHint;
             if (textalignment == HorizontalAlignment.Right)
             {
-                maindraw.X = -10;
-                maindraw.X += textoffset.X;
+                textRect.X = -10;
+                textRect.X += textoffset.X;
             }
             else if (textalignment == HorizontalAlignment.Left)
-                maindraw.X += 10;
+                textRect.X += 10;
             using (var sf = new StringFormat { FormatFlags = StringFormatFlags.NoWrap, Alignment = GraphicsHelper.GetAlignment(textalignment), LineAlignment = StringAlignment.Center })
             {
 
                 switch (_texttransform)
                 {
                     case TextTransform.None:
-                        graph.DrawString(Text, Font, new SolidBrush(ForeColor), maindraw, sf);
+                        graph.DrawString(Text, Font, new SolidBrush(ForeColor), textRect, sf);
                         break;
                     case TextTransform.UpperCase:
-                        graph.DrawString(Text.ToUpper(), Font, new SolidBrush(ForeColor), maindraw, sf);
+                        graph.DrawString(Text.ToUpper(), Font, new SolidBrush(ForeColor), textRect, sf);
                         break;
                     default:
-                        graph.DrawString(Text.ToLower(), Font, new SolidBrush(ForeColor), maindraw, sf);
+                        graph.DrawString(Text.ToLower(), Font, new SolidBrush(ForeColor), textRect, sf);
                         break;
                 }
             }
