@@ -55,7 +55,7 @@ namespace Siticone.Desktop.UI.WinForms
             base.Dispose(disposing);
         }
 
-        private Form formvar;
+        private Form targetForm;
         private IContainer components;
         private FormResizer resizer = new FormResizer { AllowResize = true };
 
@@ -69,17 +69,17 @@ namespace Siticone.Desktop.UI.WinForms
         {
             get
             {
-                return formvar;
+                return targetForm;
             }
             set
             {
-                if (formvar != value)
+                if (targetForm != value)
                 {
-                    if (formvar != null && !DesignMode)
-                        resizer.ResizeForm(formvar, null);
-                    formvar = value;
-                    if (formvar != null && !DesignMode)
-                        resizer.ResizeForm(formvar, formvar);
+                    if (targetForm != null && !DesignMode)
+                        resizer.ResizeForm(targetForm, null);
+                    targetForm = value;
+                    if (targetForm != null && !DesignMode)
+                        resizer.ResizeForm(targetForm, targetForm);
                 }
             }
         }

@@ -120,7 +120,7 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        void SetTransparentBitmap(Graphics g)
+        void DrawTransparentBackground(Graphics g)
         {
             if (UseTransparentBackground)
             {
@@ -144,8 +144,8 @@ namespace Siticone.Desktop.UI.WinForms
                     {
                         if (ctl.Visible && ctl.Bounds.IntersectsWith(Bounds) && ctl.Width > 0 && ctl.Height > 0)
                         {
-                            Bitmap _ab = new Bitmap(ctl.Width, ctl.Height, g);
-                            ctl.DrawToBitmap(_ab, ctl.ClientRectangle);
+                            Bitmap bitmap = new Bitmap(ctl.Width, ctl.Height, g);
+                            ctl.DrawToBitmap(bitmap, ctl.ClientRectangle);
                             g.SmoothingMode = SmoothingMode.AntiAlias;
                             // Moves the origin to the sibling's position relative to this control.
                             // A sibling at Left 30 over this control at Left 50 is drawn at x =
@@ -153,8 +153,8 @@ namespace Siticone.Desktop.UI.WinForms
                             g.TranslateTransform(ctl.Left - Left, ctl.Top - Top);
                             g.CompositingQuality = CompositingQuality.GammaCorrected;
                             g.PixelOffsetMode = PixelOffsetMode.HighQuality;
-                            g.DrawImageUnscaled(_ab, Point.Empty);
-                            _ab.Dispose();
+                            g.DrawImageUnscaled(bitmap, Point.Empty);
+                            bitmap.Dispose();
                             // Undoes the offset from the earlier translate so the next sibling and
                             // OnPaint start from this control's own origin.
                             g.TranslateTransform(Left - ctl.Left, Top - ctl.Top);
@@ -172,7 +172,7 @@ namespace Siticone.Desktop.UI.WinForms
         {
             // The base call fills BackColor first; the sibling images are then drawn on top of it.
             base.OnPaintBackground(e);
-            SetTransparentBitmap(e.Graphics);
+            DrawTransparentBackground(e.Graphics);
         }
 
         protected override void OnResize(EventArgs e)

@@ -75,7 +75,7 @@ namespace Siticone.Desktop.UI.WinForms
             return bmp;
         }
 
-        private Bitmap EclipseImage()
+        private Bitmap EllipseImage()
         {
             Bitmap bmp = new Bitmap(Width, Height);
             Graphics graph = Graphics.FromImage(bmp);
@@ -179,7 +179,7 @@ namespace Siticone.Desktop.UI.WinForms
                     bitmap = PolygonImage();
                     break;
                 case ShapeType.Ellipse:
-                    bitmap = EclipseImage();
+                    bitmap = EllipseImage();
                     break;
                 case ShapeType.Rectangle:
                     bitmap = RectImage();
