@@ -25,20 +25,20 @@ namespace Siticone.Desktop.UI.WinForms
         protected override void OnScrollBarValueChanged(EventArgs e)
         {
             base.OnScrollBarValueChanged(e);
-            OhScrollChanged(e);
+            OnScrollChanged(e);
         }
 
-        protected virtual void OhScrollChanged(EventArgs e)
+        protected virtual void OnScrollChanged(EventArgs e)
         {
         }
 
         public override void UpdateScrollBar()
         {
             base.UpdateScrollBar();
-            WatchForScrollDown();
+            UpdateScrollRange();
         }
 
-        public virtual void WatchForScrollDown()
+        public virtual void UpdateScrollRange()
         {
         }
 

@@ -32,7 +32,7 @@ namespace Siticone.Desktop.UI.WinForms
                 textBox.TextChanged -= TextBox_TextChanged;
         }
 
-        ScrollHelper.ScrollState GetInitialScrollInfo()
+        ScrollHelper.ScrollState MeasureScrollInfo()
         {
             ScrollHelper.ScrollState defaultInfo = new ScrollHelper.ScrollState();
             defaultInfo.Maximum = 100;
@@ -119,17 +119,17 @@ namespace Siticone.Desktop.UI.WinForms
             return info;
         }
 
-        protected override void OhScrollChanged(EventArgs e)
+        protected override void OnScrollChanged(EventArgs e)
         {
-            base.OhScrollChanged(e);
+            base.OnScrollChanged(e);
             int value = SiticoneScrollBar.GetPropertyValue(scrollBarContainer, "Value");
             SetScrollValue(value);
         }
 
-        public override void WatchForScrollDown()
+        public override void UpdateScrollRange()
         {
-            base.WatchForScrollDown();
-            ScrollHelper.ScrollState info = GetInitialScrollInfo();
+            base.UpdateScrollRange();
+            ScrollHelper.ScrollState info = MeasureScrollInfo();
             SetMaximum(info.Maximum);
             SetMinimum(info.Minimum);
             SetSmallChange(info.SmallChange);
