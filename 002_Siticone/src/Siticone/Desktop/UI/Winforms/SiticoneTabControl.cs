@@ -442,15 +442,15 @@ namespace Siticone.Desktop.UI.WinForms
             // empty control.
             if (this.TabCount == 0) return;
             base.OnMouseMove(e);
-            System.Drawing.Rectangle p = new Rectangle(e.X, e.Y, 1, 1);
+            System.Drawing.Rectangle pointRect = new Rectangle(e.X, e.Y, 1, 1);
             int i = 0;
             // The loop does not stop at a match, so the last tab that contains the point wins.
             // When the pointer is over no tab, the previous index is kept. The hover style still
             // needs MouseState to be HOVER, which OnMouseLeave and OnLostFocus clear.
             for (i = 0; i < this.TabCount; i++)
             {
-                System.Drawing.Rectangle r = this.GetTabRect(i);
-                if (r.IntersectsWith(p))
+                System.Drawing.Rectangle tabRect = this.GetTabRect(i);
+                if (tabRect.IntersectsWith(pointRect))
                     _hoveredTabIndex = i;
             }
 
@@ -483,7 +483,7 @@ namespace Siticone.Desktop.UI.WinForms
             if (bottom > 0) graphics.FillRectangle(brush, new Rectangle(rect.X + (left > 0 ? left : 0), rect.Y + (rect.Height - bottom), rect.Width - ((right > 0 ? right : 0) + (left > 0 ? left : 0)), bottom));
         }
 
-        private void DrawTabControl(Graphics a)
+        private void DrawTabControl(Graphics graphics)
         {
             using var menuBrush = new SolidBrush(_tabMenuBackColor);
             switch (Alignment)
@@ -492,28 +492,28 @@ namespace Siticone.Desktop.UI.WinForms
                     {
                         // The whole strip is filled before any button is drawn, so space past the
                         // last tab shows TabMenuBackColor.
-                        a.FillRectangle(menuBrush, new Rectangle(0, 0, this.Width, this.ButtonHeight));
+                        graphics.FillRectangle(menuBrush, new Rectangle(0, 0, this.Width, this.ButtonHeight));
                         break;
                     }
                 case TabAlignment.Bottom:
                     {
-                        a.FillRectangle(menuBrush, new Rectangle(0, this.Height - this.ButtonHeight, this.Width, this.ButtonHeight));
+                        graphics.FillRectangle(menuBrush, new Rectangle(0, this.Height - this.ButtonHeight, this.Width, this.ButtonHeight));
                         break;
                     }
                 case TabAlignment.Left:
                     {
-                        a.FillRectangle(menuBrush, new Rectangle(0, 0, ButtonWidth, Height));
+                        graphics.FillRectangle(menuBrush, new Rectangle(0, 0, ButtonWidth, Height));
                         break;
                     }
                 case TabAlignment.Right:
                     {
-                        a.FillRectangle(menuBrush, new Rectangle(Width - ButtonWidth, 0, ButtonWidth, Height));
+                        graphics.FillRectangle(menuBrush, new Rectangle(Width - ButtonWidth, 0, ButtonWidth, Height));
                         break;
                     }
             }
             for (int n = 0; n <= TabPages.Count - 1; n++)
             {
-                DrawTab(a, n); // Invoke draw tab
+                DrawTab(graphics, n); // Invoke draw tab
             }
         }
 
@@ -595,31 +595,31 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        private void DrawTab(Graphics a, int b)
+        private void DrawTab(Graphics graphics, int index)
         {
             // Only X (horizontal strip) or Y (vertical strip) of the base tab rectangle is used.
             // The switch below rebuilds the rectangle at the strip's edge with the full button
             // size, shifted 2 px back along the strip.
-            System.Drawing.Rectangle d = GetTabRect(b);
-            System.Drawing.Image e = null;
-            Size g = new Size(0, 0);
+            System.Drawing.Rectangle rect = GetTabRect(index);
+            System.Drawing.Image image = null;
+            Size imageSize = new Size(0, 0);
 
             // When an ImageList is set, its ImageSize is passed to the drawing helper even for
             // tabs that have no image.
             if (ImageList != null)
             {
-                g = ImageList.ImageSize;
+                imageSize = ImageList.ImageSize;
 
                 if (ImageList.Images.Count > 0)
                 {
                     try
                     {
                         // If indexing by ImageIndex throws, the page's ImageKey is tried instead.
-                        e = ImageList.Images[this.TabPages[b].ImageIndex];
+                        image = ImageList.Images[this.TabPages[index].ImageIndex];
                     }
                     catch
                     {
-                        e = ImageList.Images[this.TabPages[b].ImageKey];
+                        image = ImageList.Images[this.TabPages[index].ImageKey];
                     }
                 }
             }
@@ -628,29 +628,29 @@ namespace Siticone.Desktop.UI.WinForms
             {
                 case TabAlignment.Top:
                     {
-                        d = new System.Drawing.Rectangle(d.X - 2, 0, this.ButtonWidth, this.ButtonHeight);
+                        rect = new System.Drawing.Rectangle(rect.X - 2, 0, this.ButtonWidth, this.ButtonHeight);
                         break;
                     }
                 case TabAlignment.Bottom:
                     {
-                        d = new System.Drawing.Rectangle(d.X - 2, this.Height - this.ButtonHeight, this.ButtonWidth, this.ButtonHeight);
+                        rect = new System.Drawing.Rectangle(rect.X - 2, this.Height - this.ButtonHeight, this.ButtonWidth, this.ButtonHeight);
                         break;
                     }
                 case TabAlignment.Left:
                     {
-                        d = new System.Drawing.Rectangle(0, d.Y - 2, this.ButtonWidth, this.ButtonHeight);
+                        rect = new System.Drawing.Rectangle(0, rect.Y - 2, this.ButtonWidth, this.ButtonHeight);
                         break;
                     }
                 case TabAlignment.Right:
                     {
-                        d = new System.Drawing.Rectangle(this.Width - this.ButtonWidth, d.Y - 2, this.ButtonWidth, this.ButtonHeight);
+                        rect = new System.Drawing.Rectangle(this.Width - this.ButtonWidth, rect.Y - 2, this.ButtonWidth, this.ButtonHeight);
                         break;
                     }
             }
 
             // The selected tab also paints the page area beside the strip. Its fill excludes the
             // strip, so buttons already drawn for earlier tabs stay visible.
-            if (b == this.SelectedIndex)
+            if (index == this.SelectedIndex)
             {
                 if (this.TabCount > 0)
                 {
@@ -668,7 +668,7 @@ namespace Siticone.Desktop.UI.WinForms
                 // button is drawn. Non-selected tabs are skipped by the else-branch below.
                 if (!this.TabMenuVisible)
                 {
-                    a.FillRectangle(pageBrush, new Rectangle(0, 0, this.Width, this.Height));
+                    graphics.FillRectangle(pageBrush, new Rectangle(0, 0, this.Width, this.Height));
                     return;
                 }
 
@@ -676,42 +676,42 @@ namespace Siticone.Desktop.UI.WinForms
                 {
                     case TabAlignment.Top:
                         {
-                            a.FillRectangle(pageBrush, new Rectangle(0, this.ButtonHeight, this.Width, this.Height - this.ButtonHeight));
+                            graphics.FillRectangle(pageBrush, new Rectangle(0, this.ButtonHeight, this.Width, this.Height - this.ButtonHeight));
                             break;
                         }
                     case TabAlignment.Bottom:
                         {
-                            a.FillRectangle(pageBrush, new Rectangle(0, 0, this.Width, this.Height - this.ButtonHeight));
+                            graphics.FillRectangle(pageBrush, new Rectangle(0, 0, this.Width, this.Height - this.ButtonHeight));
                             break;
                         }
                     case TabAlignment.Left:
                         {
-                            a.FillRectangle(pageBrush, new Rectangle(this.ButtonWidth, 0, this.Width - this.ButtonWidth, this.Height));
+                            graphics.FillRectangle(pageBrush, new Rectangle(this.ButtonWidth, 0, this.Width - this.ButtonWidth, this.Height));
                             break;
                         }
                     case TabAlignment.Right:
                         {
-                            a.FillRectangle(pageBrush, new Rectangle(0, 0, this.Width - this.ButtonWidth, this.Height));
+                            graphics.FillRectangle(pageBrush, new Rectangle(0, 0, this.Width - this.ButtonWidth, this.Height));
                             break;
                         }
                 }
 
-                DrawTabButton(a, b, TabButtonSelectedState, d, e, g);
+                DrawTabButton(graphics, index, TabButtonSelectedState, rect, image, imageSize);
             }
             else if (this.TabMenuVisible)
             {
                 // The hover style is used only while the mouse state is HOVER. While a button is
                 // pressed (DOWN), the hovered tab is drawn idle.
-                if (b == this._hoveredTabIndex)
+                if (index == this._hoveredTabIndex)
                 {
                     if (this.MouseState == Siticone.Desktop.UI.WinForms.Enums.MouseState.HOVER)
-                        DrawTabButton(a, b, TabButtonHoverState, d, e, g);
+                        DrawTabButton(graphics, index, TabButtonHoverState, rect, image, imageSize);
                     else
-                        DrawTabButton(a, b, TabButtonIdleState, d, e, g);
+                        DrawTabButton(graphics, index, TabButtonIdleState, rect, image, imageSize);
                 }
                 else
                 {
-                    DrawTabButton(a, b, TabButtonIdleState, d, e, g);
+                    DrawTabButton(graphics, index, TabButtonIdleState, rect, image, imageSize);
                 }
             }
         }
