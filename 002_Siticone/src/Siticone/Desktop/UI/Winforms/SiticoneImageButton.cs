@@ -447,7 +447,7 @@ namespace Siticone.Desktop.UI.WinForms
         /// <summary>
         /// Paints the background of the control.
         /// </summary>
-        private void OnPaintingBackground(Graphics graph)
+        private void DrawTransparentBackground(Graphics graph)
         {
             if (useTransparentBackground)
             {
@@ -495,7 +495,7 @@ namespace Siticone.Desktop.UI.WinForms
         {
             // The base class paints BackColor first, so the sibling copies land on top of it.
             base.OnPaintBackground(e);
-            OnPaintingBackground(e.Graphics);
+            DrawTransparentBackground(e.Graphics);
         }
 
         protected override void OnResize(EventArgs e)
@@ -620,7 +620,7 @@ namespace Siticone.Desktop.UI.WinForms
         /// <summary>
         /// Paints the foreground of the control.
         /// </summary>
-        private void OnPaintingForeground(Graphics graph)
+        private void PaintImages(Graphics graph)
         {
             // Checked takes priority over the mouse state. Rotation and flip are read straight
             // from the chosen state with no fallback, so a state rotation of 0 replaces a non-zero
@@ -697,14 +697,14 @@ namespace Siticone.Desktop.UI.WinForms
             // background path runs the same way in both cases.
             if (Enabled)
             {
-                OnPaintingForeground(e.Graphics);
+                PaintImages(e.Graphics);
                 base.OnPaint(e);
             }
             else
             {
                 using Bitmap img = new Bitmap(Width, Height);
                 using (Graphics graphics = Graphics.FromImage(img))
-                    OnPaintingForeground(graphics);
+                    PaintImages(graphics);
                 ControlPaint.DrawImageDisabled(e.Graphics, img, 0, 0, Color.White);
                 base.OnPaint(e);
             }
