@@ -120,19 +120,19 @@ namespace Siticone.Desktop.UI.WinForms.Helpers
             info.cbSize = Marshal.SizeOf(info);
             info.fMask = (uint)ScrollInfoMask.SIF_ALL;
             if (orientation == ScrollOrientation.HorizontalScroll)
-                GetScrollInfo(target.Handle, 0, ref info);
+                GetScrollInfo(target.Handle, SB_HORZ, ref info);
             else if (orientation == ScrollOrientation.VerticalScroll)
-                GetScrollInfo(target.Handle, 1, ref info);
+                GetScrollInfo(target.Handle, SB_VERT, ref info);
 
             return info;
         }
 
         public static ScrollBars GetVisibleScrollBars(Control target)
         {
-            int wl = GetWindowLong(target.Handle, GWL_STYLE);
+            int style = GetWindowLong(target.Handle, GWL_STYLE);
 
-            bool hscroll = (wl & NativeMethods.WS_HSCROLL) != 0;
-            bool vscroll = (wl & NativeMethods.WS_VSCROLL) != 0;
+            bool hscroll = (style & NativeMethods.WS_HSCROLL) != 0;
+            bool vscroll = (style & NativeMethods.WS_VSCROLL) != 0;
 
             if (hscroll && vscroll)
                 return ScrollBars.Both;
@@ -163,7 +163,7 @@ namespace Siticone.Desktop.UI.WinForms.Helpers
         {
             if (target == null)
                 return 0;
-            return NativeMethods.GetScrollPos(target.Handle, (int)orientation == 0 ? 0 : 1);
+            return NativeMethods.GetScrollPos(target.Handle, orientation == ScrollOrientation.HorizontalScroll ? SB_HORZ : SB_VERT);
         }
 
         #endregion
