@@ -67,7 +67,7 @@ namespace Siticone.Desktop.UI.WinForms.Helpers
 
         private static void Draw3DBorder(Graphics g, Brush aBrush, int aWidth, DashStyle aStyle, Brush brushColor, int aInset, int aInsetY, Rectangle aRect)
         {
-            PointF[] points = GetPoints(-1.5707963267948966d, aInset, aInsetY, aRect);
+            PointF[] points = GetPoints(-Math.PI / 2, aInset, aInsetY, aRect);
             g.FillPolygon(brushColor, points); 
             if (aWidth > 0)
             {
@@ -93,7 +93,7 @@ namespace Siticone.Desktop.UI.WinForms.Helpers
             {
                 points = new PointF[numPoints];
                 theta = startAngle;
-                dtheta = 6.2831853071795862d / numPoints;
+                dtheta = 2 * Math.PI / numPoints;
                 for (int index = 0; index < numPoints; index++)
                 {
                     points[index] = new PointF((float)(centerX + radiusX * Math.Cos(theta)), (float)(centerY + radiusY * Math.Sin(theta)));
@@ -105,7 +105,7 @@ namespace Siticone.Desktop.UI.WinForms.Helpers
             double concaveRadius = NumOfSiders(numPoints, skip);
             points = new PointF[2 * numPoints];
             theta = startAngle;
-            dtheta = 3.1415926535897931d / numPoints;
+            dtheta = Math.PI / numPoints;
             for (int index = 0; index < numPoints; index++)
             {
                 points[2 * index] = new PointF((float)(centerX + radiusX * Math.Cos(theta)), (float)(centerY + radiusY * Math.Sin(theta)));
@@ -123,8 +123,8 @@ namespace Siticone.Desktop.UI.WinForms.Helpers
                 return 0.33000001311302185;
             }
 
-            double dtheta = 6.2831853071795862 / numPoints;
-            double theta00 = -1.5707963267948966;
+            double dtheta = 2 * Math.PI / numPoints;
+            double theta00 = -Math.PI / 2;
             double theta01 = theta00 + dtheta * skip;
             double theta10 = theta00 + dtheta;
             double theta11 = theta10 - dtheta * skip;
