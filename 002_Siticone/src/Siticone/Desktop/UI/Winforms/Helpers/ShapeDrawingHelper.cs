@@ -8,11 +8,11 @@ namespace Siticone.Desktop.UI.WinForms.Helpers
 {
     internal static class ShapeDrawingHelper
     {
-        public static void DrawBorder(Graphics graph, Color backgroundcolor, Color bordercolor, int penSize, DashStyle dashstyle, int inset, int insetY, Rectangle rect)
+        public static void DrawBorder(Graphics graph, Color backgroundcolor, Color bordercolor, int penSize, DashStyle dashstyle, int sides, int skip, Rectangle rect)
         {
             graph.SmoothingMode = SmoothingMode.AntiAlias;
 
-            Draw3DBorder(graph, new SolidBrush(bordercolor), penSize, dashstyle, new SolidBrush(backgroundcolor), inset, insetY, rect);
+            DrawPolygon(graph, new SolidBrush(bordercolor), penSize, dashstyle, new SolidBrush(backgroundcolor), sides, skip, rect);
         }
 
         public static void DrawHorizontalLineAlignedCenter(Graphics graph, Color color, int penSize, DashStyle dashstyle, Orientation orientation, LineCap startcap, LineCap endcap, Rectangle rect)
@@ -65,9 +65,9 @@ namespace Siticone.Desktop.UI.WinForms.Helpers
             GraphicsHelper.DrawBorder(graph, new SolidBrush(bordercolor), rect, penSize, dashStyle);
         }
 
-        private static void Draw3DBorder(Graphics g, Brush aBrush, int aWidth, DashStyle aStyle, Brush brushColor, int aInset, int aInsetY, Rectangle aRect)
+        private static void DrawPolygon(Graphics g, Brush aBrush, int aWidth, DashStyle aStyle, Brush brushColor, int sides, int skip, Rectangle aRect)
         {
-            PointF[] points = GetPoints(-Math.PI / 2, aInset, aInsetY, aRect);
+            PointF[] points = GetPoints(-Math.PI / 2, sides, skip, aRect);
             g.FillPolygon(brushColor, points); 
             if (aWidth > 0)
             {
@@ -102,7 +102,7 @@ namespace Siticone.Desktop.UI.WinForms.Helpers
                 return points;
             }
 
-            double concaveRadius = NumOfSiders(numPoints, skip);
+            double concaveRadius = ConcaveRadius(numPoints, skip);
             points = new PointF[2 * numPoints];
             theta = startAngle;
             dtheta = Math.PI / numPoints;
@@ -116,7 +116,7 @@ namespace Siticone.Desktop.UI.WinForms.Helpers
             return points;
         }
 
-        private static double NumOfSiders(int numPoints, int skip)
+        private static double ConcaveRadius(int numPoints, int skip)
         {
             if (numPoints < 5)
             {
