@@ -371,7 +371,7 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        internal static Color GetAmount(Color color,
+        internal static Color AutoShade(Color color,
                                         Color colorLightDesired,
                                         Color colorDarkDesired,
                                         int amount)
@@ -379,16 +379,16 @@ namespace Siticone.Desktop.UI.WinForms
             Color baseColor;
             if (color.R + color.G + color.B < 382)
             {
-                baseColor = GetAmount(amount, color, colorDarkDesired);
+                baseColor = Blend(amount, color, colorDarkDesired);
             }
             else
             {
-                baseColor = GetAmount(amount, color, colorLightDesired);
+                baseColor = Blend(amount, color, colorLightDesired);
             }
             return baseColor;
         }
 
-        internal static Color GetAmount(int amount,
+        internal static Color Blend(int amount,
                                         Color baseColor,
                                         Color colorDesired)
         {
@@ -415,7 +415,7 @@ namespace Siticone.Desktop.UI.WinForms
             return Color.FromArgb((int)amountA, (int)amountR, (int)amountG, (int)amountB);
         }
 
-        internal static Color GetAmountAlt(int amount,
+        internal static Color BlendOpaque(int amount,
                                            Color baseColor,
                                            Color colorDesired)
         {
@@ -458,7 +458,7 @@ namespace Siticone.Desktop.UI.WinForms
                         return;
 
                     topLeft = value;
-                    Invoke();
+                    InvalidateOwner();
                 }
             }
 
@@ -472,7 +472,7 @@ namespace Siticone.Desktop.UI.WinForms
                         return;
 
                     topRight = value;
-                    Invoke();
+                    InvalidateOwner();
                 }
             }
 
@@ -486,7 +486,7 @@ namespace Siticone.Desktop.UI.WinForms
                         return;
 
                     bottomLeft = value;
-                    Invoke();
+                    InvalidateOwner();
                 }
             }
 
@@ -500,11 +500,11 @@ namespace Siticone.Desktop.UI.WinForms
                         return;
 
                     bottomRight = value;
-                    Invoke();
+                    InvalidateOwner();
                 }
             }
 
-            private void Invoke()
+            private void InvalidateOwner()
             {
                 if (owner != null)
                 {

@@ -45,7 +45,7 @@ namespace Siticone.Desktop.UI.WinForms.Helpers
         /// </summary>
         public static Color Blend(Color baseColor, Color colorDesired, int amount)
         {
-            return AuxiliaryClass.GetAmount(amount, baseColor, colorDesired);
+            return AuxiliaryClass.Blend(amount, baseColor, colorDesired);
         }
 
         public static Color GetColor(Color baseColor, Color colorDesired, int amount) => Blend(baseColor, colorDesired, amount);
@@ -53,7 +53,7 @@ namespace Siticone.Desktop.UI.WinForms.Helpers
         /// Like <see cref="Blend"/>, but an empty or transparent <paramref name="colorDesired"/>
         /// (a state colour left unset) keeps <paramref name="baseColor"/>; the result is opaque.
         /// </summary>
-        public static Color GetColorBetweenColors(Color baseColor, Color colorDesired, int amount) => AuxiliaryClass.GetAmountAlt(amount, baseColor, colorDesired);
+        public static Color GetColorBetweenColors(Color baseColor, Color colorDesired, int amount) => AuxiliaryClass.BlendOpaque(amount, baseColor, colorDesired);
         public static Color InterpolateColor(Color baseColor, Color colorDesired, int amount) => Blend(baseColor, colorDesired, amount);
 
         /// <summary>
@@ -63,7 +63,7 @@ namespace Siticone.Desktop.UI.WinForms.Helpers
         /// </summary>
         public static Color AutoShade(Color color, Color colorLightDesired, Color colorDarkDesired, int amount)
         {
-            return AuxiliaryClass.GetAmount(color, colorLightDesired, colorDarkDesired, amount);
+            return AuxiliaryClass.AutoShade(color, colorLightDesired, colorDarkDesired, amount);
         }
 
         public static Color BackColorTransition(Color color, Color light, Color dark, int amount) => AutoShade(color, light, dark, amount);
