@@ -28,7 +28,7 @@ namespace Siticone.Desktop.UI.WinForms.Suite
 
         public override string ToString() => string.Empty;
 
-        private void Check()
+        private void InvalidateParent()
         {
             if (Parent != null)
             {
@@ -44,7 +44,7 @@ namespace Siticone.Desktop.UI.WinForms.Suite
         public Color ForeColor
         {
             get => _foreColor;
-            set { _foreColor = value; Check(); }
+            set { _foreColor = value; InvalidateParent(); }
         }
 
         [Description("The control's UpDown button ForeColor")]
@@ -55,7 +55,7 @@ namespace Siticone.Desktop.UI.WinForms.Suite
         public Color UpDownButtonForeColor
         {
             get => _upDownButtonForeColor;
-            set { _upDownButtonForeColor = value; Check(); }
+            set { _upDownButtonForeColor = value; InvalidateParent(); }
         }
 
         [Description("The control's UpDown button fill color")]
@@ -66,7 +66,7 @@ namespace Siticone.Desktop.UI.WinForms.Suite
         public Color UpDownButtonFillColor
         {
             get => _upDownButtonFillColor;
-            set { _upDownButtonFillColor = value; Check(); }
+            set { _upDownButtonFillColor = value; InvalidateParent(); }
         }
 
         [Description("The control's UpDown button fill color")]
@@ -77,7 +77,7 @@ namespace Siticone.Desktop.UI.WinForms.Suite
         public Color FillColor
         {
             get => _fillColor;
-            set { _fillColor = value; Check(); }
+            set { _fillColor = value; InvalidateParent(); }
         }
 
         [Description("The control's UpDown button border color")]
@@ -88,7 +88,7 @@ namespace Siticone.Desktop.UI.WinForms.Suite
         public Color BorderColor
         {
             get => _borderColor;
-            set { _borderColor = value; Check(); }
+            set { _borderColor = value; InvalidateParent(); }
         }
 
         private Color _foreColor;
