@@ -15,11 +15,11 @@ using System.Threading;
 public class ShadowDecoration
 {
     private Bitmap? bitmap;
-    private bool updatingShadow;
+    private bool shadowDrawn;
     private Control? parent;
     private int animation;
     private Control? shadowHost;
-    private bool subscribe;
+    private bool enabled;
     private ShadowMode mode;
     private Color shadowColor;
     private int shadowDepth;
@@ -63,7 +63,7 @@ public class ShadowDecoration
 
     public ShadowDecoration(IControl control)
     {
-        updatingShadow = false;
+        shadowDrawn = false;
         borderRadius = 6;
         shadowColor = Color.Black;
         shadowDepth = 30;
@@ -92,18 +92,18 @@ public class ShadowDecoration
     [Browsable(true), EditorBrowsable(EditorBrowsableState.Always), Description("If true, the shadow decoration will be enabled"), DefaultValue(false), NotifyParentProperty(true)]
     public bool Enabled
     {
-        get => subscribe;
+        get => enabled;
         set
         {
-            if (subscribe != value)
+            if (enabled != value)
             {
-                subscribe = value;
+                enabled = value;
 
-                if (subscribe && animation > 0 && Parent != null && Parent.BackColor != Color.Transparent)
+                if (enabled && animation > 0 && Parent != null && Parent.BackColor != Color.Transparent)
                     Parent.BackColor = Color.Transparent;
 
                 if (shadowHost != null)
-                    UpdateShadowHost(subscribe);
+                    UpdateShadowHost(enabled);
                 else
                     new Thread(WaitForParent) { IsBackground = true }.Start();
             }
@@ -221,7 +221,7 @@ public class ShadowDecoration
         }
 
         shadowHost = Parent.Parent;
-        UpdateShadowHost(subscribe);
+        UpdateShadowHost(enabled);
         Update();
     }
 
@@ -229,7 +229,7 @@ public class ShadowDecoration
 
     private void Update()
     {
-        updatingShadow = false;
+        shadowDrawn = false;
 
         if (ShadowHostIsValid())
             shadowHost!.Invalidate();
@@ -297,7 +297,7 @@ public class ShadowDecoration
             if (!Parent!.Visible)
                 return;
 
-            if (!updatingShadow || bitmap == null)
+            if (!shadowDrawn || bitmap == null)
             {
                 Graphics graphics;
                 int bitmapPadding;
@@ -336,7 +336,7 @@ public class ShadowDecoration
                 shapeGraphics.Dispose();
                 shape.Dispose();
                 graphics.Dispose();
-                updatingShadow = true;
+                shadowDrawn = true;
             }
 
             e.Graphics.PixelOffsetMode = PixelOffsetMode.HighQuality;
