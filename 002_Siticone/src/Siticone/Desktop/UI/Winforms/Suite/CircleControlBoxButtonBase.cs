@@ -87,7 +87,7 @@ namespace Siticone.Desktop.UI.WinForms.Suite {
 
         private readonly List<Handling> Handlings = new List<Handling>();
         private class Handling{
-            private bool _MOUSE_I_DOWN;
+            private bool _mouseInside;
             public CircleControlBoxButtonBase Target { get; set; }
             Control _Ctrl;
 
@@ -125,41 +125,41 @@ namespace Siticone.Desktop.UI.WinForms.Suite {
             }
 
             private void MOUSE_DOWN(object _, MouseEventArgs __){
-                _MOUSE_I_DOWN = true;
+                _mouseInside = true;
                 TargetState = CircleControlBoxButtonState.DOWN;
             }
 
             private void MOUSE_LEAVE(object _, EventArgs __){
-                _MOUSE_I_DOWN = false;
+                _mouseInside = false;
                 TargetState = CircleControlBoxButtonState.OUT;
             }
 
-            private void MOUSE_UP(object _, MouseEventArgs e) => TargetState = _MOUSE_I_DOWN ? CircleControlBoxButtonState.HOVER : CircleControlBoxButtonState.OUT;
+            private void MOUSE_UP(object _, MouseEventArgs e) => TargetState = _mouseInside ? CircleControlBoxButtonState.HOVER : CircleControlBoxButtonState.OUT;
 
             private void MOUSE_ENTER(object _, EventArgs __){
-                _MOUSE_I_DOWN = true;
+                _mouseInside = true;
                 TargetState = CircleControlBoxButtonState.HOVER;
             }
 
-            private void Target_onHover_Trigger(int count, int countOUT){
-                if (count == countOUT){
+            private void LeaveWhenAllOut(int total, int outCount){
+                if (total == outCount){
                     Target.State = CircleControlBoxButtonState.OUT;
                 }
             }
 
-            private delegate void Target_onHover_TriggerD(int count, int countOUT);
+            private delegate void LeaveWhenAllOutHandler(int total, int outCount);
             private void Fire(){
                 Thread.Sleep(10);
                 int total = Target.Handlings.Count;
-                int count = 0;
+                int outCount = 0;
                 foreach (Handling handle in Target.Handlings){
                     if(handle.TargetState == CircleControlBoxButtonState.OUT){
-                        count++;
+                        outCount++;
                     }
                 }
                 try{
                     if (Ctrl != null){
-                        Ctrl.Invoke(new Target_onHover_TriggerD(Target_onHover_Trigger), new object[] { total, count });
+                        Ctrl.Invoke(new LeaveWhenAllOutHandler(LeaveWhenAllOut), new object[] { total, outCount });
                     }
                 }
                 catch{ }
