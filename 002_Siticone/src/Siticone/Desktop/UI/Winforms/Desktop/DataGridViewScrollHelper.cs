@@ -183,10 +183,10 @@ namespace Siticone.Desktop.UI.WinForms.Desktop
 							_gridVScrollBar = verticalBar;
 						}
 
-						HScrollBar otherBar;
+						HScrollBar horizontalBar;
 
-						if (((otherBar = control as HScrollBar) != null)) {
-							_gridHScrollBar = otherBar;
+						if (((horizontalBar = control as HScrollBar) != null)) {
+							_gridHScrollBar = horizontalBar;
 						}
 					}
 
@@ -416,8 +416,8 @@ namespace Siticone.Desktop.UI.WinForms.Desktop
 
 		private void LayoutHorizontal()
 		{
-			int a = 0;
-			int b = 0;
+			int sizeOffset = 0;
+			int locationOffset = 0;
 
 			if (!_autoLayout) {
 				return;
@@ -428,22 +428,22 @@ namespace Siticone.Desktop.UI.WinForms.Desktop
 			}
 
 			if (_grid.BorderStyle != BorderStyle.None) {
-				a = 2;
-				b = 1;
+				sizeOffset = 2;
+				locationOffset = 1;
 			}
 
 			if (!_gridVScrollBar.Enabled) {
-				_scrollBar.Width = _grid.Width - a;
+				_scrollBar.Width = _grid.Width - sizeOffset;
 			} else {
-				_scrollBar.Width = _grid.Width - Math.Max(18, SystemInformation.VerticalScrollBarWidth) - a;
+				_scrollBar.Width = _grid.Width - Math.Max(18, SystemInformation.VerticalScrollBarWidth) - sizeOffset;
 			}
 
 			_scrollBar.Height = Math.Max(18, SystemInformation.HorizontalScrollBarHeight);
 
 			if (_grid == _scrollBar.Parent) {
-				_scrollBar.Location = new Point(b, _grid.Height - _scrollBar.Height - b);
+				_scrollBar.Location = new Point(locationOffset, _grid.Height - _scrollBar.Height - locationOffset);
 			} else {
-				_scrollBar.Location = new Point(_grid.Location.X + b, _grid.Location.Y + _grid.Height - _scrollBar.Height - b);
+				_scrollBar.Location = new Point(_grid.Location.X + locationOffset, _grid.Location.Y + _grid.Height - _scrollBar.Height - locationOffset);
 			}
 
 			_scrollBar.BringToFront();
@@ -455,8 +455,8 @@ namespace Siticone.Desktop.UI.WinForms.Desktop
 
 		private void LayoutVertical()
 		{
-			int a = 0;
-			int b = 0;
+			int sizeOffset = 0;
+			int locationOffset = 0;
 
 			if (!_autoLayout) {
 				return;
@@ -467,17 +467,17 @@ namespace Siticone.Desktop.UI.WinForms.Desktop
 			}
 
 			if (_grid.BorderStyle != BorderStyle.None) {
-				a = 2;
-				b = 1;
+				sizeOffset = 2;
+				locationOffset = 1;
 			}
 
-			_scrollBar.Height = _grid.Height - a;
+			_scrollBar.Height = _grid.Height - sizeOffset;
 			_scrollBar.Width = Math.Max(18, SystemInformation.VerticalScrollBarWidth);
 
 			if (_grid != _scrollBar.Parent) {
-				_scrollBar.Location = new Point((_grid.Location.X + ((_grid.Width - _scrollBar.Width))) - b, _grid.Location.Y + b);
+				_scrollBar.Location = new Point((_grid.Location.X + ((_grid.Width - _scrollBar.Width))) - locationOffset, _grid.Location.Y + locationOffset);
 			} else {
-				_scrollBar.Location = new Point(_grid.Width - _scrollBar.Width - b, b);
+				_scrollBar.Location = new Point(_grid.Width - _scrollBar.Width - locationOffset, locationOffset);
 			}
 
 			_scrollBar.BringToFront();
@@ -508,8 +508,8 @@ namespace Siticone.Desktop.UI.WinForms.Desktop
 
 				if (Orientation == ScrollOrientation.VerticalScroll) {
 					LayoutVertical();
-					int a = Math.Max(1, GetDisplayedRowCount());
-					ApplyScrollBarValues(_scrollBar, Math.Max(1, _gridVScrollBar.Minimum), _grid.RowCount, _gridVScrollBar.SmallChange, a, _grid.FirstDisplayedScrollingRowIndex + 1, ScrollOrientation.VerticalScroll);
+					int displayedRows = Math.Max(1, GetDisplayedRowCount());
+					ApplyScrollBarValues(_scrollBar, Math.Max(1, _gridVScrollBar.Minimum), _grid.RowCount, _gridVScrollBar.SmallChange, displayedRows, _grid.FirstDisplayedScrollingRowIndex + 1, ScrollOrientation.VerticalScroll);
 					return;
 				}
 
