@@ -39,10 +39,10 @@ namespace Siticone.Desktop.UI.WinForms
         /// </summary>
         /// <param name="listbox">The listbox for the scrollbar to be bound to.</param>
         /// <param name="scrollBar">The scrollbar to bind.</param>
-        /// <param name="UsedByConstructor">Whether the scrollbar is sized and positioned along the listbox.</param>
-        public ListBoxScrollBarBehaviour(ListBox listbox, HScrollBar scrollBar, bool UsedByConstructor = true)
+        /// <param name="autoLayout">Whether the scrollbar is sized and positioned along the listbox.</param>
+        public ListBoxScrollBarBehaviour(ListBox listbox, HScrollBar scrollBar, bool autoLayout = true)
         {
-            Attach(listbox, scrollBar, ScrollOrientation.HorizontalScroll, UsedByConstructor);
+            Attach(listbox, scrollBar, ScrollOrientation.HorizontalScroll, autoLayout);
         }
 
         /// <summary>
@@ -50,10 +50,10 @@ namespace Siticone.Desktop.UI.WinForms
         /// </summary>
         /// <param name="listbox">The listbox for the scrollbar to be bound to.</param>
         /// <param name="scrollBar">The scrollbar to bind.</param>
-        /// <param name="UsedByConstructor">Whether the scrollbar is sized and positioned along the listbox.</param>
-        public ListBoxScrollBarBehaviour(ListBox listbox, VScrollBar scrollBar, bool UsedByConstructor = true)
+        /// <param name="autoLayout">Whether the scrollbar is sized and positioned along the listbox.</param>
+        public ListBoxScrollBarBehaviour(ListBox listbox, VScrollBar scrollBar, bool autoLayout = true)
         {
-            Attach(listbox, scrollBar, ScrollOrientation.VerticalScroll, UsedByConstructor);
+            Attach(listbox, scrollBar, ScrollOrientation.VerticalScroll, autoLayout);
         }
 
         /// <summary>
@@ -61,10 +61,10 @@ namespace Siticone.Desktop.UI.WinForms
         /// </summary>
         /// <param name="listbox">The listbox for the scrollbar to be bound to.</param>
         /// <param name="scrollBar">The scrollbar to bind.</param>
-        /// <param name="UsedByConstructor">Whether the scrollbar is sized and positioned along the listbox.</param>
-        public ListBoxScrollBarBehaviour(ListBox listbox, SiticoneHScrollBar scrollBar, bool UsedByConstructor = true)
+        /// <param name="autoLayout">Whether the scrollbar is sized and positioned along the listbox.</param>
+        public ListBoxScrollBarBehaviour(ListBox listbox, SiticoneHScrollBar scrollBar, bool autoLayout = true)
         {
-            Attach(listbox, scrollBar, ScrollOrientation.HorizontalScroll, UsedByConstructor);
+            Attach(listbox, scrollBar, ScrollOrientation.HorizontalScroll, autoLayout);
         }
 
         /// <summary>
@@ -72,10 +72,10 @@ namespace Siticone.Desktop.UI.WinForms
         /// </summary>
         /// <param name="listbox">The listbox for the ScrollBar to be bound to.</param>
         /// <param name="scrollBar">The ScrollBar to bind.</param>
-        /// <param name="UsedByConstructor">Whether the scrollbar is sized and positioned along the listbox.</param>
-        public ListBoxScrollBarBehaviour(ListBox listbox, SiticoneVScrollBar scrollBar, bool UsedByConstructor = true)
+        /// <param name="autoLayout">Whether the scrollbar is sized and positioned along the listbox.</param>
+        public ListBoxScrollBarBehaviour(ListBox listbox, SiticoneVScrollBar scrollBar, bool autoLayout = true)
         {
-            Attach(listbox, scrollBar, ScrollOrientation.VerticalScroll, UsedByConstructor);
+            Attach(listbox, scrollBar, ScrollOrientation.VerticalScroll, autoLayout);
         }
 
         /// <summary>
@@ -143,17 +143,17 @@ namespace Siticone.Desktop.UI.WinForms
                 _listBox.Resize += OnListBoxResize;
                 _listBox.MouseWheel += OnListBoxMouseWheel;
 
-                if (_scrollBar is HScrollBar d)
-                    d.Scroll += OnScrollBarScroll;
+                if (_scrollBar is HScrollBar hBar)
+                    hBar.Scroll += OnScrollBarScroll;
 
-                if (_scrollBar is SiticoneHScrollBar g)
-                    g.Scroll += OnScrollBarScroll;
+                if (_scrollBar is SiticoneHScrollBar siticoneHBar)
+                    siticoneHBar.Scroll += OnScrollBarScroll;
 
-                if (_scrollBar is VScrollBar e)
-                    e.Scroll += OnScrollBarScroll;
+                if (_scrollBar is VScrollBar vBar)
+                    vBar.Scroll += OnScrollBarScroll;
 
-                if (_scrollBar is SiticoneVScrollBar i)
-                    i.Scroll += OnScrollBarScroll;
+                if (_scrollBar is SiticoneVScrollBar siticoneVBar)
+                    siticoneVBar.Scroll += OnScrollBarScroll;
             }
             else
             {
@@ -161,17 +161,17 @@ namespace Siticone.Desktop.UI.WinForms
                 _listBox.Resize -= OnListBoxResize;
                 _listBox.MouseWheel -= OnListBoxMouseWheel;
 
-                if (_scrollBar is HScrollBar d)
-                    d.Scroll -= OnScrollBarScroll;
+                if (_scrollBar is HScrollBar hBar)
+                    hBar.Scroll -= OnScrollBarScroll;
 
-                if (_scrollBar is SiticoneHScrollBar g)
-                    g.Scroll -= OnScrollBarScroll;
+                if (_scrollBar is SiticoneHScrollBar siticoneHBar)
+                    siticoneHBar.Scroll -= OnScrollBarScroll;
 
-                if (_scrollBar is VScrollBar e)
-                    e.Scroll -= OnScrollBarScroll;
+                if (_scrollBar is VScrollBar vBar)
+                    vBar.Scroll -= OnScrollBarScroll;
 
-                if (_scrollBar is SiticoneVScrollBar i)
-                    i.Scroll -= OnScrollBarScroll;
+                if (_scrollBar is SiticoneVScrollBar siticoneVBar)
+                    siticoneVBar.Scroll -= OnScrollBarScroll;
             }
         }
 
@@ -354,7 +354,7 @@ namespace Siticone.Desktop.UI.WinForms
 
         private void OnListBoxMouseWheel(object sender, MouseEventArgs e)
         {
-            var visible = ScrollHelper.GetScrollBars(_listBox);
+            var visibleScrollBars = ScrollHelper.GetScrollBars(_listBox);
 
             if (Orientation == System.Windows.Forms.ScrollOrientation.VerticalScroll)
             {
@@ -362,7 +362,7 @@ namespace Siticone.Desktop.UI.WinForms
             }
             else
             {
-                if (visible != ScrollBars.Vertical && visible != ScrollBars.Both)
+                if (visibleScrollBars != ScrollBars.Vertical && visibleScrollBars != ScrollBars.Both)
                     UpdateScrollBar();
             }
         }
@@ -426,12 +426,12 @@ namespace Siticone.Desktop.UI.WinForms
         {
             if (_listBox != null)
             {
-                int i = _listBox.Items.Count;
+                int itemCount = _listBox.Items.Count;
 
-                if (_lastItemCount != i)
+                if (_lastItemCount != itemCount)
                 {
                     UpdateScrollBar();
-                    _lastItemCount = i;
+                    _lastItemCount = itemCount;
                 }
             }
         }
