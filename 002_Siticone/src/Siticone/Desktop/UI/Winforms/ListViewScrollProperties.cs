@@ -56,15 +56,15 @@ namespace Siticone.Desktop.UI.WinForms
                 {
                     ScrollHelper.SendMessage(_ListView.Handle, WM_HSCROLL, (IntPtr)SB_RIGHT, IntPtr.Zero);
                 }
-                else if (newValue < _LastItem)
+                else if (newValue < _lastValue)
                 {
                     ScrollHelper.SendMessage(_ListView.Handle, WM_HSCROLL, (IntPtr)SB_LINELEFT, IntPtr.Zero);
                 }
-                else if (newValue > _LastItem)
+                else if (newValue > _lastValue)
                 {
                     ScrollHelper.SendMessage(_ListView.Handle, WM_HSCROLL, (IntPtr)SB_LINERIGHT, IntPtr.Zero);
                 }
-                _LastItem = newValue;
+                _lastValue = newValue;
             }
             catch
             {
@@ -81,9 +81,9 @@ namespace Siticone.Desktop.UI.WinForms
                 SetSmallChange(1);
                 SetLargeChange(info.LargeChange);
                 SetValue(info.Value);
-                if (_LastItem == -1)
+                if (_lastValue == -1)
                 {
-                    _LastItem = GetPropValue(_Control, "Value");
+                    _lastValue = GetPropValue(_Control, "Value");
                 }
                 _scrollInfo = info;
             }
@@ -94,6 +94,6 @@ namespace Siticone.Desktop.UI.WinForms
             }
             _Control.Enabled = true;
         }
-        private int _LastItem = -1;
+        private int _lastValue = -1;
     }
 }
