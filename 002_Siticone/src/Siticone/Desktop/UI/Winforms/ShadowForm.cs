@@ -19,10 +19,10 @@ namespace Siticone.Desktop.UI.WinForms
         int verticalOffset = 5,
         bool darkShadow = true)
       {
-        ShadowForm.ShadowContext i = new ShadowForm.ShadowContext();
-        i.Dialog = dialog;
-        i.ParentForm = parentForm;
-        i.Shadow = this;
+        ShadowForm.ShadowContext context = new ShadowForm.ShadowContext();
+        context.Dialog = dialog;
+        context.ParentForm = parentForm;
+        context.Shadow = this;
         DoubleBuffered = true;
         ControlBox = false;
         StartPosition = FormStartPosition.Manual;
@@ -30,7 +30,7 @@ namespace Siticone.Desktop.UI.WinForms
         AllowTransparency = true;
         ShowInTaskbar = false;
         Opacity = opacity;
-        TopMost = i.ParentForm.TopMost;
+        TopMost = context.ParentForm.TopMost;
         if (darkShadow)
         {
           BackColor = Color.Black;
@@ -40,22 +40,22 @@ namespace Siticone.Desktop.UI.WinForms
           BackColor = Color.White;
           Opacity = 0.1f;
         }
-        Size = i.ParentForm.Size;
-        Location = i.ParentForm.Location;
-        if (i.ParentForm.FormBorderStyle != FormBorderStyle.None)
+        Size = context.ParentForm.Size;
+        Location = context.ParentForm.Location;
+        if (context.ParentForm.FormBorderStyle != FormBorderStyle.None)
         {
           Width -= 14;
           Height -= 7;
           Location = new Point(Location.X + 7, Location.Y);
         }
         Enabled = false;
-        Owner = i.ParentForm;
-        i.Dialog.StartPosition = FormStartPosition.Manual;
-        i.Dialog.Owner = i.ParentForm;
-        i.Dialog.ShowInTaskbar = false;
-        i.Dialog.Location = new Point(Location.X + Width / 2 - i.Dialog.Width / 2, Location.Y + Height / 2 - i.Dialog.Height / 2 - verticalOffset);
-        Activated += new EventHandler(i.OnShadowActivated);
-        i.Dialog.FormClosed += new FormClosedEventHandler(i.OnDialogClosed);
+        Owner = context.ParentForm;
+        context.Dialog.StartPosition = FormStartPosition.Manual;
+        context.Dialog.Owner = context.ParentForm;
+        context.Dialog.ShowInTaskbar = false;
+        context.Dialog.Location = new Point(Location.X + Width / 2 - context.Dialog.Width / 2, Location.Y + Height / 2 - context.Dialog.Height / 2 - verticalOffset);
+        Activated += new EventHandler(context.OnShadowActivated);
+        context.Dialog.FormClosed += new FormClosedEventHandler(context.OnDialogClosed);
         Show();
       }
 
