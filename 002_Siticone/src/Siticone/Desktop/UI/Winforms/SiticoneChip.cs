@@ -115,7 +115,7 @@ namespace Siticone.Desktop.UI.WinForms
             var measure = CloseButtonSize();
             var loc = CloseButtonLocation();
 
-            return new Rectangle(loc.X, loc.Y, (int)measure.Width, (int)measure.Width);
+            return new Rectangle(loc.X, loc.Y, measure.Width, measure.Width);
         }
 
         private Point CloseButtonLocation()
@@ -126,10 +126,10 @@ namespace Siticone.Desktop.UI.WinForms
             {
                 // The right edge is inset by Padding.Right plus 2 and the button is vertically
                 // centered. Width 130, height 40 and a 20-pixel button give (108, 10).
-                return new Point(Width - ((int)measure.Width + Padding.Right + 2), (Height / 2) - ((int)measure.Width / 2));
+                return new Point(Width - (measure.Width + Padding.Right + 2), (Height / 2) - (measure.Width / 2));
             }
 
-            return new Point(Padding.Left + 2, (Height / 2) - ((int)measure.Width / 2));
+            return new Point(Padding.Left + 2, (Height / 2) - (measure.Width / 2));
         }
 
         private Size CloseButtonSize()
@@ -147,7 +147,7 @@ namespace Siticone.Desktop.UI.WinForms
         private Bitmap RenderCloseButton()
         {
             var measure = CloseButtonSize();
-            var buttonBitmap = new Bitmap((int)measure.Width, (int)measure.Width);
+            var buttonBitmap = new Bitmap(measure.Width, measure.Width);
 
             Graphics g = Graphics.FromImage(buttonBitmap);
             g.TextRenderingHint = TextRenderingHint.SystemDefault;
