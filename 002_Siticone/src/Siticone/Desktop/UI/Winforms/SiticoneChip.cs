@@ -20,7 +20,7 @@ namespace Siticone.Desktop.UI.WinForms
         /// </summary>
         int buttonSize = 8;
         /// <summary>
-        /// Offscreen surface used by GetAutoSizeMode, so measuring text does not depend on the
+        /// Offscreen surface used by MeasureAutoSize, so measuring text does not depend on the
         /// control's own device context.
         /// </summary>
         Graphics graphics = Graphics.FromImage(new Bitmap(10, 10));
@@ -199,7 +199,7 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        private Size GetAutoSizeMode()
+        private Size MeasureAutoSize()
         {
             // Width adds 30 and the close button width even when IsClosable is false, and height
             // adds 12. Text measuring 50x17 with no padding and a 20-pixel button gives 100x29.
@@ -208,7 +208,7 @@ namespace Siticone.Desktop.UI.WinForms
                                                              (int)graphics.MeasureString(Text, Font).Height + Padding.Top + Padding.Bottom + 12);
         }
 
-        public override Size GetPreferredSize(Size proposedSize) => GetAutoSizeMode();
+        public override Size GetPreferredSize(Size proposedSize) => MeasureAutoSize();
 
         protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
         {
@@ -218,7 +218,7 @@ namespace Siticone.Desktop.UI.WinForms
                 // is part of the change. A pure move passes through unchanged.
                 if ((specified & BoundsSpecified.Size) != 0)
                 {
-                    Size autoSize = GetAutoSizeMode();
+                    Size autoSize = MeasureAutoSize();
                     width = autoSize.Width;
                     height = autoSize.Height;
                 }
@@ -566,7 +566,7 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        private void LowerControlShadow(Graphics graph)
+        private void DrawTransparentBackground(Graphics graph)
         {
             // The quality settings and the sibling painting apply only with a transparent
             // background.
@@ -617,7 +617,7 @@ namespace Siticone.Desktop.UI.WinForms
             // chip.
             base.OnPaintBackground(e);
 
-            LowerControlShadow(e.Graphics);
+            DrawTransparentBackground(e.Graphics);
         }
 
         protected override void OnPaint(PaintEventArgs e)

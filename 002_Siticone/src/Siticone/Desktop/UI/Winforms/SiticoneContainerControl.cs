@@ -222,7 +222,7 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        private void BlurBackground(Graphics g)
+        private void DrawTransparentBackground(Graphics g)
         {
             if (transparentBackground)
             {
@@ -269,7 +269,7 @@ namespace Siticone.Desktop.UI.WinForms
         protected override void OnPaintBackground(PaintEventArgs e)
         {
             base.OnPaintBackground(e);
-            BlurBackground(e.Graphics);
+            DrawTransparentBackground(e.Graphics);
         }
 
         protected override void OnPaint(PaintEventArgs e)
