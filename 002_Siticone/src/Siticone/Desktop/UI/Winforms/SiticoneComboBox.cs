@@ -55,7 +55,7 @@ namespace Siticone.Desktop.UI.WinForms
 
         private TextTransform _TextTransform;
 
-        private bool _ThemeIsOpened;
+        private bool _MouseInside;
 
         private const int WM_CTLCOLORLISTBOX = 308;
 
@@ -484,7 +484,7 @@ namespace Siticone.Desktop.UI.WinForms
                 AnimationType = AnimationType.Linear
             };
 
-            _BorderAnimationManager.OnAnimationProgress += SiticoneTextBox_OnAnimationProgressRectangle;
+            _BorderAnimationManager.OnAnimationProgress += SiticoneComboBox_OnAnimationProgressRectangle;
 
             _UnderlinedBorderAnimationManager = new AnimationManager(true)
             {
@@ -492,15 +492,15 @@ namespace Siticone.Desktop.UI.WinForms
                 AnimationType = AnimationType.Linear
             };
 
-            _UnderlinedBorderAnimationManager.OnAnimationProgress += SiticoneTextBox_OnAnimationProgressUnderline;
+            _UnderlinedBorderAnimationManager.OnAnimationProgress += SiticoneComboBox_OnAnimationProgressUnderline;
         }
 
-        private void SiticoneTextBox_OnAnimationProgressUnderline(object sender)
+        private void SiticoneComboBox_OnAnimationProgressUnderline(object sender)
         {
             this.Invalidate();
         }
 
-        private void SiticoneTextBox_OnAnimationProgressRectangle(object sender)
+        private void SiticoneComboBox_OnAnimationProgressRectangle(object sender)
         {
             this.Invalidate();
         }
@@ -517,9 +517,9 @@ namespace Siticone.Desktop.UI.WinForms
 
         protected override void OnMouseDown(MouseEventArgs e)
         {
-            // _ThemeIsOpened is true while the pointer is over or pressing the control. OnMouseUp
+            // _MouseInside is true while the pointer is over or pressing the control. OnMouseUp
             // uses it to choose between HOVER and OUT.
-            _ThemeIsOpened = true;
+            _MouseInside = true;
             while (true)
             {
                 this.Invalidate();
@@ -533,7 +533,7 @@ namespace Siticone.Desktop.UI.WinForms
 
         protected override void OnMouseUp(MouseEventArgs e)
         {
-            this.xMouseState = _ThemeIsOpened ? MouseState.HOVER : MouseState.OUT;
+            this.xMouseState = _MouseInside ? MouseState.HOVER : MouseState.OUT;
             base.OnMouseUp(e);
             xMouseShift(this.xMouseState);
             FillColor = FillColor;
@@ -570,12 +570,12 @@ namespace Siticone.Desktop.UI.WinForms
         }
 
         /// <summary>
-        /// py is the current focus state, read after the base focus handler has run. It starts the
+        /// focused is the current focus state, read after the base focus handler has run. It starts the
         /// underline animation in or out, and does nothing in design mode.
         /// </summary>
-        private void SyncFocusAnimations(bool py)
+        private void SyncFocusAnimations(bool focused)
         {
-            if (py)
+            if (focused)
             {
                 if (DesignMode)
                 {
@@ -590,7 +590,7 @@ namespace Siticone.Desktop.UI.WinForms
                 Invalidate();
             }
 
-            else if (!py)
+            else if (!focused)
             {
                 if (DesignMode)
                 {
@@ -608,7 +608,7 @@ namespace Siticone.Desktop.UI.WinForms
 
         protected override void OnMouseEnter(EventArgs e)
         {
-            _ThemeIsOpened = true;
+            _MouseInside = true;
             xMouseState = MouseState.HOVER;
             while (true)
             {
@@ -620,7 +620,7 @@ namespace Siticone.Desktop.UI.WinForms
 
         protected override void OnMouseLeave(EventArgs e)
         {
-            _ThemeIsOpened = false;
+            _MouseInside = false;
             while (true)
             {
                 this.xMouseState = MouseState.OUT;
@@ -634,7 +634,7 @@ namespace Siticone.Desktop.UI.WinForms
 
         protected override void OnLostFocus(EventArgs e)
         {
-            _ThemeIsOpened = false;
+            _MouseInside = false;
             while (true)
             {
                 this.xMouseState = MouseState.OUT;
@@ -741,16 +741,16 @@ namespace Siticone.Desktop.UI.WinForms
         /// Draws the drop-down arrow: two 2px strokes meeting at (14,14) in a 20x20 transparent
         /// bitmap.
         /// </summary>
-        private Bitmap ForeColorResizeImageSet(Color c)
+        private Bitmap CreateArrowImage(Color c)
         {
-            Bitmap BitMap = new Bitmap(20, 20);
-            Graphics BMP_GRF = Graphics.FromImage(BitMap);
+            Bitmap bitmap = new Bitmap(20, 20);
+            Graphics graphics = Graphics.FromImage(bitmap);
 
-            BMP_GRF.DrawLine(new Pen(c, 2), new Point(18, 10), new Point(14, 14));
-            BMP_GRF.DrawLine(new Pen(c, 2), new Point(14, 14), new Point(10, 10));
-            BMP_GRF.DrawLine(new Pen(c), new Point(14, 15), new Point(14, 14));
+            graphics.DrawLine(new Pen(c, 2), new Point(18, 10), new Point(14, 14));
+            graphics.DrawLine(new Pen(c, 2), new Point(14, 14), new Point(10, 10));
+            graphics.DrawLine(new Pen(c), new Point(14, 15), new Point(14, 14));
 
-            return BitMap;
+            return bitmap;
         }
 
         /// <summary>
@@ -821,12 +821,12 @@ namespace Siticone.Desktop.UI.WinForms
                         // The text starts at a fixed x of 10 and is 40px narrower than the row, so
                         // a 140px row gets a 100px text box.
                         int x = 10;
-                        var withBlock = e.Bounds;
-                        int y = withBlock.Y;
-                        withBlock = e.Bounds;
-                        int width = withBlock.Width - 40;
-                        withBlock = e.Bounds;
-                        g.DrawString(text, font, brush, new Rectangle(x, y, width, withBlock.Height), new StringFormat { Trimming = StringTrimming.EllipsisPath, FormatFlags = StringFormatFlags.LineLimit, LineAlignment = StringAlignment.Center, Alignment = GraphicsHelper.HorizontalAlignmentToStringAlignment(_TextAlign) });
+                        var bounds = e.Bounds;
+                        int y = bounds.Y;
+                        bounds = e.Bounds;
+                        int width = bounds.Width - 40;
+                        bounds = e.Bounds;
+                        g.DrawString(text, font, brush, new Rectangle(x, y, width, bounds.Height), new StringFormat { Trimming = StringTrimming.EllipsisPath, FormatFlags = StringFormatFlags.LineLimit, LineAlignment = StringAlignment.Center, Alignment = GraphicsHelper.HorizontalAlignmentToStringAlignment(_TextAlign) });
                         break;
                     }
                 }
@@ -841,12 +841,12 @@ namespace Siticone.Desktop.UI.WinForms
                         Font font = GetItemFont();
                         SolidBrush brush = new SolidBrush(GetItemForeColor());
                         int x = 10;
-                        var withBlock = e.Bounds;
-                        int y = withBlock.Y;
-                        withBlock = e.Bounds;
-                        int width = withBlock.Width - 40;
-                        withBlock = e.Bounds;
-                        g.DrawString(text, font, brush, new Rectangle(x, y, width, withBlock.Height), new StringFormat { Trimming = StringTrimming.EllipsisPath, FormatFlags = StringFormatFlags.LineLimit, LineAlignment = StringAlignment.Center, Alignment = GraphicsHelper.HorizontalAlignmentToStringAlignment(_TextAlign) });
+                        var bounds = e.Bounds;
+                        int y = bounds.Y;
+                        bounds = e.Bounds;
+                        int width = bounds.Width - 40;
+                        bounds = e.Bounds;
+                        g.DrawString(text, font, brush, new Rectangle(x, y, width, bounds.Height), new StringFormat { Trimming = StringTrimming.EllipsisPath, FormatFlags = StringFormatFlags.LineLimit, LineAlignment = StringAlignment.Center, Alignment = GraphicsHelper.HorizontalAlignmentToStringAlignment(_TextAlign) });
                         break;
                     }
                 }
@@ -857,7 +857,7 @@ namespace Siticone.Desktop.UI.WinForms
         }
 
         /// <summary>
-        /// i is the hover blend and c the focus blend, both as percentages from 0 to 100. Hover is
+        /// hoverBlend and focusBlend are the hover and focus blends, both as percentages from 0 to 100. Hover is
         /// blended first and focus over it, so a full focus blend wins over hover.
         /// </summary>
         private void ComboBox_Draw(Graphics g)
@@ -866,7 +866,7 @@ namespace Siticone.Desktop.UI.WinForms
             Color decoration = this.ForeColor;
             Color fillColor = _FillColor;
             Font txfont = this.Font;
-            int i = 0, c = 0;
+            int hoverBlend = 0, focusBlend = 0;
             bool hovered = xMouseState is MouseState.HOVER or MouseState.DOWN;
 
             if (this.Enabled)
@@ -878,17 +878,17 @@ namespace Siticone.Desktop.UI.WinForms
                 {
                     if (!DesignMode)
                     {
-                        i = (int)(_BorderAnimationManager.GetProgress() * 100d);
-                        c = (int)(_UnderlinedBorderAnimationManager.GetProgress() * 100d);
+                        hoverBlend = (int)(_BorderAnimationManager.GetProgress() * 100d);
+                        focusBlend = (int)(_UnderlinedBorderAnimationManager.GetProgress() * 100d);
                     }
                 }
                 else if (Focused)
                 {
-                    c = 100;
+                    focusBlend = 100;
                 }
                 else if (hovered)
                 {
-                    i = 100;
+                    hoverBlend = 100;
                 }
 
                 if (Focused)
@@ -900,19 +900,19 @@ namespace Siticone.Desktop.UI.WinForms
                     txfont = GetHoverFont();
                 }
 
-                bcolor = GraphicsHelper.GetColorBetweenColors(bcolor, HoverState.BorderColor, i);
-                decoration = GraphicsHelper.GetColorBetweenColors(decoration, HoverState.ForeColor, i);
-                fillColor = GraphicsHelper.GetColorBetweenColors(fillColor, HoverState.FillColor, i);
+                bcolor = GraphicsHelper.GetColorBetweenColors(bcolor, HoverState.BorderColor, hoverBlend);
+                decoration = GraphicsHelper.GetColorBetweenColors(decoration, HoverState.ForeColor, hoverBlend);
+                fillColor = GraphicsHelper.GetColorBetweenColors(fillColor, HoverState.FillColor, hoverBlend);
 
                 // In the underline style the border color is not blended toward the focus color;
                 // focus is shown by the underline instead.
                 if (_Style == TextBoxStyle.Default)
                 {
-                    bcolor = GraphicsHelper.GetColorBetweenColors(bcolor, FocusedState.BorderColor, c);
+                    bcolor = GraphicsHelper.GetColorBetweenColors(bcolor, FocusedState.BorderColor, focusBlend);
                 }
 
-                decoration = GraphicsHelper.GetColorBetweenColors(decoration, FocusedState.ForeColor, c);
-                fillColor = GraphicsHelper.GetColorBetweenColors(fillColor, FocusedState.FillColor, c);
+                decoration = GraphicsHelper.GetColorBetweenColors(decoration, FocusedState.ForeColor, focusBlend);
+                fillColor = GraphicsHelper.GetColorBetweenColors(fillColor, FocusedState.FillColor, focusBlend);
             }
             else
             {
@@ -1008,7 +1008,7 @@ namespace Siticone.Desktop.UI.WinForms
 
             // The 20x20 arrow image sits 30px from the right edge and is centered vertically. For
             // Height 36: 36/2 - 12 = 6.
-            g.DrawImage(ForeColorResizeImageSet(decoration), new Point(Width - 30, (int)Math.Round((Height / 2d) - 12d)));
+            g.DrawImage(CreateArrowImage(decoration), new Point(Width - 30, (int)Math.Round((Height / 2d) - 12d)));
         }
 
         /// <summary>
@@ -1017,7 +1017,7 @@ namespace Siticone.Desktop.UI.WinForms
         /// </summary>
         protected override void OnPaint(PaintEventArgs e)
         {
-            int offset;
+            int unsetCount;
             var bmp = new Bitmap(this.Width, this.Height);
             var G = Graphics.FromImage(bmp);
 
@@ -1029,32 +1029,32 @@ namespace Siticone.Desktop.UI.WinForms
             }
             else
             {
-                offset = 0;
+                unsetCount = 0;
 
                 if (DisabledState.FillColor == Color.Empty)
                 {
-                    offset++;
+                    unsetCount++;
                 }
 
                 if (DisabledState.BorderColor == Color.Empty)
                 {
-                    offset++;
+                    unsetCount++;
                 }
 
                 if (DisabledState.ForeColor == Color.Empty)
                 {
-                    offset++;
+                    unsetCount++;
                 }
 
                 if (DisabledState.Font == null)
                 {
-                    offset++;
+                    unsetCount++;
                 }
 
                 // When no DisabledState value is set at all (all four checks counted), the normal
                 // look is greyed by ControlPaint. If any disabled value is set, the bitmap is
                 // shown as drawn.
-                if (offset == 4)
+                if (unsetCount == 4)
                 {
                     ControlPaint.DrawImageDisabled(e.Graphics, bmp, 0, 0, Color.White);
                 }
