@@ -1105,11 +1105,11 @@ namespace Siticone.Desktop.UI.WinForms
                 if (this.m_nativeWindow == null || this.m_nativeWindow.Handle != m.LParam)
                 {
                     this.m_nativeWindow = new SiticoneComboBoxNativeWindow(m.LParam);
-                    this.m_nativeWindow.SetItemsArea += new SiticoneComboBoxNativeWindow.SetItemsAreaEventHandler(this.m_nativeWindow_SetItemsArea);
+                    this.m_nativeWindow.Destroyed += new SiticoneComboBoxNativeWindow.DestroyedEventHandler(this.m_nativeWindow_Destroyed);
                 }
                 base.WndProc(ref m);
 
-                // The SetItemsArea handler sets this field to null once the list window is
+                // The Destroyed handler sets this field to null once the list window is
                 // destroyed, so the frame color is applied only while a hooked window is held.
                 if (this.m_nativeWindow != null)
                 {
@@ -1126,7 +1126,7 @@ namespace Siticone.Desktop.UI.WinForms
         /// Raised after the list window receives WM_NCDESTROY and has released its handle, so the
         /// control stops referring to a window that is gone.
         /// </summary>
-        private void m_nativeWindow_SetItemsArea(object sender, System.EventArgs e)
+        private void m_nativeWindow_Destroyed(object sender, System.EventArgs e)
         {
             this.m_nativeWindow = null;
         }
@@ -1137,7 +1137,7 @@ namespace Siticone.Desktop.UI.WinForms
         /// </summary>
         internal class SiticoneComboBoxNativeWindow : System.Windows.Forms.NativeWindow
         {
-            public event SetItemsAreaEventHandler SetItemsArea;
+            public event DestroyedEventHandler Destroyed;
 
             private System.Drawing.Color _BackColor;
             public System.Drawing.Color BackColor
@@ -1183,16 +1183,16 @@ namespace Siticone.Desktop.UI.WinForms
             }
 
             /// <summary>
-            /// ReleaseHandle detaches this hook before the message is passed on. SetItemsArea is
+            /// ReleaseHandle detaches this hook before the message is passed on. Destroyed is
             /// raised last so the owner drops its reference only after the window is gone.
             /// </summary>
             private void WmNcDestroy(ref System.Windows.Forms.Message m)
             {
                 this.ReleaseHandle();
                 base.WndProc(ref m);
-                if (this.SetItemsArea != null)
+                if (this.Destroyed != null)
                 {
-                    this.SetItemsArea(this, new EventArgs());
+                    this.Destroyed(this, new EventArgs());
                 }
             }
 
@@ -1377,7 +1377,7 @@ namespace Siticone.Desktop.UI.WinForms
                 }
             }
 
-            public delegate void SetItemsAreaEventHandler(object sender, System.EventArgs e);
+            public delegate void DestroyedEventHandler(object sender, System.EventArgs e);
         }
         #endregion
     }
