@@ -73,7 +73,7 @@ namespace Siticone.Tests
             {
                 foreach (var (on, mode) in new[] { (true, DragMode.Form), (true, DragMode.Control), (false, DragMode.Control) })
                 {
-                    using (var helper = new FormDragHelper(on) { DragHighlightColor = Color.Lime, Mode_ = mode })
+                    using (var helper = new FormDragHelper(on) { DragHighlightColor = Color.Lime, Mode = mode })
                     {
                         helper.AttachTo(label);
                         Cursor.Position = label.PointToScreen(new Point(5, 5));

@@ -8,7 +8,7 @@ namespace Siticone.Desktop.UI.WinForms
 {
     class FormDragHelper : IDisposable
     {
-        public DragMode Mode;
+        public DragMode mode;
         Form form;
         internal FormDragHandler formDrag = new FormDragHandler();
 
@@ -53,15 +53,15 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        public DragMode Mode_
+        public DragMode Mode
         {
             get => (formDrag.Target == DragTargetType.Form) ? DragMode.Form : DragMode.Control;
             set
             {
-                if (value != Mode)
+                if (value != mode)
                 {
-                    Mode = value;
-                    formDrag.Target = (Mode == DragMode.Form) ? DragTargetType.Form : DragTargetType.Control;
+                    mode = value;
+                    formDrag.Target = (mode == DragMode.Form) ? DragTargetType.Form : DragTargetType.Control;
                 }
             }
         }
