@@ -178,8 +178,7 @@ namespace Siticone.Desktop.UI.Winforms
                 return;
             }
             this._card_number = this.GetCardInputText().Trim().ToUpper();
-            CardTypes cardType = this.CardType;
-            switch (cardType)
+            switch (this.CardType)
             {
                 case CardTypes.Discover:
                     ValidateDiscover();
@@ -669,10 +668,10 @@ namespace Siticone.Desktop.UI.Winforms
         private int SumOfDoubleEvenPlace(long number)
         {
             int sum = 0;
-            string num = number.ToString();
+            string digits = number.ToString();
             for (int i = GetSize(number) - 2; i >= 0; i -= 2)
             {
-                sum += this.GetDigit(int.Parse(num[i].ToString()) * 2);
+                sum += this.GetDigit(int.Parse(digits[i].ToString()) * 2);
             }
             return sum;
         }
@@ -689,10 +688,10 @@ namespace Siticone.Desktop.UI.Winforms
         private int SumOfOddPlace(long number)
         {
             int sum = 0;
-            string num = number.ToString();
+            string digits = number.ToString();
             for (int i = GetSize(number) - 1; i >= 0; i -= 2)
             {
-                sum += int.Parse(num[i].ToString());
+                sum += int.Parse(digits[i].ToString());
             }
             return sum;
         }
