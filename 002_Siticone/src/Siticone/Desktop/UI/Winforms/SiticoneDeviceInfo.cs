@@ -9,34 +9,34 @@ namespace Siticone.Desktop.UI.WinForms
     [DebuggerStepThrough]
     public class SiticoneDeviceInfo : Component
     {
-        private const string ErrorTagProduct =
+        private const string DescriptionPrefix =
     "The target device's ";
 
-        private const string ErrorTag1 =
+        private const string BaseBoardCategory =
             "1::BaseBoard";
 
-        private const string ErrorTag2 =
+        private const string BiosCategory =
             "2::BIOS";
 
-        private const string ErrorTag3 =
+        private const string ProcessorCategory =
             "3::Processor";
 
-        private const string ErrorTag4 =
+        private const string GpuCategory =
             "4::GPU";
 
-        private const string ErrorTag5 =
+        private const string IdCategory =
             "5::ID";
 
-        private const string ErrorTag6 =
+        private const string ComputerSystemCategory =
             "6::Computer System";
 
-        private const string ErrorTag7 =
+        private const string BatteryCategory =
             "7::Battery";
 
-        private const string ErrorTag8 =
+        private const string KeyboardCategory =
             "8::Keyboard";
 
-        private const string ErrorTag9 =
+        private const string NetworkCategory =
             "9::Network";
         public SiticoneDeviceInfo() { }
 
@@ -47,8 +47,8 @@ namespace Siticone.Desktop.UI.WinForms
 
         //network info
         #region
-        [Category(ErrorTag9)]
-        [Description(ErrorTagProduct + "network DeviceID")]
+        [Category(NetworkCategory)]
+        [Description(DescriptionPrefix + "network DeviceID")]
         public string GetNetworkDeviceID
         {
             get
@@ -65,8 +65,8 @@ namespace Siticone.Desktop.UI.WinForms
 
         //keyboard info
         #region
-        [Category(ErrorTag8)]
-        [Description(ErrorTagProduct + "keyboard DeviceID")]
+        [Category(KeyboardCategory)]
+        [Description(DescriptionPrefix + "keyboard DeviceID")]
         public string GetKeyboardDeviceID
         {
             get
@@ -80,8 +80,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag8)]
-        [Description(ErrorTagProduct + "keyboard Layout")]
+        [Category(KeyboardCategory)]
+        [Description(DescriptionPrefix + "keyboard Layout")]
         public string GetKeyboardLayout
         {
             get
@@ -95,8 +95,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag8)]
-        [Description(ErrorTagProduct + "keyboard Name")]
+        [Category(KeyboardCategory)]
+        [Description(DescriptionPrefix + "keyboard Name")]
         public string GetKeyboardName
         {
             get
@@ -110,8 +110,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag8)]
-        [Description(ErrorTagProduct + "keyboard NumberOfFunctionKeys")]
+        [Category(KeyboardCategory)]
+        [Description(DescriptionPrefix + "keyboard NumberOfFunctionKeys")]
         public string GetKeyboardNumberOfFunctionKeys
         {
             get
@@ -127,8 +127,8 @@ namespace Siticone.Desktop.UI.WinForms
         #endregion
 
         #region
-        [Category(ErrorTag6)]
-        [Description(ErrorTagProduct + "bootup state")]
+        [Category(ComputerSystemCategory)]
+        [Description(DescriptionPrefix + "bootup state")]
         public string GetSystemBootupState
         {
             get
@@ -142,8 +142,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag6)]
-        [Description(ErrorTagProduct + "adminpassword status")]
+        [Category(ComputerSystemCategory)]
+        [Description(DescriptionPrefix + "adminpassword status")]
         public string GetSystemAdminPasswordStatus
         {
             get
@@ -157,8 +157,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag6)]
-        [Description(ErrorTagProduct + "system caption")]
+        [Category(ComputerSystemCategory)]
+        [Description(DescriptionPrefix + "system caption")]
         public string GetSystemCaption
         {
             get
@@ -172,8 +172,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag6)]
-        [Description(ErrorTagProduct + "chassis bootup state")]
+        [Category(ComputerSystemCategory)]
+        [Description(DescriptionPrefix + "chassis bootup state")]
         public string GetSystemChassisBootupState
         {
             get
@@ -187,8 +187,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag6)]
-        [Description(ErrorTagProduct + "Workgroup")]
+        [Category(ComputerSystemCategory)]
+        [Description(DescriptionPrefix + "Workgroup")]
         public string GetSystemWorkgroup
         {
             get
@@ -202,8 +202,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag6)]
-        [Description(ErrorTagProduct + "Username")]
+        [Category(ComputerSystemCategory)]
+        [Description(DescriptionPrefix + "Username")]
         public string GetSystemUsername
         {
             get
@@ -217,36 +217,36 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag6)]
-        [Description(ErrorTagProduct + "machine name")]
+        [Category(ComputerSystemCategory)]
+        [Description(DescriptionPrefix + "machine name")]
         public string GetSystemMachineName => Environment.MachineName;
 
-        [Category(ErrorTag6)]
-        [Description(ErrorTagProduct + "current directory")]
+        [Category(ComputerSystemCategory)]
+        [Description(DescriptionPrefix + "current directory")]
         public string GetSystemCurrentDirectory => Environment.CurrentDirectory;
 
-        [Category(ErrorTag6)]
-        [Description(ErrorTagProduct + "OS bit type")]
+        [Category(ComputerSystemCategory)]
+        [Description(DescriptionPrefix + "OS bit type")]
         public string GetSystemIs64Bit => Environment.Is64BitOperatingSystem.ToString();
 
-        [Category(ErrorTag6)]
-        [Description(ErrorTagProduct + "system page size")]
+        [Category(ComputerSystemCategory)]
+        [Description(DescriptionPrefix + "system page size")]
         public string GetSystemPageSize => Environment.SystemPageSize.ToString();
 
-        [Category(ErrorTag6)]
-        [Description(ErrorTagProduct + "the number of miliseconds elapsed since the system started")]
+        [Category(ComputerSystemCategory)]
+        [Description(DescriptionPrefix + "the number of miliseconds elapsed since the system started")]
         public string GetSystemActiveInMiliseconds => ((uint)Environment.TickCount).ToString();
 
-        [Category(ErrorTag6)]
-        [Description(ErrorTagProduct + "user domain name")]
+        [Category(ComputerSystemCategory)]
+        [Description(DescriptionPrefix + "user domain name")]
         public string GetSystemUserDomainName => Environment.UserDomainName;
 
-        [Category(ErrorTag6)]
-        [Description(ErrorTagProduct + "user domain name")]
+        [Category(ComputerSystemCategory)]
+        [Description(DescriptionPrefix + "user domain name")]
         public string GetSystemStackTrace => Environment.StackTrace;
 
-        [Category(ErrorTag6)]
-        [Description(ErrorTagProduct + "system type")]
+        [Category(ComputerSystemCategory)]
+        [Description(DescriptionPrefix + "system type")]
         public string GetSystemType
         {
             get
@@ -260,8 +260,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag6)]
-        [Description(ErrorTagProduct + "system family")]
+        [Category(ComputerSystemCategory)]
+        [Description(DescriptionPrefix + "system family")]
         public string GetSystemFamily
         {
             get
@@ -275,8 +275,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag6)]
-        [Description(ErrorTagProduct + "wakeup type")]
+        [Category(ComputerSystemCategory)]
+        [Description(DescriptionPrefix + "wakeup type")]
         public string GetSystemWakeUpType
         {
             get
@@ -290,8 +290,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag6)]
-        [Description(ErrorTagProduct + "total physical memory")]
+        [Category(ComputerSystemCategory)]
+        [Description(DescriptionPrefix + "total physical memory")]
         public string GetTotalPhysicalMemory
         {
             get
@@ -305,8 +305,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag6)]
-        [Description(ErrorTagProduct + "thermal state")]
+        [Category(ComputerSystemCategory)]
+        [Description(DescriptionPrefix + "thermal state")]
         public string GetThermalState
         {
             get
@@ -320,8 +320,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag6)]
-        [Description(ErrorTagProduct + "PC system type")]
+        [Category(ComputerSystemCategory)]
+        [Description(DescriptionPrefix + "PC system type")]
         public string GetPCSystemType
         {
             get
@@ -335,8 +335,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag6)]
-        [Description(ErrorTagProduct + "power on password type")]
+        [Category(ComputerSystemCategory)]
+        [Description(DescriptionPrefix + "power on password type")]
         public string GetPowerOnPasswordStatus
         {
             get
@@ -350,8 +350,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag6)]
-        [Description(ErrorTagProduct + "Primary Owner Name")]
+        [Category(ComputerSystemCategory)]
+        [Description(DescriptionPrefix + "Primary Owner Name")]
         public string GetPrimaryOwnerName
         {
             get
@@ -365,8 +365,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag6)]
-        [Description(ErrorTagProduct + "Primary Owner Name")]
+        [Category(ComputerSystemCategory)]
+        [Description(DescriptionPrefix + "Primary Owner Name")]
         public string GetSystemPowerState
         {
             get
@@ -380,8 +380,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag6)]
-        [Description(ErrorTagProduct + "DNS host name")]
+        [Category(ComputerSystemCategory)]
+        [Description(DescriptionPrefix + "DNS host name")]
         public string GetDNSHostName
         {
             get
@@ -399,8 +399,8 @@ namespace Siticone.Desktop.UI.WinForms
 
         //battery info
         #region
-        [Category(ErrorTag7)]
-        [Description(ErrorTagProduct + "battery")]
+        [Category(BatteryCategory)]
+        [Description(DescriptionPrefix + "battery")]
         public string GetBatteryDeviceID
         {
             get
@@ -414,8 +414,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag7)]
-        [Description(ErrorTagProduct + "BatteryStatus")]
+        [Category(BatteryCategory)]
+        [Description(DescriptionPrefix + "BatteryStatus")]
         public string GetBatteryStatus
         {
             get
@@ -429,8 +429,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag7)]
-        [Description(ErrorTagProduct + "Chemistry")]
+        [Category(BatteryCategory)]
+        [Description(DescriptionPrefix + "Chemistry")]
         public string GetBatteryChemistry
         {
             get
@@ -444,8 +444,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag7)]
-        [Description(ErrorTagProduct + "EstimatedChargeRemaining")]
+        [Category(BatteryCategory)]
+        [Description(DescriptionPrefix + "EstimatedChargeRemaining")]
         public string GetBatteryEstimatedChargeRemaining
         {
             get
@@ -459,8 +459,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag7)]
-        [Description(ErrorTagProduct + "EstimatedRunTime")]
+        [Category(BatteryCategory)]
+        [Description(DescriptionPrefix + "EstimatedRunTime")]
         public string GetBatteryEstimatedRunTime
         {
             get
@@ -474,8 +474,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag7)]
-        [Description(ErrorTagProduct + "SmartBatteryVersion")]
+        [Category(BatteryCategory)]
+        [Description(DescriptionPrefix + "SmartBatteryVersion")]
         public string GetBatterySystemName
         {
             get
@@ -492,8 +492,8 @@ namespace Siticone.Desktop.UI.WinForms
 
         //baseboard info
         #region
-        [Category(ErrorTag1)]
-        [Description(ErrorTagProduct + "BaseBoard Version")]
+        [Category(BaseBoardCategory)]
+        [Description(DescriptionPrefix + "BaseBoard Version")]
         public string GetBaseBoardVersion
         {
             get
@@ -507,8 +507,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag1)]
-        [Description(ErrorTagProduct + "Manufacturer")]
+        [Category(BaseBoardCategory)]
+        [Description(DescriptionPrefix + "Manufacturer")]
         public string GetManufacturer
         {
             get
@@ -522,8 +522,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag1)]
-        [Description(ErrorTagProduct + "manufacturer model")]
+        [Category(BaseBoardCategory)]
+        [Description(DescriptionPrefix + "manufacturer model")]
         public string GetManufacturerModel
         {
             get
@@ -537,8 +537,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag1)]
-        [Description(ErrorTagProduct + "Caption")]
+        [Category(BaseBoardCategory)]
+        [Description(DescriptionPrefix + "Caption")]
         public string GetCaption
         {
             get
@@ -552,8 +552,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag1)]
-        [Description(ErrorTagProduct + "product")]
+        [Category(BaseBoardCategory)]
+        [Description(DescriptionPrefix + "product")]
         public string GetProduct
         {
             get
@@ -567,8 +567,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag1)]
-        [Description(ErrorTagProduct + "serial number")]
+        [Category(BaseBoardCategory)]
+        [Description(DescriptionPrefix + "serial number")]
         public string GetSerialNumber
         {
             get
@@ -582,8 +582,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag1)]
-        [Description(ErrorTagProduct + "status")]
+        [Category(BaseBoardCategory)]
+        [Description(DescriptionPrefix + "status")]
         public string GetStatus
         {
             get
@@ -597,8 +597,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag1)]
-        [Description(ErrorTagProduct + "tag")]
+        [Category(BaseBoardCategory)]
+        [Description(DescriptionPrefix + "tag")]
         public string GetTag
         {
             get
@@ -615,8 +615,8 @@ namespace Siticone.Desktop.UI.WinForms
 
         //processor info
         #region
-        [Category(ErrorTag3)]
-        [Description(ErrorTagProduct + "processor id")]
+        [Category(ProcessorCategory)]
+        [Description(DescriptionPrefix + "processor id")]
         public string GetProcessorId
         {
             get
@@ -630,8 +630,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag3)]
-        [Description(ErrorTagProduct + "processor address width")]
+        [Category(ProcessorCategory)]
+        [Description(DescriptionPrefix + "processor address width")]
         public string GetProcessorAddressWidth
         {
             get
@@ -645,8 +645,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag3)]
-        [Description(ErrorTagProduct + "processor AssetTag")]
+        [Category(ProcessorCategory)]
+        [Description(DescriptionPrefix + "processor AssetTag")]
         public string GetProcessorAssetTag
         {
             get
@@ -660,8 +660,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag3)]
-        [Description(ErrorTagProduct + "processor Caption")]
+        [Category(ProcessorCategory)]
+        [Description(DescriptionPrefix + "processor Caption")]
         public string GetProcessorCaption
         {
             get
@@ -675,8 +675,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag3)]
-        [Description(ErrorTagProduct + "processor Characteristics")]
+        [Category(ProcessorCategory)]
+        [Description(DescriptionPrefix + "processor Characteristics")]
         public string GetProcessorCharacteristics
         {
             get
@@ -690,8 +690,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag3)]
-        [Description(ErrorTagProduct + "processor Current Voltage")]
+        [Category(ProcessorCategory)]
+        [Description(DescriptionPrefix + "processor Current Voltage")]
         public string GetProcessorCurrentVoltage
         {
             get
@@ -705,8 +705,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag3)]
-        [Description(ErrorTagProduct + "processor Current Clock Speed")]
+        [Category(ProcessorCategory)]
+        [Description(DescriptionPrefix + "processor Current Clock Speed")]
         public string GetProcessorCurrentClockSpeed
         {
             get
@@ -722,8 +722,8 @@ namespace Siticone.Desktop.UI.WinForms
 
 
 
-        [Category(ErrorTag3)]
-        [Description(ErrorTagProduct + "processor Manufacturer")]
+        [Category(ProcessorCategory)]
+        [Description(DescriptionPrefix + "processor Manufacturer")]
         public string GetProcessorManufacturer
         {
             get
@@ -737,8 +737,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag3)]
-        [Description(ErrorTagProduct + "processor Maximum Clock Speed")]
+        [Category(ProcessorCategory)]
+        [Description(DescriptionPrefix + "processor Maximum Clock Speed")]
         public string GetProcessorMaxClockSpeed
         {
             get
@@ -752,8 +752,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag3)]
-        [Description(ErrorTagProduct + "processor number of cores")]
+        [Category(ProcessorCategory)]
+        [Description(DescriptionPrefix + "processor number of cores")]
         public string GetProcessorNumberOfCores
         {
             get
@@ -767,8 +767,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag3)]
-        [Description(ErrorTagProduct + "processor number of cores")]
+        [Category(ProcessorCategory)]
+        [Description(DescriptionPrefix + "processor number of cores")]
         public string GetProcessorNumberOfEnabledCores
         {
             get
@@ -782,8 +782,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag3)]
-        [Description(ErrorTagProduct + "processor number of logical processors")]
+        [Category(ProcessorCategory)]
+        [Description(DescriptionPrefix + "processor number of logical processors")]
         public string GetProcessorNumberOfLogicalProcessors
         {
             get
@@ -797,7 +797,7 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag3)]
+        [Category(ProcessorCategory)]
         [Description("Target device's processor name")]
         public string GetProcessorName
         {
@@ -812,12 +812,12 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag3)]
-        [Description(ErrorTagProduct + "processor count")]
+        [Category(ProcessorCategory)]
+        [Description(DescriptionPrefix + "processor count")]
         public string GetProcessorCount => Environment.ProcessorCount.ToString();
 
-        [Category(ErrorTag3)]
-        [Description(ErrorTagProduct + "processor SerialNumber")]
+        [Category(ProcessorCategory)]
+        [Description(DescriptionPrefix + "processor SerialNumber")]
         public string GetProcessorSerialNumber
         {
             get
@@ -831,8 +831,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag3)]
-        [Description(ErrorTagProduct + "processor socket destination")]
+        [Category(ProcessorCategory)]
+        [Description(DescriptionPrefix + "processor socket destination")]
         public string GetProcessorSocketDesignation
         {
             get
@@ -846,8 +846,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag3)]
-        [Description(ErrorTagProduct + "processor status")]
+        [Category(ProcessorCategory)]
+        [Description(DescriptionPrefix + "processor status")]
         public string GetProcessorStatus
         {
             get
@@ -861,8 +861,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag3)]
-        [Description(ErrorTagProduct + "processor version")]
+        [Category(ProcessorCategory)]
+        [Description(DescriptionPrefix + "processor version")]
         public string GetProcessorVersion
         {
             get
@@ -879,8 +879,8 @@ namespace Siticone.Desktop.UI.WinForms
 
         //gpu info
         #region
-        [Category(ErrorTag4)]
-        [Description(ErrorTagProduct + "GPU Name")]
+        [Category(GpuCategory)]
+        [Description(DescriptionPrefix + "GPU Name")]
         public string GetGPUName
         {
             get
@@ -894,8 +894,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag4)]
-        [Description(ErrorTagProduct + "GPU AdapterCompatibility")]
+        [Category(GpuCategory)]
+        [Description(DescriptionPrefix + "GPU AdapterCompatibility")]
         public string GetGPUAdapterCompatibility
         {
             get
@@ -909,8 +909,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag4)]
-        [Description(ErrorTagProduct + "GPU AdapterDACType")]
+        [Category(GpuCategory)]
+        [Description(DescriptionPrefix + "GPU AdapterDACType")]
         public string GetGPUAdapterDACType
         {
             get
@@ -924,8 +924,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag4)]
-        [Description(ErrorTagProduct + "GPU DeviceID")]
+        [Category(GpuCategory)]
+        [Description(DescriptionPrefix + "GPU DeviceID")]
         public string GetGPUDeviceID
         {
             get
@@ -939,8 +939,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag4)]
-        [Description(ErrorTagProduct + "GPU DriverVersion")]
+        [Category(GpuCategory)]
+        [Description(DescriptionPrefix + "GPU DriverVersion")]
         public string GetGPUDriverVersion
         {
             get
@@ -954,8 +954,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag4)]
-        [Description(ErrorTagProduct + "GPU VideoProcessor")]
+        [Category(GpuCategory)]
+        [Description(DescriptionPrefix + "GPU VideoProcessor")]
         public string GetGPUVideoProcessor
         {
             get
@@ -972,8 +972,8 @@ namespace Siticone.Desktop.UI.WinForms
 
         //bios info
         #region
-        [Category(ErrorTag2)]
-        [Description(ErrorTagProduct + "bios brand")]
+        [Category(BiosCategory)]
+        [Description(DescriptionPrefix + "bios brand")]
         public string GetBIOSManufacturer
         {
             get
@@ -987,8 +987,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag2)]
-        [Description(ErrorTagProduct + "bios Caption")]
+        [Category(BiosCategory)]
+        [Description(DescriptionPrefix + "bios Caption")]
         public string GetBIOSCaption
         {
             get
@@ -1002,8 +1002,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag2)]
-        [Description(ErrorTagProduct + "bios CodeSet")]
+        [Category(BiosCategory)]
+        [Description(DescriptionPrefix + "bios CodeSet")]
         public string GetBIOSCurrentLanguage
         {
             get
@@ -1017,8 +1017,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag2)]
-        [Description(ErrorTagProduct + "bios description")]
+        [Category(BiosCategory)]
+        [Description(DescriptionPrefix + "bios description")]
         public string GetBIOSDescription
         {
             get
@@ -1032,8 +1032,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag2)]
-        [Description(ErrorTagProduct + "bios Name")]
+        [Category(BiosCategory)]
+        [Description(DescriptionPrefix + "bios Name")]
         public string GetBIOSName
         {
             get
@@ -1047,8 +1047,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag2)]
-        [Description(ErrorTagProduct + "bios SerialNumber")]
+        [Category(BiosCategory)]
+        [Description(DescriptionPrefix + "bios SerialNumber")]
         public string GetBIOSSerialNumber
         {
             get
@@ -1062,8 +1062,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag2)]
-        [Description(ErrorTagProduct + "bios SMBIOSBIOSVersion")]
+        [Category(BiosCategory)]
+        [Description(DescriptionPrefix + "bios SMBIOSBIOSVersion")]
         public string GetBIOSSMBIOSBIOSVersion
         {
             get
@@ -1077,8 +1077,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag2)]
-        [Description(ErrorTagProduct + "bios Status")]
+        [Category(BiosCategory)]
+        [Description(DescriptionPrefix + "bios Status")]
         public string GetBIOSStatus
         {
             get
@@ -1092,8 +1092,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag2)]
-        [Description(ErrorTagProduct + "bios Version")]
+        [Category(BiosCategory)]
+        [Description(DescriptionPrefix + "bios Version")]
         public string GetBIOSVersion
         {
             get
@@ -1107,8 +1107,8 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        [Category(ErrorTag2)]
-        [Description(ErrorTagProduct + "bios ReleaseDate")]
+        [Category(BiosCategory)]
+        [Description(DescriptionPrefix + "bios ReleaseDate")]
         public string GetBIOSReleaseDate
         {
             get
@@ -1125,12 +1125,12 @@ namespace Siticone.Desktop.UI.WinForms
 
         //id info
         #region  
-        [Category(ErrorTag5)]
+        [Category(IdCategory)]
         [Description("Target device's random guid")]
         public string GetUniqueId => Guid.NewGuid().ToString().ToUpper().Replace("-", string.Empty);
 
-        [Category(ErrorTag5)]
-        [Description(ErrorTagProduct + "guid")]
+        [Category(IdCategory)]
+        [Description(DescriptionPrefix + "guid")]
         public string GetGuid => Guid.NewGuid().ToString();
         #endregion
     }
