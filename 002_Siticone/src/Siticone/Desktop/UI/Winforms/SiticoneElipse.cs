@@ -150,12 +150,12 @@ namespace Siticone.Desktop.UI.WinForms
                 }
             }
         }
-        private void SetRound(int borders)
+        private void SetRound(int radius)
         {
             // FromHrgn copies the native region, so it is deleted at once; the previous Region goes once the control has the new one.
             Region previous = round_region;
             IntPtr hrgn;
-            if (borders == 0 && control != null)
+            if (radius == 0 && control != null)
             {
                 round_region = Region.FromHrgn(hrgn = WinApi.CreateRoundRectRgn(0, 0, control.Width, control.Height, 0, 0));
                 WinApi.DeleteObject(hrgn);
@@ -167,7 +167,7 @@ namespace Siticone.Desktop.UI.WinForms
             {
                 try
                 {
-                    round_region = Region.FromHrgn(hrgn = WinApi.CreateRoundRectRgn(0, 0, control.Width, control.Height, borders, borders));
+                    round_region = Region.FromHrgn(hrgn = WinApi.CreateRoundRectRgn(0, 0, control.Width, control.Height, radius, radius));
                 }
                 catch
                 {
