@@ -248,19 +248,19 @@ public class ShadowDecoration
 
     private int GetThinnestPaddingSide()
     {
-        int minMax, minPadding = Shadow.Left, currentMax = Shadow.Left, result;
+        int smaller, minPadding = Shadow.Left, side = Shadow.Left, result;
 
-        minMax = minPadding < currentMax ? minPadding : currentMax;
-        result = minMax;
+        smaller = minPadding < side ? minPadding : side;
+        result = smaller;
 
-        minMax = minPadding < (currentMax = Shadow.Top) ? minPadding : currentMax;
-        result = (minMax < result) ? minMax : result;
+        smaller = minPadding < (side = Shadow.Top) ? minPadding : side;
+        result = (smaller < result) ? smaller : result;
 
-        minMax = minPadding < (currentMax = Shadow.Right) ? minPadding : currentMax;
-        result = (minMax < result) ? minMax : result;
+        smaller = minPadding < (side = Shadow.Right) ? minPadding : side;
+        result = (smaller < result) ? smaller : result;
 
-        minMax = minPadding < (currentMax = Shadow.Bottom) ? minPadding : currentMax;
-        result = (minMax < result) ? minMax : result;
+        smaller = minPadding < (side = Shadow.Bottom) ? minPadding : side;
+        result = (smaller < result) ? smaller : result;
 
         return result;
     }
