@@ -219,8 +219,7 @@ namespace Siticone.Desktop.UI.WinForms
             try
             {
                 bool Focused = false;
-                int lCount = _list.Count;
-                if (lCount > 0)
+                if (_list.Count > 0)
                 {
                     foreach (Control control in _list)
                     {
