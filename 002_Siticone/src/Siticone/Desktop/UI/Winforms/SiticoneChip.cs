@@ -18,7 +18,7 @@ namespace Siticone.Desktop.UI.WinForms
         /// <summary>
         /// Point size of the Marlett font used to measure and draw the close mark.
         /// </summary>
-        int buttonSize = 8;
+        int closeMarkFontSize = 8;
         /// <summary>
         /// Offscreen surface used by MeasureAutoSize, so measuring text does not depend on the
         /// control's own device context.
@@ -134,7 +134,7 @@ namespace Siticone.Desktop.UI.WinForms
 
         private Size CloseButtonSize()
         {
-            using (Font f = new Font("Marlett", buttonSize))
+            using (Font f = new Font("Marlett", closeMarkFontSize))
             using (Graphics g = CreateGraphics())
             {
                 var measure = g.MeasureString("r", f);
@@ -151,7 +151,7 @@ namespace Siticone.Desktop.UI.WinForms
 
             Graphics g = Graphics.FromImage(buttonBitmap);
             g.TextRenderingHint = TextRenderingHint.SystemDefault;
-            using (Font f = new Font("Marlett", buttonSize))
+            using (Font f = new Font("Marlett", closeMarkFontSize))
             using (var brush = new SolidBrush(ForeColor))
             using (var format = new StringFormat()
                 {
