@@ -18,9 +18,9 @@ namespace Siticone.Desktop.UI.WinForms
         /// <summary>
         /// Point size of the Marlett font used to measure and draw the close mark.
         /// </summary>
-        int buttonSize = 8;
+        int closeMarkFontSize = 8;
         /// <summary>
-        /// Offscreen surface used by GetAutoSizeMode, so measuring text does not depend on the
+        /// Offscreen surface used by MeasureAutoSize, so measuring text does not depend on the
         /// control's own device context.
         /// </summary>
         Graphics graphics = Graphics.FromImage(new Bitmap(10, 10));
@@ -115,7 +115,7 @@ namespace Siticone.Desktop.UI.WinForms
             var measure = CloseButtonSize();
             var loc = CloseButtonLocation();
 
-            return new Rectangle(loc.X, loc.Y, (int)measure.Width, (int)measure.Width);
+            return new Rectangle(loc.X, loc.Y, measure.Width, measure.Width);
         }
 
         private Point CloseButtonLocation()
@@ -126,15 +126,15 @@ namespace Siticone.Desktop.UI.WinForms
             {
                 // The right edge is inset by Padding.Right plus 2 and the button is vertically
                 // centered. Width 130, height 40 and a 20-pixel button give (108, 10).
-                return new Point(Width - ((int)measure.Width + Padding.Right + 2), (Height / 2) - ((int)measure.Width / 2));
+                return new Point(Width - (measure.Width + Padding.Right + 2), (Height / 2) - (measure.Width / 2));
             }
 
-            return new Point(Padding.Left + 2, (Height / 2) - ((int)measure.Width / 2));
+            return new Point(Padding.Left + 2, (Height / 2) - (measure.Width / 2));
         }
 
         private Size CloseButtonSize()
         {
-            using (Font f = new Font("Marlett", buttonSize))
+            using (Font f = new Font("Marlett", closeMarkFontSize))
             using (Graphics g = CreateGraphics())
             {
                 var measure = g.MeasureString("r", f);
@@ -147,11 +147,11 @@ namespace Siticone.Desktop.UI.WinForms
         private Bitmap RenderCloseButton()
         {
             var measure = CloseButtonSize();
-            var buttonBitmap = new Bitmap((int)measure.Width, (int)measure.Width);
+            var buttonBitmap = new Bitmap(measure.Width, measure.Width);
 
             Graphics g = Graphics.FromImage(buttonBitmap);
             g.TextRenderingHint = TextRenderingHint.SystemDefault;
-            using (Font f = new Font("Marlett", buttonSize))
+            using (Font f = new Font("Marlett", closeMarkFontSize))
             using (var brush = new SolidBrush(ForeColor))
             using (var format = new StringFormat()
                 {
@@ -199,7 +199,7 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        private Size GetAutoSizeMode()
+        private Size MeasureAutoSize()
         {
             // Width adds 30 and the close button width even when IsClosable is false, and height
             // adds 12. Text measuring 50x17 with no padding and a 20-pixel button gives 100x29.
@@ -208,7 +208,7 @@ namespace Siticone.Desktop.UI.WinForms
                                                              (int)graphics.MeasureString(Text, Font).Height + Padding.Top + Padding.Bottom + 12);
         }
 
-        public override Size GetPreferredSize(Size proposedSize) => GetAutoSizeMode();
+        public override Size GetPreferredSize(Size proposedSize) => MeasureAutoSize();
 
         protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
         {
@@ -218,7 +218,7 @@ namespace Siticone.Desktop.UI.WinForms
                 // is part of the change. A pure move passes through unchanged.
                 if ((specified & BoundsSpecified.Size) != 0)
                 {
-                    Size autoSize = GetAutoSizeMode();
+                    Size autoSize = MeasureAutoSize();
                     width = autoSize.Width;
                     height = autoSize.Height;
                 }
@@ -566,7 +566,7 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        private void LowerControlShadow(Graphics graph)
+        private void DrawTransparentBackground(Graphics graph)
         {
             // The quality settings and the sibling painting apply only with a transparent
             // background.
@@ -617,7 +617,7 @@ namespace Siticone.Desktop.UI.WinForms
             // chip.
             base.OnPaintBackground(e);
 
-            LowerControlShadow(e.Graphics);
+            DrawTransparentBackground(e.Graphics);
         }
 
         protected override void OnPaint(PaintEventArgs e)
