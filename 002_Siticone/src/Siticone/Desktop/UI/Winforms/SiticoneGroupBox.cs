@@ -274,7 +274,7 @@ namespace Siticone.Desktop.UI.WinForms
             }
         }
 
-        private void PaintTransparentBackground(Graphics graph)
+        private void DrawTransparentBackground(Graphics graph)
         {
             if (this.UseTransparentBackground)
             {
@@ -317,7 +317,7 @@ namespace Siticone.Desktop.UI.WinForms
         protected override void OnPaintBackground(PaintEventArgs e)
         {
             base.OnPaintBackground(e);
-            PaintTransparentBackground(e.Graphics);
+            DrawTransparentBackground(e.Graphics);
         }
 
         protected override void OnResize(EventArgs e)

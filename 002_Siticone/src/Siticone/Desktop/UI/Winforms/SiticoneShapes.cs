@@ -112,7 +112,7 @@ namespace Siticone.Desktop.UI.WinForms
             return bmp;
         }
 
-        private void PaintTransparentBackground(Graphics graph)
+        private void DrawTransparentBackground(Graphics graph)
         {
             if(_UseTransparentBackground)
             {
@@ -167,7 +167,7 @@ namespace Siticone.Desktop.UI.WinForms
             // are then layered over it.
             base.OnPaintBackground(e);
 
-            PaintTransparentBackground(e.Graphics);
+            DrawTransparentBackground(e.Graphics);
         }
 
         protected override void OnPaint(PaintEventArgs e)
