@@ -12,7 +12,7 @@ internal static class DesignModeExtensions
     private static bool CheckDesignMode(
       Control c)
     {
-        bool flag;
+        bool result;
         try
         {
             var designMode = (bool)c.GetType().GetProperty("DesignMode", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(c, null);
@@ -21,13 +21,13 @@ internal static class DesignModeExtensions
                 designMode |= CheckDesignMode(c.Parent);
             }
 
-            flag = designMode;
+            result = designMode;
         }
         catch
         {
-            flag = false;
+            result = false;
         }
 
-        return flag;
+        return result;
     }
 }

@@ -48,16 +48,16 @@ internal class ScrollableControlBinding : ScrollBinding, IDisposable
     protected override void OnValueChanged(EventArgs e)
     {
         base.OnValueChanged(e);
-        var num = ScrollBinding.GetProperty(_scrollBar, "Value");
+        var value = ScrollBinding.GetProperty(_scrollBar, "Value");
         if (Orientation == ScrollOrientation.VerticalScroll)
         {
-            var dp = _container.AutoScrollPosition;
-            _container.AutoScrollPosition = new Point(-dp.X, num);
+            var current = _container.AutoScrollPosition;
+            _container.AutoScrollPosition = new Point(-current.X, value);
         }
         else
         {
-            var cwp = _container.AutoScrollPosition;
-            _container.AutoScrollPosition = new Point(num, -cwp.Y);
+            var current = _container.AutoScrollPosition;
+            _container.AutoScrollPosition = new Point(value, -current.Y);
         }
     }
     /// <summary>

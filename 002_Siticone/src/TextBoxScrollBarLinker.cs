@@ -598,9 +598,9 @@ internal class TextBoxScrollBarLinker : IDisposable, global::___________________
 				_scrollBar.Width = _textBox.Width - inset;
 			}
 			_scrollBar.Height = Math.Max(18, SystemInformation.HorizontalScrollBarHeight);
-			Control control2 = _scrollBar;
-			Point location2 = _textBox.Location;
-			control2.Location = new Point(location2.X + offset, location2.Y + _textBox.Height - _scrollBar.Height - offset);
+			Control control = _scrollBar;
+			Point location = _textBox.Location;
+			control.Location = new Point(location.X + offset, location.Y + _textBox.Height - _scrollBar.Height - offset);
 			_scrollBar.BringToFront();
 		}
 		// The bar is shown only where the box has its own scroll bar in this orientation, and
@@ -662,11 +662,11 @@ internal class TextBoxScrollBarLinker : IDisposable, global::___________________
 			// as in the horizontal layout.
 			_scrollBar.Height = _textBox.Height - inset;
 			_scrollBar.Width = Math.Max(18, SystemInformation.VerticalScrollBarWidth);
-			Control control2 = _scrollBar;
-			Point location2 = siticoneTextBox.Location;
-			int x = location2.X + _textBox.Location.X + (_textBox.Width - _scrollBar.Width) - offset;
-			location2 = siticoneTextBox.Location;
-			control2.Location = new Point(x, location2.Y + _textBox.Location.Y + offset);
+			Control control = _scrollBar;
+			Point location = siticoneTextBox.Location;
+			int x = location.X + _textBox.Location.X + (_textBox.Width - _scrollBar.Width) - offset;
+			location = siticoneTextBox.Location;
+			control.Location = new Point(x, location.Y + _textBox.Location.Y + offset);
 			_scrollBar.BringToFront();
 		}
 		if (!_designMode)

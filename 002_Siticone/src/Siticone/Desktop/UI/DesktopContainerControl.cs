@@ -46,18 +46,18 @@ namespace Siticone.Desktop.UI
 
                     for (int i = this.Parent.Controls.Count - 1; i >= index + 1; i -= 1)
                     {
-                        Control control1 = this.Parent.Controls[i];
+                        Control control = this.Parent.Controls[i];
 
-                        if (control1.Visible)
+                        if (control.Visible)
                         {
-                            Rectangle r = control1.Bounds;
-                            if (r.IntersectsWith(this.Bounds) && r.Width > 0 && r.Height > 0)
+                            Rectangle bounds = control.Bounds;
+                            if (bounds.IntersectsWith(this.Bounds) && bounds.Width > 0 && bounds.Height > 0)
                             {
-                                Bitmap source = new Bitmap(control1.Width, control1.Height, graphics);
-                                control1.DrawToBitmap(source, control1.ClientRectangle);
-                                graphics.TranslateTransform(control1.Left - this.Left, control1.Top - this.Top);
+                                Bitmap source = new Bitmap(control.Width, control.Height, graphics);
+                                control.DrawToBitmap(source, control.ClientRectangle);
+                                graphics.TranslateTransform(control.Left - this.Left, control.Top - this.Top);
                                 graphics.DrawImageUnscaled(source, Point.Empty);
-                                graphics.TranslateTransform(this.Left - control1.Left, this.Top - control1.Top);
+                                graphics.TranslateTransform(this.Left - control.Left, this.Top - control.Top);
                                 source.Dispose();
                             }
                         }
@@ -86,9 +86,9 @@ namespace Siticone.Desktop.UI
 
             if (this.Blur_Amount > 0)
             {
-                GraphicsPath gp = RoundRect.Draw(RoundRect.Rectangles((RectangleF)this.ClientRectangle), this.Blur_Amount * 2, this.Corner_Settings);
+                GraphicsPath path = RoundRect.Draw(RoundRect.Rectangles((RectangleF)this.ClientRectangle), this.Blur_Amount * 2, this.Corner_Settings);
                 graphics.SmoothingMode = SmoothingMode.AntiAlias;
-                graphics.FillPath(new SolidBrush(this.Background_Color), gp);
+                graphics.FillPath(new SolidBrush(this.Background_Color), path);
                 RoundRect.Draw_Shadow(graphics, new SolidBrush(this.Shadow_Color), this.ClientRectangle, this.Blur_Amount,
                     this.Shadow_Offset, this.BackgroundDashStyle, this.Corner_Settings);
             }

@@ -46,30 +46,30 @@ namespace Siticone.Desktop.UI
             add
             {
                 EventHandler head;
-                EventHandler _narrow;
-                EventHandler value_2;
+                EventHandler previous;
+                EventHandler updated;
                 do
                 {
                     head = lostFocus;
-                    value_2 = (EventHandler)Delegate.Combine(head, value);
-                    _narrow = System.Threading.Interlocked.CompareExchange(
+                    updated = (EventHandler)Delegate.Combine(head, value);
+                    previous = System.Threading.Interlocked.CompareExchange(
                         ref lostFocus,
-                        value_2, head);
-                } while (_narrow != head);
+                        updated, head);
+                } while (previous != head);
             }
             remove
             {
                 EventHandler head;
-                EventHandler _narrow;
-                EventHandler value_2;
+                EventHandler previous;
+                EventHandler updated;
                 do
                 {
                     head = lostFocus;
-                    value_2 = (EventHandler)Delegate.Remove(head, value);
-                    _narrow = System.Threading.Interlocked.CompareExchange(
+                    updated = (EventHandler)Delegate.Remove(head, value);
+                    previous = System.Threading.Interlocked.CompareExchange(
                         ref lostFocus,
-                        value_2, head);
-                } while (_narrow != head);
+                        updated, head);
+                } while (previous != head);
             }
         }
 
@@ -78,31 +78,31 @@ namespace Siticone.Desktop.UI
         {
             add
             {
-                EventHandler head_1;
-                EventHandler _narrow_1;
-                EventHandler value_2_1;
+                EventHandler head;
+                EventHandler previous;
+                EventHandler updated;
                 do
                 {
-                    head_1 = gotFocus;
-                    value_2_1 = (EventHandler)Delegate.Combine(head_1, value);
-                    _narrow_1 = System.Threading.Interlocked.CompareExchange(
+                    head = gotFocus;
+                    updated = (EventHandler)Delegate.Combine(head, value);
+                    previous = System.Threading.Interlocked.CompareExchange(
                         ref gotFocus,
-                        value_2_1, head_1);
-                } while (_narrow_1 != head_1);
+                        updated, head);
+                } while (previous != head);
             }
             remove
             {
-                EventHandler head_1;
-                EventHandler _narrow_1;
-                EventHandler value_2_1;
+                EventHandler head;
+                EventHandler previous;
+                EventHandler updated;
                 do
                 {
-                    head_1 = gotFocus;
-                    value_2_1 = (EventHandler)Delegate.Remove(head_1, value);
-                    _narrow_1 = System.Threading.Interlocked.CompareExchange(
+                    head = gotFocus;
+                    updated = (EventHandler)Delegate.Remove(head, value);
+                    previous = System.Threading.Interlocked.CompareExchange(
                         ref gotFocus,
-                        value_2_1, head_1);
-                } while (_narrow_1 != head_1);
+                        updated, head);
+                } while (previous != head);
             }
         }
 

@@ -91,17 +91,17 @@ namespace Siticone.Desktop.UI.Security
                 if (email.Split('@')[1].Trim().StartsWith("[") || email.Split('@')[1].Trim().EndsWith("]")
                     || email.Split('@')[1].Trim().StartsWith("]") || email.Split('@')[1].Trim().EndsWith("["))
                 {
-                    var str2 = email.Split('@')[1].Trim().Replace("[", string.Empty).Replace("]", string.Empty).Split('.');
+                    var octets = email.Split('@')[1].Trim().Replace("[", string.Empty).Replace("]", string.Empty).Split('.');
                     int i = 0;
-                    if (str2.Length != 4)
+                    if (octets.Length != 4)
                         return EmailMessages.InvalidDomain;
 
-                    while (i < str2.Length)
+                    while (i < octets.Length)
                     {
-                        if (str2[i].Length == 0)
+                        if (octets[i].Length == 0)
                             return EmailMessages.InvalidDomain;
 
-                        if (str2[i].Length > 3 || !byte.TryParse(str2[i], System.Globalization.NumberStyles.None, null, out _))
+                        if (octets[i].Length > 3 || !byte.TryParse(octets[i], System.Globalization.NumberStyles.None, null, out _))
                             return EmailMessages.InvalidDomain;
 
                         i++;
