@@ -26,46 +26,46 @@ internal sealed class DateTimeArithmetic
 		}
 	}
 
-	private static double Fix(double a)
+	private static double Fix(double number)
 	{
-		if (a >= 0.0)
+		if (number >= 0.0)
 		{
-			return Math.Floor(a);
+			return Math.Floor(number);
 		}
-		return 0.0 - Math.Floor(0.0 - a);
+		return 0.0 - Math.Floor(0.0 - number);
 	}
 
-	internal static DateTime DateAdd(DateTimeArithmetic.DateInterval a, double b, DateTime d)
+	internal static DateTime DateAdd(DateTimeArithmetic.DateInterval interval, double number, DateTime date)
 	{
-		int value = checked((int)Math.Round(Fix(b)));
-		DateTime result = d.AddDays(value);
-		switch (a)
+		int value = checked((int)Math.Round(Fix(number)));
+		DateTime result = date.AddDays(value);
+		switch (interval)
 		{
 		case DateTimeArithmetic.DateInterval.Year:
-			result = CurrentCalendar.AddYears(d, value);
+			result = CurrentCalendar.AddYears(date, value);
 			break;
 		case DateTimeArithmetic.DateInterval.Month:
-			result = CurrentCalendar.AddMonths(d, value);
+			result = CurrentCalendar.AddMonths(date, value);
 			break;
 		case DateTimeArithmetic.DateInterval.Quarter:
-			result = d.AddMonths(checked(value * 3));
+			result = date.AddMonths(checked(value * 3));
 			break;
 		case DateTimeArithmetic.DateInterval.DayOfYear:
 		case DateTimeArithmetic.DateInterval.Day:
 		case DateTimeArithmetic.DateInterval.Weekday:
-			result = d.AddDays(value);
+			result = date.AddDays(value);
 			break;
 		case DateTimeArithmetic.DateInterval.WeekOfYear:
-			result = d.AddDays((double)value * 7.0);
+			result = date.AddDays((double)value * 7.0);
 			break;
 		case DateTimeArithmetic.DateInterval.Hour:
-			result = d.AddHours(value);
+			result = date.AddHours(value);
 			break;
 		case DateTimeArithmetic.DateInterval.Minute:
-			result = d.AddMinutes(value);
+			result = date.AddMinutes(value);
 			break;
 		case DateTimeArithmetic.DateInterval.Second:
-			result = d.AddSeconds(value);
+			result = date.AddSeconds(value);
 			break;
 		}
 		return result;

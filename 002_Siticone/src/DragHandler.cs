@@ -73,9 +73,9 @@ internal class DragHandler
         return null;
     }
 
-    public void AttachAll(Control.ControlCollection a)
+    public void AttachAll(Control.ControlCollection controls)
     {
-        foreach (object item in a)
+        foreach (object item in controls)
         {
             Control current = item as Control;
             if (current != null)
@@ -85,9 +85,9 @@ internal class DragHandler
         }
     }
 
-    public void DetachAll(Control.ControlCollection a)
+    public void DetachAll(Control.ControlCollection controls)
     {
-        foreach (object item in a)
+        foreach (object item in controls)
         {
             Control current = item as Control;
             if (current != null)
@@ -97,11 +97,11 @@ internal class DragHandler
         }
     }
 
-    public void AttachAll(Control[] a)
+    public void AttachAll(Control[] controls)
     {
-        for (int i = 0; i < a.Length; i++)
+        for (int i = 0; i < controls.Length; i++)
         {
-            Control c = a[i];
+            Control c = controls[i];
             if (c != null)
             {
                 Attach(c);
@@ -109,11 +109,11 @@ internal class DragHandler
         }
     }
 
-    public void DetachAll(Control[] a)
+    public void DetachAll(Control[] controls)
     {
-        for (int i = 0; i < a.Length; i++)
+        for (int i = 0; i < controls.Length; i++)
         {
-            Control c = a[i];
+            Control c = controls[i];
             if (c != null)
             {
                 Detach(c);
@@ -121,9 +121,9 @@ internal class DragHandler
         }
     }
 
-    public void AttachAll(List<Control> a)
+    public void AttachAll(List<Control> controls)
     {
-        foreach (Control control in a)
+        foreach (Control control in controls)
         {
             if (control != null)
             {
@@ -132,9 +132,9 @@ internal class DragHandler
         }
     }
 
-    public void DetachAll(List<Control> a)
+    public void DetachAll(List<Control> controls)
     {
-        foreach (Control control in a)
+        foreach (Control control in controls)
         {
             if (control != null)
             {
@@ -143,33 +143,33 @@ internal class DragHandler
         }
     }
 
-    public void Detach(Control a)
+    public void Detach(Control control)
     {
         try
         {
-            a.MouseDown -= new MouseEventHandler(this.OnMouseDown);
-            a.MouseMove -= new MouseEventHandler(this.OnMouseMove);
-            a.MouseUp -= new MouseEventHandler(this.OnMouseUp);
+            control.MouseDown -= new MouseEventHandler(this.OnMouseDown);
+            control.MouseMove -= new MouseEventHandler(this.OnMouseMove);
+            control.MouseUp -= new MouseEventHandler(this.OnMouseUp);
         }
         catch
         {
         }
     }
 
-    public void Attach(Control a)
+    public void Attach(Control control)
     {
-        Form form = a as Form;
-        this._form = a.FindForm();
+        Form form = control as Form;
+        this._form = control.FindForm();
         if (form != null)
         {
             this._form = form;
         }
-        this.Detach(a);
+        this.Detach(control);
         try
         {
-            a.MouseDown += new MouseEventHandler(this.OnMouseDown);
-            a.MouseMove += new MouseEventHandler(this.OnMouseMove);
-            a.MouseUp += new MouseEventHandler(this.OnMouseUp);
+            control.MouseDown += new MouseEventHandler(this.OnMouseDown);
+            control.MouseMove += new MouseEventHandler(this.OnMouseMove);
+            control.MouseUp += new MouseEventHandler(this.OnMouseUp);
         }
         catch
         {
@@ -266,11 +266,11 @@ internal class DragHandler
         }
     }
 
-    private void BeginDrag(Control a)
+    private void BeginDrag(Control target)
     {
         try
         {
-            this._target = a;
+            this._target = target;
             this._dragging = true;
             Point point = Control.MousePosition;
             this._offsetX = point.X - this._target.Left;

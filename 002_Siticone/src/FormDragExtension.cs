@@ -13,9 +13,9 @@ internal class FormDragExtension : IDisposable
     internal readonly Dictionary<Control, FormDragResizing> controls = new Dictionary<Control, FormDragResizing>();
     private bool canResize = true;
     private ResizingOptions _properties = new ResizingOptions();
-    public FormDragExtension(Control a, Control b)
+    public FormDragExtension(Control controller, Control extendedControl)
     {
-        Add(a, b);
+        Add(controller, extendedControl);
     }
     public FormDragExtension()
     {
@@ -33,38 +33,38 @@ internal class FormDragExtension : IDisposable
     }
     [DesignerSerializationVisibilityAttribute(DesignerSerializationVisibility.Content)]
     public ResizingOptions Resizing { get { return _properties; } set { _properties = value; } }
-    public bool ShouldSerializeResizing(object a)
+    public bool ShouldSerializeResizing(object component)
     {
-        return a is Control;
+        return component is Control;
     }
     [DefaultValue(typeof(Control), "")]
-    public Control GetFormControl(Control a)
+    public Control GetFormControl(Control controller)
     {
-        if (controls.ContainsKey(a))
+        if (controls.ContainsKey(controller))
         {
-            return controls[a].ExtendedControl;
+            return controls[controller].ExtendedControl;
         }
 
         return null;
     }
     /// <summary>
-    /// Maps a controller control to the control it resizes. Passing null for b disposes the entry
+    /// Maps a controller control to the control it resizes. Passing null for extendedControl disposes the entry
     /// and unhooks its mouse events.
     /// </summary>
-    public void Add(Control a, Control b)
+    public void Add(Control controller, Control extendedControl)
     {
-        FormDragResizing m;
-        if (controls.ContainsKey(a))
+        FormDragResizing entry;
+        if (controls.ContainsKey(controller))
         {
-            m = controls[a];
-            if (b != null)
+            entry = controls[controller];
+            if (extendedControl != null)
             {
-                m.ExtendedControl = b;
+                entry.ExtendedControl = extendedControl;
             }
             else
             {
-                m.Dispose();
-                controls.Remove(a);
+                entry.Dispose();
+                controls.Remove(controller);
                 return;
             }
         }
@@ -72,37 +72,37 @@ internal class FormDragExtension : IDisposable
         {
             // Setting Controller hooks the mouse events. An entry whose ExtendedControl is null
             // ignores the mouse, because every handler checks for it.
-            m = new FormDragResizing(this){ExtendedControl = b, Controller = a};
+            entry = new FormDragResizing(this){ExtendedControl = extendedControl, Controller = controller};
 
-            controls[a] = m;
+            controls[controller] = entry;
         }
     }
-    public void Remove(Control a)
+    public void Remove(Control controller)
     {
-        Add(a, null);
+        Add(controller, null);
     }
-    internal static Anchors GetAnchorStyle(Control a, ResizingOptions b)
+    internal static Anchors GetAnchorStyle(Control control, ResizingOptions options)
     {
-        if (a != null)
+        if (control != null)
         {
-            Point point = a.PointToClient(Control.MousePosition);
+            Point point = control.PointToClient(Control.MousePosition);
             // A point counts as on an edge when it lies within 3 pixels of it, inside or outside
             // the control, so the band is 7 pixels wide.
-            bool left = Math.Abs(point.X) <= 3, right = Math.Abs(point.X - a.Width) <= 3, top = Math.Abs(point.Y) <= 3, bottom = Math.Abs(point.Y - a.Height) <= 3;
+            bool left = Math.Abs(point.X) <= 3, right = Math.Abs(point.X - control.Width) <= 3, top = Math.Abs(point.Y) <= 3, bottom = Math.Abs(point.Y - control.Height) <= 3;
             // Corners are tested before plain edges, so a point near both the left and top edges
             // gives TopLeft when that corner is allowed.
             if (left)
             {
                 if (top)
                 {
-                    if (b.TopLeft)
+                    if (options.TopLeft)
                     {
                         return Anchors.TopLeft;
                     }
                 }
                 else if (bottom)
                 {
-                    if (b.BottomLeft)
+                    if (options.BottomLeft)
                     {
                         return Anchors.BottomLeft;
                     }
@@ -110,7 +110,7 @@ internal class FormDragExtension : IDisposable
                 // With the corner switched off, the plain Left edge is offered instead. If Left is
                 // off too, the right and top tests below still run, so a top-left point can come
                 // back as Top.
-                if (b.Left)
+                if (options.Left)
                 {
                     return Anchors.Left;
                 }
@@ -121,19 +121,19 @@ internal class FormDragExtension : IDisposable
             {
                 if (top)
                 {
-                    if (b.TopRight)
+                    if (options.TopRight)
                     {
                         return Anchors.TopRight;
                     }
                 }
                 else if (bottom)
                 {
-                    if (b.BottomRight)
+                    if (options.BottomRight)
                     {
                         return Anchors.BottomRight;
                     }
                 }
-                if (b.Right)
+                if (options.Right)
                 {
                     return Anchors.Right;
                 }
@@ -144,7 +144,7 @@ internal class FormDragExtension : IDisposable
             }
             if (top)
             {
-                if (b.Top)
+                if (options.Top)
                 {
                     return Anchors.Top;
                 }
@@ -155,7 +155,7 @@ internal class FormDragExtension : IDisposable
             }
             if (bottom)
             {
-                if (b.Bottom)
+                if (options.Bottom)
                 {
                     return Anchors.Bottom;
                 }
@@ -171,129 +171,129 @@ internal class FormDragExtension : IDisposable
     /// Returns the resize arrow for the edge under the pointer, or the given fallback cursor when
     /// no allowed edge is there.
     /// </summary>
-    internal static Cursor CursorAnchor(Control a, Cursor b, ResizingOptions d)
+    internal static Cursor CursorAnchor(Control control, Cursor fallback, ResizingOptions options)
     {
-        Anchors e = GetAnchorStyle(a, d);
-        if (e == Anchors.Left)
+        Anchors anchor = GetAnchorStyle(control, options);
+        if (anchor == Anchors.Left)
         {
-            if (d.Left)
+            if (options.Left)
             {
                 return Cursors.SizeWE;
             }
-            return b;
+            return fallback;
         }
-        if (e == Anchors.TopLeft)
+        if (anchor == Anchors.TopLeft)
         {
-            if (d.TopLeft)
+            if (options.TopLeft)
             {
                 return Cursors.SizeNWSE;
             }
-            return b;
+            return fallback;
         }
-        if (e == Anchors.BottomLeft)
+        if (anchor == Anchors.BottomLeft)
         {
-            if (d.BottomLeft)
+            if (options.BottomLeft)
             {
                 return Cursors.SizeNESW;
             }
-            return b;
+            return fallback;
         }
 
-        if (e == Anchors.Right)
+        if (anchor == Anchors.Right)
         {
-            if (d.Right)
+            if (options.Right)
             {
                 return Cursors.SizeWE;
             }
-            return b;
+            return fallback;
         }
-        if (e == Anchors.TopRight)
+        if (anchor == Anchors.TopRight)
         {
-            if (d.TopRight)
+            if (options.TopRight)
             {
                 return Cursors.SizeNESW;
             }
-            return b;
+            return fallback;
         }
-        if (e == Anchors.BottomRight)
+        if (anchor == Anchors.BottomRight)
         {
-            if (d.BottomRight)
+            if (options.BottomRight)
             {
                 return Cursors.SizeNWSE;
             }
-            return b;
+            return fallback;
         }
 
-        if (e == Anchors.Top)
+        if (anchor == Anchors.Top)
         {
-            if (d.Top)
+            if (options.Top)
             {
                 return Cursors.SizeNS;
             }
-            return b;
+            return fallback;
         }
-        if (e == Anchors.Bottom)
+        if (anchor == Anchors.Bottom)
         {
-            if (d.Bottom)
+            if (options.Bottom)
             {
                 return Cursors.SizeNS;
             }
-            return b;
+            return fallback;
         }
-        return b;
+        return fallback;
     }
     /// <summary>
-    /// Point b is the current pointer and Point d is the pointer at mouse-down, both in the client
-    /// coordinates of a. Size e is the size of a at mouse-down.
+    /// Point pointer is the current pointer and Point start is the pointer at mouse-down, both in the
+    /// client coordinates of control. Size startSize is the size of control at mouse-down.
     /// </summary>
-    internal static void AdjustSize(Control a, Point b, Point d, Size e, Anchors g, ResizingOptions i)
+    internal static void AdjustSize(Control control, Point pointer, Point start, Size startSize, Anchors anchor, ResizingOptions options)
     {
-        if (g == Anchors.Left)
+        if (anchor == Anchors.Left)
         {
-            if (!i.Left)
+            if (!options.Left)
             {
                 return;
             }
 
             // Moving the left edge shifts the client origin, so the change is applied step by
-            // step. If the left edge is grabbed at X=2 and the pointer moves 10 pixels left, b.X
+            // step. If the left edge is grabbed at X=2 and the pointer moves 10 pixels left, pointer.X
             // is -8. Width grows by 10 and Left drops by 10, which puts the edge back under the
             // pointer so the next delta starts near zero.
-            a.Width -= (b.X - d.X);
-            a.Left += (b.X - d.X);
+            control.Width -= (pointer.X - start.X);
+            control.Left += (pointer.X - start.X);
             return;
         }
 
-        if (g == Anchors.TopLeft)
+        if (anchor == Anchors.TopLeft)
         {
-            if (!i.TopLeft)
+            if (!options.TopLeft)
             {
                 return;
             }
 
-            a.Width -= (b.X - d.X);
-            a.Left += (b.X - d.X);
-            a.Height -= (b.Y - d.Y);
-            a.Top += (b.Y - d.Y);
+            control.Width -= (pointer.X - start.X);
+            control.Left += (pointer.X - start.X);
+            control.Height -= (pointer.Y - start.Y);
+            control.Top += (pointer.Y - start.Y);
             return;
         }
-        if (g == Anchors.BottomLeft)
+        if (anchor == Anchors.BottomLeft)
         {
-            if (!i.BottomLeft)
+            if (!options.BottomLeft)
             {
                 return;
             }
 
-            a.Width -= (b.X - d.X);
-            a.Left += (b.X - d.X);
+            control.Width -= (pointer.X - start.X);
+            control.Left += (pointer.X - start.X);
             // The bottom follows the absolute rule and the left side follows the step rule,
             // because only the left side moves the origin.
-            a.Height = (b.Y - d.Y) + e.Height;
+            control.Height = (pointer.Y - start.Y) + startSize.Height;
             return;
         }
-        if (g == Anchors.Right)
+        if (anchor == Anchors.Right)
         {
-            if (!i.Right)
+            if (!options.Right)
             {
                 return;
             }
@@ -301,58 +301,58 @@ internal class FormDragExtension : IDisposable
             // The right edge leaves the client origin in place, so the width is worked out from
             // the starting size rather than step by step. Grabbed at X=399 on a 400-wide control
             // and dragged to X=419, the width becomes 20 + 400 = 420.
-            a.Width = (b.X - d.X) + e.Width;
+            control.Width = (pointer.X - start.X) + startSize.Width;
             return;
         }
 
-        if (g == Anchors.TopRight)
+        if (anchor == Anchors.TopRight)
         {
-            if (!i.TopRight)
+            if (!options.TopRight)
             {
                 return;
 
             }
 
-            a.Width = (b.X - d.X) + e.Width;
+            control.Width = (pointer.X - start.X) + startSize.Width;
             // The top edge shifts the origin vertically, so it uses the same step rule as the left
             // edge.
-            a.Height -= (b.Y - d.Y);
-            a.Top += (b.Y - d.Y);
+            control.Height -= (pointer.Y - start.Y);
+            control.Top += (pointer.Y - start.Y);
             return;
 
         }
-        if (g == Anchors.Top)
+        if (anchor == Anchors.Top)
         {
-            if (!i.Top)
+            if (!options.Top)
             {
                 return;
             }
 
-            a.Height -= (b.Y - d.Y);
-            a.Top += (b.Y - d.Y);
+            control.Height -= (pointer.Y - start.Y);
+            control.Top += (pointer.Y - start.Y);
             return;
         }
 
-        if (g == Anchors.BottomRight)
+        if (anchor == Anchors.BottomRight)
         {
-            if (!i.BottomRight)
+            if (!options.BottomRight)
             {
                 return;
             }
 
-            a.Width = (b.X - d.X) + e.Width;
-            a.Height = (b.Y - d.Y) + e.Height;
+            control.Width = (pointer.X - start.X) + startSize.Width;
+            control.Height = (pointer.Y - start.Y) + startSize.Height;
             return;
 
         }
-        if (g == Anchors.Bottom)
+        if (anchor == Anchors.Bottom)
         {
-            if (!i.Bottom)
+            if (!options.Bottom)
             {
                 return;
             }
 
-            a.Height = (b.Y - d.Y) + e.Height;
+            control.Height = (pointer.Y - start.Y) + startSize.Height;
         }
         return;
     }
@@ -510,24 +510,24 @@ internal class FormDragExtension : IDisposable
         private bool eventsAttached;
         private bool isDragging;
         private Anchors anchorStyle;
-        private Point p;
-        private Size s;
-        private FormDragExtension m;
+        private Point startPoint;
+        private Size startSize;
+        private FormDragExtension resizer;
         private Control extendedControl;
         private Control controller;
-        public FormDragResizing(FormDragExtension a)
+        public FormDragResizing(FormDragExtension owner)
         {
-            m = a;
+            resizer = owner;
         }
         public FormDragExtension ControlResizer
         {
             get
             {
-                return m;
+                return resizer;
             }
             internal set
             {
-                m = value;
+                resizer = value;
             }
         }
         public Control ExtendedControl
@@ -576,10 +576,10 @@ internal class FormDragExtension : IDisposable
                 anchorStyle = GetAnchorStyle(ExtendedControl, ControlResizer.Resizing);
                 if (anchorStyle != Anchors.None)
                 {
-                    s = ExtendedControl.Size;
+                    startSize = ExtendedControl.Size;
                     // Stored in the client coordinates of ExtendedControl, because AdjustSize
                     // compares it with points taken from that same control.
-                    p = new Point(ExtendedControl.PointToClient(Control.MousePosition).X, ExtendedControl.PointToClient(Control.MousePosition).Y);
+                    startPoint = new Point(ExtendedControl.PointToClient(Control.MousePosition).X, ExtendedControl.PointToClient(Control.MousePosition).Y);
                     controller.Cursor = CursorAnchor(ExtendedControl, Cursors.Default, ControlResizer.Resizing);
                     isDragging = true;
                     OnMouseDown();
@@ -600,7 +600,7 @@ internal class FormDragExtension : IDisposable
             {
                 if (isDragging)
                 {
-                    AdjustSize(ExtendedControl, ExtendedControl.PointToClient(Control.MousePosition), p, s, anchorStyle, ControlResizer.Resizing);
+                    AdjustSize(ExtendedControl, ExtendedControl.PointToClient(Control.MousePosition), startPoint, startSize, anchorStyle, ControlResizer.Resizing);
                     OnMouseMove();
                 }
                 else
@@ -625,26 +625,26 @@ internal class FormDragExtension : IDisposable
         {
         }
 
-        private void AttachEvents(Control a)
+        private void AttachEvents(Control control)
         {
             eventsAttached = true;
-            a.MouseDown += new MouseEventHandler(MouseDown);
-            a.MouseUp += new MouseEventHandler(MouseUp);
-            a.MouseMove += new MouseEventHandler(MouseMove);
+            control.MouseDown += new MouseEventHandler(MouseDown);
+            control.MouseUp += new MouseEventHandler(MouseUp);
+            control.MouseMove += new MouseEventHandler(MouseMove);
         }
 
         /// <summary>
         /// Removing a new delegate works because delegates compare equal when their target and
         /// method match. The flag stops a second removal.
         /// </summary>
-        private void DetachEvents(Control a)
+        private void DetachEvents(Control control)
         {
             if (eventsAttached)
             {
                 eventsAttached = false;
-                a.MouseDown -= new MouseEventHandler(MouseDown);
-                a.MouseUp -= new MouseEventHandler(MouseUp);
-                a.MouseMove -= new MouseEventHandler(MouseMove);
+                control.MouseDown -= new MouseEventHandler(MouseDown);
+                control.MouseUp -= new MouseEventHandler(MouseUp);
+                control.MouseMove -= new MouseEventHandler(MouseMove);
             }
         }
 

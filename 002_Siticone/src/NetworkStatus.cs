@@ -3,14 +3,14 @@ using System.Runtime.InteropServices;
 internal sealed class NetworkStatus
 {
 	[DllImport("wininet.dll", EntryPoint = "InternetGetConnectedState")]
-	private static extern bool InternetGetConnectedState(out int p0, int p1);
+	private static extern bool InternetGetConnectedState(out int flags, int reserved);
 
 	public static bool IsConnected
 	{
 		get
 		{
-			int a;
-			return NetworkStatus.InternetGetConnectedState(out a, 0);
+			int flags;
+			return NetworkStatus.InternetGetConnectedState(out flags, 0);
 		}
 	}
 }
