@@ -6,6 +6,6 @@ internal static class DelayedCosineEasing
       double progress)
     {
         double delay = 0.6;
-        return 1.0 - Math.Cos(((((progress <= delay) ? delay : progress) - delay) * 3.1415926535897931) / (2.0 - 2.0 * delay));
+        return 1.0 - Math.Cos(((((progress <= delay) ? delay : progress) - delay) * Math.PI) / (2.0 - 2.0 * delay));
     }
 }

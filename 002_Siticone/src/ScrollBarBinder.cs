@@ -201,7 +201,7 @@ internal class ScrollBarBinder : NativeWindow
             return;
 
         if (!ShowNativeScrollBars)
-            ScrollHelper.ShowScrollBar(Handle, 3, 0);
+            ScrollHelper.ShowScrollBar(Handle, (int)ScrollHelper.ScrollBarDirection.SB_BOTH, 0);
 
         if (!(_target is ListView))
             return;

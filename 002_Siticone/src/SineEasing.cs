@@ -20,7 +20,7 @@ internal static class SineEasing
 
     static SineEasing()
     {
-        Pi = 3.1415926535897931;
+        Pi = Math.PI;
         HalfPi = 1.5707963267948966;
     }
 }

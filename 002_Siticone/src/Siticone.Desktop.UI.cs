@@ -192,11 +192,11 @@ internal static partial class ScrollHelper
 
 		if (orientation == System.Windows.Forms.ScrollOrientation.VerticalScroll)
 		{
-			ScrollHelper.GetScrollInfo(host.Handle, 1, ref scrollInfo);
+			ScrollHelper.GetScrollInfo(host.Handle, (int)ScrollBarDirection.SB_VERT, ref scrollInfo);
 		}
 		else
 		{
-			ScrollHelper.GetScrollInfo(host.Handle, 0, ref scrollInfo);
+			ScrollHelper.GetScrollInfo(host.Handle, (int)ScrollBarDirection.SB_HORZ, ref scrollInfo);
 		}
 
 		return scrollInfo;
@@ -290,6 +290,6 @@ internal static partial class ScrollHelper
 			return 0;
 		}
 
-		return ScrollHelper.GetScrollPos(host.Handle, orientation == System.Windows.Forms.ScrollOrientation.HorizontalScroll ? 0 : 1);
+		return ScrollHelper.GetScrollPos(host.Handle, orientation == System.Windows.Forms.ScrollOrientation.HorizontalScroll ? (int)ScrollBarDirection.SB_HORZ : (int)ScrollBarDirection.SB_VERT);
 	}
 }
