@@ -387,7 +387,7 @@ internal class DragHandler
         }
     }
 
-    [TypeConverter(typeof(OpacityConverter)), Description("Gets or sets the opacity or transparency value that will be applied when the dragging ends."), DefaultValue((double) 1.0), Browsable(true)]
+    [TypeConverter(typeof(OpacityConverter)), Description("Gets or sets the opacity or transparency value that will be applied when the dragging ends."), DefaultValue(1.0), Browsable(true)]
     public double DragEndOpacity
     {
         get

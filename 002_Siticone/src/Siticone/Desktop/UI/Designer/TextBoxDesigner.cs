@@ -55,7 +55,7 @@ namespace Siticone.Desktop.UI.Designer
             public Font Font
             {
                 get { return control.Font; }
-                set { GetPropertyByName("Font").SetValue(control, (Font)value); }
+                set { GetPropertyByName("Font").SetValue(control, value); }
             }
 
             [Editor("System.ComponentModel.Design.MultilineStringEditor, System.Design",
