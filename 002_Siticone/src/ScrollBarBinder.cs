@@ -250,19 +250,19 @@ internal class ScrollBarBinder : NativeWindow
         SetIntProperty(_scrollBar, "Value", value);
     }
 
-    internal void ScrollTarget(int delta)
+    internal void ScrollTarget(int position)
     {
         RichTextBox richTextBox = _target as RichTextBox;
         if (richTextBox == null)
         {
-            ScrollHelper.ScrollControl(_target, delta, Orientation);
+            ScrollHelper.ScrollControl(_target, position, Orientation);
             return;
         }
 
         if (Orientation != ScrollOrientation.HorizontalScroll)
-            delta *= richTextBox.Font.Height;
+            position *= richTextBox.Font.Height;
 
-        ScrollHelper.ScrollRichTextBox(richTextBox, delta, Orientation);
+        ScrollHelper.ScrollRichTextBox(richTextBox, position, Orientation);
     }
 
     internal int ScaleValue(float value, float numerator, float denominator)

@@ -169,9 +169,9 @@ internal class SiticoneScrollBoxHelper : IDisposable, global::__________________
             ? _majorElement.Width - sizeReduction
             : _majorElement.Width - Math.Max(18, SystemInformation.VerticalScrollBarWidth) - sizeReduction;
         _scrollBar.Height = Math.Max(18, SystemInformation.HorizontalScrollBarHeight);
-        var right = _majorElement.Location.X + offset;
+        var left = _majorElement.Location.X + offset;
         var bottom = _majorElement.Location.Y + _majorElement.Height - _scrollBar.Height - offset;
-        _scrollBar.Location = new System.Drawing.Point(right, bottom);
+        _scrollBar.Location = new System.Drawing.Point(left, bottom);
         _scrollBar.BringToFront();
         if (!_showScrollingWhenDataIsInsufficient) _scrollBar.Visible = firstAttempt;
     }

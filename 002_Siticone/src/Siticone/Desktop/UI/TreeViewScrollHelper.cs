@@ -8,7 +8,7 @@ namespace Siticone.Desktop.UI
 {
     internal class TreeViewScrollHelper : IDisposable, global::_____________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________gIHSRs6oNGUBaiTLizwXQGftKht
     {
-        private bool _useMark;
+        private bool _attachToHost;
         private Control _scrollBar;
         private TreeView _treeView;
         private bool _disposed;
@@ -49,34 +49,34 @@ namespace Siticone.Desktop.UI
             }
         }
 
-        public TreeViewScrollHelper(TreeView treeView, HScrollBar horzScrollBar, bool useMark = true)
+        public TreeViewScrollHelper(TreeView treeView, HScrollBar horzScrollBar, bool attachToHost = true)
         {
-            SetBars(treeView, horzScrollBar, ScrollOrientation.HorizontalScroll, useMark);
+            SetBars(treeView, horzScrollBar, ScrollOrientation.HorizontalScroll, attachToHost);
         }
 
-        public TreeViewScrollHelper(TreeView treeView, VScrollBar vertScrollBar, bool useMark = true)
+        public TreeViewScrollHelper(TreeView treeView, VScrollBar vertScrollBar, bool attachToHost = true)
         {
-            SetBars(treeView, vertScrollBar, ScrollOrientation.VerticalScroll, useMark);
+            SetBars(treeView, vertScrollBar, ScrollOrientation.VerticalScroll, attachToHost);
         }
 
-        public TreeViewScrollHelper(TreeView treeView, SiticoneHScrollBar horzScrollBar, bool useMark = true)
+        public TreeViewScrollHelper(TreeView treeView, SiticoneHScrollBar horzScrollBar, bool attachToHost = true)
         {
-            SetBars(treeView, horzScrollBar, ScrollOrientation.HorizontalScroll, useMark);
+            SetBars(treeView, horzScrollBar, ScrollOrientation.HorizontalScroll, attachToHost);
         }
 
-        public TreeViewScrollHelper(TreeView treeView, SiticoneVScrollBar vertScrollBar, bool useMark = true)
+        public TreeViewScrollHelper(TreeView treeView, SiticoneVScrollBar vertScrollBar, bool attachToHost = true)
         {
-            SetBars(treeView, vertScrollBar, ScrollOrientation.VerticalScroll, useMark);
+            SetBars(treeView, vertScrollBar, ScrollOrientation.VerticalScroll, attachToHost);
         }
 
-        private void SetBars(TreeView treeView, Control scrollBar, ScrollOrientation orientation, bool useMark = true)
+        private void SetBars(TreeView treeView, Control scrollBar, ScrollOrientation orientation, bool attachToHost = true)
         {
             if (treeView is null || scrollBar is null)
             {
                 return;
             }
             Orientation = orientation;
-            _useMark = useMark;
+            _attachToHost = attachToHost;
             _treeView = treeView;
             _scrollBar = scrollBar;
             _ignoreVisibility = global::_____________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________lZfeuONRKuwWAccMihWuZ3HGKDCA._____________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________XKzDDKXI2lCladeyKypWtu1OUnU(_treeView);
@@ -132,11 +132,11 @@ namespace Siticone.Desktop.UI
                     VScrollBar scrbar = (VScrollBar)_scrollBar;
                     if (Register)
                     {
-                        scrbar.Scroll += HScrollBarScroll;
+                        scrbar.Scroll += OnScrollBarScroll;
                     }
                     else
                     {
-                        scrbar.Scroll -= HScrollBarScroll;
+                        scrbar.Scroll -= OnScrollBarScroll;
                     }
                 }
                 else if (_scrollBar is HScrollBar)
@@ -144,11 +144,11 @@ namespace Siticone.Desktop.UI
                     HScrollBar scrbar = (HScrollBar)_scrollBar;
                     if (Register)
                     {
-                        scrbar.Scroll += HScrollBarScroll;
+                        scrbar.Scroll += OnScrollBarScroll;
                     }
                     else
                     {
-                        scrbar.Scroll -= HScrollBarScroll;
+                        scrbar.Scroll -= OnScrollBarScroll;
                     }
                 }
                 else if (_scrollBar is SiticoneHScrollBar)
@@ -156,11 +156,11 @@ namespace Siticone.Desktop.UI
                     SiticoneHScrollBar scrbar = (SiticoneHScrollBar)_scrollBar;
                     if (Register)
                     {
-                        scrbar.Scroll += HScrollBarScroll;
+                        scrbar.Scroll += OnScrollBarScroll;
                     }
                     else
                     {
-                        scrbar.Scroll -= HScrollBarScroll;
+                        scrbar.Scroll -= OnScrollBarScroll;
                     }
                 }
                 else if (_scrollBar is SiticoneVScrollBar)
@@ -168,11 +168,11 @@ namespace Siticone.Desktop.UI
                     SiticoneVScrollBar scrbar = (SiticoneVScrollBar)_scrollBar;
                     if (Register)
                     {
-                        scrbar.Scroll += HScrollBarScroll;
+                        scrbar.Scroll += OnScrollBarScroll;
                     }
                     else
                     {
-                        scrbar.Scroll -= HScrollBarScroll;
+                        scrbar.Scroll -= OnScrollBarScroll;
                     }
                 }
             }
@@ -180,9 +180,9 @@ namespace Siticone.Desktop.UI
 
         private void LayoutHScrollBar(bool visible)
         {
-            int barWidth = 0;
+            int inset = 0;
             int offset = 0;
-            if (!_useMark)
+            if (!_attachToHost)
             {
                 return;
             }
@@ -192,16 +192,16 @@ namespace Siticone.Desktop.UI
             }
             if (_treeView.BorderStyle != BorderStyle.None)
             {
-                barWidth = 2;
+                inset = 2;
                 offset = 1;
             }
             if (global::_____________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________JRPHUeqGz5eU88cCypQvkvRfmBi._____________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________________zBbR6aVSfyUS7q6qzx74uUyUspA(_treeView) == ScrollBars.Both)
             {
-                _scrollBar.Width = _treeView.Width - Math.Max(18, SystemInformation.VerticalScrollBarWidth) - barWidth;
+                _scrollBar.Width = _treeView.Width - Math.Max(18, SystemInformation.VerticalScrollBarWidth) - inset;
             }
             else
             {
-                _scrollBar.Width = _treeView.Width - barWidth;
+                _scrollBar.Width = _treeView.Width - inset;
             }
             _scrollBar.Height = Math.Max(18, SystemInformation.HorizontalScrollBarHeight);
             Control ctl = _scrollBar;
@@ -217,8 +217,8 @@ namespace Siticone.Desktop.UI
         private void LayoutVScrollBar(bool visible)
         {
             int offset = 0;
-            int barHeight = 0;
-            if (!_useMark)
+            int inset = 0;
+            if (!_attachToHost)
             {
                 return;
             }
@@ -228,10 +228,10 @@ namespace Siticone.Desktop.UI
             }
             if (_treeView.BorderStyle != BorderStyle.None)
             {
-                barHeight = 2;
+                inset = 2;
                 offset = 1;
             }
-            _scrollBar.Height = _treeView.Height - barHeight;
+            _scrollBar.Height = _treeView.Height - inset;
             _scrollBar.Width = Math.Max(18, SystemInformation.VerticalScrollBarWidth);
             Control ctl = _scrollBar;
             Point pt = _treeView.Location;
@@ -428,7 +428,7 @@ namespace Siticone.Desktop.UI
             UpdateScrollBar();
         }
 
-        private void HScrollBarScroll(object sender, ScrollEventArgs e)
+        private void OnScrollBarScroll(object sender, ScrollEventArgs e)
         {
             Value = e.NewValue;
         }
