@@ -47,9 +47,9 @@ namespace Siticone.Desktop.UI.Designer
 				return prop;
 			}
 			
-			private PropertyDescriptor property(string propName, object obj)
+			private PropertyDescriptor property(string propName, object component)
 			{
-				var prop = TypeDescriptor.GetProperties(obj)[propName];
+				var prop = TypeDescriptor.GetProperties(component)[propName];
 				if (prop == null)
 				{
 					throw new ArgumentException("Matching property not found!", propName);

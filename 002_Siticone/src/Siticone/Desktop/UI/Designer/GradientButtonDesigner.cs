@@ -31,14 +31,14 @@ namespace Siticone.Desktop.UI.Designer
 
         public class GradientButtonActionList : DesignerActionList
         {
-            private SiticoneGradientButton p1type;
+            private SiticoneGradientButton button;
             private DesignerActionUIService designerActionUISvc = null;
 
             // Constructor receives the control being designed and calls the base class constructor.
             public GradientButtonActionList(IComponent component)
                   : base(component)
             {
-                p1type = component as SiticoneGradientButton;
+                button = component as SiticoneGradientButton;
                 designerActionUISvc = GetService(typeof(
                 DesignerActionUIService)) as DesignerActionUIService;
             }
@@ -46,7 +46,7 @@ namespace Siticone.Desktop.UI.Designer
             private System.ComponentModel.PropertyDescriptor GetPropertyByName(String propName)
 
             {
-                PropertyDescriptor prop = TypeDescriptor.GetProperties(p1type)[propName];
+                PropertyDescriptor prop = TypeDescriptor.GetProperties(button)[propName];
                 if (prop == null)
                     throw new ArgumentException("Matching property not found!",
                                                 propName);
@@ -56,103 +56,103 @@ namespace Siticone.Desktop.UI.Designer
 
             public LinearGradientMode GradientMode
             {
-                get { return p1type.GradientMode; }
-                set { GetPropertyByName("GradientMode").SetValue(p1type, value); }
+                get { return button.GradientMode; }
+                set { GetPropertyByName("GradientMode").SetValue(button, value); }
             }
 
 
 
             public Font Font
             {
-                get { return p1type.Font; }
-                set { GetPropertyByName("Font").SetValue(p1type, value); }
+                get { return button.Font; }
+                set { GetPropertyByName("Font").SetValue(button, value); }
             }
 
             public string Text
             {
-                get { return p1type.Text; }
-                set { GetPropertyByName("Text").SetValue(p1type, value); }
+                get { return button.Text; }
+                set { GetPropertyByName("Text").SetValue(button, value); }
             }
 
             public int BorderRadius
             {
-                get { return p1type.BorderRadius; }
-                set { GetPropertyByName("BorderRadius").SetValue(p1type, value); }
+                get { return button.BorderRadius; }
+                set { GetPropertyByName("BorderRadius").SetValue(button, value); }
             }
 
             public int BorderThickness
             {
-                get { return p1type.BorderThickness; }
-                set { GetPropertyByName("BorderThickness").SetValue(p1type, value); }
+                get { return button.BorderThickness; }
+                set { GetPropertyByName("BorderThickness").SetValue(button, value); }
             }
 
 
             public DashStyle BorderStyle
             {
-                get { return p1type.BorderStyle; }
-                set { GetPropertyByName("BorderStyle").SetValue(p1type, value); }
+                get { return button.BorderStyle; }
+                set { GetPropertyByName("BorderStyle").SetValue(button, value); }
             }
 
             public Color ForeColor
             {
-                get { return p1type.ForeColor; }
-                set { GetPropertyByName("ForeColor").SetValue(p1type, value); }
+                get { return button.ForeColor; }
+                set { GetPropertyByName("ForeColor").SetValue(button, value); }
             }
 
             public Color FillColor
             {
-                get { return p1type.FillColor; }
-                set { GetPropertyByName("FillColor").SetValue(p1type, value); }
+                get { return button.FillColor; }
+                set { GetPropertyByName("FillColor").SetValue(button, value); }
 
             }
 
             public Color FillColor2
             {
-                get { return p1type.FillColor2; }
-                set { GetPropertyByName("FillColor2").SetValue(p1type, value); }
+                get { return button.FillColor2; }
+                set { GetPropertyByName("FillColor2").SetValue(button, value); }
             }
 
 
             public Color BorderColor
             {
-                get { return p1type.BorderColor; }
-                set { GetPropertyByName("BorderColor").SetValue(p1type, value); }
+                get { return button.BorderColor; }
+                set { GetPropertyByName("BorderColor").SetValue(button, value); }
             }
 
             public ButtonMode ButtonMode
             {
-                get { return p1type.ButtonMode; }
-                set { GetPropertyByName("ButtonMode").SetValue(p1type, value); }
+                get { return button.ButtonMode; }
+                set { GetPropertyByName("ButtonMode").SetValue(button, value); }
             }
             public bool AutoRoundedCorners
             {
-                get { return p1type.AutoRoundedCorners; }
-                set { GetPropertyByName("AutoRoundedCorners").SetValue(p1type, value); }
+                get { return button.AutoRoundedCorners; }
+                set { GetPropertyByName("AutoRoundedCorners").SetValue(button, value); }
             }
 
             public bool Animated
             {
-                get { return p1type.Animated; }
-                set { GetPropertyByName("Animated").SetValue(p1type, value); }
+                get { return button.Animated; }
+                set { GetPropertyByName("Animated").SetValue(button, value); }
             }
 
             public bool UseTransparentBackground
             {
-                get { return p1type.UseTransparentBackground; }
-                set { GetPropertyByName("UseTransparentBackground").SetValue(p1type, value); }
+                get { return button.UseTransparentBackground; }
+                set { GetPropertyByName("UseTransparentBackground").SetValue(button, value); }
             }
 
 
             public bool IndicateFocus
             {
-                get { return p1type.IndicateFocus; }
-                set { GetPropertyByName("IndicateFocus").SetValue(p1type, value); }
+                get { return button.IndicateFocus; }
+                set { GetPropertyByName("IndicateFocus").SetValue(button, value); }
             }
 
             public bool AutoSize
             {
-                get { return p1type.DefaultAutoSize; }
-                set { GetPropertyByName("DefaultAutoSize").SetValue(p1type, value); }
+                get { return button.DefaultAutoSize; }
+                set { GetPropertyByName("DefaultAutoSize").SetValue(button, value); }
             }
 
             public override DesignerActionItemCollection GetSortedActionItems()

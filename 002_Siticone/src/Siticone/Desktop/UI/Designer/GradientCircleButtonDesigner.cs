@@ -41,12 +41,12 @@ namespace Siticone.Desktop.UI.Designer
                 designerActionUISvc = GetService(typeof(DesignerActionUIService)) as DesignerActionUIService;
             }
 
-            private PropertyDescriptor GetPropertyByName(string currentControlName)
+            private PropertyDescriptor GetPropertyByName(string propName)
             {
-                PropertyDescriptor pDescriptor = TypeDescriptor.GetProperties(GradientCircleButtonActionListCtrl)[currentControlName];
+                PropertyDescriptor pDescriptor = TypeDescriptor.GetProperties(GradientCircleButtonActionListCtrl)[propName];
                 if (pDescriptor is null)
                 {
-                    throw new ArgumentException("Matching property not found!", currentControlName);
+                    throw new ArgumentException("Matching property not found!", propName);
                 }
                 return pDescriptor;
             }

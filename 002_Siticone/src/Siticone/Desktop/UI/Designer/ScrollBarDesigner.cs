@@ -40,12 +40,12 @@ namespace Siticone.Desktop.UI.Designer
                 designerActionUISvc = GetService(typeof(DesignerActionUIService)) as DesignerActionUIService;
             }
 
-            private PropertyDescriptor GetPropertyByName(string currentControlName)
+            private PropertyDescriptor GetPropertyByName(string propName)
             {
-                PropertyDescriptor pDescriptor = TypeDescriptor.GetProperties(ScrollBarActionListCtrl)[currentControlName];
+                PropertyDescriptor pDescriptor = TypeDescriptor.GetProperties(ScrollBarActionListCtrl)[propName];
                 if (pDescriptor is null)
                 {
-                    throw new ArgumentException("Matching property not found!", currentControlName);
+                    throw new ArgumentException("Matching property not found!", propName);
                 }
                 return pDescriptor;
             }
