@@ -82,7 +82,7 @@ internal class TextBoxScrollBarLinker : IDisposable
 			// The position goes in the upper 16 bits and 4 in the lower, e.g. position 10 gives 4
 			// + 655360 = 655364. Because of checked, a position above 32767 throws
 			// OverflowException.
-			global::NativeScroll.PostMessage(control.Handle, 276, checked(4 + position * 65536), 0);
+			global::NativeScroll.PostMessage(control.Handle, (int)ScrollHelper.WM_HSCROLL, checked(4 + position * 65536), 0);
 		}
 
 		public void Measure(Control control)
@@ -185,12 +185,12 @@ internal class TextBoxScrollBarLinker : IDisposable
 				// before packing. The integer division truncates, e.g. 45 px at 15 px per line
 				// gives 3, and 4 + 196608 = 196612. The same 32767 overflow limit applies to the
 				// packed value.
-				global::NativeScroll.PostMessage(control.Handle, 277, checked(4 + position / GetLineHeight(control) * 65536), 0);
+				global::NativeScroll.PostMessage(control.Handle, (int)ScrollHelper.WM_VSCROLL, checked(4 + position / GetLineHeight(control) * 65536), 0);
 			}
 			else
 			{
 				// Any other control gets the pixel position packed as is.
-				global::NativeScroll.PostMessage(control.Handle, 277, checked(4 + position * 65536), 0);
+				global::NativeScroll.PostMessage(control.Handle, (int)ScrollHelper.WM_VSCROLL, checked(4 + position * 65536), 0);
 			}
 		}
 
@@ -598,9 +598,9 @@ internal class TextBoxScrollBarLinker : IDisposable
 				_scrollBar.Width = _textBox.Width - inset;
 			}
 			_scrollBar.Height = Math.Max(18, SystemInformation.HorizontalScrollBarHeight);
-			Control control2 = _scrollBar;
-			Point location2 = _textBox.Location;
-			control2.Location = new Point(location2.X + offset, location2.Y + _textBox.Height - _scrollBar.Height - offset);
+			Control control = _scrollBar;
+			Point location = _textBox.Location;
+			control.Location = new Point(location.X + offset, location.Y + _textBox.Height - _scrollBar.Height - offset);
 			_scrollBar.BringToFront();
 		}
 		// The bar is shown only where the box has its own scroll bar in this orientation, and
@@ -662,11 +662,11 @@ internal class TextBoxScrollBarLinker : IDisposable
 			// as in the horizontal layout.
 			_scrollBar.Height = _textBox.Height - inset;
 			_scrollBar.Width = Math.Max(18, SystemInformation.VerticalScrollBarWidth);
-			Control control2 = _scrollBar;
-			Point location2 = siticoneTextBox.Location;
-			int x = location2.X + _textBox.Location.X + (_textBox.Width - _scrollBar.Width) - offset;
-			location2 = siticoneTextBox.Location;
-			control2.Location = new Point(x, location2.Y + _textBox.Location.Y + offset);
+			Control control = _scrollBar;
+			Point location = siticoneTextBox.Location;
+			int x = location.X + _textBox.Location.X + (_textBox.Width - _scrollBar.Width) - offset;
+			location = siticoneTextBox.Location;
+			control.Location = new Point(x, location.Y + _textBox.Location.Y + offset);
 			_scrollBar.BringToFront();
 		}
 		if (!_designMode)
