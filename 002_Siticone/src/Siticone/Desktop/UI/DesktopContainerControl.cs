@@ -29,7 +29,7 @@ namespace Siticone.Desktop.UI
         [Description("If true, the background will allow a transparent color.")]
         public virtual bool Transparent_Background { get { return transparent_background; } set { transparent_background = value; this.Invalidate(); } }
 
-        private void Paint_Transparent_Background(Graphics graphics)
+        private void DrawTransparentBackground(Graphics graphics)
         {
             if (this.Transparent_Background)
             {
@@ -69,7 +69,7 @@ namespace Siticone.Desktop.UI
         protected override void OnPaintBackground(PaintEventArgs e)
         {
             base.OnPaintBackground(e);
-            Paint_Transparent_Background(e.Graphics);
+            DrawTransparentBackground(e.Graphics);
         }
 
         public Color Background_Color { get { return fill_color; } set { fill_color = value; } }
