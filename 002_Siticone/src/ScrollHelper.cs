@@ -257,30 +257,12 @@ internal static partial class ScrollHelper
 
 	public static void ScrollRichTextBox(System.Windows.Forms.RichTextBox host, int position, System.Windows.Forms.ScrollOrientation orientation)
 	{
-		if (orientation == System.Windows.Forms.ScrollOrientation.HorizontalScroll)
-		{
-			ScrollHelper.SetScrollPos(host.Handle, (int)ScrollBarDirection.SB_HORZ, position, true);
-			ScrollHelper.PostScrollMessage(host.Handle, WM_HSCROLL, 4 + 65536 * position, 0);
-		}
-		else
-		{
-			ScrollHelper.SetScrollPos(host.Handle, (int)ScrollBarDirection.SB_VERT, position, true);
-			ScrollHelper.PostScrollMessage(host.Handle, WM_VSCROLL, 4 + 65536 * position, 0);
-		}
+		ScrollTo(host, position, orientation);
 	}
 
 	public static void ScrollTreeView(System.Windows.Forms.TreeView host, int position, System.Windows.Forms.ScrollOrientation orientation)
 	{
-		if (orientation == System.Windows.Forms.ScrollOrientation.HorizontalScroll)
-		{
-			ScrollHelper.SetScrollPos(host.Handle, (int)ScrollBarDirection.SB_HORZ, position, true);
-			ScrollHelper.PostScrollMessage(host.Handle, WM_HSCROLL, 4 + 65536 * position, 0);
-		}
-		else
-		{
-			ScrollHelper.SetScrollPos(host.Handle, (int)ScrollBarDirection.SB_VERT, position, true);
-			ScrollHelper.PostScrollMessage(host.Handle, WM_VSCROLL, 4 + 65536 * position, 0);
-		}
+		ScrollTo(host, position, orientation);
 	}
 
 	public static int GetScrollPosition(this System.Windows.Forms.Control host, System.Windows.Forms.ScrollOrientation orientation)
