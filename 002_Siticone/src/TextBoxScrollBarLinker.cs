@@ -82,7 +82,7 @@ internal class TextBoxScrollBarLinker : IDisposable
 			// The position goes in the upper 16 bits and 4 in the lower, e.g. position 10 gives 4
 			// + 655360 = 655364. Because of checked, a position above 32767 throws
 			// OverflowException.
-			global::NativeScroll.PostMessage(control.Handle, (int)ScrollHelper.WM_HSCROLL, checked(4 + position * 65536), 0);
+			ScrollHelper.PostMessage(control.Handle, (int)ScrollHelper.WM_HSCROLL, checked(4 + position * 65536), 0);
 		}
 
 		public void Measure(Control control)
@@ -185,12 +185,12 @@ internal class TextBoxScrollBarLinker : IDisposable
 				// before packing. The integer division truncates, e.g. 45 px at 15 px per line
 				// gives 3, and 4 + 196608 = 196612. The same 32767 overflow limit applies to the
 				// packed value.
-				global::NativeScroll.PostMessage(control.Handle, (int)ScrollHelper.WM_VSCROLL, checked(4 + position / GetLineHeight(control) * 65536), 0);
+				ScrollHelper.PostMessage(control.Handle, (int)ScrollHelper.WM_VSCROLL, checked(4 + position / GetLineHeight(control) * 65536), 0);
 			}
 			else
 			{
 				// Any other control gets the pixel position packed as is.
-				global::NativeScroll.PostMessage(control.Handle, (int)ScrollHelper.WM_VSCROLL, checked(4 + position * 65536), 0);
+				ScrollHelper.PostMessage(control.Handle, (int)ScrollHelper.WM_VSCROLL, checked(4 + position * 65536), 0);
 			}
 		}
 
@@ -324,7 +324,7 @@ internal class TextBoxScrollBarLinker : IDisposable
 			{
 				return _value;
 			}
-			return global::NativeScroll.GetScrollPosition(_textBox, Orientation);
+			return _textBox.GetScrollPosition(Orientation);
 		}
 		set
 		{
@@ -334,7 +334,7 @@ internal class TextBoxScrollBarLinker : IDisposable
 			{
 				if (!IsManualScroll())
 				{
-					global::NativeScroll.ScrollTo(_textBox, value, Orientation);
+					ScrollHelper.ScrollTo(_textBox, value, Orientation);
 				}
 				else
 				{
@@ -445,7 +445,7 @@ internal class TextBoxScrollBarLinker : IDisposable
 				// UpdateScrollBar, because layout, IsManualScroll and Value all read them.
 				Orientation = orientation;
 				_scrollBar = scrollBar;
-				_designMode = global::DesignTime.IsDesignMode(_textBox);
+				_designMode = _textBox.IsInDesignMode();
 				_attachToHost = attachToHost;
 				AttachEvents(true);
 				UpdateScrollBar();
@@ -548,7 +548,7 @@ internal class TextBoxScrollBarLinker : IDisposable
 			// When the box shows both scroll bars, the width is shortened by the vertical bar's
 			// width, at least 18, to leave the corner free. E.g. width 200 with a border: 200 - 18
 			// - 2 = 180.
-			if (global::NativeScroll.GetScrollBars(_textBox) == ScrollBars.Both)
+			if (ScrollHelper.GetScrollBars(_textBox) == ScrollBars.Both)
 			{
 				_scrollBar.Width = _textBox.Width - Math.Max(18, SystemInformation.VerticalScrollBarWidth) - inset;
 			}
@@ -589,7 +589,7 @@ internal class TextBoxScrollBarLinker : IDisposable
 					offset = 1;
 				}
 			}
-			if (global::NativeScroll.GetScrollBars(_textBox) == ScrollBars.Both)
+			if (ScrollHelper.GetScrollBars(_textBox) == ScrollBars.Both)
 			{
 				_scrollBar.Width = _textBox.Width - Math.Max(18, SystemInformation.VerticalScrollBarWidth) - inset;
 			}
@@ -741,8 +741,8 @@ internal class TextBoxScrollBarLinker : IDisposable
 	{
 		// The box's scroll info is fetched on every call, though only the non-manual branch uses
 		// it.
-		global::NativeScroll.ScrollRange scrollInfo = global::NativeScroll.GetScrollRange(_textBox, Orientation);
-		ScrollBars scrollBars = global::NativeScroll.GetScrollBars(_textBox);
+		ScrollHelper.SCROLLINFO scrollInfo = ScrollHelper.QueryScrollInfo(_textBox, Orientation);
+		ScrollBars scrollBars = ScrollHelper.GetScrollBars(_textBox);
 		bool visible = HasNativeScrollBar(scrollBars);
 		bool manual = IsManualScroll();
 		UpdateScrollBarLayout(scrollBars, visible);
@@ -770,9 +770,9 @@ internal class TextBoxScrollBarLinker : IDisposable
 		else
 		{
 			SmallChange = 1;
-			LargeChange = scrollInfo.Page;
-			Minimum = scrollInfo.Minimum;
-			Maximum = scrollInfo.Maximum;
+			LargeChange = scrollInfo.nPage;
+			Minimum = scrollInfo.nMin;
+			Maximum = scrollInfo.nMax;
 		}
 		// Empty text makes the maximum equal one page, so the range allows no scrolling.
 		if (_textBox.Text == "")

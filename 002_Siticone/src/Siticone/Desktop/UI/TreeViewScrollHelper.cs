@@ -28,7 +28,7 @@ namespace Siticone.Desktop.UI
         {
             get
             {
-                return global::NativeScroll.GetScrollPosition(_treeView, Orientation);
+                return _treeView.GetScrollPosition(Orientation);
             }
             set
             {
@@ -44,7 +44,7 @@ namespace Siticone.Desktop.UI
                 }
                 else
                 {
-                    global::NativeScroll.ScrollTo(_treeView, value, Orientation);
+                    ScrollHelper.ScrollTo(_treeView, value, Orientation);
                 }
             }
         }
@@ -79,7 +79,7 @@ namespace Siticone.Desktop.UI
             _attachToHost = attachToHost;
             _treeView = treeView;
             _scrollBar = scrollBar;
-            _ignoreVisibility = global::DesignTime.IsDesignMode(_treeView);
+            _ignoreVisibility = _treeView.IsInDesignMode();
             SetScrollBarEvents(true);
             UpdateScrollBar();
         }
@@ -195,7 +195,7 @@ namespace Siticone.Desktop.UI
                 inset = 2;
                 offset = 1;
             }
-            if (global::NativeScroll.GetScrollBars(_treeView) == ScrollBars.Both)
+            if (ScrollHelper.GetScrollBars(_treeView) == ScrollBars.Both)
             {
                 _scrollBar.Width = _treeView.Width - Math.Max(18, SystemInformation.VerticalScrollBarWidth) - inset;
             }
@@ -277,14 +277,14 @@ namespace Siticone.Desktop.UI
         private void UpdateScrollBar()
         {
             MoveScrollBarToTreeParent();
-            global::NativeScroll.ScrollRange info = global::NativeScroll.GetScrollRange(_treeView, Orientation);
-            ScrollBars bars = global::NativeScroll.GetScrollBars(_treeView);
+            ScrollHelper.SCROLLINFO info = ScrollHelper.QueryScrollInfo(_treeView, Orientation);
+            ScrollBars bars = ScrollHelper.GetScrollBars(_treeView);
             bool visible = IsScrollBarVisible(bars);
             LayoutScrollBar(bars, visible);
-            Maximum = info.Maximum;
-            Minimum = info.Minimum;
+            Maximum = info.nMax;
+            Minimum = info.nMin;
             SmallChange = 1;
-            LargeChange = info.Page;
+            LargeChange = info.nPage;
             if (_scrollBar is VScrollBar)
             {
                 VScrollBar bar = (VScrollBar)_scrollBar;
@@ -415,7 +415,7 @@ namespace Siticone.Desktop.UI
 
         private void TreeView_MouseWheel(object sender, System.Windows.Forms.MouseEventArgs e)
         {
-            ScrollBars sb = global::NativeScroll.GetScrollBars(_treeView);
+            ScrollBars sb = ScrollHelper.GetScrollBars(_treeView);
             if (Orientation == ScrollOrientation.VerticalScroll)
             {
                 UpdateScrollBar();

@@ -80,7 +80,7 @@ namespace Siticone.Desktop.UI.WinForms.Desktop
 			_autoLayout = autoLayout;
 			_grid = grid;
 			_scrollBar = scrollBar;
-			_keepVisibility = DesignTime.IsDesignMode(_grid);
+			_keepVisibility = _grid.IsInDesignMode();
 			FindGridScrollBars(grid);
 			HookEvents(true);
 			RefreshScrollBar();
