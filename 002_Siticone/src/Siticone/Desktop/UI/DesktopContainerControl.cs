@@ -2,6 +2,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
+using Siticone.Desktop.UI.WinForms.Helpers;
 
 namespace Siticone.Desktop.UI
 {
@@ -42,26 +43,7 @@ namespace Siticone.Desktop.UI
                     if (BackColor != Color.Transparent)
                         BackColor = Color.Transparent;
 
-                    int index = this.Parent.Controls.GetChildIndex(this);
-
-                    for (int i = this.Parent.Controls.Count - 1; i >= index + 1; i -= 1)
-                    {
-                        Control control = this.Parent.Controls[i];
-
-                        if (control.Visible)
-                        {
-                            Rectangle bounds = control.Bounds;
-                            if (bounds.IntersectsWith(this.Bounds) && bounds.Width > 0 && bounds.Height > 0)
-                            {
-                                Bitmap source = new Bitmap(control.Width, control.Height, graphics);
-                                control.DrawToBitmap(source, control.ClientRectangle);
-                                graphics.TranslateTransform(control.Left - this.Left, control.Top - this.Top);
-                                graphics.DrawImageUnscaled(source, Point.Empty);
-                                graphics.TranslateTransform(this.Left - control.Left, this.Top - control.Top);
-                                source.Dispose();
-                            }
-                        }
-                    }
+                    GraphicsHelper.DrawSiblingsBehind(this, graphics);
                 }
             }
         }

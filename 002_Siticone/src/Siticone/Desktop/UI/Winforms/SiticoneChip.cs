@@ -585,30 +585,7 @@ namespace Siticone.Desktop.UI.WinForms
             if (BackColor != Color.Transparent)
                 BackColor = Color.Transparent;
 
-            // Index 0 is the front of the z-order, so siblings with a higher index lie behind this
-            // chip. Walking from the last index down paints the farthest first and lets nearer
-            // ones cover them.
-            int index = Parent.Controls.GetChildIndex(this);
-
-            for (int i = Parent.Controls.Count - 1; i >= index + 1; i--)
-            {
-                var c = Parent.Controls[i];
-
-                if (c.Bounds.IntersectsWith(Bounds) && c.Visible && c.Width > 0 && c.Height > 0)
-                {
-                    using (var bmp = new Bitmap(c.Width, c.Height, graph))
-                    {
-                        c.DrawToBitmap(bmp, c.ClientRectangle);
-                        // Shifts the origin so the sibling's bitmap lands where it sits relative
-                        // to this chip. A sibling at Left 10 under a chip at Left 40 draws at x =
-                        // -30. The next lines undo the shift so later siblings and the chip itself
-                        // use client coordinates.
-                        graph.TranslateTransform(c.Left - Left, c.Top - Top);
-                        graph.DrawImageUnscaled(bmp, Point.Empty);
-                        graph.TranslateTransform(-(c.Left - Left), -(c.Top - Top));
-                    }
-                }
-            }
+            GraphicsHelper.DrawSiblingsBehind(this, graph);
         }
 
         protected override void OnPaintBackground(PaintEventArgs e)

@@ -226,8 +226,6 @@ namespace Siticone.Desktop.UI.WinForms
         {
             if (transparentBackground)
             {
-                int myIndex;
-
                 g.CompositingQuality = CompositingQuality.GammaCorrected;
                 g.SmoothingMode = SmoothingMode.AntiAlias;
                 g.PixelOffsetMode = PixelOffsetMode.HighQuality;
@@ -238,31 +236,7 @@ namespace Siticone.Desktop.UI.WinForms
                 if (BackColor != Color.Transparent)
                     BackColor = Color.Transparent;
 
-                myIndex = Parent.Controls.GetChildIndex(this);
-
-                for (var i = Parent.Controls.Count - 1;
-                     i >= myIndex + 1;
-                     i += -1)
-                {
-                    var currC = Parent.Controls[i];
-
-                    if (currC.Width <= 0 || currC.Height <= 0)
-                        continue;
-
-                    var bmp = default(Bitmap);
-
-                    bmp = new Bitmap(currC.Width, currC.Height, g);
-
-                    if (currC.Bounds.IntersectsWith(Bounds) && currC.Visible)
-                    {
-                        currC.DrawToBitmap(bmp, currC.ClientRectangle);
-                        g.TranslateTransform(currC.Left - Left, currC.Top - Top);
-                        g.DrawImageUnscaled(bmp, Point.Empty);
-                        g.TranslateTransform(Left - currC.Left, Top - currC.Top);
-                    }
-
-                    bmp.Dispose();
-                }
+                GraphicsHelper.DrawSiblingsBehind(this, g);
             }
         }
 

@@ -278,12 +278,6 @@ namespace Siticone.Desktop.UI.WinForms
         {
             if (this.UseTransparentBackground)
             {
-                int index;
-                int max;
-                int z;
-                Control control;
-                Rectangle controlBounds;
-                Bitmap bitmap;
                 graph.SmoothingMode = SmoothingMode.AntiAlias;
                 graph.PixelOffsetMode = PixelOffsetMode.HighQuality;
                 graph.CompositingQuality = CompositingQuality.GammaCorrected;
@@ -291,26 +285,7 @@ namespace Siticone.Desktop.UI.WinForms
                     return;
                 if (this.BackColor != System.Drawing.Color.Transparent)
                     this.BackColor = System.Drawing.Color.Transparent;
-                index = this.Parent.Controls.GetChildIndex(this);
-                max = index + 1;
-                z = this.Parent.Controls.Count - 1;
-                for (; z >= max; z += -1)
-                {
-                    control = this.Parent.Controls[z];
-                    controlBounds = control.Bounds;
-                    if (!controlBounds.IntersectsWith(this.Bounds))
-                        continue;
-                    if (!(control.Visible))
-                        continue;
-                    if (control.Width <= 0 || control.Height <= 0)
-                        continue;
-                    bitmap = new Bitmap(control.Width, control.Height, graph);
-                    control.DrawToBitmap(bitmap, control.ClientRectangle);
-                    graph.TranslateTransform(control.Left - this.Left, control.Top - this.Top);
-                    graph.DrawImageUnscaled(bitmap, Point.Empty);
-                    graph.TranslateTransform(this.Left - control.Left, this.Top - control.Top);
-                    bitmap.Dispose();
-                }
+                GraphicsHelper.DrawSiblingsBehind(this, graph);
             }
         }
 

@@ -460,33 +460,7 @@ namespace Siticone.Desktop.UI.WinForms
                     // SupportsTransparentBackColor. Without that style, the assignment throws.
                     if (BackColor != Color.Transparent)
                         BackColor = Color.Transparent;
-                    // Controls after this one in the parent's collection sit below it in z-order.
-                    // Copying the visible ones that overlap onto this background imitates
-                    // transparency over overlapping controls.
-                    int index = Parent.Controls.GetChildIndex(this);
-                    for (int x = Parent.Controls.Count - 1; x >= index + 1; x--)
-                    {
-                        Control sibling = Parent.Controls[x];
-                        if (sibling.Visible)
-                        {
-                            Rectangle rect = sibling.Bounds;
-                            if (rect.IntersectsWith(Bounds) && rect.Width > 0 && rect.Height > 0)
-                            {
-                                // The bitmap is sized to the sibling, not to this control. Only
-                                // the part that overlaps the control ends up inside the clip.
-                                Bitmap newbmp = new Bitmap(sibling.Width, sibling.Height, graph);
-                                sibling.DrawToBitmap(newbmp, sibling.ClientRectangle);
-                                // Moves the origin to the sibling's position relative to this
-                                // control. A sibling at 10,20 with this control at 30,25 is drawn
-                                // at -20,-5. The next transform after drawing moves the origin
-                                // back by the same amount.
-                                graph.TranslateTransform(sibling.Left - Left, sibling.Top - Top);
-                                graph.DrawImageUnscaled(newbmp, Point.Empty);
-                                graph.TranslateTransform(Left - sibling.Left, Top - sibling.Top);
-                                newbmp.Dispose();
-                            }
-                        }
-                    }
+                    GraphicsHelper.DrawSiblingsBehind(this, graph);
                 }
             }
         }

@@ -247,26 +247,7 @@ namespace Siticone.Desktop.UI.WinForms
                     {
                         BackColor = Color.Transparent;
                     }
-                    var firstIndex = Parent.Controls.GetChildIndex(this) + 1;
-                    for (var i = Parent.Controls.Count - 1; i >= firstIndex; i--)
-                    {
-                        #region Background Control
-                        var control = Parent.Controls[i];
-                        var rect = control.Bounds;
-                        if (rect.IntersectsWith(Bounds) && rect.Width > 0 && rect.Height > 0)
-                        {
-                            if (control.Visible)
-                            {
-                                var bitmap = new Bitmap(control.Width, control.Height, g);
-                                control.DrawToBitmap(bitmap, control.ClientRectangle);
-                                g.TranslateTransform(control.Left - Left, control.Top - Top);
-                                g.DrawImageUnscaled(bitmap, Point.Empty);
-                                g.TranslateTransform(Left - control.Left, Top - control.Top);
-                                bitmap.Dispose();
-                            }
-                        }
-                        #endregion
-                    }
+                    GraphicsHelper.DrawSiblingsBehind(this, g);
                 }
             }
         }

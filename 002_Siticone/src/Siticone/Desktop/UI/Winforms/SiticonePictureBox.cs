@@ -214,10 +214,6 @@ namespace Siticone.Desktop.UI.WinForms
 		}
         private void DrawTransparentBackground(PaintEventArgs e)
 		{
-			Control childControl;
-			int startIndex;
-            int endIndex;
-			Rectangle childBounds;
 			if (__useTransparentBackground)
 			{
 				e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
@@ -233,29 +229,7 @@ namespace Siticone.Desktop.UI.WinForms
 				{
 					return;
 				}
-                startIndex = Parent.Controls.GetChildIndex(this);
-                endIndex = (Parent.Controls.Count - 1);
-                var controlIndex = endIndex;
-				// Siblings with a higher child index sit behind this control in z-order. Only
-				// those are drawn underneath it, and only where they overlap, are visible and have area.
-				while ((controlIndex >= startIndex + 1))
-				{
-					childControl = Parent.Controls[controlIndex];
-					childBounds = childControl.Bounds;
-					if (childBounds.IntersectsWith(Bounds) & childControl.Visible & childControl.Width > 0 & childControl.Height > 0)
-					{
-						var bitmap = new Bitmap(childControl.Width, childControl.Height, e.Graphics);
-						childControl.DrawToBitmap(bitmap, childControl.ClientRectangle);
-						// Moves the origin to the sibling's position relative to this control, and
-						// the next draw undoes that move so later siblings start from the same
-						// origin.
-						e.Graphics.TranslateTransform((childControl.Left - Left), (childControl.Top - Top));
-						e.Graphics.DrawImageUnscaled(bitmap,Point.Empty);
-						e.Graphics.TranslateTransform(((Left - childControl.Left)), (Top - childControl.Top));
-						bitmap.Dispose();
-					}
-					controlIndex += -1;
-				}
+				GraphicsHelper.DrawSiblingsBehind(this, e.Graphics);
 			}
 		}
 		protected override void OnPaintBackground(PaintEventArgs e)

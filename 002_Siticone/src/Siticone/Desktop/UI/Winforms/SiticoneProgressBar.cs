@@ -260,28 +260,7 @@ namespace Siticone.Desktop.UI.WinForms
                 if (BackColor != Color.Transparent)
                     BackColor = Color.Transparent;
 
-                var index = Parent.Controls.GetChildIndex(this);
-
-                for (int i = Parent.Controls.Count - 1; i >= index + 1; i += -1)
-                {
-                    var c = Parent.Controls[i];
-
-                    if (!c.Visible)
-                        continue;
-
-                    var bounds = c.Bounds;
-
-                    if (!bounds.IntersectsWith(this.Bounds) || bounds.Width <= 0 || bounds.Height <= 0)
-                        continue;
-
-                    using (var bmp = new Bitmap(c.Width, c.Height, g))
-                    {
-                        c.DrawToBitmap(bmp, c.ClientRectangle);
-                        g.TranslateTransform(c.Left - Left, c.Top - Top);
-                        g.DrawImageUnscaled(bmp, Point.Empty);
-                        g.TranslateTransform(Left - c.Left, Top - c.Top);
-                    }
-                }
+                GraphicsHelper.DrawSiblingsBehind(this, g);
             }
         }
 

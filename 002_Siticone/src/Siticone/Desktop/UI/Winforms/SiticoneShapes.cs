@@ -131,33 +131,7 @@ namespace Siticone.Desktop.UI.WinForms
                 if(Parent == null)
                     return;
 
-                // Controls later in the parent's collection sit behind this one in z-order.
-                // Walking from the last index down to just behind this control paints the rearmost
-                // sibling first, so nearer siblings end up on top.
-                for(int first = Parent.Controls.GetChildIndex(this) + 1, i = Parent.Controls.Count - 1; i >= first; i--)
-                {
-                    Control c = Parent.Controls[i];
-                    Rectangle bounds = c.Bounds;
-
-                    // Hidden siblings, those without area and those that do not overlap this
-                    // control's bounds contribute nothing to the area behind it.
-                    if(!bounds.IntersectsWith(Bounds) || !c.Visible || bounds.Width <= 0 || bounds.Height <= 0)
-                        continue;
-
-                    graph.TranslateTransform(c.Left - Left, c.Top - Top);
-
-                    // The snapshot bitmap takes its resolution from the target Graphics and is
-                    // sized to the whole sibling, not just the overlapping part.
-                    Bitmap bmp = new Bitmap(c.Width, c.Height, graph);
-
-                    c.DrawToBitmap(bmp, c.ClientRectangle);
-
-                    graph.DrawImageUnscaled(bmp, Point.Empty);
-
-                    graph.TranslateTransform(Left - c.Left, Top - c.Top);
-
-                    bmp.Dispose();
-                }
+                GraphicsHelper.DrawSiblingsBehind(this, graph);
             }
         }
 

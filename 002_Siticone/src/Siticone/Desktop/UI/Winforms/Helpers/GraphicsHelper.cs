@@ -37,6 +37,34 @@ namespace Siticone.Desktop.UI.WinForms.Helpers
 
         #endregion
 
+        #region Transparent backgrounds
+
+        /// <summary>
+        /// Draws onto <paramref name="g"/>, each in its place, the siblings that lie behind the control (after it
+        /// in its parent's collection), are visible, have area and overlap it; the rearmost first, so nearer
+        /// ones cover them. This is how the controls with a transparent background imitate transparency.
+        /// </summary>
+        internal static void DrawSiblingsBehind(Control control, Graphics g)
+        {
+            Control.ControlCollection siblings = control.Parent.Controls;
+            int index = siblings.GetChildIndex(control);
+            for (int i = siblings.Count - 1; i > index; i--)
+            {
+                Control sibling = siblings[i];
+                if (!sibling.Visible || !sibling.Bounds.IntersectsWith(control.Bounds) || sibling.Width <= 0 || sibling.Height <= 0)
+                    continue;
+                using (var bitmap = new Bitmap(sibling.Width, sibling.Height, g))
+                {
+                    sibling.DrawToBitmap(bitmap, sibling.ClientRectangle);
+                    g.TranslateTransform(sibling.Left - control.Left, sibling.Top - control.Top);
+                    g.DrawImageUnscaled(bitmap, Point.Empty);
+                    g.TranslateTransform(control.Left - sibling.Left, control.Top - sibling.Top);
+                }
+            }
+        }
+
+        #endregion
+
         #region Colours
 
         /// <summary>
